@@ -287,7 +287,7 @@ namespace cyviRix.Prm.Client.Login
             // attempt.
             bool connectionSet = SetConnectionInfo();
 
-            XmlElement appserver = null;
+            XmlElement appserver = selectedDatabaseScheme;
             string sid = string.Empty;
             // this is a one time thing on the initial login after the db is reloaded
             // handle the change password before triggering a login failure
@@ -319,7 +319,7 @@ namespace cyviRix.Prm.Client.Login
                 return (connectionSet, enableMFA);
             }
 
-            // appserver is always null at this point and is passed on to TryLogin and CheckUser.
+            // appserver is the chosen database entry, passed on to TryLogin and CheckUser.
             if (connectionSet && !TryLogin(appserver, out sid))
             {
                 // Show Login again

@@ -1,0 +1,77 @@
+using System;
+using System.ComponentModel;
+using System.Xml;
+using cyviRix.Prm.BusinessObject;
+using Neo.Core;
+
+namespace cyviRix.Prm.Client.Data
+{
+    /// <summary>
+    /// The logged-in user and the user's settings, kept as XML in the UserPRM row
+    /// (<c>Settings/Properties/Property[@name][@value]</c>).
+    /// </summary>
+    public class CurrentUser
+    {
+        private readonly Guid personUid;
+        private readonly XmlDocument settings = new XmlDocument();
+
+        private CurrentUser(Guid personUid, string login, string name, string settingsXml)
+        {
+            this.personUid = personUid;
+            Login = login;
+            Name = name;
+            settings.LoadXml(string.IsNullOrEmpty(settingsXml) ? "<Settings />" : settingsXml);
+        }
+
+        public string Login { get; private set; }
+
+        public string Name { get; private set; }
+
+        public bool VoiceRecordingEnabled
+        {
+            get { return GetProperty<bool>("Voice recording enabled"); }
+        }
+
+        /// <summary>Loads the person's user row from the database.</summary>
+        public static CurrentUser Load(Guid personUid)
+        {
+            using (ObjectContext objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+                UserPRM user = GetUser(objectContext, personUid);
+                return new CurrentUser(personUid, PrmApplication.RuntimeContext.Login, user?.InternalName, user?.Settings);
+            }
+        }
+
+        /// <summary>The value of a user property; the type's default when the property is not set.</summary>
+        public T GetProperty<T>(string name)
+        {
+            var property = (XmlElement)settings.SelectSingleNode("Settings/Properties/Property[@name=\"" + name + "\"]");
+            if (property == null)
+            {
+                return default(T);
+            }
+            return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(property.GetAttribute("value"));
+        }
+
+        /// <summary>Writes the settings back to the user row.</summary>
+        public void Save()
+        {
+            using (ObjectContext objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+                UserPRM user = GetUser(objectContext, personUid);
+                if (user != null)
+                {
+                    user.Settings = settings.OuterXml;
+                    objectContext.SaveChanges();
+                }
+            }
+        }
+
+        private static UserPRM GetUser(ObjectContext objectContext, Guid personUid)
+        {
+            var fetchSpecification = new FetchSpecification<UserPRM>();
+            fetchSpecification.Qualifier = Qualifier.Format("PersonUid={0}", personUid);
+            return objectContext.GetObject<UserPRM>(fetchSpecification);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using cyviRix.Framework.Util;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.Interfaces;
+using log4net;
+
+namespace cyviRix.Prm.Client.UI.BaseControls
+{
+    /// <summary>
+    /// A client form with a status strip (status text, user, database and the place for more
+    /// indicators) and the services its data work needs.
+    /// </summary>
+    public class PrmDOForm : PrmForm
+    {
+        protected static readonly ILog log = Logging.MyLogger;
+
+        protected StatusStrip statusStrip;
+        protected ToolStripStatusLabel statusLabelText;
+        protected IReadXmlFindAttributesService _readXmlFindAttributesService;
+
+        public PrmDOForm()
+        {
+            statusLabelText = new ToolStripStatusLabel { Name = "statusLabelText", Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            statusStrip = new StatusStrip { Name = "statusStrip" };
+            statusStrip.Items.Add(statusLabelText);
+            statusStrip.Items.Add(new ToolStripStatusLabel { Name = "statusLabelUser" });
+            statusStrip.Items.Add(new ToolStripStatusLabel { Name = "statusLabelDatabase" });
+            Controls.Add(statusStrip);
+            _readXmlFindAttributesService = PrmApplication.ApplicationContext.DependencyService?.GetInstance<IReadXmlFindAttributesService>();
+        }
+
+        /// <summary>Shows the text in the status strip unless a message is already there.</summary>
+        protected void SetStatusTextIfBlank(string text)
+        {
+            if (string.IsNullOrEmpty(statusLabelText.Text))
+            {
+                statusLabelText.Text = text;
+            }
+        }
+
+        protected virtual void OnThreadException(object sender, ThreadExceptionEventArgs t)
+        {
+            OnException(t.Exception);
+        }
+
+        protected virtual void OnException(Exception e)
+        {
+            Logging.LogException(log, "Exception in " + Name + ": ", e);
+        }
+    }
+}

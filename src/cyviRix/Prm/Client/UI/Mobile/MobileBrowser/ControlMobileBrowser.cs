@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Forms;
+using ChromeBrowser;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.UI.Mobile.RoutingClasses;
+
+namespace cyviRix.Prm.Client.UI.Mobile.MobileBrowser
+{
+    /// <summary>A browser that shows one page of the mobile service once started for a user.</summary>
+    public class ControlMobileBrowser : UserControl
+    {
+        private readonly MobileRoute route;
+
+        public ControlMobileBrowser(MobileRoute route)
+        {
+            this.route = route;
+        }
+
+        /// <summary>The form the pages open their forms on.</summary>
+        public new PrmForm ParentForm { get; set; }
+
+        public PrmChromeBrowser Browser { get; private set; }
+
+        /// <summary>The page's address: the mobile service, the route and the user.</summary>
+        public string Url
+        {
+            get { return (PrmApplication.RuntimeContext?.MobileUrl ?? "") + route.Route + "?user=" + UserUid; }
+        }
+
+        public Guid UserUid { get; private set; }
+
+        public void Start(Guid userUid)
+        {
+            UserUid = userUid;
+            Browser?.Dispose();
+            Browser = new PrmChromeBrowser(new PrmChromeBrowser.AdditionalParameters { InitialUrl = Url }) { Dock = DockStyle.Fill };
+            Controls.Add(Browser);
+        }
+    }
+}

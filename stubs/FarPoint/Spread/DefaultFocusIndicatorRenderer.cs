@@ -1,0 +1,10 @@
+// Stand-in for FarPoint Spread for Windows Forms (third-party; no package registry here serves it).
+// This is NOT the real library: a small working replacement written only from the calls in src/
+// (src/cyviRix/Prm/Client/PrmAboutBox.cs, src/cyviRix/Prm/Client/Web/External/AppointmentClipboard.cs).
+namespace FarPoint.Win.Spread
+{
+    /// <summary>Renderer for the focus rectangle; held by FpSpread.FocusRenderer, the grid draws its own focus.</summary>
+    public class DefaultFocusIndicatorRenderer
+    {
+    }
+}

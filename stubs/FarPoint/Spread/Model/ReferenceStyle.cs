@@ -1,0 +1,12 @@
+// Stand-in for FarPoint Spread for Windows Forms (third-party; no package registry here serves it).
+// This is NOT the real library: a small working replacement written only from the calls in src/
+// (src/cyviRix/Prm/Client/PrmAboutBox.cs, src/cyviRix/Prm/Client/Web/External/AppointmentClipboard.cs).
+namespace FarPoint.Win.Spread.Model
+{
+    /// <summary>Cell reference style; also picks the default column header labels (A, B, ... or 1, 2, ...).</summary>
+    public enum ReferenceStyle
+    {
+        A1,
+        R1C1
+    }
+}

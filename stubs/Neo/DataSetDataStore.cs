@@ -1,0 +1,159 @@
+// Stand-in for the Neo ORM (third-party, not served by any registry): an in-memory database for
+// root object contexts. Its rows live in one DataSet (a table per entity table, tables made empty
+// from an entity class with EnsureTable or taken from the first save that brings them); it
+// answers fetches by evaluating qualifiers over those rows, applies saved changes by primary key,
+// and runs named fetches (stored procedures) through handlers registered by name. It holds no rows
+// of its own making. It is a MarshalByRefObject, so one instance can be published with .NET
+// Remoting (an application server stand-in does so) and reached from client processes.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+namespace Neo.Core
+{
+    /// <summary>
+    /// An in-memory database behind object contexts.
+    /// </summary>
+    public class DataSetDataStore : MarshalByRefObject, IDataStore
+    {
+        private readonly Dictionary<string, Func<DataSet, object[], DataSet>> namedFetches
+            = new Dictionary<string, Func<DataSet, object[], DataSet>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// An empty database.
+        /// </summary>
+        public DataSetDataStore()
+            : this(new DataSet("Database"))
+        {
+        }
+
+        /// <summary>
+        /// A database over <paramref name="dataSet"/>'s tables.
+        /// </summary>
+        public DataSetDataStore(DataSet dataSet)
+        {
+            DataSet = dataSet;
+        }
+
+        /// <summary>
+        /// The rows of the database. Callers that change it directly while contexts use the store
+        /// should do so inside lock (DataSet).
+        /// </summary>
+        public DataSet DataSet { get; private set; }
+
+        /// <summary>
+        /// The table of <paramref name="entityType"/>, created empty with the class's columns
+        /// when it does not exist (missing columns are added to an existing one).
+        /// </summary>
+        public DataTable EnsureTable(Type entityType)
+        {
+            lock (DataSet)
+            {
+                EntityMap map = EntityMap.For(entityType);
+                DataTable table = DataSet.Tables[map.TableName];
+                if (table == null)
+                {
+                    table = map.CreateTable();
+                    DataSet.Tables.Add(table);
+                }
+                else
+                {
+                    map.AddMissingColumns(table);
+                }
+                return table;
+            }
+        }
+
+        /// <summary>
+        /// Registers the handler of the named fetch (stored procedure) <paramref name="name"/>:
+        /// it gets the database DataSet and the call's arguments and returns the result tables,
+        /// each named after the entity table its rows belong to (see Select).
+        /// </summary>
+        public void RegisterNamedFetch(string name, Func<DataSet, object[], DataSet> handler)
+        {
+            lock (DataSet)
+            {
+                namedFetches[name] = handler;
+            }
+        }
+
+        /// <summary>
+        /// A copy of the rows of <paramref name="tableName"/> in <paramref name="database"/> that
+        /// satisfy the qualifier (null: all), for named fetch handlers; an unknown table gives an
+        /// empty table of that name.
+        /// </summary>
+        public static DataTable Select(DataSet database, string tableName, string qualifier, params object[] parameters)
+        {
+            DataTable table = database.Tables[tableName];
+            if (table == null)
+            {
+                return new DataTable(tableName);
+            }
+            QualifierScope scope = new QualifierScope(parameters, (segment, key) =>
+                DataRows.Find(database.Tables[EntityMap.RelatedTableName(segment, name => database.Tables.Contains(name))], key, false));
+            return DataRows.CopyRows(table, DataRows.Live(table).Where(row => QualifierExpression.Evaluate(qualifier, row, scope)));
+        }
+
+        /// <summary>
+        /// The rows of a table that satisfy the qualifier text with its parameters.
+        /// </summary>
+        public DataTable Fetch(string tableName, string qualifier, object[] parameters)
+        {
+            lock (DataSet)
+            {
+                return Select(DataSet, tableName, qualifier, parameters);
+            }
+        }
+
+        /// <summary>
+        /// Runs the handler registered for <paramref name="name"/>; changes a handler makes to the
+        /// database are kept.
+        /// </summary>
+        public DataSet FetchNamed(string name, object[] parameters)
+        {
+            lock (DataSet)
+            {
+                Func<DataSet, object[], DataSet> handler;
+                if (!namedFetches.TryGetValue(name, out handler))
+                {
+                    throw new NeoException("No named fetch '" + name + "' is registered with the data store.");
+                }
+                DataSet result = handler(DataSet, parameters ?? new object[0]);
+                DataSet.AcceptChanges();
+                return result ?? new DataSet();
+            }
+        }
+
+        /// <summary>
+        /// Applies added, modified and deleted rows by primary key and commits them; a table the
+        /// database lacks is created from the schema of the changes.
+        /// </summary>
+        public void Save(DataSet changes)
+        {
+            lock (DataSet)
+            {
+                DataRows.ApplyChanges(changes, (tableName, incoming) =>
+                {
+                    DataTable table = DataSet.Tables[tableName];
+                    if (table == null)
+                    {
+                        table = incoming.Clone();
+                        DataSet.Tables.Add(table);
+                    }
+                    DataRows.AddMissingColumns(table, incoming);
+                    return table;
+                });
+                DataSet.AcceptChanges();
+            }
+        }
+
+        /// <summary>
+        /// Keeps the published instance alive for as long as the process runs.
+        /// </summary>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+    }
+}

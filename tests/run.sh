@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Builds the solution and runs the tests under a virtual display; ends with "N passed, N failed".
+set -o pipefail
+cd "$(dirname "$0")/.."
+export MONO_ENV_OPTIONS=--debug
+dotnet build Prm.Client.sln --disable-build-servers -nologo -v q || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
+log=$(mktemp)
+timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo 2>&1 | tee "$log"
+status=${PIPESTATUS[0]}
+passed=$(grep -oE "Passed: +[0-9]+" "$log" | awk '{s+=$2} END {print s+0}')
+failed=$(grep -oE "Failed: +[0-9]+" "$log" | awk '{s+=$2} END {print s+0}')
+if ! grep -qE "Passed: +[0-9]+" "$log"; then failed=$((failed + 1)); fi
+rm -f "$log"
+echo "tests: $passed passed, $failed failed"
+[ "$status" -eq 0 ] && [ "$failed" -eq 0 ]
