@@ -5,6 +5,7 @@ using cyviRix.Framework.Util;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.Interfaces;
 using log4net;
+using Neo.Core;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
@@ -19,6 +20,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         protected StatusStrip statusStrip;
         protected ToolStripStatusLabel statusLabelText;
         protected IReadXmlFindAttributesService _readXmlFindAttributesService;
+        private ObjectContext objectContext;
 
         public PrmDOForm()
         {
@@ -29,6 +31,22 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             statusStrip.Items.Add(new ToolStripStatusLabel { Name = "statusLabelDatabase" });
             Controls.Add(statusStrip);
             _readXmlFindAttributesService = PrmApplication.ApplicationContext.DependencyService?.GetInstance<IReadXmlFindAttributesService>();
+        }
+
+        /// <summary>The form's object context on the session's database; created on first use, disposed with the form.</summary>
+        public ObjectContext ObjectContext
+        {
+            get { return objectContext ?? (objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext()); }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                objectContext?.Dispose();
+                objectContext = null;
+            }
+            base.Dispose(disposing);
         }
 
         /// <summary>Shows the text in the status strip unless a message is already there.</summary>
