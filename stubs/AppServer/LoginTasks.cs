@@ -5,6 +5,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Security.Authentication;
+using System.ServiceModel.Security;
 
 namespace ApplicationServerStandIn
 {
@@ -97,7 +98,8 @@ namespace ApplicationServerStandIn
                 : (string)account["Password"] == (string)call.Args[2]);
             if (!accepted)
             {
-                throw new AuthenticationException("The user name or password is incorrect.");
+                // What the server's secured channel raises when the credentials are refused.
+                throw new SecurityNegotiationException("The user name or password is incorrect.");
             }
             return new object[]
             {
@@ -114,7 +116,7 @@ namespace ApplicationServerStandIn
             DataRow account = FindAccount(call.Data, (string)call.Args[0], (string)call.Args[1]);
             if (account == null || (string)account["Password"] != (string)call.Args[2])
             {
-                throw new AuthenticationException("The user name or password is incorrect.");
+                throw new SecurityNegotiationException("The user name or password is incorrect.");
             }
             if (string.IsNullOrEmpty((string)call.Args[3]))
             {

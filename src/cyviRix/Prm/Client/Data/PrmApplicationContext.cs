@@ -100,10 +100,13 @@ namespace cyviRix.Prm.Client.Data
         public object Login(bool useCurrentUser, string userName, string password, string domain, bool connectDatabase, bool silent)
         {
             PRMServerContext server = RuntimeContext.Server;
+            // A password change asked for through UserCredentials applies to this login only.
+            UserCredentials request = UserCredentials;
+            UserCredentials = null;
             object[] answer;
-            if (UserCredentials != null && UserCredentials.ForceChangePassword && UserCredentials.NewPassword != null)
+            if (request != null && request.ForceChangePassword && request.NewPassword != null)
             {
-                answer = SyncTaskManagerClient.StartSyncTaskWithMethod<object[]>(server, typeof(UserCredentials), "ChangePassword", userName, domain, password, UserCredentials.NewPassword);
+                answer = SyncTaskManagerClient.StartSyncTaskWithMethod<object[]>(server, typeof(UserCredentials), "ChangePassword", userName, domain, password, request.NewPassword);
             }
             else
             {
