@@ -27,6 +27,11 @@ namespace cyviRix.Framework.Util.Environment { }
 namespace cyviRix.Framework.WebLogin.Validation.Formats.XML { }
 namespace cyviRix.Framework.WindowEF { }
 namespace cyviRix.Framework.Xml { }
+namespace cyviRix.FrameworkBO.BSA.Reporting.DTO { }
+namespace cyviRix.FrameworkBO.InteliChart.Configuration { }
+namespace cyviRix.FrameworkBO.InteliChart.Models.AuditReports { }
+namespace cyviRix.FrameworkBO.Interfaces.IcPortal { }
+namespace cyviRix.FrameworkBO.Rx { }
 namespace cyviRix.FrameworkBO.Util { }
 namespace cyviRix.Prm.BusinessObject { }
 namespace cyviRix.Prm.Client { }
@@ -40,11 +45,13 @@ namespace cyviRix.Prm.Client.Interfaces { }
 namespace cyviRix.Prm.Client.Interfaces.Mobile.BridgeEventListeners.PatientFormsService { }
 namespace cyviRix.Prm.Client.Interfaces.Mobile.JavaScript { }
 namespace cyviRix.Prm.Client.Interfaces.Mobile.Scheduling { }
+namespace cyviRix.Prm.Client.Interfaces.Util { }
 namespace cyviRix.Prm.Client.UI { }
 namespace cyviRix.Prm.Client.UI.Attachments { }
 namespace cyviRix.Prm.Client.UI.Authentication { }
 namespace cyviRix.Prm.Client.UI.BaseControls { }
 namespace cyviRix.Prm.Client.UI.BaseControls.Standard { }
+namespace cyviRix.Prm.Client.UI.BaseControls.Util { }
 namespace cyviRix.Prm.Client.UI.BaseControls.Voice { }
 namespace cyviRix.Prm.Client.UI.Behavior { }
 namespace cyviRix.Prm.Client.UI.Billing { }
@@ -80,6 +87,7 @@ namespace cyviRix.Prm.Client.UI.PrmControls { }
 namespace cyviRix.Prm.Client.UI.PrmFormsManager { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Find { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Misc { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralForms { }
 namespace cyviRix.Prm.Client.UI.PrmHospitalitiesControls { }
 namespace cyviRix.Prm.Client.UI.PrmMasterControls { }

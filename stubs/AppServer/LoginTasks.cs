@@ -69,7 +69,7 @@ namespace ApplicationServerStandIn
             Ensure(data, "Audit", ("Text", typeof(string)), ("Category", typeof(string)), ("RecordUid", typeof(Guid)), ("Login", typeof(string)), ("Date", typeof(DateTime)));
         }
 
-        private static void Ensure(DataSet data, string name, params (string Name, Type Type)[] columns)
+        internal static void Ensure(DataSet data, string name, params (string Name, Type Type)[] columns)
         {
             if (!data.Tables.Contains(name))
             {

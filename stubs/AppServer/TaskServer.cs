@@ -28,6 +28,7 @@ namespace ApplicationServerStandIn
         {
             Database = database;
             LoginTasks.Register(this);
+            EndpointTasks.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -17,6 +17,7 @@ namespace Prm.Client
         [STAThread]
         public static void Main(string[] args)
         {
+            PrmApplication.ApplicationContext.DependencyService = new PrmClientDependencyService();
             string root = "http://127.0.0.1:" + ConfigurationManager.AppSettings["LoginHostPort"];
             using (WebApp.Start<Startup>(root + "/"))
             {

@@ -3,7 +3,7 @@ using System;
 namespace cyviRix.Framework.Context
 {
     /// <summary>The state of one connection of this client: its servers, the database and the logged-in user.</summary>
-    public class ClientRuntimeContext
+    public class ClientRuntimeContext : IPRMServerPairContext
     {
         public ClientRuntimeContext(PRMServerContext server, bool isCached)
         {

@@ -3,13 +3,17 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading.Tasks;
 using ApplicationServerStandIn;
 using cyviRix.Framework.Context;
 using cyviRix.Framework.Data;
 using Neo.Core;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace cyviRix.Framework.Service
 {
@@ -17,7 +21,9 @@ namespace cyviRix.Framework.Service
     /// Runs tasks on an application server and waits for the answer. A task is a task type, an
     /// optional method or action, and its arguments; the server is the one a
     /// <see cref="PRMServerContext"/> names, reached over TCP remoting at
-    /// tcp://server:port/TaskServer.
+    /// tcp://server:port/TaskServer. Values of the client's own types, and generic collections,
+    /// cross as JSON text (enums by name), so the server needs none of the client's types; an
+    /// answer given as JSON text is read back as the type the caller expects.
     /// </summary>
     public static class SyncTaskManagerClient
     {
@@ -40,7 +46,20 @@ namespace cyviRix.Framework.Service
         /// <summary>Runs one named method of the task type.</summary>
         public static T StartSyncTaskWithMethod<T>(PRMServerContext server, Type taskType, string method, params object[] args)
         {
-            return (T)Run(server, taskType, method, args);
+            return (T)FromWire(Run(server, taskType, method, args), typeof(T));
+        }
+
+        /// <summary>Runs one method of an endpoint interface; the answer has the type that method returns.</summary>
+        public static object StartSync(PRMServerContext server, Type taskType, string method, params object[] args)
+        {
+            MethodInfo member = new[] { taskType }.Concat(taskType.GetInterfaces()).SelectMany(t => t.GetMethods()).FirstOrDefault(m => m.Name == method);
+            return FromWire(Run(server, taskType, method, args), member?.ReturnType);
+        }
+
+        /// <summary>Runs <see cref="StartSync"/> in the background.</summary>
+        public static Task<object> StartAsync(PRMServerContext server, Type taskType, string method, params object[] args)
+        {
+            return Task.Run(() => StartSync(server, taskType, method, args));
         }
 
         /// <summary>The database of the server, published beside its tasks at tcp://server:port/DataStore.</summary>
@@ -61,8 +80,33 @@ namespace cyviRix.Framework.Service
         private static object Run(PRMServerContext server, Type taskType, string method, object[] args)
         {
             // Enum actions travel by name, so the server needs none of the client's types.
-            object[] wireArgs = (args ?? new object[0]).Select(a => a is Enum ? a.ToString() : a).ToArray();
+            object[] wireArgs = (args ?? new object[0]).Select(a => a is Enum ? a.ToString() : IsOwnOrCollection(a) ? JsonConvert.SerializeObject(a, new StringEnumConverter()) : a).ToArray();
             return Connect(server).Execute(server.SessionToken, taskType.FullName, method, wireArgs);
+        }
+
+        private static bool IsOwnOrCollection(object value)
+        {
+            Type type = value?.GetType();
+            return type != null && (type.Assembly == typeof(SyncTaskManagerClient).Assembly || type.IsGenericType || !type.IsSerializable);
+        }
+
+        /// <summary>The answer as <paramref name="wanted"/>: read from JSON text or an enum name, and a Task of it made here.</summary>
+        private static object FromWire(object answer, Type wanted)
+        {
+            if (wanted == null || wanted == typeof(void))
+            {
+                return answer;
+            }
+            if (wanted.IsGenericType && wanted.GetGenericTypeDefinition() == typeof(Task<>))
+            {
+                Type result = wanted.GetGenericArguments()[0];
+                return typeof(Task).GetMethod("FromResult").MakeGenericMethod(result).Invoke(null, new[] { FromWire(answer, result) });
+            }
+            if (answer is string text && !wanted.IsAssignableFrom(typeof(string)))
+            {
+                return wanted.IsEnum ? Enum.Parse(wanted, text) : JsonConvert.DeserializeObject(text, wanted);
+            }
+            return answer;
         }
 
         private static TaskServer Connect(PRMServerContext server)

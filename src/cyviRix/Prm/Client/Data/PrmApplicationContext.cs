@@ -20,11 +20,13 @@ namespace cyviRix.Prm.Client.Data
     /// The state of the running client: its main window, its services, the connection to the
     /// application server and what the server told it at login.
     /// </summary>
-    public class PrmApplicationContext
+    public class PrmApplicationContext : IClientRuntimeContextProvider
     {
         private Dictionary<string, string> systemSettings = new Dictionary<string, string>();
 
         public ClientRuntimeContext RuntimeContext { get; private set; }
+
+        ClientRuntimeContext IClientRuntimeContextProvider.ClientRuntimeContext => RuntimeContext;
 
         public IMainForm IMainForm { get; private set; }
 

@@ -70,7 +70,7 @@ namespace cyviRix.Prm.Client.UI.ClientEndpoints
 
         public async Task<RequestDirectoryListResponse> RequestDirectoryListAsync(EmedixTransactionPortalConnectionMode connectionMode, RequestDirectoryListRequest request)
         {
-            return await (Task<RequestDirectoryListResponse>)_prmSyncTaskManagerClient.StartSync(nameof(RequestDirectoryList), connectionMode, request);
+            return await (Task<RequestDirectoryListResponse>)_prmSyncTaskManagerClient.StartSync(nameof(RequestDirectoryListAsync), connectionMode, request);
         }
 
         public RequestResponseResponse RequestResponses(EmedixTransactionPortalConnectionMode connectionMode, RequestResponseRequest request)
@@ -80,7 +80,7 @@ namespace cyviRix.Prm.Client.UI.ClientEndpoints
 
         public async Task<RequestResponseResponse> RequestResponsesAsync(EmedixTransactionPortalConnectionMode connectionMode, RequestResponseRequest request)
         {
-            return await (Task<RequestResponseResponse>)_prmSyncTaskManagerClient.StartSync(nameof(RequestResponses), connectionMode, request);
+            return await (Task<RequestResponseResponse>)_prmSyncTaskManagerClient.StartSync(nameof(RequestResponsesAsync), connectionMode, request);
         }
 
         public IsConnectedResponse IsConnected(EmedixTransactionPortalConnectionMode connectionMode)

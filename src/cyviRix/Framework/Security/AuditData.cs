@@ -1,0 +1,11 @@
+using System;
+
+namespace cyviRix.Framework.Security
+{
+    /// <summary>Where an audited action was done: the workstation.</summary>
+    [Serializable]
+    public class AuditData
+    {
+        public string Workstation { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace cyviRix.FrameworkBO.Util.Surescripts.Epa
+{
+    /// <summary>What the client's electronic prior authorization (ePA) requests share; nothing in this fragment calls it.</summary>
+    public class PrmEpaCommonService : IPrmEpaCommonService
+    {
+    }
+}
