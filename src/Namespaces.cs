@@ -14,6 +14,7 @@ namespace cyviRix.Framework.Context { }
 namespace cyviRix.Framework.Data { }
 namespace cyviRix.Framework.Exceptions { }
 namespace cyviRix.Framework.FindPatient { }
+namespace cyviRix.Framework.Imaging { }
 namespace cyviRix.Framework.Interface { }
 namespace cyviRix.Framework.Interfaces { }
 namespace cyviRix.Framework.NeoWrapper { }
@@ -27,6 +28,7 @@ namespace cyviRix.Framework.Util.Environment { }
 namespace cyviRix.Framework.WebLogin.Validation.Formats.XML { }
 namespace cyviRix.Framework.WindowEF { }
 namespace cyviRix.Framework.Xml { }
+namespace cyviRix.FrameworkBO.AppService { }
 namespace cyviRix.FrameworkBO.Util { }
 namespace cyviRix.Prm.BusinessObject { }
 namespace cyviRix.Prm.Client { }
@@ -51,6 +53,7 @@ namespace cyviRix.Prm.Client.UI.Billing { }
 namespace cyviRix.Prm.Client.UI.BirthAnnouncementRoomControls { }
 namespace cyviRix.Prm.Client.UI.Desktop { }
 namespace cyviRix.Prm.Client.UI.Desktop.Help { }
+namespace cyviRix.Prm.Client.UI.Dispatcher { }
 namespace cyviRix.Prm.Client.UI.FormsManager { }
 namespace cyviRix.Prm.Client.UI.FrameworkControls { }
 namespace cyviRix.Prm.Client.UI.HTML { }
@@ -98,6 +101,8 @@ namespace cyviRix.Prm.Client.UI.Toolbox { }
 namespace cyviRix.Prm.Client.UI.Unlogon { }
 namespace cyviRix.Prm.Client.UI.VitalSignControls { }
 namespace cyviRix.Prm.Client.UI.VitalSignControls.VitalSignPortable { }
+namespace cyviRix.Prm.Client.UI.WebControls { }
+namespace cyviRix.Prm.Client.UI.WebForms { }
 namespace cyviRix.Prm.Client.UI.WorkFlow { }
 namespace cyviRix.Prm.Client.UI.eRxControls { }
 namespace cyviRix.Prm.Client.Utility { }

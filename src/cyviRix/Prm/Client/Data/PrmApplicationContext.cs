@@ -28,6 +28,12 @@ namespace cyviRix.Prm.Client.Data
 
         public IMainForm IMainForm { get; private set; }
 
+        /// <summary>The menu and toolbar images of the main window.</summary>
+        public ImageList MenuToolbarImageList
+        {
+            get { return IMainForm.MenuToolbarImageList; }
+        }
+
         /// <summary>The main window as a form, for marshalling calls to its thread.</summary>
         public Form MainForm
         {

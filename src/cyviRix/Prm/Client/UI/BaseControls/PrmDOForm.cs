@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using cyviRix.Framework.Util;
@@ -21,6 +22,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         protected ToolStripStatusLabel statusLabelText;
         protected IReadXmlFindAttributesService _readXmlFindAttributesService;
         private ObjectContext objectContext;
+        private readonly List<IDisposable> disposableHandlers = new List<IDisposable>();
 
         public PrmDOForm()
         {
@@ -39,10 +41,27 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             get { return objectContext ?? (objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext()); }
         }
 
+        /// <summary>Registers a handler (e.g. a script handler) to be disposed together with the form.</summary>
+        public IDisposable DisposableHandler
+        {
+            set { disposableHandlers.Add(value); }
+        }
+
+        /// <summary>Takes back a registration of <see cref="DisposableHandler"/>; an unregistered handler is ignored.</summary>
+        public IDisposable RemoveDisposableHandler
+        {
+            set { disposableHandlers.Remove(value); }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                // A copy, because each handler takes back its own registration while it is disposed.
+                foreach (IDisposable handler in disposableHandlers.ToArray())
+                {
+                    handler.Dispose();
+                }
                 objectContext?.Dispose();
                 objectContext = null;
             }

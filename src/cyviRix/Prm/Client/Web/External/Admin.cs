@@ -49,7 +49,7 @@ namespace cyviRix.Prm.Client.Web.External
                 // The key column is assumed to be the type name plus "Uid", e.g. "Diagnosis" gives
                 // "DiagnosisUid". A null result makes the next line throw, which also ends as
                 // "#ERR#".
-                entityObject = factory.FindFirst(CodeType + "Uid = {0}", new Guid(CodeValue));
+                entityObject = factory.FindFirst(type.Name + "Uid = {0}", new Guid(CodeValue));
                 return entityObject.Row[CodeName].ToString();
             }
             catch (Exception)

@@ -62,7 +62,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                 if (resource.CanWrite)
                 {
                     byte[] buffer = new byte[resource.Length];
-                    resource.Write(buffer, 0, buffer.Length);
+                    resource.Read(buffer, 0, buffer.Length);
 
                     Response.ContentType = "image/bmp";
                     Response.BinaryWrite(buffer);

@@ -57,9 +57,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
             return new Rectangle(pts[0].X, pts[0].Y, pts[1].X, pts[1].Y);
         }
 
-        public static Image DrawInkOntoImage(Image image, Microsoft.Ink.Strokes strokes, float zoomFactor)
+        public static Bitmap DrawInkOntoImage(Image image, Microsoft.Ink.Strokes strokes, float zoomFactor)
         {
-            Image img = new Bitmap(image);
+            Bitmap img = new Bitmap(image);
             Graphics grph = Graphics.FromImage(img);
             Microsoft.Ink.Renderer ink = new Microsoft.Ink.Renderer();
             ink.Scale(zoomFactor, zoomFactor);
