@@ -28,6 +28,7 @@ namespace ApplicationServerStandIn
         {
             Database = database;
             LoginTasks.Register(this);
+            AboutTasks.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -23,12 +23,18 @@ namespace Framework.Activation
 
         public static object CreateInstance(string typeName)
         {
+            return CreateInstance(typeName, new object[0]);
+        }
+
+        /// <summary>Creates the type with the constructor that takes <paramref name="args"/>.</summary>
+        public static object CreateInstance(string typeName, object[] args)
+        {
             Type type = GetTypeWithPartialName(typeName, false);
             if (type == null)
             {
                 throw new TypeLoadException("The type '" + typeName + "' could not be found.");
             }
-            return Activator.CreateInstance(type);
+            return Activator.CreateInstance(type, args);
         }
     }
 }

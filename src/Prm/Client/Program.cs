@@ -17,6 +17,11 @@ namespace Prm.Client
         [STAThread]
         public static void Main(string[] args)
         {
+#if DEBUG
+            // A Debug build starts the debug main window, which opens the classic desktop.
+            Application.Run(new FormMainDebug());
+            return;
+#endif
             string root = "http://127.0.0.1:" + ConfigurationManager.AppSettings["LoginHostPort"];
             using (WebApp.Start<Startup>(root + "/"))
             {

@@ -35,6 +35,18 @@ namespace cyviRix.Framework.Context
 
         public string MobileUrl { get; set; }
 
+        /// <summary>The port of the mobile service, 0 when the session has none.</summary>
+        public int MobilePort
+        {
+            get { return string.IsNullOrEmpty(MobileUrl) ? 0 : new Uri(MobileUrl).Port; }
+        }
+
+        /// <summary>The logged-in user: the context carries the user's <see cref="Login"/>.</summary>
+        public ClientRuntimeContext User
+        {
+            get { return this; }
+        }
+
         public Guid CurrentUserGuid { get; private set; }
 
         public bool IsProvider { get; private set; }

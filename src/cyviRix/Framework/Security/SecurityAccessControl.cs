@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Xml;
 
 namespace cyviRix.Framework.Security
 {
@@ -12,6 +13,26 @@ namespace cyviRix.Framework.Security
         public SecurityAccessControl(DataTable permissions)
         {
             this.permissions = permissions;
+        }
+
+        /// <summary>The permissions as XML: a SecurityAccessControl root with a Permission element (name, allow, mask) each.</summary>
+        public XmlDocument Xml
+        {
+            get
+            {
+                var document = new XmlDocument();
+                XmlElement root = document.CreateElement("SecurityAccessControl");
+                document.AppendChild(root);
+                foreach (DataRow row in permissions.Rows)
+                {
+                    XmlElement permission = document.CreateElement("Permission");
+                    permission.SetAttribute("name", (string)row["Permission"]);
+                    permission.SetAttribute("allow", row["Allow"].ToString());
+                    permission.SetAttribute("mask", row["Mask"].ToString());
+                    root.AppendChild(permission);
+                }
+                return document;
+            }
         }
 
         /// <summary>The named permission; one that was never granted is denied with an empty mask.</summary>

@@ -24,23 +24,65 @@ namespace cyviRix.Framework.Service
         private static readonly object connectionLock = new object();
         private static readonly Dictionary<string, TaskServer> connections = new Dictionary<string, TaskServer>();
         private static bool channelRegistered;
+        private static readonly List<RunningCall> runningCalls = new List<RunningCall>();
+
+        /// <summary>Raised on the calling thread before each call to a server.</summary>
+        public static event EventHandler BeginningCallToServer;
+
+        /// <summary>Raised on the calling thread after each call to a server, whether it succeeded or not.</summary>
+        public static event EventHandler CompletedCallToServer;
 
         /// <summary>Runs the task's default action.</summary>
         public static object StartSyncTask(PRMServerContext server, Type taskType, params object[] args)
         {
-            return Run(server, taskType, null, args);
+            return Run(server, taskType.FullName, null, args);
+        }
+
+        /// <summary>Runs the default action of the task type named <paramref name="taskTypeName"/>.</summary>
+        public static object StartSyncTask(PRMServerContext server, string taskTypeName, params object[] args)
+        {
+            return Run(server, taskTypeName, null, args);
         }
 
         /// <summary>Runs the task (an action enum value may be the first argument) and returns its DataSet.</summary>
         public static PrmDataSetSerializer StartSyncTaskPDSS(PRMServerContext server, Type taskType, params object[] args)
         {
-            return new PrmDataSetSerializer((DataSet)Run(server, taskType, null, args));
+            return new PrmDataSetSerializer((DataSet)Run(server, taskType.FullName, null, args));
         }
 
         /// <summary>Runs one named method of the task type.</summary>
         public static T StartSyncTaskWithMethod<T>(PRMServerContext server, Type taskType, string method, params object[] args)
         {
-            return (T)Run(server, taskType, method, args);
+            return (T)Run(server, taskType.FullName, method, args);
+        }
+
+        /// <summary>Runs one named method of the task type named <paramref name="taskTypeName"/>.</summary>
+        public static T StartSyncTaskWithMethod<T>(PRMServerContext server, string taskTypeName, string method, params object[] args)
+        {
+            return (T)Run(server, taskTypeName, method, args);
+        }
+
+        /// <summary>
+        /// The calls this client has under way, a row each: Server, Task, Method, Start Time,
+        /// Duration (seconds) and Thread.
+        /// </summary>
+        public static DataTable GetRunningCalls()
+        {
+            var table = new DataTable("RunningCalls");
+            table.Columns.Add("Server", typeof(string));
+            table.Columns.Add("Task", typeof(string));
+            table.Columns.Add("Method", typeof(string));
+            table.Columns.Add("Start Time", typeof(DateTime));
+            table.Columns.Add("Duration", typeof(double));
+            table.Columns.Add("Thread", typeof(int));
+            lock (runningCalls)
+            {
+                foreach (RunningCall call in runningCalls)
+                {
+                    table.Rows.Add(call.Server, call.Task, call.Method, call.Start, Math.Round((DateTime.Now - call.Start).TotalSeconds, 1), call.Thread);
+                }
+            }
+            return table;
         }
 
         /// <summary>The database of the server, published beside its tasks at tcp://server:port/DataStore.</summary>
@@ -58,11 +100,50 @@ namespace cyviRix.Framework.Service
             }
         }
 
-        private static object Run(PRMServerContext server, Type taskType, string method, object[] args)
+        private static object Run(PRMServerContext server, string taskType, string method, object[] args)
         {
             // Enum actions travel by name, so the server needs none of the client's types.
             object[] wireArgs = (args ?? new object[0]).Select(a => a is Enum ? a.ToString() : a).ToArray();
-            return Connect(server).Execute(server.SessionToken, taskType.FullName, method, wireArgs);
+            var call = new RunningCall(server.Server + ":" + server.Port, taskType, method);
+            lock (runningCalls)
+            {
+                runningCalls.Add(call);
+            }
+            BeginningCallToServer?.Invoke(null, EventArgs.Empty);
+            try
+            {
+                return Connect(server).Execute(server.SessionToken, taskType, method, wireArgs);
+            }
+            finally
+            {
+                lock (runningCalls)
+                {
+                    runningCalls.Remove(call);
+                }
+                CompletedCallToServer?.Invoke(null, EventArgs.Empty);
+            }
+        }
+
+        private class RunningCall
+        {
+            public RunningCall(string server, string task, string method)
+            {
+                Server = server;
+                Task = task;
+                Method = method;
+                Start = DateTime.Now;
+                Thread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+            }
+
+            public string Server { get; private set; }
+
+            public string Task { get; private set; }
+
+            public string Method { get; private set; }
+
+            public DateTime Start { get; private set; }
+
+            public int Thread { get; private set; }
         }
 
         private static TaskServer Connect(PRMServerContext server)

@@ -1849,7 +1849,7 @@ namespace cyviRix.Prm.Client
         {
             // Holding Ctrl with a mobile port set opens the Activity Monitor page instead of the
             // folder. This is only allowed for members of the Administrators group.
-            if (Utility.IsKeyPressed(Keys.ControlKey) && PrmApplication.RuntimeContext.MobilePort != 0)
+            if (UtilityLibrary.Utility.IsKeyPressed(Keys.ControlKey) && PrmApplication.RuntimeContext.MobilePort != 0)
             {
                 if (!PrmApplication.ApplicationContext.CurrentUser.IsMemberOfGroup(SystemGuid.USERGROUP_ADMINISTRATORS))
                 {

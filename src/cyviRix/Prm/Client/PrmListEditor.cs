@@ -161,13 +161,13 @@ namespace cyviRix.Prm.Client
                 if (!excludeFindFromEditor(this.ObjectContext, record.Id))
                 {
                     // Records that share a folder are placed under the same group node.
-                    TreeNode folderNode = this.treeList.GetGroupNode(record.Folder);
-                    folderNode.Name = record.Folder;
+                    TreeNode folderNode1 = this.treeList.GetGroupNode(record.Folder);
+                    folderNode1.Name = record.Folder;
                     ListEditorTreeNode node = new ListEditorTreeNode(record.Name, record.Name, record.Id, null);
                     // The Tag holds the table id as well, while the id also goes in as the table
                     // name that opens a ControlFind.
                     node.Tag = record.Id;
-                    folderNode.Nodes.Add(node);
+                    folderNode1.Nodes.Add(node);
                 }
             }
 

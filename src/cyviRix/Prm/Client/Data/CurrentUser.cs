@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Xml;
+using cyviRix.Framework.Util;
+using cyviRix.Framework.Xml;
 using cyviRix.Prm.BusinessObject;
 using Neo.Core;
 
@@ -30,6 +32,47 @@ namespace cyviRix.Prm.Client.Data
         public bool VoiceRecordingEnabled
         {
             get { return GetProperty<bool>("Voice recording enabled"); }
+        }
+
+        /// <summary>The user's settings XML (root element Settings).</summary>
+        public XmlDocument Xml
+        {
+            get { return settings; }
+        }
+
+        /// <summary>A setting the user keeps on this machine (a form's layout, say); null when it was never set.</summary>
+        public string GetSetting(string section, string name)
+        {
+            return PersonalStorageLib.OpenXml(SettingsFile).GetSetting(section, name);
+        }
+
+        /// <summary>Keeps a setting for the user on this machine (in the user's storage).</summary>
+        public void SetSetting(string section, string name, string value)
+        {
+            XmlDoc doc = PersonalStorageLib.OpenXml(SettingsFile);
+            if (doc.GetRootNode() == null)
+            {
+                doc.Create("root");
+            }
+            doc.SetSetting(section, name, value);
+            PersonalStorageLib.SaveXml(SettingsFile, doc);
+        }
+
+        /// <summary>True when the user belongs to the user group.</summary>
+        public bool IsMemberOfGroup(Guid userGroupUid)
+        {
+            using (ObjectContext objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+                var fetchSpecification = new FetchSpecification<UserGroupMember>();
+                fetchSpecification.Qualifier = Qualifier.Format("UserGroupUid = {0} AND PersonUid = {1}", userGroupUid, personUid);
+                return objectContext.GetObject<UserGroupMember>(fetchSpecification) != null;
+            }
+        }
+
+        /// <summary>The user's settings file in the user's storage.</summary>
+        private string SettingsFile
+        {
+            get { return "UserSettings." + Login + ".xml"; }
         }
 
         /// <summary>Loads the person's user row from the database.</summary>

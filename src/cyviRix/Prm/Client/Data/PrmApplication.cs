@@ -1,5 +1,8 @@
+using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
+using System.Text;
 using cyviRix.Framework.Context;
 
 namespace cyviRix.Prm.Client.Data
@@ -17,6 +20,36 @@ namespace cyviRix.Prm.Client.Data
         public static Icon _ProductIcon
         {
             get { return SystemIcons.Application; }
+        }
+
+        /// <summary>The small product logo of the About box; the art is not part of this client, so it is a blank image.</summary>
+        public static Image _ProductLogoSmall
+        {
+            get { return new Bitmap(444, 74); }
+        }
+
+        /// <summary>The main product logo of the About box; a blank image, as the art is not part of this client.</summary>
+        public static Image _ProductMainLogo
+        {
+            get { return new Bitmap(726, 202); }
+        }
+
+        /// <summary>The third-party libraries loaded in the client, a line each with their copyright.</summary>
+        public static string _ThirdPartyCopyrights
+        {
+            get
+            {
+                var text = new StringBuilder();
+                foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && !a.GlobalAssemblyCache).OrderBy(a => a.GetName().Name))
+                {
+                    var copyright = (AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyCopyrightAttribute));
+                    if (copyright != null && !string.IsNullOrEmpty(copyright.Copyright) && assembly != typeof(PrmApplication).Assembly)
+                    {
+                        text.AppendLine(assembly.GetName().Name + ": " + copyright.Copyright);
+                    }
+                }
+                return text.ToString();
+            }
         }
 
         /// <summary>The version of this client program.</summary>

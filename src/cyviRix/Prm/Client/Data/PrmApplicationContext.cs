@@ -61,6 +61,76 @@ namespace cyviRix.Prm.Client.Data
 
         public string AppserverVersions { get; set; }
 
+        /// <summary>True when the "LimitFileAccess" system setting is "true": the user may not open the program's folders.</summary>
+        public bool LimitFileAccess
+        {
+            get { return systemSettings.TryGetValue("LimitFileAccess", out string value) && string.Equals(value, "true", StringComparison.OrdinalIgnoreCase); }
+        }
+
+        /// <summary>Whether the program was installed by ClickOnce.</summary>
+        public bool IsClickOnce
+        {
+            get { return System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed; }
+        }
+
+        public bool IsNetworkDeployed
+        {
+            get { return System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed; }
+        }
+
+        /// <summary>The application server and database of the session, as a sentence.</summary>
+        public string GetConnectedAppserver()
+        {
+            if (RuntimeContext == null)
+            {
+                return "Not connected to an application server.";
+            }
+            PRMServerContext server = RuntimeContext.Server;
+            return string.Format("Connected to application server {0}:{1}, database {2} on {3}{4}", server.Server, server.Port, server.DatabaseName, server.DatabaseServer, server.IsCached ? " (cached)" : "");
+        }
+
+        /// <summary>How long the client has been running.</summary>
+        public string GetUptime()
+        {
+            TimeSpan uptime = DateTime.Now - Process.GetCurrentProcess().StartTime;
+            return string.Format("Client uptime: {0}d {1:hh\\:mm\\:ss}", uptime.Days, uptime);
+        }
+
+        /// <summary>The machine, operating system and runtime; with <paramref name="detailed"/> also the processors and user.</summary>
+        public string GetSystemInformation(bool detailed)
+        {
+            string text = string.Format("Machine {0}, {1}, {2}-bit, CLR {3}", Environment.MachineName, Environment.OSVersion, IntPtr.Size * 8, Environment.Version);
+            if (detailed)
+            {
+                text += string.Format(", {0} processors, user {1}", Environment.ProcessorCount, Environment.UserName);
+            }
+            return text;
+        }
+
+        /// <summary>The versions of the client's own programs, a line each.</summary>
+        public string GetMainVersions()
+        {
+            return string.Join(Environment.NewLine, new[] { typeof(PrmApplicationContext).Assembly, typeof(ObjectContext).Assembly }
+                .Select(a => a.GetName().Name + " " + a.GetName().Version));
+        }
+
+        /// <summary>Loads the logged-in user again from the database; false with a message when that fails.</summary>
+        public bool LoadCurrentUser(out string message, bool silent)
+        {
+            try
+            {
+                CurrentUser = CurrentUser.Load(RuntimeContext.CurrentUserGuid);
+                message = null;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                message = "The user could not be loaded: " + ex.Message;
+                Logging.LogException(message, ex);
+                return false;
+            }
+        }
+
         public void SetMainForm(IMainForm mainForm)
         {
             IMainForm = mainForm;

@@ -17,19 +17,13 @@ namespace cyviRix.Prm.Client.UI.BaseControls
     {
         protected static readonly ILog log = Logging.MyLogger;
 
-        protected StatusStrip statusStrip;
-        protected ToolStripStatusLabel statusLabelText;
         protected IReadXmlFindAttributesService _readXmlFindAttributesService;
         private ObjectContext objectContext;
 
         public PrmDOForm()
         {
-            statusLabelText = new ToolStripStatusLabel { Name = "statusLabelText", Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
-            statusStrip = new StatusStrip { Name = "statusStrip" };
-            statusStrip.Items.Add(statusLabelText);
             statusStrip.Items.Add(new ToolStripStatusLabel { Name = "statusLabelUser" });
             statusStrip.Items.Add(new ToolStripStatusLabel { Name = "statusLabelDatabase" });
-            Controls.Add(statusStrip);
             _readXmlFindAttributesService = PrmApplication.ApplicationContext.DependencyService?.GetInstance<IReadXmlFindAttributesService>();
         }
 

@@ -1,19 +1,184 @@
+using System;
 using System.Threading;
 using System.Windows.Forms;
+using cyviRix.Framework.Util;
+using cyviRix.Framework.Xml;
+using cyviRix.Prm.Client.Data;
+using Framework.Activation;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
-    /// <summary>The base of the client's forms. It counts the forms alive, for the resource statistics.</summary>
+    /// <summary>
+    /// The base of the client's forms: a tool strip container (with the status strip in its
+    /// bottom panel) and the layout each form saves for the user. It counts the forms alive, for
+    /// the resource statistics.
+    /// </summary>
     public class PrmForm : Form
     {
+        private const string ConfigurationFile = "FormConfiguration.xml";
+
+        protected PrmToolStripContainer toolStripContainer;
+        protected StatusStrip statusStrip;
+        protected ToolStripStatusLabel statusLabelText;
+        private string formSwitchName;
+
         public PrmForm()
         {
             ResourceTracker.Add();
+            statusLabelText = new ToolStripStatusLabel { Name = "statusLabelText", Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            statusStrip = new StatusStrip { Name = "statusStrip", Dock = DockStyle.None };
+            statusStrip.Items.Add(statusLabelText);
+            toolStripContainer = new PrmToolStripContainer { Name = "toolStripContainer", Dock = DockStyle.Fill };
+            toolStripContainer.BottomToolStripPanel.Controls.Add(statusStrip);
+            Controls.Add(toolStripContainer);
+        }
+
+        /// <summary>The form's tool strip container; its content panel holds the form's controls.</summary>
+        public PrmToolStripContainer ToolStripContainer
+        {
+            get { return toolStripContainer; }
+        }
+
+        /// <summary>The name the form goes by among the open windows; setting it also sets the title.</summary>
+        public string FormSwitchName
+        {
+            get { return formSwitchName; }
+            set
+            {
+                formSwitchName = value;
+                // Set from another form's thread, the title is changed on this form's own thread.
+                if (InvokeRequired)
+                {
+                    BeginInvoke(new MethodInvoker(() => Text = value));
+                }
+                else
+                {
+                    Text = value;
+                }
+            }
         }
 
         /// <summary>Loads the help engine; this fragment holds no help, so there is nothing to load.</summary>
         public static void LoadHelp()
         {
+        }
+
+        /// <summary>
+        /// Creates the form named <paramref name="typeName"/> (constructor arguments: none for
+        /// null, the array's items, or the one object) on a thread of its own, runs its message
+        /// loop there, and returns it once it has loaded.
+        /// </summary>
+        public static Form ReturnStartThreadedForm(string typeName, object args)
+        {
+            Type formType = TypeResolver.GetTypeWithPartialName(typeName, false);
+            if (formType == null)
+            {
+                throw new TypeLoadException("The form type '" + typeName + "' could not be found.");
+            }
+            return ReturnStartThreadedForm(formType, args);
+        }
+
+        public static Form ReturnStartThreadedForm(Type formType, object args)
+        {
+            object[] arguments = args == null ? new object[0] : args as object[] ?? new[] { args };
+            Form form = null;
+            Exception error = null;
+            var loaded = new ManualResetEvent(false);
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    form = (Form)Activator.CreateInstance(formType, arguments);
+                }
+                catch (System.Reflection.TargetInvocationException ex)
+                {
+                    error = ex.InnerException;
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                if (error != null)
+                {
+                    loaded.Set();
+                    return;
+                }
+                form.Load += (sender, e) => loaded.Set();
+                Application.Run(form);
+            });
+            // The threads end with the program: closing the main window ends them all.
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            loaded.WaitOne();
+            if (error != null)
+            {
+                throw error;
+            }
+            return form;
+        }
+
+        /// <summary>Starts the form named <paramref name="typeName"/> with these constructor arguments on a thread of its own.</summary>
+        public static void StartThreadedForm(string typeName, params object[] args)
+        {
+            ReturnStartThreadedForm(typeName, args);
+        }
+
+        /// <summary>Restores the form's position and size saved under <paramref name="name"/>.</summary>
+        public virtual void LoadConfiguration(string name)
+        {
+            string bounds = PersonalStorageLib.OpenXml(ConfigurationFile).GetSetting(name, "bounds");
+            if (!string.IsNullOrEmpty(bounds))
+            {
+                Bounds = (System.Drawing.Rectangle)new System.Drawing.RectangleConverter().ConvertFromInvariantString(bounds);
+            }
+        }
+
+        /// <summary>Saves the form's position and size under <paramref name="name"/> in the user's storage.</summary>
+        public virtual void SaveConfiguration(string name)
+        {
+            XmlDoc doc = PersonalStorageLib.OpenXml(ConfigurationFile);
+            if (doc.GetRootNode() == null)
+            {
+                doc.Create("root");
+            }
+            doc.SetSetting(name, "bounds", new System.Drawing.RectangleConverter().ConvertToInvariantString(WindowState == FormWindowState.Normal ? Bounds : RestoreBounds));
+            PersonalStorageLib.SaveXml(ConfigurationFile, doc);
+        }
+
+        /// <summary>The topic the help opens on for this form.</summary>
+        protected virtual string GetHelpTopic()
+        {
+            return Text;
+        }
+
+        /// <summary>Layouts are kept per user, so they are restored and saved while a user is logged in.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (!DesignMode && PrmApplication.ApplicationContext.CurrentUser != null)
+            {
+                LoadConfiguration(Name);
+            }
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel && PrmApplication.ApplicationContext.CurrentUser != null)
+            {
+                SaveConfiguration(Name);
+            }
+        }
+
+        /// <summary>A control put on the form itself, not in the container, is shown above the container.</summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control != toolStripContainer && toolStripContainer != null)
+            {
+                toolStripContainer.SendToBack();
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace cyviRix.Prm.Client.UI.BaseControls
+{
+    /// <summary>The client's context menu.</summary>
+    public class PrmContextMenu : ContextMenuStrip
+    {
+        public PrmContextMenu(IContainer container)
+            : base(container)
+        {
+        }
+
+        public void Add(ToolStripItem item)
+        {
+            Items.Add(item);
+        }
+
+        public void AddRange(ToolStripItem[] items)
+        {
+            Items.AddRange(items);
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using cyviRix.Framework.Util;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.Interfaces;
+using Neo.Core;
+
+namespace cyviRix.Prm.Client.UI.BaseControls
+{
+    /// <summary>
+    /// A user control that edits data in an object context of its own, knows whether it holds
+    /// unsaved changes, and saves them.
+    /// </summary>
+    public class PrmDOUserControl : PrmUserControl, IPrmControl
+    {
+        private bool modified;
+        private ObjectContext objectContext;
+
+        public event EventHandler ModifiedChanged;
+
+        /// <summary>The context the control edits in; created on first use, disposed with the control.</summary>
+        public ObjectContext ObjectContext
+        {
+            get { return objectContext ?? (objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext()); }
+            set { objectContext = value; }
+        }
+
+        /// <summary>True while the control holds changes not yet saved; a change raises ModifiedChanged.</summary>
+        public bool Modified
+        {
+            get { return modified; }
+            set
+            {
+                if (modified != value)
+                {
+                    modified = value;
+                    ModifiedChanged?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the changes; with <paramref name="refresh"/> the control shows the saved data
+        /// again. A failed save is shown to the user and returns false, the changes kept.
+        /// </summary>
+        public virtual bool SaveData(bool refresh)
+        {
+            try
+            {
+                ObjectContext.SaveChanges();
+            }
+            catch (Exception ex)
+            {
+                Logging.LogException("Saving " + Name + " failed: ", ex);
+                ExceptionUI.DisplayException(ex);
+                return false;
+            }
+            Modified = false;
+            if (refresh)
+            {
+                RefreshData();
+            }
+            return true;
+        }
+
+        /// <summary>Shows the data again after a save; the base control shows nothing.</summary>
+        protected virtual void RefreshData()
+        {
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && objectContext != null)
+            {
+                objectContext.Dispose();
+                objectContext = null;
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace cyviRix.Prm.Client.UI
+{
+    /// <summary>
+    /// The main menu of a desktop window, and the screens the menu opens. The patient screens are
+    /// not part of this build yet: their entries say so.
+    /// </summary>
+    public class MainMenu
+    {
+        /// <summary>The menu strip the window shows.</summary>
+        public MenuStrip mainMenu = new MenuStrip { Name = "mainMenu" };
+
+        /// <summary>Clicks the menu item of that name, wherever it is in the menu; an unknown name does nothing.</summary>
+        public void ClickMenu(string name)
+        {
+            ToolStripItem item = mainMenu.Items.Find(name, true).FirstOrDefault();
+            if (item != null)
+            {
+                item.PerformClick();
+            }
+        }
+
+        /// <summary>Lets the user find a patient and returns the patient's uid (Guid.Empty: none chosen).</summary>
+        public static Guid OpenFindPatient(IWin32Window owner, bool showNew, bool multiSelect)
+        {
+            throw new NotSupportedException("Finding a patient is not part of this build yet.");
+        }
+
+        /// <summary>Opens the demographics of the patient.</summary>
+        public static void OpenPatientDemographics(IWin32Window owner, Guid patientUid)
+        {
+            throw new NotSupportedException("The patient demographics are not part of this build yet.");
+        }
+    }
+}
