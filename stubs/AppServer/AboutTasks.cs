@@ -126,25 +126,19 @@ namespace ApplicationServerStandIn
             return table;
         }
 
+        /// <summary>The server threads that are running tasks now, a row each.</summary>
         private static DataTable Threads()
         {
             var table = new DataTable("Threads");
-            table.Columns.Add("Id", typeof(int));
-            table.Columns.Add("State", typeof(string));
-            table.Columns.Add("Priority", typeof(int));
-            table.Columns.Add("CPU Seconds", typeof(double));
-            foreach (ProcessThread thread in Process.GetCurrentProcess().Threads)
+            table.Columns.Add("Thread", typeof(int));
+            table.Columns.Add("Task", typeof(string));
+            table.Columns.Add("Start Time", typeof(DateTime));
+            lock (running)
             {
-                double cpu;
-                try
+                foreach (Running task in running)
                 {
-                    cpu = Math.Round(thread.TotalProcessorTime.TotalSeconds, 2);
+                    table.Rows.Add(task.Thread, task.TaskType + (task.Method == null ? "" : "." + task.Method), task.Start);
                 }
-                catch (Exception)
-                {
-                    cpu = 0;
-                }
-                table.Rows.Add(thread.Id, thread.ThreadState.ToString(), thread.BasePriority, cpu);
             }
             return table;
         }
@@ -160,6 +154,7 @@ namespace ApplicationServerStandIn
                 { "Version", LoginTasks.ServerVersion },
                 { "Working set (KB)", (process.WorkingSet64 / 1024).ToString("N0") },
                 { "Threads", process.Threads.Count.ToString() },
+                { "Thread pool workers busy", BusyWorkers() },
                 { "Mobile service", call.Server.Mobile == null ? "not started" : call.Server.Mobile.Url }
             };
             lock (call.Data)
@@ -168,6 +163,14 @@ namespace ApplicationServerStandIn
                 properties.Add("Database rows", call.Data.Tables.Cast<DataTable>().Sum(t => t.Rows.Count).ToString());
             }
             return properties;
+        }
+
+        private static string BusyWorkers()
+        {
+            int workers, ports, maxWorkers, maxPorts;
+            System.Threading.ThreadPool.GetAvailableThreads(out workers, out ports);
+            System.Threading.ThreadPool.GetMaxThreads(out maxWorkers, out maxPorts);
+            return (maxWorkers - workers) + " of " + maxWorkers;
         }
 
         private static object DatabaseUpdates(TaskCall call)

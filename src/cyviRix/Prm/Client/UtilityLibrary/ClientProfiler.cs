@@ -31,11 +31,12 @@ namespace cyviRix.Prm.Client.UtilityLibrary
             }
             Process process = Process.GetCurrentProcess();
             Add(tree.Nodes.Add("Handles"), "Open handles", process.HandleCount.ToString());
-            TreeNode threads = tree.Nodes.Add("Threads (" + process.Threads.Count + ")");
-            foreach (ProcessThread thread in process.Threads)
-            {
-                Add(threads, "Thread " + thread.Id, thread.ThreadState.ToString());
-            }
+            TreeNode threads = tree.Nodes.Add("Threads");
+            Add(threads, "Process threads", process.Threads.Count.ToString());
+            int workers, ports, maxWorkers, maxPorts;
+            System.Threading.ThreadPool.GetAvailableThreads(out workers, out ports);
+            System.Threading.ThreadPool.GetMaxThreads(out maxWorkers, out maxPorts);
+            Add(threads, "Thread pool workers busy", (maxWorkers - workers) + " of " + maxWorkers);
             TreeNode forms = tree.Nodes.Add("Forms (" + sample.Forms + " alive)");
             foreach (IGrouping<string, Form> group in Application.OpenForms.Cast<Form>().GroupBy(f => f.GetType().FullName))
             {

@@ -1,0 +1,85 @@
+using System.Linq;
+using System.Windows.Forms;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.UI.Desktop;
+using Xunit;
+
+namespace Prm.Client.Tests.UI
+{
+    /// <summary>The debug main window as a Debug build starts it, with the classic desktops it opens.</summary>
+    [Collection("WinForms")]
+    public class DebugWindowTests
+    {
+        private static Form StartDebugWindow()
+        {
+            PrmApplication.ApplicationContext.SetMainForm(null);
+            Form debug = PrmForm.ReturnStartThreadedForm("Prm.Client.FormMainDebug", null);
+            // The first desktop is opened in the window's OnLoad, after its Load event.
+            Ui.WaitUntil(() => PrmApplication.ApplicationContext.MainForm != null);
+            Ui.On(debug, () => { });
+            return debug;
+        }
+
+        private static void CloseAll(Form debug)
+        {
+            foreach (FormDesktop desktop in Application.OpenForms.OfType<FormDesktop>().ToList())
+            {
+                Ui.Close(desktop);
+            }
+            Ui.Close(debug);
+        }
+
+        [Fact]
+        public void DebugWindowOpensTheClassicDesktopAsMainForm()
+        {
+            Form debug = StartDebugWindow();
+            try
+            {
+                var desktop = PrmApplication.ApplicationContext.MainForm as FormDesktop;
+                Assert.NotNull(desktop);
+                Assert.Equal("Desktop", Ui.On(desktop, () => desktop.Text));
+                Assert.True(Ui.On(desktop, () => desktop.Visible));
+            }
+            finally
+            {
+                CloseAll(debug);
+            }
+        }
+
+        [Fact]
+        public void SecondDesktopIsTitledDesktop0()
+        {
+            Form debug = StartDebugWindow();
+            try
+            {
+                Form main = PrmApplication.ApplicationContext.MainForm;
+                Ui.On(debug, () => ((Button)debug.Controls["buttonDesktop"]).PerformClick());
+                FormDesktop second = Application.OpenForms.OfType<FormDesktop>().Single(f => f != main);
+                Assert.Equal("Desktop 0", Ui.On(second, () => second.Text));
+                Assert.Same(main, PrmApplication.ApplicationContext.MainForm);
+            }
+            finally
+            {
+                CloseAll(debug);
+            }
+        }
+
+        [Fact]
+        public void ClosingTheFirstDesktopClosesTheDebugWindow()
+        {
+            Form debug = StartDebugWindow();
+            try
+            {
+                Form main = PrmApplication.ApplicationContext.MainForm;
+                Ui.On(debug, () => ((Button)debug.Controls["buttonDesktop"]).PerformClick());
+                Ui.Close(main);
+                Ui.WaitUntil(() => debug.IsDisposed);
+            }
+            finally
+            {
+                CloseAll(debug);
+            }
+        }
+    }
+}

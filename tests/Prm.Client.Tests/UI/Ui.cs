@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Prm.Client.Tests.UI
+{
+    /// <summary>Runs code on a form's own UI thread, finds controls, and answers message boxes.</summary>
+    internal static class Ui
+    {
+        public static T On<T>(Control control, Func<T> func)
+        {
+            return (T)control.Invoke(func);
+        }
+
+        public static void On(Control control, Action action)
+        {
+            control.Invoke(action);
+        }
+
+        /// <summary>The first control of type T under <paramref name="root"/> (depth first), or null.</summary>
+        public static T Find<T>(Control root) where T : Control
+        {
+            foreach (Control child in root.Controls)
+            {
+                T found = child as T ?? Find<T>(child);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        public static void WaitUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Thread.Sleep(50);
+            }
+            if (!condition())
+            {
+                throw new TimeoutException("The window did not get there in 10 seconds.");
+            }
+        }
+
+        /// <summary>Clicks <paramref name="button"/> ("Yes", "No", "OK") in the message box open over <paramref name="owner"/>'s thread.</summary>
+        public static void Answer(Control owner, string button)
+        {
+            WaitUntil(() => On(owner, () =>
+            {
+                Button target = Application.OpenForms.Cast<Form>().Where(f => f.Modal)
+                    .SelectMany(f => f.Controls.OfType<Button>())
+                    .FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                target?.PerformClick();
+                return target != null;
+            }));
+        }
+
+        /// <summary>Closes the form on its own thread, unless it is gone already.</summary>
+        public static void Close(Form form)
+        {
+            if (form != null && !form.IsDisposed)
+            {
+                try
+                {
+                    form.Invoke(new MethodInvoker(form.Close));
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
+        }
+    }
+}
