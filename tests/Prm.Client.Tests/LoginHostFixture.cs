@@ -24,7 +24,7 @@ namespace Prm.Client.Tests
             Folder = Path.Combine(Path.GetTempPath(), "prm-tests-" + Guid.NewGuid().ToString("N"));
             CommonStorageLib.BaseFolder = Path.Combine(Folder, "common");
             PersonalStorageLib.BaseFolder = Path.Combine(Folder, "personal");
-            Startup.BaseFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Web", "LoginPage");
+            Startup.BaseFolder = Path.Combine(Path.GetDirectoryName(typeof(LoginHostFixture).Assembly.Location), "Web", "LoginPage");
             Root = "http://127.0.0.1:" + FreePort();
             host = WebApp.Start<Startup>(Root + "/");
             Client = new HttpClient { BaseAddress = new Uri(Root + "/") };

@@ -75,6 +75,7 @@ namespace Prm.Client.Tests.UI
             {
                 Ui.Close(about);
             }
+            Ui.WaitUntil(() => about.IsDisposed);
             // The selected page is the tab layout kept for the user.
             Assert.Equal("pageUserSettings", PrmApplication.ApplicationContext.CurrentUser.GetSetting("PrmAboutBox", "tabPages"));
         }

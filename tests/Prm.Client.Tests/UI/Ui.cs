@@ -34,11 +34,13 @@ namespace Prm.Client.Tests.UI
 
         public static void WaitUntil(Func<bool> condition)
         {
-            for (int i = 0; i < 200 && !condition(); i++)
+            bool done = condition();
+            for (int i = 0; i < 200 && !done; i++)
             {
                 Thread.Sleep(50);
+                done = condition();
             }
-            if (!condition())
+            if (!done)
             {
                 throw new TimeoutException("The window did not get there in 10 seconds.");
             }
@@ -47,14 +49,21 @@ namespace Prm.Client.Tests.UI
         /// <summary>Clicks <paramref name="button"/> ("Yes", "No", "OK") in the message box open over <paramref name="owner"/>'s thread.</summary>
         public static void Answer(Control owner, string button)
         {
-            WaitUntil(() => On(owner, () =>
+            try
             {
-                Button target = Application.OpenForms.Cast<Form>().Where(f => f.Modal)
-                    .SelectMany(f => f.Controls.OfType<Button>())
-                    .FirstOrDefault(b => b.Text.Replace("&", "") == button);
-                target?.PerformClick();
-                return target != null;
-            }));
+                WaitUntil(() => On(owner, () =>
+                {
+                    Button target = Application.OpenForms.Cast<Form>().Where(f => f.Modal)
+                        .SelectMany(f => f.Controls.OfType<Button>())
+                        .FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                    target?.PerformClick();
+                    return target != null;
+                }));
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException(On(owner, () => string.Join("; ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " modal=" + f.Modal + " [" + string.Join(",", f.Controls.Cast<Control>().Select(c => c.GetType().Name + ":" + c.Text)) + "]"))));
+            }
         }
 
         /// <summary>Closes the form on its own thread, unless it is gone already.</summary>
@@ -64,7 +73,7 @@ namespace Prm.Client.Tests.UI
             {
                 try
                 {
-                    form.Invoke(new MethodInvoker(form.Close));
+                    form.BeginInvoke(new MethodInvoker(form.Close));
                 }
                 catch (ObjectDisposedException)
                 {

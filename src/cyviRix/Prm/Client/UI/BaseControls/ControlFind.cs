@@ -38,6 +38,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             Controls.Add(panelSearch);
             Controls.Add(panelOKCancel);
             buttonSearch.Click += (sender, e) => Search();
+            // A value typed into a cell counts as a change as soon as the cell is left.
+            grid.CellValueChanged += (sender, e) => Modified = true;
             if (loadData)
             {
                 LoadData();
@@ -105,6 +107,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         public override bool SaveData(bool refresh)
         {
             grid.EndEdit();
+            BindingContext[grid.DataSource].EndCurrentEdit();
             return base.SaveData(refresh);
         }
 

@@ -66,7 +66,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         /// <summary>
         /// Creates the form named <paramref name="typeName"/> (constructor arguments: none for
         /// null, the array's items, or the one object) on a thread of its own, runs its message
-        /// loop there, and returns it once it has loaded.
+        /// loop there, and returns it once it is shown.
         /// </summary>
         public static Form ReturnStartThreadedForm(string typeName, object args)
         {
@@ -103,7 +103,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
                     loaded.Set();
                     return;
                 }
-                form.Load += (sender, e) => loaded.Set();
+                form.Shown += (sender, e) => loaded.Set();
                 Application.Run(form);
             });
             // The threads end with the program: closing the main window ends them all.
