@@ -21,13 +21,16 @@ namespace Prm.Client.Tests.UI
             return debug;
         }
 
+        /// <summary>Closes the desktops and the debug window one by one, each to the end (Mono's UI threads do not bear closing at once).</summary>
         private static void CloseAll(Form debug)
         {
             foreach (FormDesktop desktop in Application.OpenForms.OfType<FormDesktop>().ToList())
             {
                 Ui.Close(desktop);
+                Ui.WaitUntil(() => desktop.IsDisposed);
             }
             Ui.Close(debug);
+            Ui.WaitUntil(() => debug.IsDisposed);
         }
 
         [Fact]
