@@ -29,6 +29,7 @@ namespace ApplicationServerStandIn
             Database = database;
             LoginTasks.Register(this);
             EndpointTasks.Register(this);
+            AboutTasks.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -27,10 +27,12 @@ namespace Prm.Client.Tests
                 {
                     if (server == null)
                     {
-                        var store = new DataSetDataStore(new DataSet("Tests"));
+                        var store = new DataSetDataStore(new DataSet("TestDatabase"));
                         server = new TaskServer(store);
                         store.EnsureTable(typeof(UserPRM));
                         store.EnsureTable(typeof(UserSession));
+                        store.EnsureTable(typeof(ViewFindTable));
+                        store.EnsureTable(typeof(UserGroupMember));
                         Data.Tables["UserPRM"].Columns.Add("SignatureTypeID", typeof(int));
                         Data.Tables["VersionInfo"].Rows.Add("12.4", 1, "1", "Tests", "Valvivex", 0, "", "", "1000");
                         port = LoginHostFixture.FreePort();

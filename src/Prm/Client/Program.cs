@@ -18,6 +18,11 @@ namespace Prm.Client
         public static void Main(string[] args)
         {
             PrmApplication.ApplicationContext.DependencyService = new PrmClientDependencyService();
+#if DEBUG
+            // A Debug build starts the debug main window, which opens the classic desktop.
+            Application.Run(new FormMainDebug());
+            return;
+#endif
             string root = "http://127.0.0.1:" + ConfigurationManager.AppSettings["LoginHostPort"];
             using (WebApp.Start<Startup>(root + "/"))
             {

@@ -14,15 +14,12 @@ namespace Prm.Client.Tests.Endpoints
     /// </summary>
     public static class EndpointServer
     {
-        private static readonly Lazy<TaskServer> server = new Lazy<TaskServer>(() =>
-        {
-            var taskServer = new TaskServer(new DataSetDataStore(new DataSet("Endpoints")));
-            Port = LoginHostFixture.FreePort();
-            TaskServer.Listen(taskServer, Port);
-            return taskServer;
-        });
+        private static readonly Lazy<TaskServer> server = new Lazy<TaskServer>(() => StandInServer.Server);
 
-        public static int Port { get; private set; }
+        public static int Port
+        {
+            get { return StandInServer.Port; }
+        }
 
         public static DataSetDataStore Store
         {

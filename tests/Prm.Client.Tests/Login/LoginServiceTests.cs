@@ -22,6 +22,7 @@ namespace Prm.Client.Tests.Login
         public LoginServiceTests(LoginHostFixture host)
         {
             this.host = host;
+            ProgramConfiguration.Restore();
             section = StandInServer.AddDatabaseEntry("Clinic");
         }
 

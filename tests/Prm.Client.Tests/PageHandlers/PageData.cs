@@ -53,7 +53,7 @@ namespace Prm.Client.Tests.PageHandlers
 
         public static string WebFile(string path)
         {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Web", path);
+            return Path.Combine(Path.GetDirectoryName(typeof(PageData).Assembly.Location), "Web", path);
         }
 
         /// <summary>A white image in the format, w × h pixels.</summary>

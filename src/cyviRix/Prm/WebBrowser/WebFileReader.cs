@@ -11,7 +11,7 @@ namespace cyviRix.Prm.WebBrowser
     /// </summary>
     public static class WebFileReader
     {
-        private static readonly string webFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Web");
+        private static readonly string webFolder = Path.Combine(Path.GetDirectoryName(typeof(WebFileReader).Assembly.Location), "Web");
 
         /// <summary>The bytes of the file; <paramref name="resourcePath"/> gets its full path.</summary>
         public static byte[] GetFileAsByteArray(string path, out string resourcePath)
