@@ -42,17 +42,24 @@ namespace Prm.Client.Tests
         /// <summary>Waits for a dialog of the type to open over the window.</summary>
         public T WaitForDialog<T>() where T : Form
         {
+            T dialog = null;
+            WaitFor(() => (dialog = Application.OpenForms.OfType<T>().FirstOrDefault()) != null, typeof(T).Name);
+            return dialog;
+        }
+
+        /// <summary>Waits until the condition, checked on the window's thread, holds.</summary>
+        public void WaitFor(Func<bool> condition, string what)
+        {
             for (int i = 0; i < 200; i++)
             {
-                T dialog = (T)Form.Invoke(new Func<T>(() => Application.OpenForms.OfType<T>().FirstOrDefault()));
-                if (dialog != null)
+                if ((bool)Form.Invoke(condition))
                 {
-                    return dialog;
+                    return;
                 }
                 Thread.Sleep(100);
             }
-            string open = (string)Form.Invoke(new Func<string>(() => string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text + string.Join("/", f.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f)))))));
-            throw new TimeoutException("No " + typeof(T).Name + " opened; open: " + open);
+            string open = (string)Form.Invoke(new Func<string>(() => string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text))));
+            throw new TimeoutException("Waited in vain for " + what + "; open: " + open);
         }
 
         public void Dispose()
