@@ -96,6 +96,7 @@ namespace Prm.Client.Tests
             var values = new NameObjectCollection();
             values.Add("application server", "127.0.0.1");
             values.Add("remoteport", Port);
+            values.Add("serverDB", Data.DataSetName);
             PrmApplication.ApplicationContext.InitRuntimeContext(values);
             PrmApplication.ApplicationContext.UserCredentials = null;
             PrmApplication.ApplicationContext.Login(false, login, password, "", true, false);

@@ -56,8 +56,7 @@ namespace Prm.Client.Tests.UI
         {
             Store.ToString();
             PrmApplicationContext app = PrmApplication.ApplicationContext;
-            app.InitRuntimeContext(new NameObjectCollection { { "application server", "127.0.0.1" }, { "remoteport", Port }, { "serverDB", "TestDatabase" } });
-            app.Login(false, "demo", "demo", "", true, false);
+            StandInServer.Connect("demo", "demo");
             PrmApplication.RuntimeContext.SetUser(PersonUid, false, Guid.Empty, Guid.Empty, Guid.Empty, "demo", false);
             string error;
             Assert(app.InitDatabase(null, out error), error);
