@@ -3,6 +3,8 @@
 set -o pipefail
 cd "$(dirname "$0")/.."
 export MONO_ENV_OPTIONS=--debug
+# Mono's X input method breaks when several UI threads open windows at once (README, known limits).
+export MONO_WINFORMS_XIM_STYLE=disabled
 dotnet build Prm.Client.sln --disable-build-servers -nologo -v q || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
 log=$(mktemp)
 timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo 2>&1 | tee "$log"
