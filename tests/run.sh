@@ -11,7 +11,7 @@ timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln 
 status=${PIPESTATUS[0]}
 passed=$(grep -oE "Passed: +[0-9]+" "$log" | awk '{s+=$2} END {print s+0}')
 failed=$(grep -oE "Failed: +[0-9]+" "$log" | awk '{s+=$2} END {print s+0}')
-if ! grep -qE "Passed: +[0-9]+" "$log"; then failed=$((failed + 1)); fi
+if ! grep -qE "Passed: +[0-9]+" "$log" || grep -q "Test Run Aborted" "$log"; then failed=$((failed + 1)); fi
 rm -f "$log"
 echo "tests: $passed passed, $failed failed"
 [ "$status" -eq 0 ] && [ "$failed" -eq 0 ]
