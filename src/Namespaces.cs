@@ -119,3 +119,9 @@ namespace cyviRix.Prm.MobileBrowser.ServerManager.Routes { }
 namespace cyviRix.Prm.Translation { }
 namespace cyviRix.Prm.WebBrowser { }
 namespace cyviRix.Prm.WebBrowser.Protocol { }
+namespace cyviRix.Prm.Client.Infra { }
+namespace cyviRix.Prm.Client.Infra.PrmDataProvider { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.ConfigurationWindow { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.ListBuilder { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.Scheduler { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Misc.LinkingFramework { }

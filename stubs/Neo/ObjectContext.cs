@@ -617,5 +617,13 @@ namespace Neo.Core
             }
             return entity;
         }
+
+        /// <summary>
+        /// The context a child context reads through and saves into; null for a root context.
+        /// </summary>
+        public ObjectContext Parent
+        {
+            get { return source as ObjectContext; }
+        }
     }
 }

@@ -64,5 +64,11 @@ namespace cyviRix.Framework.Util
             }
             return LogManager.GetLogger(typeof(Logging).Assembly, name);
         }
+
+        /// <summary>The application's log (the same as <see cref="MyLogger"/>).</summary>
+        public static ILog MyAppLogger
+        {
+            get { return MyLogger; }
+        }
     }
 }

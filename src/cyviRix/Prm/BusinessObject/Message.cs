@@ -80,5 +80,53 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<string>("Detail"); }
         }
+
+        /// <summary>
+        /// The message's key.
+        /// </summary>
+        public Guid MessageUid
+        {
+            get { return GetColumnValue<Guid>("MessageUid"); }
+        }
+
+        /// <summary>
+        /// When the message was written.
+        /// </summary>
+        public DateTime CreatedDateTime
+        {
+            get { return GetColumnValue<DateTime>("CreatedDateTime"); }
+        }
+
+        /// <summary>
+        /// The message's header line (its subject).
+        /// </summary>
+        public string Header
+        {
+            get { return GetColumnValue<string>("Header"); }
+        }
+
+        /// <summary>
+        /// When the message was completed; DB null while it is open.
+        /// </summary>
+        public DateTime DateCompleted
+        {
+            get { return GetColumnValue<DateTime>("DateCompleted"); }
+        }
+
+        /// <summary>
+        /// <see cref="DateCompleted"/>, or null while the message is open.
+        /// </summary>
+        public DateTime? DateCompletedNull
+        {
+            get { return IsDBNullValue("DateCompleted") ? (DateTime?)null : DateCompleted; }
+        }
+
+        /// <summary>
+        /// The assignments of this message to its recipients.
+        /// </summary>
+        public IEntityObjectList<MessageRecipientHistory> MessageRecipientHistoryMessage
+        {
+            get { return GetRelatedObjects<MessageRecipientHistory>("MessageUid"); }
+        }
     }
 }

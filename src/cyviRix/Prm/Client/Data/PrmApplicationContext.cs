@@ -283,5 +283,14 @@ namespace cyviRix.Prm.Client.Data
             CurrentUser = null;
             InitRuntimeContext(null);
         }
+
+        /// <summary>
+        /// Reports an exception that code caught but could not handle (e.g. while a page's HTML
+        /// was being made): it goes to the client's log.
+        /// </summary>
+        public void RaiseUnhandledException(object sender, Exception ex)
+        {
+            Logging.LogException("Unhandled exception in " + (sender == null ? "(unknown)" : sender.GetType().FullName) + ": ", ex);
+        }
     }
 }

@@ -7,6 +7,7 @@ using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.Interfaces;
 using log4net;
 using Neo.Core;
+using cyviRix.Framework.NeoWrapper;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
@@ -79,6 +80,23 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         protected virtual void OnException(Exception e)
         {
             Logging.LogException(log, "Exception in " + Name + ": ", e);
+        }
+
+        /// <summary>
+        /// A child context of the form's <see cref="ObjectContext"/> for an edit: it reads through
+        /// the form's context and saves into it. Hand it back with <see cref="DetachChildContext"/>.
+        /// </summary>
+        public ObjectContext GetChildObjectContext()
+        {
+            return ObjectContextFactory.CreateChildContext(ObjectContext, Name);
+        }
+
+        /// <summary>
+        /// Hands back a context of <see cref="GetChildObjectContext"/>; a child context holds no
+        /// registration in the form's context, so there is nothing to undo.
+        /// </summary>
+        public void DetachChildContext(ObjectContext child)
+        {
         }
     }
 }

@@ -117,7 +117,7 @@ namespace cyviRix.Prm.Client.Web.External.Messaging
          sb.Append("</tr>");
       }
 
-      private Message Message
+      private BusinessObject.Message Message
       {
          get
          {

@@ -33,7 +33,7 @@ namespace  cyviRix.Prm.Client.Web.External.Messaging
          return GenerateMessageThreadHTML(MessageThreadControl.MessageObject.ParentMessage, 0, "");
       }
 
-      private string GenerateMessageThreadHTML(Message message, int iChildLevel, string sChildMessageHTML)
+      private string GenerateMessageThreadHTML(BusinessObject.Message message, int iChildLevel, string sChildMessageHTML)
       {
          if (message == null)
          {
