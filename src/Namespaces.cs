@@ -119,3 +119,5 @@ namespace cyviRix.Prm.MobileBrowser.ServerManager.Routes { }
 namespace cyviRix.Prm.Translation { }
 namespace cyviRix.Prm.WebBrowser { }
 namespace cyviRix.Prm.WebBrowser.Protocol { }
+namespace cyviRix.Framework.Security.AccessControl { }
+namespace cyviRix.Prm.BusinessObject.Interfaces { }

@@ -18,6 +18,8 @@ namespace Prm.Client
         public static void Main(string[] args)
         {
             PrmApplication.ApplicationContext.DependencyService = new PrmClientDependencyService();
+            // Outside programs reach the client over .NET Remoting; their calls wait for a login.
+            cyviRix.Prm.Client.PrmClientCommunication.Init();
 #if DEBUG
             // A Debug build starts the debug main window, which opens the classic desktop.
             Application.Run(new FormMainDebug());

@@ -30,6 +30,7 @@ using cyviRix.Prm.Client.UI.PrmGeneralForms.PrmSystem;
 using log4net;
 using cyviRix.Framework.Security.AccessControl;
 using System.Runtime.Versioning;
+using MainMenu = cyviRix.Prm.Client.UI.MainMenu;
 
 namespace cyviRix.Prm.Client
 {
@@ -120,10 +121,23 @@ namespace cyviRix.Prm.Client
             this.mrn = mrn;
 
             // Start a thread that will wait for the login to complete and then call us again
-            Thread thread = new Thread(new ThreadStart(OpenPatientInvoke));
+            Thread thread = new Thread(new ThreadStart(OpenPatientThread));
             thread.Priority = ThreadPriority.BelowNormal;
             thread.Name = "PrmClientCommunication";
             thread.Start();
+        }
+
+        // The thread shows its errors (an unknown patient, say): unhandled, they would end the program
+        private void OpenPatientThread()
+        {
+            try
+            {
+                OpenPatientInvoke();
+            }
+            catch (Exception ex)
+            {
+                ExceptionUI.DisplayException(ex);
+            }
         }
 
         public void OpenPatientInvoke()

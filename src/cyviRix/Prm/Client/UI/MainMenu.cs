@@ -34,5 +34,37 @@ namespace cyviRix.Prm.Client.UI
         {
             throw new NotSupportedException("The patient demographics are not part of this build yet.");
         }
+
+        /// <summary>Opens the one page summary of the patient, on a thread of its own.</summary>
+        public static void OnePageSummary(IWin32Window owner, Guid patientUid)
+        {
+            BaseControls.PrmForm.ReturnStartThreadedForm(typeof(PrmGeneralForms.FormRecordView), new object[] { "One Page Summary", patientUid });
+        }
+
+        /// <summary>Opens the patient's past notes, on a thread of its own.</summary>
+        public static void ReviewPastNotes(IWin32Window owner, Guid patientUid)
+        {
+            BaseControls.PrmForm.ReturnStartThreadedForm(typeof(PrmGeneralForms.FormRecordView), new object[] { "Past Notes", patientUid });
+        }
+
+        /// <summary>Opens the patient's results, on a thread of its own.</summary>
+        public static void TrackPatientResultsEx(IWin32Window owner, Guid patientUid)
+        {
+            BaseControls.PrmForm.ReturnStartThreadedForm(typeof(PrmGeneralForms.FormRecordView), new object[] { "Results", patientUid });
+        }
+
+        /// <summary>Opens the superbill: as a dialog over <paramref name="owner"/> when <paramref name="modal"/>, else on a thread of its own.</summary>
+        public static void OpenSuperbill(IWin32Window owner, Guid superbillUid, bool modal)
+        {
+            if (modal)
+            {
+                using (var form = new PrmGeneralForms.FormRecordView("Superbill", superbillUid))
+                {
+                    form.ShowDialog(owner);
+                }
+                return;
+            }
+            BaseControls.PrmForm.ReturnStartThreadedForm(typeof(PrmGeneralForms.FormRecordView), new object[] { "Superbill", superbillUid });
+        }
     }
 }

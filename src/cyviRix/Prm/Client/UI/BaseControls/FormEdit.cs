@@ -11,6 +11,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         {
             Text = title;
             RecordUid = recordUid;
+            PrmDOUserControl = editControl as PrmDOUserControl;
             StartPosition = FormStartPosition.CenterParent;
             Size = new Size(480, 360);
             editControl.Dock = DockStyle.Fill;
@@ -29,5 +30,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>True when the record is being created rather than changed.</summary>
         public bool IsNew { get; set; }
+
+        /// <summary>The edit control, when it is a data object control (else null).</summary>
+        public PrmDOUserControl PrmDOUserControl { get; private set; }
     }
 }

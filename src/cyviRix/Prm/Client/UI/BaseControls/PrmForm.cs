@@ -210,5 +210,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
                 Interlocked.Decrement(ref resourceCount);
             }
         }
+
+        /// <summary>The active client form (the foreground window), or null when it is none of the client's forms.</summary>
+        public static new PrmForm ActiveForm
+        {
+            get { return Form.ActiveForm as PrmForm; }
+        }
     }
 }

@@ -295,6 +295,9 @@ namespace cyviRix.Prm.Client.UI.Desktop
 
                 ctrlMobileBrowser.BringToFront();
                 ctrlMobileBrowser.Visible = true;
+
+                // Calls of outside programs have waited for the login; they run from now on.
+                PrmClientCommunication.ReadyForCalls();
             }
             catch (Exception e)
             {
