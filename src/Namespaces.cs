@@ -125,3 +125,5 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.ConfigurationWindow { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.ListBuilder { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.Scheduler { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Misc.LinkingFramework { }
+namespace cyviRix.Framework.Security.AccessControl { }
+namespace cyviRix.Prm.BusinessObject.Interfaces { }
