@@ -68,5 +68,14 @@ namespace cyviRix.Prm.Client.Data
         {
             get { return applicationContext.RuntimeContext; }
         }
+
+        /// <summary>
+        /// The folder <paramref name="folderName"/> beside the program (for example "Web"), ending
+        /// with a separator so file names can be appended.
+        /// </summary>
+        public static string getResourcePath(string folderName)
+        {
+            return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(PrmApplication).Assembly.Location), folderName) + System.IO.Path.DirectorySeparatorChar;
+        }
     }
 }

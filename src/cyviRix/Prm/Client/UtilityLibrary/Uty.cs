@@ -8,5 +8,23 @@ namespace cyviRix.Prm.Client.UtilityLibrary
         {
             return string.IsNullOrEmpty(value);
         }
+
+        /// <summary>
+        /// The first control of type <typeparamref name="T"/> among the children of
+        /// <paramref name="root"/> (with <paramref name="recursive"/>, their children too, depth
+        /// first); null when none.
+        /// </summary>
+        public static T GetChildControlInstance<T>(System.Windows.Forms.Control root, bool recursive) where T : System.Windows.Forms.Control
+        {
+            foreach (System.Windows.Forms.Control control in root.Controls)
+            {
+                T found = control as T ?? (recursive ? GetChildControlInstance<T>(control, true) : null);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
     }
 }

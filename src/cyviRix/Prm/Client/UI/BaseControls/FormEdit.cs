@@ -29,5 +29,21 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>True when the record is being created rather than changed.</summary>
         public bool IsNew { get; set; }
+
+        /// <summary>The edit control the dialog hosts, when it is a data-object control; else null.</summary>
+        public PrmDOUserControl PrmDOUserControl
+        {
+            get
+            {
+                foreach (Control control in Controls)
+                {
+                    if (control is PrmDOUserControl)
+                    {
+                        return (PrmDOUserControl)control;
+                    }
+                }
+                return null;
+            }
+        }
     }
 }

@@ -1,0 +1,28 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A provider's practice data (keyed by the provider's person).
+    /// </summary>
+    [EntityTable(PrimaryKey = "PersonUid")]
+    public class Provider : EntityObject
+    {
+        /// <summary>
+        /// The provider's person.
+        /// </summary>
+        public Guid PersonUid
+        {
+            get { return GetColumnValue<Guid>("PersonUid"); }
+        }
+
+        /// <summary>
+        /// The person named by <see cref="PersonUid"/>.
+        /// </summary>
+        public Person Person
+        {
+            get { return GetRelatedObject<Person>("PersonUid"); }
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// The charges of one visit (or service period) of a patient account, with its procedures.
+    /// </summary>
+    public class Superbill : EntityObject
+    {
+        /// <summary>
+        /// The number the practice knows the superbill by.
+        /// </summary>
+        public string ExternalID
+        {
+            get { return GetColumnValue<string>("ExternalID"); }
+        }
+
+        /// <summary>
+        /// The first day of service.
+        /// </summary>
+        public DateTime ServiceDateStart
+        {
+            get { return GetColumnValue<DateTime>("ServiceDateStart"); }
+        }
+
+        /// <summary>
+        /// The patient account billed.
+        /// </summary>
+        public Guid AccountUid
+        {
+            get { return GetColumnValue<Guid>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// The account named by <see cref="AccountUid"/>.
+        /// </summary>
+        public Account Account
+        {
+            get { return GetRelatedObject<Account>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// The financial center the charges post to; Guid.Empty when none.
+        /// </summary>
+        public Guid FinancialCenterUid
+        {
+            get { return GetColumnValue<Guid>("FinancialCenterUid"); }
+        }
+
+        /// <summary>
+        /// The financial center named by <see cref="FinancialCenterUid"/>.
+        /// </summary>
+        public ListFinancialCenter FinancialCenter
+        {
+            get { return GetRelatedObject<ListFinancialCenter>("FinancialCenterUid"); }
+        }
+
+        /// <summary>
+        /// The place of service; Guid.Empty when none.
+        /// </summary>
+        public Guid ServiceSiteUid
+        {
+            get { return GetColumnValue<Guid>("ServiceSiteUid"); }
+        }
+
+        /// <summary>
+        /// The service site named by <see cref="ServiceSiteUid"/>.
+        /// </summary>
+        public ListServiceSite ServiceSite
+        {
+            get { return GetRelatedObject<ListServiceSite>("ServiceSiteUid"); }
+        }
+
+        /// <summary>
+        /// The provider who claims the charges; Guid.Empty when none.
+        /// </summary>
+        public Guid ClaimingProviderUid
+        {
+            get { return GetColumnValue<Guid>("ClaimingProviderUid"); }
+        }
+
+        /// <summary>
+        /// The provider named by <see cref="ClaimingProviderUid"/>.
+        /// </summary>
+        public Provider ClaimingProvider
+        {
+            get { return GetRelatedObject<Provider>("ClaimingProviderUid"); }
+        }
+
+        /// <summary>
+        /// The procedures charged on this superbill.
+        /// </summary>
+        public IEntityObjectList<SuperbillProcedure> SuperbillProcedureSuperbill
+        {
+            get { return GetRelatedObjects<SuperbillProcedure>("SuperbillUid"); }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+
+namespace cyviRix.Prm.Client.UI.BaseControls
+{
+    /// <summary>
+    /// Helpers over the control tree.
+    /// </summary>
+    public static class ControlUtility
+    {
+        /// <summary>
+        /// The first control of type <paramref name="type"/> among <paramref name="controls"/> and
+        /// their children, depth first; null when none.
+        /// </summary>
+        public static Control FindChildControl(Control.ControlCollection controls, Type type)
+        {
+            foreach (Control control in controls)
+            {
+                Control found = type.IsInstanceOfType(control) ? control : FindChildControl(control.Controls, type);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+    }
+}
