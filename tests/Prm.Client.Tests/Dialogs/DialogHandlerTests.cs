@@ -7,6 +7,7 @@ using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.Attachments.ClinicalInformationReconciliation.Form;
 using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.UI.Demographics;
 using cyviRix.Prm.Client.UI.Billing;
 using cyviRix.Prm.Client.UI.PaymentEntry;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.Edit;
@@ -176,12 +177,13 @@ namespace Prm.Client.Tests.Dialogs
                 Assert.Contains(">Lockbox 14</a></td><td>Payment not fully applied</td>", html);
 
                 Deposit opened = null;
-                WhenOpen<FormEdit>(dialog =>
+                Action done = WhenOpen<FormEdit>(dialog =>
                 {
                     opened = ((ControlDepositARP)dialog.PrmDOUserControl).Deposit;
                     dialog.Close();
                 });
                 Run(page, "cyviRix.CompleteBatchExternalHandler.HandleDepositClick('" + deposit + "')");
+                done();
                 Assert.Equal(deposit, opened.Row["DepositUid"]);
                 Assert.Equal("Lockbox 14", opened.Description);
             }
@@ -203,7 +205,7 @@ namespace Prm.Client.Tests.Dialogs
             {
                 editor.Show();
                 string html = null;
-                WhenOpen<FormDuplicatePerson>(dialog =>
+                Action done = WhenOpen<FormDuplicatePerson>(dialog =>
                 {
                     var page = dialog.WebBrowser.axWebBrowser;
                     string xml = (string)Run(page, "cyviRix.DuplicatePersonExternalHandler.GetDuplicatePersonXml()");
@@ -211,6 +213,7 @@ namespace Prm.Client.Tests.Dialogs
                     Run(page, "cyviRix.DuplicatePersonExternalHandler.HandleClick('" + second + "')");
                 });
                 control.CheckDuplicatePersons();
+                done();
 
                 Assert.Contains("HandleClick('" + first + "')", html);
                 Assert.Contains("HandleClick('" + second + "')", html);
@@ -218,6 +221,38 @@ namespace Prm.Client.Tests.Dialogs
                 Assert.DoesNotContain("June", html);
                 Assert.Equal(second, control.Person.Row["PersonUid"]);
                 Assert.Equal(System.Data.DataRowState.Detached, typed.Row.RowState);
+            }
+        }
+
+        [Fact]
+        public void DuplicatePersonsAreFoundThroughAPatientEditorAndAnOwnerWithoutOneIsRefused()
+        {
+            LogIn();
+            Guid existing = Insert(typeof(Person), "FirstName", "Max", "LastName", "Hale");
+            var patientEditor = new ControlEditPatient();
+            Person typed = new PersonFactory(patientEditor.ControlPerson.ObjectContext).CreateObject();
+            typed.FirstName = "Max";
+            typed.LastName = "Hale";
+            patientEditor.ControlPerson.Person = typed;
+            using (var owner = new PrmForm())
+            {
+                owner.Controls.Add(patientEditor);
+                owner.Show();
+                string xml = null;
+                Action done = WhenOpen<FormDuplicatePerson>(dialog =>
+                {
+                    xml = (string)Run(dialog.WebBrowser.axWebBrowser, "cyviRix.DuplicatePersonExternalHandler.GetDuplicatePersonXml()");
+                    dialog.Close();
+                });
+                patientEditor.ControlPerson.CheckDuplicatePersons();
+                done();
+                Assert.Contains("PersonUid=\"" + existing + "\"", xml);
+            }
+
+            using (var owner = new PrmForm())
+            using (var dialog = new FormDuplicatePerson { Owner = owner })
+            {
+                Assert.Throws<ApplicationException>(() => Run(dialog.WebBrowser.axWebBrowser, "cyviRix.DuplicatePersonExternalHandler.GetDuplicatePersonXml()"));
             }
         }
     }

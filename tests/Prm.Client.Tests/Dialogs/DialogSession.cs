@@ -61,9 +61,13 @@ namespace Prm.Client.Tests.Dialogs
             return "'" + text.Replace("\\", "\\\\").Replace("'", "\\'") + "'";
         }
 
-        /// <summary>Once a form of type T opens (modal), hands it to <paramref name="work"/>, which closes it.</summary>
-        public static void WhenOpen<T>(Action<T> work) where T : Form
+        /// <summary>
+        /// Once a form of type T opens (modal), hands it to <paramref name="work"/>, which closes it;
+        /// the action returned throws what the work threw (the form is then closed for it).
+        /// </summary>
+        public static Action WhenOpen<T>(Action<T> work) where T : Form
         {
+            Exception failure = null;
             var timer = new System.Windows.Forms.Timer { Interval = 20 };
             timer.Tick += (sender, e) =>
             {
@@ -71,10 +75,25 @@ namespace Prm.Client.Tests.Dialogs
                 if (form != null)
                 {
                     timer.Dispose();
-                    work(form);
+                    try
+                    {
+                        work(form);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        form.Close();
+                    }
                 }
             };
             timer.Start();
+            return () =>
+            {
+                if (failure != null)
+                {
+                    throw new InvalidOperationException("The work on the open " + typeof(T).Name + " failed.", failure);
+                }
+            };
         }
     }
 }
