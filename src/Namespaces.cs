@@ -119,3 +119,16 @@ namespace cyviRix.Prm.MobileBrowser.ServerManager.Routes { }
 namespace cyviRix.Prm.Translation { }
 namespace cyviRix.Prm.WebBrowser { }
 namespace cyviRix.Prm.WebBrowser.Protocol { }
+namespace cyviRix.Prm.BusinessObject.Interfaces { }
+namespace cyviRix.Prm.Client.UI.Advertisements { }
+namespace cyviRix.Prm.Client.UI.CommunicationCenter { }
+namespace cyviRix.Prm.Client.UI.Documents { }
+namespace cyviRix.Prm.Client.UI.EventBlock { }
+namespace cyviRix.Prm.Client.UI.LetterMail { }
+namespace cyviRix.Prm.Client.UI.LetterMail.ListBoxParameters { }
+namespace cyviRix.Prm.Client.UI.MainInterface { }
+namespace cyviRix.Prm.Client.UI.MasterControlList { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.FNC { }
+namespace cyviRix.Prm.Client.UI.Search { }
+namespace cyviRix.Prm.Client.UI.SendToCollection { }
+namespace cyviRix.Prm.Client.UI.Utility { }

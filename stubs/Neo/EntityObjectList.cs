@@ -168,6 +168,14 @@ namespace Neo.Core
         {
             items.Add((T)item);
         }
+
+        /// <summary>
+        /// The objects as a list that cannot be changed.
+        /// </summary>
+        public IList<T> GetReadOnlyList()
+        {
+            return items.AsReadOnly();
+        }
     }
 
     /// <summary>

@@ -54,5 +54,10 @@ namespace Neo.Core
         /// The objects as an array (a copy, so the list may change while it is walked).
         /// </summary>
         T[] ToArray();
+
+        /// <summary>
+        /// The objects as a list that cannot be changed.
+        /// </summary>
+        IList<T> GetReadOnlyList();
     }
 }

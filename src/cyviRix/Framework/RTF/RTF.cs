@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Text;
 
 namespace cyviRix.Framework.RTF
 {
@@ -29,6 +31,204 @@ namespace cyviRix.Framework.RTF
             ink = Convert.FromBase64String(parts[0]);
             graphicNoteUid = parts.Length > 1 ? new Guid(parts[1]) : Guid.Empty;
             return true;
+        }
+
+        /// <summary>
+        /// The note as HTML: paragraphs and line breaks become &lt;br/&gt;, bold, italic and
+        /// underline are kept, hidden text (the ink) and the font, colour and style tables are left
+        /// out. Text that is not RTF is shown as it stands.
+        /// </summary>
+        public static string Rtf2html(string rtf)
+        {
+            return Transform(rtf, true);
+        }
+
+        /// <summary>
+        /// The note's visible text, paragraphs as new lines.
+        /// </summary>
+        public static string Rtf2Text(string rtf)
+        {
+            return Transform(rtf, false);
+        }
+
+        private static readonly HashSet<string> SkippedDestinations = new HashSet<string>
+        {
+            "fonttbl", "colortbl", "stylesheet", "info", "pict", "object", "header", "footer", "listtable", "listoverridetable", "generator"
+        };
+
+        private static string Transform(string rtf, bool html)
+        {
+            if (string.IsNullOrEmpty(rtf))
+            {
+                return "";
+            }
+            if (!rtf.TrimStart().StartsWith("{\\rtf", StringComparison.Ordinal))
+            {
+                return html ? Encode(rtf).Replace("\r\n", "<br/>").Replace("\n", "<br/>") : rtf;
+            }
+            StringBuilder result = new StringBuilder();
+            Stack<bool[]> groups = new Stack<bool[]>();
+            // state: skipped, hidden, bold, italic, underline
+            bool[] state = new bool[5];
+            Encoding ansi = Encoding.GetEncoding(1252);
+            int i = 0;
+            while (i < rtf.Length)
+            {
+                char c = rtf[i];
+                if (c == '{')
+                {
+                    groups.Push((bool[])state.Clone());
+                    i++;
+                    if (i + 1 < rtf.Length && rtf[i] == '\\' && rtf[i + 1] == '*')
+                    {
+                        state[0] = true;
+                    }
+                }
+                else if (c == '}')
+                {
+                    bool[] outer = groups.Count > 0 ? groups.Pop() : new bool[5];
+                    Format(result, state, outer, html);
+                    state = outer;
+                    i++;
+                }
+                else if (c == '\\')
+                {
+                    i++;
+                    if (i >= rtf.Length)
+                    {
+                        break;
+                    }
+                    char next = rtf[i];
+                    if (next == '\\' || next == '{' || next == '}')
+                    {
+                        Append(result, state, next.ToString(), html);
+                        i++;
+                    }
+                    else if (next == '\'')
+                    {
+                        int code = System.Convert.ToInt32(rtf.Substring(i + 1, 2), 16);
+                        Append(result, state, ansi.GetString(new[] { (byte)code }), html);
+                        i += 3;
+                    }
+                    else if (char.IsLetter(next))
+                    {
+                        int start = i;
+                        while (i < rtf.Length && char.IsLetter(rtf[i]))
+                        {
+                            i++;
+                        }
+                        string word = rtf.Substring(start, i - start);
+                        int numberStart = i;
+                        if (i < rtf.Length && (rtf[i] == '-' || char.IsDigit(rtf[i])))
+                        {
+                            i++;
+                            while (i < rtf.Length && char.IsDigit(rtf[i]))
+                            {
+                                i++;
+                            }
+                        }
+                        string number = rtf.Substring(numberStart, i - numberStart);
+                        if (i < rtf.Length && rtf[i] == ' ')
+                        {
+                            i++;
+                        }
+                        bool on = number != "0";
+                        bool[] before = (bool[])state.Clone();
+                        switch (word)
+                        {
+                            case "par":
+                            case "line":
+                                Append(result, state, "\n", html);
+                                break;
+                            case "tab":
+                                Append(result, state, "\t", html);
+                                break;
+                            case "v":
+                                state[1] = on;
+                                break;
+                            case "b":
+                                state[2] = on;
+                                break;
+                            case "i":
+                                state[3] = on;
+                                break;
+                            case "ul":
+                                state[4] = on;
+                                break;
+                            case "ulnone":
+                                state[4] = false;
+                                break;
+                            case "plain":
+                                state[1] = state[2] = state[3] = state[4] = false;
+                                break;
+                            case "u":
+                                Append(result, state, ((char)(short)int.Parse(number)).ToString(), html);
+                                if (i < rtf.Length && rtf[i] == '?')
+                                {
+                                    i++;
+                                }
+                                break;
+                            default:
+                                if (SkippedDestinations.Contains(word))
+                                {
+                                    state[0] = true;
+                                }
+                                break;
+                        }
+                        Format(result, before, state, html);
+                    }
+                    else
+                    {
+                        i++;
+                    }
+                }
+                else if (c == '\r' || c == '\n')
+                {
+                    i++;
+                }
+                else
+                {
+                    Append(result, state, c.ToString(), html);
+                    i++;
+                }
+            }
+            return result.ToString().Trim();
+        }
+
+        private static void Append(StringBuilder result, bool[] state, string text, bool html)
+        {
+            if (state[0] || state[1])
+            {
+                return;
+            }
+            if (!html)
+            {
+                result.Append(text);
+                return;
+            }
+            result.Append(text == "\n" ? "<br/>" : text == "\t" ? "&nbsp;&nbsp;&nbsp;&nbsp;" : Encode(text));
+        }
+
+        /// <summary>Opens or closes the bold, italic and underline tags where the state changes.</summary>
+        private static void Format(StringBuilder result, bool[] from, bool[] to, bool html)
+        {
+            if (!html || to[0] || from[0])
+            {
+                return;
+            }
+            string[] tags = { null, null, "b", "i", "u" };
+            for (int t = 2; t < tags.Length; t++)
+            {
+                if (from[t] != to[t])
+                {
+                    result.Append(to[t] ? "<" + tags[t] + ">" : "</" + tags[t] + ">");
+                }
+            }
+        }
+
+        private static string Encode(string text)
+        {
+            return System.Net.WebUtility.HtmlEncode(text);
         }
     }
 }

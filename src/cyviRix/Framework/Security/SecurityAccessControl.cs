@@ -47,5 +47,18 @@ namespace cyviRix.Framework.Security
             }
             return new SecurityPermission(false, 0);
         }
+
+        /// <summary>True when every permission of the list (separated by ";") is allowed.</summary>
+        public bool ValidateAllowAccess(object owner, string permissionNames)
+        {
+            foreach (string name in permissionNames.Split(';'))
+            {
+                if (!GetPermission(name.Trim()).Allow)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
     }
 }

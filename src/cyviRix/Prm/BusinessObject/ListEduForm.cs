@@ -24,5 +24,19 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObject<Attachment>("AttachmentUid"); }
         }
+
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+        }
+
+        /// <summary>
+        /// The days after a print within which the form is not printed again for the patient;
+        /// 0: printed every time.
+        /// </summary>
+        public int RecurrenceInterval
+        {
+            get { return GetColumnValue<int>("RecurrenceInterval"); }
+        }
     }
 }

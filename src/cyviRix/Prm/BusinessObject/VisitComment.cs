@@ -47,5 +47,13 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<string>("PlanComment"); }
         }
+
+        /// <summary>
+        /// The visit the comment belongs to.
+        /// </summary>
+        public Guid VisitUid
+        {
+            get { return GetColumnValue<Guid>("VisitUid"); }
+        }
     }
 }

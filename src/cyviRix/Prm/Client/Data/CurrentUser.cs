@@ -5,6 +5,7 @@ using cyviRix.Framework.Util;
 using cyviRix.Framework.Xml;
 using cyviRix.Prm.BusinessObject;
 using Neo.Core;
+using System.Linq;
 
 namespace cyviRix.Prm.Client.Data
 {
@@ -115,6 +116,35 @@ namespace cyviRix.Prm.Client.Data
             var fetchSpecification = new FetchSpecification<UserPRM>();
             fetchSpecification.Qualifier = Qualifier.Format("PersonUid={0}", personUid);
             return objectContext.GetObject<UserPRM>(fetchSpecification);
+        }
+
+        /// <summary>
+        /// The formatting template the user prints notes of the type with, for the purpose
+        /// ("checkoutplan", ...): the user's own, else the practice's; Guid.Empty when there is none.
+        /// </summary>
+        public Guid GetFormattingTemplate(Guid clinicalNoteTypeUid, string purpose)
+        {
+            using (ObjectContext objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+                IEntityObjectList<ListFormattingTemplate> templates = new ListFormattingTemplateFactory(objectContext).Find(
+                    "ClinicalNoteTypeUid = {0} AND Purpose = {1} AND (UserUid = {2} OR UserUid = {3})", clinicalNoteTypeUid, purpose, personUid, Guid.Empty);
+                ListFormattingTemplate template = templates.FirstOrDefault(t => t.UserUid == personUid) ?? templates.FirstOrDefault();
+                return template == null ? Guid.Empty : template.FormattingTemplateUid;
+            }
+        }
+
+        /// <summary>
+        /// The user's open AR batch of the financial center that new superbill procedures go into
+        /// without asking; null when there is none.
+        /// </summary>
+        public ARBatch GetAutoAssignedBatchForNewSuperbillProcedure(ObjectContext objectContext, FinancialCenter financialCenter)
+        {
+            if (financialCenter == null)
+            {
+                return null;
+            }
+            return new ObjectFactory<ARBatch>(objectContext).FindFirst("FinancialCenterUid = {0} AND UserUid = {1} AND AutoAssign = {2} AND IsClosed = {3}",
+                financialCenter.FinancialCenterUid, personUid, true, false);
         }
     }
 }

@@ -283,5 +283,21 @@ namespace cyviRix.Prm.Client.Data
             CurrentUser = null;
             InitRuntimeContext(null);
         }
+
+        /// <summary>Reports an error the caller has handled: it is logged and shown to the user.</summary>
+        public void RaiseUnhandledException(object sender, Exception exception)
+        {
+            RaiseUnhandledException(sender, exception, true);
+        }
+
+        /// <summary>Reports an error the caller has handled: it is logged and, when <paramref name="show"/>, shown to the user.</summary>
+        public void RaiseUnhandledException(object sender, Exception exception, bool show)
+        {
+            Logging.LogException("Error in " + (sender == null ? "" : sender.GetType().Name) + ": ", exception);
+            if (show)
+            {
+                cyviRix.Prm.Client.UI.BaseControls.ExceptionUI.FilteredDisplayException(exception);
+            }
+        }
     }
 }

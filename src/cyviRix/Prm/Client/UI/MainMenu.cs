@@ -34,5 +34,20 @@ namespace cyviRix.Prm.Client.UI
         {
             throw new NotSupportedException("The patient demographics are not part of this build yet.");
         }
+
+        /// <summary>Opens the one page summary of the patient.</summary>
+        public static void OnePageSummary(IWin32Window owner, Guid patientUid)
+        {
+            throw new NotSupportedException("The one page summary is not part of this build yet.");
+        }
+
+        /// <summary>Opens the document generator for the person and visit (Guid.Empty: none).</summary>
+        public static void GenerateDocument(IWin32Window owner, Guid personUid, Guid visitUid)
+        {
+            using (var form = new cyviRix.Prm.Client.UI.Documents.FormGenerateDocument(personUid, visitUid))
+            {
+                form.ShowDialog(owner);
+            }
+        }
     }
 }

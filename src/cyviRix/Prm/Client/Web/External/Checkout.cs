@@ -39,7 +39,7 @@ namespace cyviRix.Prm.Client.Web.External
     {
         #region members
 
-        private Appointment _appointment;
+        private cyviRix.Prm.BusinessObject.Appointment _appointment;
         private Account _account;
         private AccountResponsibleParty _accountResponsibleParty;
         private Dictionary<string, IPrintout> printouts;
@@ -681,7 +681,7 @@ namespace cyviRix.Prm.Client.Web.External
 
         #region IPrintoutContext Members
 
-        public Appointment PatientAppointment { get { return _appointment; } }
+        public cyviRix.Prm.BusinessObject.Appointment PatientAppointment { get { return _appointment; } }
         public void PrintHTML(string HTML)
         {
             cyviRix.Prm.Client.UI.Print.PrintHtml doPrint = new cyviRix.Prm.Client.UI.Print.PrintHtml();
@@ -715,7 +715,7 @@ namespace cyviRix.Prm.Client.Web.External
     public class VisitReceiptPrintout : IPrintout
     {
         IPrintoutContext context = null;
-        Appointment appointment;
+        cyviRix.Prm.BusinessObject.Appointment appointment;
         #region IPrintout Members
 
         public string Identifier

@@ -1,0 +1,50 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A person's billing account, with its balances.
+    /// </summary>
+    public class Account : EntityObject
+    {
+        public Guid AccountUid
+        {
+            get { return GetColumnValue<Guid>("AccountUid"); }
+        }
+
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+        }
+
+        /// <summary>
+        /// The person the account belongs to.
+        /// </summary>
+        public Guid PersonUid
+        {
+            get { return GetColumnValue<Guid>("PersonUid"); }
+        }
+
+        /// <summary>
+        /// What is owed on the account, all periods.
+        /// </summary>
+        public decimal AccountBalanceAll
+        {
+            get { return GetColumnValue<decimal>("AccountBalanceAll"); }
+        }
+
+        /// <summary>
+        /// What the person owes over all the person's accounts.
+        /// </summary>
+        public decimal PersonBalanceAll
+        {
+            get { return GetColumnValue<decimal>("PersonBalanceAll"); }
+        }
+
+        public AccountResponsibleParty AccountResponsibleParty
+        {
+            get { return GetRelatedObject<AccountResponsibleParty>("AccountResponsiblePartyUid"); }
+        }
+    }
+}

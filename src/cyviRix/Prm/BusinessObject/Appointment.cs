@@ -1,0 +1,78 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A patient's appointment on a calendar, with the visits held in it.
+    /// </summary>
+    public class Appointment : EntityObject
+    {
+        public Guid AppointmentUid
+        {
+            get { return GetColumnValue<Guid>("AppointmentUid"); }
+        }
+
+        /// <summary>
+        /// The account the appointment is billed to.
+        /// </summary>
+        public Guid AccountUid
+        {
+            get { return GetColumnValue<Guid>("AccountUid"); }
+            set { SetColumnValue("AccountUid", value); }
+        }
+
+        public Guid PatientUid
+        {
+            get { return GetColumnValue<Guid>("PatientUid"); }
+        }
+
+        public Guid CalendarUid
+        {
+            get { return GetColumnValue<Guid>("CalendarUid"); }
+        }
+
+        public DateTime? StartDateTime
+        {
+            get { return GetColumnValue<DateTime?>("StartDateTime"); }
+        }
+
+        /// <summary>
+        /// The copay of the primary insurance; null when the visit has none.
+        /// </summary>
+        public decimal? PrimaryInsuranceCopay
+        {
+            get { return GetColumnValue<decimal?>("PrimaryInsuranceCopay"); }
+        }
+
+        public Patient Patient
+        {
+            get { return GetRelatedObject<Patient>("PatientUid"); }
+        }
+
+        public IEntityObjectList<Visit> VisitAppointment
+        {
+            get { return GetRelatedObjects<Visit>("AppointmentUid"); }
+        }
+
+        public IEntityObjectList<Superbill> SuperbillAppointment
+        {
+            get { return GetRelatedObjects<Superbill>("AppointmentUid"); }
+        }
+
+        public IEntityObjectList<Deposit> DepositAppointment
+        {
+            get { return GetRelatedObjects<Deposit>("AppointmentUid"); }
+        }
+
+        /// <summary>
+        /// The copay taken for the appointment at the level ("Account" or "Visit"); null when none
+        /// was taken.
+        /// </summary>
+        public Deposit GetCopayDeposit(string copayLevel)
+        {
+            IEntityObjectList<Deposit> deposits = DepositAppointment.Find("IsCopay = {0} AND CopayLevel = {1}", true, copayLevel);
+            return deposits.Count == 0 ? null : deposits[0];
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A payment taken, held on the account until it is applied; payments are stored negative.
+    /// </summary>
+    public class Deposit : EntityObject
+    {
+        public Guid AppointmentUid
+        {
+            get { return GetColumnValue<Guid>("AppointmentUid"); }
+        }
+
+        /// <summary>
+        /// True for the copay taken at the appointment.
+        /// </summary>
+        public bool IsCopay
+        {
+            get { return GetColumnValue<bool>("IsCopay"); }
+        }
+
+        /// <summary>
+        /// Where the copay was taken: "Account" or "Visit".
+        /// </summary>
+        public string CopayLevel
+        {
+            get { return GetColumnValue<string>("CopayLevel"); }
+        }
+
+        public decimal? Amount
+        {
+            get { return GetColumnValue<decimal?>("Amount"); }
+        }
+
+        /// <summary>
+        /// The amount with its sign turned, as the patient paid it.
+        /// </summary>
+        public decimal? AmountInverse
+        {
+            get { return -Amount; }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Windows.Forms;
+using cyviRix.Prm.Client.UI.BaseControls;
+
+namespace cyviRix.Prm.Client.UI
+{
+    /// <summary>
+    /// The buttons of the application's toolbar. Each is named as the main menu item it stands
+    /// for, so a click is passed on with MainMenu.ClickMenu(button.Name).
+    /// </summary>
+    public static class ApplicationToolStrip
+    {
+        public static ToolStripItem StartPageButton(bool showText)
+        {
+            return Button("menuStartPage", "Start Page", showText, null);
+        }
+
+        public static ToolStripItem ScheduleButton(bool showText)
+        {
+            return Button("menuSchedule", "Schedule", showText, null);
+        }
+
+        public static ToolStripItem MessageCenterButton(bool showText)
+        {
+            return Button("menuMessageCenter", "Message Center", showText, null);
+        }
+
+        public static ToolStripItem OnePageSummaryButton(bool showText, EventHandler onClick)
+        {
+            return Button("menuOnePageSummary", "One Page Summary", showText, onClick);
+        }
+
+        private static ToolStripItem Button(string name, string text, bool showText, EventHandler onClick)
+        {
+            PrmToolStripButton button = new PrmToolStripButton(name, onClick);
+            button.ToolTipText = text;
+            button.Text = text;
+            button.DisplayStyle = showText ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+            return button;
+        }
+    }
+}
