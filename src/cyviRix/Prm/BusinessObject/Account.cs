@@ -46,5 +46,10 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObject<AccountResponsibleParty>("AccountResponsiblePartyUid"); }
         }
+
+        public Guid AccountResponsiblePartyUid
+        {
+            get { return GetColumnValue<Guid>("AccountResponsiblePartyUid"); }
+        }
     }
 }

@@ -13,6 +13,16 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("PatientRecallUid"); }
         }
 
+        public Guid VisitUid
+        {
+            get { return GetColumnValue<Guid>("VisitUid"); }
+        }
+
+        public Guid? AppointmentUid
+        {
+            get { return GetColumnValue<Guid?>("AppointmentUid"); }
+        }
+
         public int? ReturnDateNumber
         {
             get { return GetColumnValue<int?>("ReturnDateNumber"); }

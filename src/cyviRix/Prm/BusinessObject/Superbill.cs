@@ -13,6 +13,16 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("SuperbillUid"); }
         }
 
+        public Guid AppointmentUid
+        {
+            get { return GetColumnValue<Guid>("AppointmentUid"); }
+        }
+
+        public Guid VisitUid
+        {
+            get { return GetColumnValue<Guid>("VisitUid"); }
+        }
+
         /// <summary>
         /// The AR batch the superbill is posted in; Guid.Empty while it is in none.
         /// </summary>

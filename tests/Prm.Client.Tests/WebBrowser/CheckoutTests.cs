@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using cyviRix.Prm.BusinessObject;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.UI.BaseControls;
+using Prm.Client;
+using WebEngine;
+using Xunit;
+
+namespace Prm.Client.Tests.WebBrowser
+{
+    /// <summary>
+    /// The checkout page, behind the licence check: the checkout window of an appointment, its
+    /// handler called as the page script calls it.
+    /// </summary>
+    [Collection("WinForms")]
+    public class CheckoutTests
+    {
+        private static readonly object seedLock = new object();
+        private static Guid user;
+        private static Guid noteType = Guid.NewGuid();
+
+        /// <summary>An appointment of two visits with all the checkout shows; names carry <paramref name="tag"/>.</summary>
+        private sealed class Seed
+        {
+            public Guid Patient, Appointment, Account1, Account2, Visit1, Visit2, VisitEduForm, Superbill;
+            public string Tag;
+        }
+
+        private static Guid Insert(string table, params object[] columnsAndValues)
+        {
+            DataTable data = StandInServer.Data.Tables[table];
+            DataRow row = data.NewRow();
+            Guid key = Guid.NewGuid();
+            row[(string)data.ExtendedProperties["PrimaryKey"]] = key;
+            for (int i = 0; i < columnsAndValues.Length; i += 2)
+            {
+                if (!data.Columns.Contains((string)columnsAndValues[i]))
+                {
+                    data.Columns.Add((string)columnsAndValues[i], columnsAndValues[i + 1].GetType());
+                }
+                row[(string)columnsAndValues[i]] = columnsAndValues[i + 1];
+            }
+            data.Rows.Add(row);
+            data.AcceptChanges();
+            return (Guid)row[(string)data.ExtendedProperties["PrimaryKey"]];
+        }
+
+        private static void LogIn()
+        {
+            ProgramConfiguration.Restore();
+            lock (seedLock)
+            {
+                if (user == Guid.Empty)
+                {
+                    foreach (Type type in new[] { typeof(Appointment), typeof(Visit), typeof(Account), typeof(Deposit), typeof(Person), typeof(Patient), typeof(VisitComment),
+                        typeof(PatientRecall), typeof(Provider), typeof(ListSpecialty), typeof(ServiceSite), typeof(Phone), typeof(RelVisitMedication), typeof(VisitEduForm),
+                        typeof(ListEduForm), typeof(Attachment), typeof(RawAttachment), typeof(Superbill), typeof(SuperbillDetail), typeof(ListFormattingTemplate),
+                        typeof(FinancialCenter), typeof(ARBatch), typeof(PersonWeb), typeof(RecordDisclosureAuditBase), typeof(ViewFindProviderAndMedicalServicesProvider) })
+                    {
+                        StandInServer.Server.Database.EnsureTable(type);
+                    }
+                    StandInServer.Data.Tables.Add(new DataTable("VisitReferral") { Columns = { { "VisitReferralUid", typeof(Guid) }, { "VisitUid", typeof(Guid) }, { "ProviderUid", typeof(Guid) }, { "DisplayOrder", typeof(int) } } });
+                    user = StandInServer.AddUser("checkoutuser", "pw");
+                    lock (StandInServer.Data)
+                    {
+                        StandInServer.Data.Tables["UserPRM"].Select("PersonUid = '" + user + "'")[0]["Settings"] = "<Settings><Properties>"
+                            + "<Property name=\"CheckoutVisitReceipt\" value=\"true\"/><Property name=\"CheckoutSuperbill\" value=\"true\"/>"
+                            + "<Property name=\"CheckoutEducationForm\" value=\"true\"/></Properties></Settings>";
+                        StandInServer.Data.Tables["AccessControl"].Rows.Add(user, "RxWrite", true, 1);
+                        StandInServer.Data.Tables["AccessControl"].Rows.Add(user, "RxPrint", true, 1);
+                    }
+                    Insert("ListFormattingTemplate", "Name", "Clinical Summary", "ClinicalNoteTypeUid", noteType, "Purpose", "checkoutplan", "UserUid", Guid.Empty,
+                        "Template", "Clinical summary for [PatientName]\n[Instructions]\n[Medications]", "Parameters", "<Parameters ClinicalSummary=\"true\"/>");
+                }
+            }
+            StandInServer.Connect("checkoutuser", "pw");
+            PrmApplication.RuntimeContext.SetUser(user, true, Guid.Empty, Guid.Empty, Guid.Empty, "checkoutuser", false);
+            PrmApplication.ApplicationContext.DependencyService = new PrmClientDependencyService();
+        }
+
+        private static Seed AddAppointment(bool withVisits)
+        {
+            var s = new Seed { Tag = Guid.NewGuid().ToString("N").Substring(0, 8) };
+            lock (StandInServer.Data)
+            {
+                s.Patient = Guid.NewGuid();
+                Insert("Person", "PersonUid", s.Patient, "FullName", "Pat " + s.Tag);
+                Insert("Patient", "PatientUid", s.Patient);
+                s.Account1 = Insert("Account", "PersonUid", s.Patient, "Name", "Self", "AccountBalanceAll", 150.5m, "PersonBalanceAll", 225.75m);
+                s.Account2 = Insert("Account", "PersonUid", s.Patient, "Name", "Employer", "AccountBalanceAll", 75.25m, "PersonBalanceAll", 225.75m);
+                s.Appointment = Insert("Appointment", "AccountUid", s.Account1, "PatientUid", s.Patient, "CalendarUid", Guid.NewGuid(),
+                    "StartDateTime", DateTime.Today.AddHours(9), "PrimaryInsuranceCopay", 30m);
+                Insert("Deposit", "AppointmentUid", s.Appointment, "IsCopay", true, "CopayLevel", "Account", "Amount", -20m);
+                Insert("Deposit", "AppointmentUid", s.Appointment, "IsCopay", true, "CopayLevel", "Visit", "Amount", -5m);
+                if (!withVisits)
+                {
+                    return s;
+                }
+                Guid center = Insert("FinancialCenter");
+                Insert("ARBatch", "FinancialCenterUid", center, "UserUid", user, "AutoAssign", true);
+                s.Visit1 = Insert("Visit", "AppointmentUid", s.Appointment, "PatientUid", s.Patient, "VisitName", "Office visit", "VisitDate", DateTime.Today.AddHours(9),
+                    "ClinicalNoteTypeUid", noteType, "FinancialCenterUid", center);
+                s.Visit2 = Insert("Visit", "AppointmentUid", s.Appointment, "PatientUid", s.Patient, "VisitName", "Lab visit", "VisitDate", DateTime.Today.AddHours(10),
+                    "ClinicalNoteTypeUid", noteType, "FinancialCenterUid", center);
+                Insert("VisitComment", "VisitUid", s.Visit1, "DisplayOrder", 1, "EduFormComment", @"{\rtf1 Drink {\b water}\par}",
+                    "PatientInstruction", @"{\rtf1 Rest for {\i two} days}", "PlanComment", "Recheck blood pressure");
+                Insert("PatientRecall", "VisitUid", s.Visit1, "ReturnDateNumber", 2, "ReturnDatePeriod", "weeks", "PrnText", "or sooner");
+                Guid booked = Insert("Appointment", "PatientUid", s.Patient, "StartDateTime", new DateTime(2030, 5, 6, 14, 30, 0));
+                Insert("PatientRecall", "VisitUid", s.Visit1, "AppointmentUid", booked, "Notes", "Hypertension");
+                Guid doctor = Guid.NewGuid();
+                Insert("Person", "PersonUid", doctor, "FullName", "Dr. Heart " + s.Tag);
+                Guid provider = Insert("Provider", "PersonUid", doctor, "SpecialtyUid", Insert("ListSpecialty", "Name", "Cardiology"),
+                    "DefaultServiceSiteUid", Insert("ServiceSite", "Phone1Uid", Insert("Phone", "PhoneNumber", "555-0100")));
+                StandInServer.Data.Tables["VisitReferral"].Rows.Add(Guid.NewGuid(), s.Visit1, provider, 1);
+                Insert("RelVisitMedication", "VisitUid", s.Visit1, "MedicationName", "Amoxicillin " + s.Tag, "Sig", "1 cap tid", "Quantity", "30", "ReadyToPrescribe", true);
+                Insert("RelVisitMedication", "VisitUid", s.Visit1, "MedicationName", "Lisinopril " + s.Tag, "ReadyToPrescribe", true, "EPrescribe", true);
+                Guid attachment = Insert("Attachment");
+                Insert("RawAttachment", "AttachmentUid", attachment, "AttachmentContent", Encoding.UTF8.GetBytes("Eat well " + s.Tag));
+                Guid eduForm = Guid.NewGuid();
+                Insert("ListEduForm", "EduFormUid", eduForm, "Name", "Diet", "AttachmentUid", attachment);
+                s.VisitEduForm = Insert("VisitEduForm", "VisitUid", s.Visit1, "EduFormUid", eduForm);
+                s.Superbill = Insert("Superbill", "AppointmentUid", s.Appointment, "VisitUid", s.Visit1);
+                Insert("SuperbillDetail", "SuperbillUid", s.Superbill, "ProcedureCode", "99213", "Description", "Office visit", "Units", 1, "Fee", 120m);
+            }
+            return s;
+        }
+
+        /// <summary>Runs the statement as the page does on the UI thread, whose message loop goes on meanwhile.</summary>
+        private static object Run(WebView page, string statement)
+        {
+            Task<object> task = page.RunScript(statement);
+            while (!task.IsCompleted)
+            {
+                Application.DoEvents();
+                Thread.Sleep(1);
+            }
+            return task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>The print jobs written since <paramref name="since"/> that name <paramref name="tag"/>.</summary>
+        private static List<string> PrintJobs(DateTime since, string tag)
+        {
+            return Directory.Exists(Printing.PrintSink.Folder)
+                ? Directory.GetFiles(Printing.PrintSink.Folder).Where(f => File.GetLastWriteTime(f) >= since).Select(File.ReadAllText).Where(t => t.Contains(tag)).ToList()
+                : new List<string>();
+        }
+
+        [Fact]
+        public void FiguresShowBalancesPaymentsCopayAndTheChargeEstimate()
+        {
+            LogIn();
+            Seed s = AddAppointment(true);
+            Seed bare = AddAppointment(false);
+            lock (StandInServer.Data)
+            {
+                DataRow appointment = StandInServer.Data.Tables["Appointment"].Select("AppointmentUid = '" + bare.Appointment + "'")[0];
+                appointment["AccountUid"] = Guid.NewGuid();
+                appointment["PrimaryInsuranceCopay"] = DBNull.Value;
+            }
+            using (var form = new FormCheckout(s.Appointment))
+            using (var bareForm = new FormCheckout(bare.Appointment))
+            {
+                WebView page = form.WebBrowser.axWebBrowser;
+                Assert.Equal(s.Appointment.ToString(), Run(page, "cyviRix.Checkout.AppointmentUid"));
+                Assert.Equal(150.5m.ToString("c"), Run(page, "cyviRix.Checkout.AccountBalanceAll"));
+                Assert.Equal(225.75m.ToString("c"), Run(page, "cyviRix.Checkout.PersonBalanceAll"));
+                Assert.Equal(20m.ToString("c"), Run(page, "cyviRix.Checkout.AccountPayment"));
+                Assert.Equal(5m.ToString("c"), Run(page, "cyviRix.Checkout.VisitPayment"));
+                Assert.Equal(30m.ToString("c"), Run(page, "cyviRix.Checkout.Copay"));
+                // copay 30 of the 120 charged, 25 of it paid
+                Assert.Equal(5m.ToString("C"), Run(page, "cyviRix.Checkout.ChargeEstimate"));
+                form.Show();
+                Run(page, "cyviRix.Checkout.ShowChargeEstimate()");
+                PrmFormXmlTreeClose estimate = Application.OpenForms.OfType<PrmFormXmlTreeClose>().Single();
+                Assert.Equal("Charge Estimate", estimate.Text);
+                Assert.Contains("EstimatedPatientBalance: 5", estimate.Tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                estimate.Close();
+
+                WebView barePage = bareForm.WebBrowser.axWebBrowser;
+                Assert.Equal("$0.00", Run(barePage, "cyviRix.Checkout.AccountBalanceAll"));
+                Assert.Equal("$0.00", Run(barePage, "cyviRix.Checkout.PersonBalanceAll"));
+                Assert.Equal("N/A", Run(barePage, "cyviRix.Checkout.Copay"));
+                Assert.Equal("", Run(barePage, "cyviRix.Checkout.ChargeEstimate"));
+            }
+        }
+    }
+}
