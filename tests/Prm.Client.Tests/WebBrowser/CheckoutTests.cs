@@ -191,5 +191,39 @@ namespace Prm.Client.Tests.WebBrowser
                 Assert.Equal("", Run(barePage, "cyviRix.Checkout.ChargeEstimate"));
             }
         }
+
+        [Fact]
+        public void InstructionsRecommendationsFollowUpAndReferralsShowTheVisitsPlan()
+        {
+            LogIn();
+            Seed s = AddAppointment(true);
+            Seed bare = AddAppointment(false);
+            using (var form = new FormCheckout(s.Appointment))
+            using (var bareForm = new FormCheckout(bare.Appointment))
+            {
+                WebView page = form.WebBrowser.axWebBrowser;
+                string instructions = (string)Run(page, "cyviRix.Checkout.SpecificInstructionHTML()");
+                Assert.StartsWith("<span id='spanSpecificInstruction'><span class='std small2'>[Office visit]</span><br/>Drink <b>water</b><br/><image src=", instructions);
+                Assert.Contains("&Type=vc&Name=EduFormComment'/>", instructions);
+                Assert.DoesNotContain("[Lab visit]", instructions);
+                Assert.Contains("Rest for <i>two</i> days", (string)Run(page, "cyviRix.Checkout.CommentRecommendationHTML()"));
+
+                string followUp = (string)Run(page, "cyviRix.Checkout.FollowUpHTML()");
+                Assert.Contains("Schedule return appointment for <a href='#' onclick='addAppointment(\"", followUp);
+                Assert.Contains("\", 2, \"weeks\", \"" + s.Visit1 + "\", \"", followUp);
+                Assert.Contains("'>2 weeks or sooner</a>.", followUp);
+                Assert.Contains("Follow up appointment scheduled for <a href='#' onclick='editAppointment(", followUp);
+                Assert.Contains(new DateTime(2030, 5, 6, 14, 30, 0).ToString("g") + "</a>.<br/><b>Diagnosis:</b> Hypertension<br/>", followUp);
+                Assert.Contains("<b>Notes:</b> Recheck blood pressure<br/>", followUp);
+
+                string referrals = (string)Run(page, "cyviRix.Checkout.GetReferrals()");
+                Assert.Contains("<td>Dr. Heart " + s.Tag + "</td><td>Cardiology</td><td>555-0100</td><td></td>", referrals);
+
+                WebView barePage = bareForm.WebBrowser.axWebBrowser;
+                Assert.Equal("", Run(barePage, "cyviRix.Checkout.SpecificInstructionHTML()"));
+                Assert.Equal("<span id='spanVisitPlan'></span>", Run(barePage, "cyviRix.Checkout.FollowUpHTML()"));
+                Assert.Equal("<table id='tbRefer'><tr><td><span class='std'>No referrals made.</span></td></tr></table>", Run(barePage, "cyviRix.Checkout.GetReferrals()"));
+            }
+        }
     }
 }

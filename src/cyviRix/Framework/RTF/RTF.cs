@@ -192,7 +192,13 @@ namespace cyviRix.Framework.RTF
                     i++;
                 }
             }
-            return result.ToString().Trim();
+            // The paragraph mark that ends the note is no line break of its own.
+            string converted = result.ToString().Trim();
+            while (html && converted.EndsWith("<br/>", StringComparison.Ordinal))
+            {
+                converted = converted.Substring(0, converted.Length - "<br/>".Length).TrimEnd();
+            }
+            return converted;
         }
 
         private static void Append(StringBuilder result, bool[] state, string text, bool html)
