@@ -83,6 +83,9 @@ namespace Prm.Client.Tests.WebBrowser
             }
             StandInServer.Connect("checkoutuser", "pw");
             PrmApplication.RuntimeContext.SetUser(user, true, Guid.Empty, Guid.Empty, Guid.Empty, "checkoutuser", false);
+            string error;
+            Assert.True(PrmApplication.ApplicationContext.InitDatabase(null, out error), error);
+            PrmApplication.ApplicationContext.LoadAccessControl(user);
             PrmApplication.ApplicationContext.DependencyService = new PrmClientDependencyService();
         }
 
@@ -223,6 +226,77 @@ namespace Prm.Client.Tests.WebBrowser
                 Assert.Equal("", Run(barePage, "cyviRix.Checkout.SpecificInstructionHTML()"));
                 Assert.Equal("<span id='spanVisitPlan'></span>", Run(barePage, "cyviRix.Checkout.FollowUpHTML()"));
                 Assert.Equal("<table id='tbRefer'><tr><td><span class='std'>No referrals made.</span></td></tr></table>", Run(barePage, "cyviRix.Checkout.GetReferrals()"));
+            }
+        }
+
+        /// <summary>The page's HTML as the browser gives it back: the boxes that are ticked read CHECKED.</summary>
+        private static string PageHtml(string printForms)
+        {
+            return printForms.Replace("unchecked", "").Replace("checked", "CHECKED") + "<div id='footer'>" + new string(' ', 100) + "</div>";
+        }
+
+        /// <summary>Fails on any message box the code under test shows (and closes it, so the run goes on).</summary>
+        private static System.Windows.Forms.Timer WatchForMessages(List<string> shown)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    shown.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + box.Text);
+                    box.Close();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void ChosenPrintoutsGoToThePrinterAndAreRecorded()
+        {
+            LogIn();
+            Seed s = AddAppointment(true);
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            var messages = new List<string>();
+            using (WatchForMessages(messages))
+            using (var form = new FormCheckout(s.Appointment))
+            {
+                WebView page = form.WebBrowser.axWebBrowser;
+                string printForms = (string)Run(page, "cyviRix.Checkout.CreatePrintFormsUserInterface()");
+                Assert.Contains("<tr><td id='IPrintout' name='" + s.Visit1 + "'><span class='std' checked='true'><b>Clinical Summary: Office visit</b>", printForms);
+                Assert.Contains("<tr><td id='IPrintout' name='" + s.Visit2 + "'><span class='std' checked='true'><b>Clinical Summary: Lab visit</b>", printForms);
+                Assert.Contains("<input id='rx" + s.Visit1 + "' type='checkbox' checked/>", printForms);
+                Assert.Contains("<input id='ef" + s.Visit1 + "' type='checkbox' checked/>", printForms);
+                Assert.Contains("<input id='rx" + s.Visit2 + "' type='checkbox' unchecked disabled/>", printForms);
+                Assert.Contains("<input id='ckVisitReceiptPrintout' type='checkbox' checked/>", printForms);
+                Assert.Contains("<input id='ckSuperbillPrintout' type='checkbox' checked/>", printForms);
+
+                Run(page, "cyviRix.Checkout.PatienPlanClick('rbDeclinePatientPlan__" + s.Visit2 + "', 'true')");
+                Run(page, "cyviRix.Checkout.PrintPrintouts('" + s.Visit1 + "," + s.Visit2 + ",VisitReceiptPrintout,SuperbillPrintout', '"
+                    + PageHtml(printForms).Replace("'", "\\'") + "')");
+                form.Close();
+            }
+            Assert.Empty(messages);
+
+            List<string> jobs = PrintJobs(start, s.Tag);
+            Assert.Single(jobs, j => j.StartsWith("Document: CheckoutReport") && j.Contains("Clinical summary for Pat " + s.Tag)
+                && j.Contains("Rest for two days") && j.Contains("Amoxicillin " + s.Tag + " - 1 cap tid"));
+            Assert.Single(jobs, j => j.StartsWith("Document: Prescription") && j.Contains("Rx: Amoxicillin " + s.Tag));
+            Assert.DoesNotContain(jobs, j => j.StartsWith("Document: Prescription") && j.Contains("Lisinopril"));
+            Assert.Single(jobs, j => j.StartsWith("Document: Diet") && j.Contains("Eat well " + s.Tag));
+            Assert.Single(jobs, j => j.StartsWith("Document: Patient Visit Receipt") && j.Contains("Paid: " + 25m.ToString("c")));
+            Assert.Single(PrintJobs(start, s.Superbill.ToString()), j => j.Contains("Report: " + SystemGuid.ReportSuperbill) && j.Contains("AppointmentUid=" + s.Appointment));
+            lock (StandInServer.Data)
+            {
+                DataRow audit = StandInServer.Data.Tables["RecordDisclosureAudit"].Select("PatientUid = '" + s.Patient + "'").Single();
+                Assert.Equal(s.Visit1, audit["VisitUid"]);
+                Assert.Equal((int)RecordDisclosureAuditBase.DisclosureTypes.ClinicalSummary, audit["DisclosureType"]);
+                Assert.Equal("Clinical Summary", audit["DocumentName"]);
+                Assert.NotEqual(DBNull.Value, StandInServer.Data.Tables["VisitEduForm"].Select("VisitEduFormUid = '" + s.VisitEduForm + "'")[0]["PrintedDate"]);
+                Assert.NotEqual(Guid.Empty, StandInServer.Data.Tables["Superbill"].Select("SuperbillUid = '" + s.Superbill + "'")[0]["ARBatchUid"]);
+                Assert.Equal(true, StandInServer.Data.Tables["RelVisitMedication"].Select("MedicationName = 'Amoxicillin " + s.Tag + "'")[0]["Prescribed"]);
+                Assert.Equal(true, StandInServer.Data.Tables["Visit"].Select("VisitUid = '" + s.Visit2 + "'")[0]["PatientDeclinedClinicalSummary"]);
+                Assert.Equal(false, StandInServer.Data.Tables["Visit"].Select("VisitUid = '" + s.Visit1 + "'")[0]["PatientDeclinedClinicalSummary"]);
             }
         }
     }
