@@ -299,5 +299,66 @@ namespace Prm.Client.Tests.WebBrowser
                 Assert.Equal(false, StandInServer.Data.Tables["Visit"].Select("VisitUid = '" + s.Visit1 + "'")[0]["PatientDeclinedClinicalSummary"]);
             }
         }
+
+        [Fact]
+        public void EditAppointmentAccountOpensTheEditorAndTheFiguresFollowIt()
+        {
+            LogIn();
+            Seed s = AddAppointment(false);
+            var messages = new List<string>();
+            var editor = new System.Windows.Forms.Timer { Interval = 100 };
+            editor.Tick += (sender, e) =>
+            {
+                FormEdit edit = Application.OpenForms.OfType<FormEdit>().FirstOrDefault();
+                if (edit != null)
+                {
+                    editor.Stop();
+                    ComboBox accounts = (ComboBox)edit.Controls.Find("comboAccount", true).Single();
+                    Assert.Equal("Self", accounts.Text);
+                    accounts.SelectedIndex = accounts.FindStringExact("Employer");
+                    edit.AcceptButton.PerformClick();
+                }
+            };
+            using (WatchForMessages(messages))
+            using (var form = new FormCheckout(s.Appointment))
+            {
+                form.Show();
+                WebView page = form.WebBrowser.axWebBrowser;
+                Assert.Equal(150.5m.ToString("c"), Run(page, "cyviRix.Checkout.AccountBalanceAll"));
+                editor.Start();
+                Assert.Equal(true, Run(page, "cyviRix.Checkout.EditAppointmentAccount()"));
+                Run(page, "cyviRix.Checkout.LoadData()");
+                Assert.Equal(75.25m.ToString("c"), Run(page, "cyviRix.Checkout.AccountBalanceAll"));
+                Assert.Equal(20m.ToString("c"), Run(page, "cyviRix.Checkout.AccountPayment"));
+            }
+            editor.Dispose();
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void PrintDispatcherRefusesUnknownPrintoutsAndPrintsNothingUnchosen()
+        {
+            LogIn();
+            Seed s = AddAppointment(true);
+            Seed bare = AddAppointment(false);
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            var messages = new List<string>();
+            using (WatchForMessages(messages))
+            using (var form = new FormCheckout(s.Appointment))
+            using (var bareForm = new FormCheckout(bare.Appointment))
+            {
+                WebView page = form.WebBrowser.axWebBrowser;
+                string html = PageHtml(((string)Run(page, "cyviRix.Checkout.CreatePrintFormsUserInterface()")).Replace("checked", "")).Replace("'", "\\'");
+                Assert.Throws<KeyNotFoundException>(() => Run(page, "cyviRix.Checkout.PrintPrintouts('NoSuchPrintout', '" + html + "')"));
+                Assert.Throws<KeyNotFoundException>(() => Run(page, "cyviRix.Checkout.PrintPrintouts('', '" + html + "')"));
+
+                Run(page, "cyviRix.Checkout.PatienPlanClick('rbNAPatientPlan__" + s.Visit1 + "', 'true')");
+                Run(page, "cyviRix.Checkout.PrintPrintouts('" + s.Visit1 + "', '" + html + "')");
+                Assert.Empty(PrintJobs(start, s.Tag));
+
+                Assert.Equal("<tr class='std'><td>No printout found!</td></tr>", Run(bareForm.WebBrowser.axWebBrowser, "cyviRix.Checkout.CreatePrintFormsUserInterface()"));
+            }
+            Assert.Empty(messages);
+        }
     }
 }
