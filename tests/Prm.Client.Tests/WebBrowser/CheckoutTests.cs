@@ -360,5 +360,32 @@ namespace Prm.Client.Tests.WebBrowser
             }
             Assert.Empty(messages);
         }
+
+        [Fact]
+        public void GenerateDocumentsOpensTheGeneratorForThePatientAndTheFirstVisit()
+        {
+            LogIn();
+            Seed s = AddAppointment(true);
+            cyviRix.Prm.Client.UI.Documents.FormGenerateDocument generator = null;
+            var closer = new System.Windows.Forms.Timer { Interval = 100 };
+            closer.Tick += (sender, e) =>
+            {
+                generator = Application.OpenForms.OfType<cyviRix.Prm.Client.UI.Documents.FormGenerateDocument>().FirstOrDefault();
+                if (generator != null)
+                {
+                    closer.Stop();
+                    generator.Close();
+                }
+            };
+            using (var form = new FormCheckout(s.Appointment))
+            {
+                form.Show();
+                closer.Start();
+                Run(form.WebBrowser.axWebBrowser, "cyviRix.Checkout.GenerateDocuments()");
+            }
+            closer.Dispose();
+            Assert.Equal(s.Patient, generator.PersonUid);
+            Assert.Equal(s.Visit1, generator.VisitUid);
+        }
     }
 }
