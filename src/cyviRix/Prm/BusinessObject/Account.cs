@@ -31,5 +31,36 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObject<Person>("PersonUid"); }
         }
+
+        public Guid AccountUid
+        {
+            get { return GetColumnValue<Guid>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// What is owed on the account, all periods.
+        /// </summary>
+        public decimal AccountBalanceAll
+        {
+            get { return GetColumnValue<decimal>("AccountBalanceAll"); }
+        }
+
+        /// <summary>
+        /// What the person owes over all the person's accounts.
+        /// </summary>
+        public decimal PersonBalanceAll
+        {
+            get { return GetColumnValue<decimal>("PersonBalanceAll"); }
+        }
+
+        public AccountResponsibleParty AccountResponsibleParty
+        {
+            get { return GetRelatedObject<AccountResponsibleParty>("AccountResponsiblePartyUid"); }
+        }
+
+        public Guid AccountResponsiblePartyUid
+        {
+            get { return GetColumnValue<Guid>("AccountResponsiblePartyUid"); }
+        }
     }
 }

@@ -23,5 +23,39 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<DateTime>("DepositDate"); }
         }
+
+        public Guid AppointmentUid
+        {
+            get { return GetColumnValue<Guid>("AppointmentUid"); }
+        }
+
+        /// <summary>
+        /// True for the copay taken at the appointment.
+        /// </summary>
+        public bool IsCopay
+        {
+            get { return GetColumnValue<bool>("IsCopay"); }
+        }
+
+        /// <summary>
+        /// Where the copay was taken: "Account" or "Visit".
+        /// </summary>
+        public string CopayLevel
+        {
+            get { return GetColumnValue<string>("CopayLevel"); }
+        }
+
+        public decimal? Amount
+        {
+            get { return GetColumnValue<decimal?>("Amount"); }
+        }
+
+        /// <summary>
+        /// The amount with its sign turned, as the patient paid it.
+        /// </summary>
+        public decimal? AmountInverse
+        {
+            get { return -Amount; }
+        }
     }
 }

@@ -41,5 +41,15 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return FirstName + " " + LastName; }
         }
+
+        public Guid PersonUid
+        {
+            get { return GetColumnValue<Guid>("PersonUid"); }
+        }
+
+        public DateTime? Birthdate
+        {
+            get { return GetColumnValue<DateTime?>("Birthdate"); }
+        }
     }
 }

@@ -24,5 +24,25 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObject<Person>("PersonUid"); }
         }
+
+        public ListSpecialty Specialty
+        {
+            get { return GetRelatedObject<ListSpecialty>("SpecialtyUid"); }
+        }
+
+        public ServiceSite DefaultServiceSite
+        {
+            get { return GetRelatedObject<ServiceSite>("DefaultServiceSiteUid"); }
+        }
+
+        public Guid SpecialtyUid
+        {
+            get { return GetColumnValue<Guid>("SpecialtyUid"); }
+        }
+
+        public Guid DefaultServiceSiteUid
+        {
+            get { return GetColumnValue<Guid>("DefaultServiceSiteUid"); }
+        }
     }
 }

@@ -111,5 +111,29 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObjects<SuperbillProcedure>("SuperbillUid"); }
         }
+
+        public Guid AppointmentUid
+        {
+            get { return GetColumnValue<Guid>("AppointmentUid"); }
+        }
+
+        public Guid VisitUid
+        {
+            get { return GetColumnValue<Guid>("VisitUid"); }
+        }
+
+        /// <summary>
+        /// The AR batch the superbill is posted in; Guid.Empty while it is in none.
+        /// </summary>
+        public Guid ARBatchUid
+        {
+            get { return GetColumnValue<Guid>("ARBatchUid"); }
+            set { SetColumnValue("ARBatchUid", value); }
+        }
+
+        public IEntityObjectList<SuperbillDetail> SuperbillDetailSuperbill
+        {
+            get { return GetRelatedObjects<SuperbillDetail>("SuperbillUid"); }
+        }
     }
 }

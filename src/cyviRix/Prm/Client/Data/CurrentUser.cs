@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml;
+using System.Linq;
 using cyviRix.Framework.Util;
 using cyviRix.Framework.Xml;
 using cyviRix.Prm.BusinessObject;
@@ -15,6 +16,7 @@ namespace cyviRix.Prm.Client.Data
     public class CurrentUser
     {
         private readonly Guid personUid;
+
         private readonly XmlDocument settings = new XmlDocument();
 
         private CurrentUser(Guid personUid, string login, string name, string settingsXml)
@@ -126,6 +128,35 @@ namespace cyviRix.Prm.Client.Data
                 return defaultValue;
             }
             return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(setting.GetAttribute("value"));
+        }
+
+        /// <summary>
+        /// The formatting template the user prints notes of the type with, for the purpose
+        /// ("checkoutplan", ...): the user's own, else the practice's; Guid.Empty when there is none.
+        /// </summary>
+        public Guid GetFormattingTemplate(Guid clinicalNoteTypeUid, string purpose)
+        {
+            using (ObjectContext objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+                IEntityObjectList<ListFormattingTemplate> templates = new ListFormattingTemplateFactory(objectContext).Find(
+                    "ClinicalNoteTypeUid = {0} AND Purpose = {1} AND (UserUid = {2} OR UserUid = {3})", clinicalNoteTypeUid, purpose, personUid, Guid.Empty);
+                ListFormattingTemplate template = templates.FirstOrDefault(t => t.UserUid == personUid) ?? templates.FirstOrDefault();
+                return template == null ? Guid.Empty : template.FormattingTemplateUid;
+            }
+        }
+
+        /// <summary>
+        /// The user's open AR batch of the financial center that new superbill procedures go into
+        /// without asking; null when there is none.
+        /// </summary>
+        public ARBatch GetAutoAssignedBatchForNewSuperbillProcedure(ObjectContext objectContext, FinancialCenter financialCenter)
+        {
+            if (financialCenter == null)
+            {
+                return null;
+            }
+            return new ObjectFactory<ARBatch>(objectContext).FindFirst("FinancialCenterUid = {0} AND UserUid = {1} AND AutoAssign = {2} AND IsClosed = {3}",
+                financialCenter.FinancialCenterUid, personUid, true, false);
         }
     }
 }

@@ -292,5 +292,15 @@ namespace cyviRix.Prm.Client.Data
         {
             Logging.LogException("Unhandled exception in " + (sender == null ? "(unknown)" : sender.GetType().FullName) + ": ", ex);
         }
+
+        /// <summary>Reports an error the caller has handled: it is logged and, when <paramref name="show"/>, shown to the user.</summary>
+        public void RaiseUnhandledException(object sender, Exception exception, bool show)
+        {
+            Logging.LogException("Error in " + (sender == null ? "" : sender.GetType().Name) + ": ", exception);
+            if (show)
+            {
+                cyviRix.Prm.Client.UI.BaseControls.ExceptionUI.FilteredDisplayException(exception);
+            }
+        }
     }
 }

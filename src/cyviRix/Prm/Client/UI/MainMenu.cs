@@ -66,5 +66,14 @@ namespace cyviRix.Prm.Client.UI
             }
             BaseControls.PrmForm.ReturnStartThreadedForm(typeof(PrmGeneralForms.FormRecordView), new object[] { "Superbill", superbillUid });
         }
+
+        /// <summary>Opens the document generator for the person and visit (Guid.Empty: none).</summary>
+        public static void GenerateDocument(IWin32Window owner, Guid personUid, Guid visitUid)
+        {
+            using (var form = new cyviRix.Prm.Client.UI.Documents.FormGenerateDocument(personUid, visitUid))
+            {
+                form.ShowDialog(owner);
+            }
+        }
     }
 }
