@@ -1,0 +1,6 @@
+// Namespaces that the medication, prescription and reconciliation handlers import but that hold
+// no code of this fragment yet (see Namespaces.cs).
+
+namespace Log4NetLib { }
+namespace cyviRix.Prm.Utilities { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.FNC.PatientMedication { }
