@@ -35,7 +35,12 @@ namespace Prm.Client.Tests.Medications
                 row[key] = Guid.NewGuid();
                 for (int i = 0; i < columnsAndValues.Length; i += 2)
                 {
-                    row[(string)columnsAndValues[i]] = columnsAndValues[i + 1] ?? DBNull.Value;
+                    string column = (string)columnsAndValues[i];
+                    if (!table.Columns.Contains(column))
+                    {
+                        table.Columns.Add(column, columnsAndValues[i + 1].GetType());
+                    }
+                    row[column] = columnsAndValues[i + 1] ?? DBNull.Value;
                 }
                 table.Rows.Add(row);
                 table.AcceptChanges();

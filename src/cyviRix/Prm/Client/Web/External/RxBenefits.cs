@@ -173,7 +173,7 @@ namespace cyviRix.Prm.Client.Web.External
       {
         sb.Append(writer.HTMLEncode(c.Address2) + "<br/>");
       }
-      if (!string.IsNullOrEmpty(c.City + " " + c.State + " " + c.Zip))
+      if (!string.IsNullOrWhiteSpace(c.City + " " + c.State + " " + c.Zip))
       {
         sb.Append(writer.HTMLEncode(c.City + ", " + c.State + " " + c.Zip));
       }

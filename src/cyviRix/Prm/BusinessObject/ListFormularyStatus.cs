@@ -1,0 +1,29 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A formulary status (non-formulary, on formulary, preferred level n, ...).
+    /// </summary>
+    public class ListFormularyStatus : EntityObject
+    {
+        /// <summary>
+        /// The status name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
+        }
+
+        /// <summary>
+        /// The rank of the status, most preferred first.
+        /// </summary>
+        public int PreferredSort
+        {
+            get { return GetColumnValue<int>("PreferredSort"); }
+            set { SetColumnValue("PreferredSort", value); }
+        }
+    }
+}

@@ -1,0 +1,72 @@
+// Stand-in for the product's application server: the stored procedures (named fetches) of the
+// medication, prescription and formulary screens, answered from the stand-in's own tables.
+// The formulary and drug data behind them (First Databank, payer formulary files) are not
+// rebuilt: the view tables hold the rows a formulary download or the drug database would give,
+// and the stand-in selects from them as the procedures do.
+using System;
+using System.Data;
+using System.Linq;
+using Neo.Core;
+
+namespace ApplicationServerStandIn
+{
+    /// <summary>Named fetches of the medication screens.</summary>
+    public static class MedicationTasks
+    {
+        public static void Register(TaskServer server)
+        {
+            // The drug searched (up to @maxRows rows of its MEDID) and the alternatives the
+            // alternatives list names for it (rows whose AlternativeOfMEDID is that MEDID).
+            server.Database.RegisterNamedFetch("LoadViewFindDispensable", (data, args) =>
+            {
+                object medid = Arg(args, "@medid");
+                object alternativesOrg = Arg(args, "@FormularyAlternativesOrgUid");
+                DataTable drugs = DataSetDataStore.Select(data, "ViewFindDispensable", "MEDID = {0} and AlternativeOfMEDID = null", medid);
+                int maxRows = Convert.ToInt32(Arg(args, "@maxRows") ?? int.MaxValue);
+                while (drugs.Rows.Count > maxRows)
+                {
+                    drugs.Rows.RemoveAt(drugs.Rows.Count - 1);
+                }
+                DataTable alternatives = alternativesOrg == null
+                    ? drugs.Clone()
+                    : DataSetDataStore.Select(data, "ViewFindDispensable", "AlternativeOfMEDID = {0} and FormularyAlternativesOrgUid = {1}", medid, alternativesOrg);
+                return Result(drugs, alternatives, "IsAlternative");
+            });
+        }
+
+        /// <summary>The value given for a parameter of a named fetch ("@name", value, ...); null when not given.</summary>
+        internal static object Arg(object[] args, string name)
+        {
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (string.Equals(args[i] as string, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return args[i + 1];
+                }
+            }
+            return null;
+        }
+
+        /// <summary>One result table of the first rows, then the second with their flag column set.</summary>
+        private static DataSet Result(DataTable first, DataTable second, string flagColumn)
+        {
+            DataTable table = first.Copy();
+            if (!table.Columns.Contains(flagColumn))
+            {
+                table.Columns.Add(flagColumn, typeof(bool));
+            }
+            foreach (DataRow row in table.Rows)
+            {
+                row[flagColumn] = false;
+            }
+            foreach (DataRow row in second.Rows)
+            {
+                DataRow added = table.Rows.Add(row.ItemArray.Take(second.Columns.Count).ToArray());
+                added[flagColumn] = true;
+            }
+            DataSet result = new DataSet();
+            result.Tables.Add(table);
+            return result;
+        }
+    }
+}
