@@ -1,5 +1,6 @@
 // Stand-in for the product's application server: the stored procedures (named fetches) of the
-// medication, prescription and formulary screens, answered from the stand-in's own tables.
+// medication, prescription, formulary and lab result screens, answered from the stand-in's own
+// tables.
 // The formulary and drug data behind them (First Databank, payer formulary files) are not
 // rebuilt: the view tables hold the rows a formulary download or the drug database would give,
 // and the stand-in selects from them as the procedures do.
@@ -31,6 +32,21 @@ namespace ApplicationServerStandIn
                     ? drugs.Clone()
                     : DataSetDataStore.Select(data, "ViewFindDispensable", "AlternativeOfMEDID = {0} and FormularyAlternativesOrgUid = {1}", medid, alternativesOrg);
                 return Result(drugs, alternatives, "IsAlternative");
+            });
+            // The lab orders of a patient's visit (through their visit procedures) with their results.
+            server.Database.RegisterNamedFetch("LoadHL7ObservationOrder", (data, args) =>
+            {
+                DataTable orders = DataSetDataStore.Select(data, "ObservationOrder", "PatientUid = {0} and VisitProcedure.VisitUid = {1}",
+                    Arg(args, "@PatientUid"), new Guid(Convert.ToString(Arg(args, "@VisitUid"))));
+                DataTable values = DataSetDataStore.Select(data, "ObservationValue", "ObservationOrderUid = {0}", Guid.Empty);
+                foreach (DataRow order in orders.Rows)
+                {
+                    values.Merge(DataSetDataStore.Select(data, "ObservationValue", "ObservationOrderUid = {0}", order["ObservationOrderUid"]));
+                }
+                DataSet result = new DataSet();
+                result.Tables.Add(orders);
+                result.Tables.Add(values);
+                return result;
             });
         }
 

@@ -244,7 +244,7 @@ namespace cyviRix.Prm.Client.Web.External
                 _factoryObservationOrder = new ObservationOrderFactory(_objectContext);
                 _listObservationOrder = _factoryObservationOrder.FetchEntityList("LoadHL7ObservationOrder",
                     new object[] { "@PatientUid", _observationOrder.PatientUid, "@VisitUid", strVisitUid });
-                if (_listObservationOrder != null || _listObservationOrder.Count > 0)
+                if (_listObservationOrder != null && _listObservationOrder.Count > 0)
                 {
                     _sResult.Append("</br></br>");
                     if (bShowCaption)

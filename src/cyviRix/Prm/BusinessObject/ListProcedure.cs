@@ -1,0 +1,38 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A procedure (CPT/HCPCS or practice code) that can be done on a visit.
+    /// </summary>
+    public class ListProcedure : EntityObject
+    {
+        /// <summary>
+        /// The procedure code.
+        /// </summary>
+        public string Code
+        {
+            get { return GetColumnValue<string>("Code"); }
+            set { SetColumnValue("Code", value); }
+        }
+
+        /// <summary>
+        /// The short description.
+        /// </summary>
+        public string ShortDescription
+        {
+            get { return GetColumnValue<string>("ShortDescription"); }
+            set { SetColumnValue("ShortDescription", value); }
+        }
+
+        /// <summary>
+        /// The name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
+        }
+    }
+}

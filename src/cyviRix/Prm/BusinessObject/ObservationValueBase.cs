@@ -1,0 +1,29 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// The columns of an observation value.
+    /// </summary>
+    public abstract class ObservationValueBase : EntityObject
+    {
+        /// <summary>
+        /// The order.
+        /// </summary>
+        public Guid ObservationOrderUid
+        {
+            get { return GetColumnValue<Guid>("ObservationOrderUid"); }
+            set { SetColumnValue("ObservationOrderUid", value); }
+        }
+
+        /// <summary>
+        /// The value reported.
+        /// </summary>
+        public string ObservationValue
+        {
+            get { return GetColumnValue<string>("ObservationValue"); }
+            set { SetColumnValue("ObservationValue", value); }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A provider of the practice.
+    /// </summary>
+    public class Provider : ProviderBase
+    {
+        /// <summary>
+        /// The provider's person.
+        /// </summary>
+        public Guid PersonUid
+        {
+            get { return GetColumnValue<Guid>("PersonUid"); }
+            set { SetColumnValue("PersonUid", value); }
+        }
+
+        /// <summary>
+        /// The provider's person.
+        /// </summary>
+        public Person Person
+        {
+            get { return GetRelatedObject<Person>("PersonUid"); }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A test of an order's panel that the results lack.
+    /// </summary>
+    public class ViewObservationOrderObservationItemMissing : EntityObject
+    {
+        /// <summary>
+        /// The order.
+        /// </summary>
+        public Guid ObservationOrderUid
+        {
+            get { return GetColumnValue<Guid>("ObservationOrderUid"); }
+            set { SetColumnValue("ObservationOrderUid", value); }
+        }
+
+        /// <summary>
+        /// The test.
+        /// </summary>
+        public Guid ObservationItemUid
+        {
+            get { return GetColumnValue<Guid>("ObservationItemUid"); }
+            set { SetColumnValue("ObservationItemUid", value); }
+        }
+
+        /// <summary>
+        /// The test name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
+        }
+
+        /// <summary>
+        /// The test.
+        /// </summary>
+        public ObservationItem ObservationItem
+        {
+            get { return GetRelatedObject<ObservationItem>("ObservationItemUid"); }
+        }
+    }
+}
