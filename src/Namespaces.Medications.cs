@@ -6,3 +6,7 @@ namespace cyviRix.Prm.Utilities { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.FNC.PatientMedication { }
 namespace cyviRix.Prm.Client.Common { }
 namespace cyviRix.Prm.Client.Web.Html { }
+namespace AppService.Core.Models.Medication { }
+namespace AppService.Core.Models.ClinicalInformation { }
+namespace cyviRix.Prm.Client.UI.PrmForms { }
+namespace cyviRix.FrameworkBO.Interface { }

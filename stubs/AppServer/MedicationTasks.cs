@@ -5,9 +5,11 @@
 // rebuilt: the view tables hold the rows a formulary download or the drug database would give,
 // and the stand-in selects from them as the procedures do.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Neo.Core;
+using Newtonsoft.Json;
 
 namespace ApplicationServerStandIn
 {
@@ -16,6 +18,18 @@ namespace ApplicationServerStandIn
     {
         public static void Register(TaskServer server)
         {
+            // DrFirst (Apprise) is not reached: the numbers that can receive text messages are
+            // those the SmsCapablePhone table holds; each request is recorded in the Outbox.
+            EndpointTasks.Ensure(server, "SmsCapablePhone", ("Number", typeof(string)));
+            server.Register("cyviRix.FrameworkBO.Services.DrFirst.IPatientRxNotificationService", "CheckSMSCapabilities", call =>
+            {
+                lock (call.Data)
+                {
+                    EndpointTasks.Forward(call, "DrFirst", "CheckSMSCapabilities");
+                    List<string> numbers = JsonConvert.DeserializeObject<List<string>>((string)call.Args[0]);
+                    return EndpointTasks.Answer(numbers.Where(n => EndpointTasks.Find(call, "SmsCapablePhone", "Number", n) != null).ToList());
+                }
+            });
             // The drug searched (up to @maxRows rows of its MEDID) and the alternatives the
             // alternatives list names for it (rows whose AlternativeOfMEDID is that MEDID).
             server.Database.RegisterNamedFetch("LoadViewFindDispensable", (data, args) =>

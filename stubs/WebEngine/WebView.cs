@@ -3,7 +3,7 @@
 // runs no JavaScript. It loads a page (a file, or a URL its host serves, such as the page
 // protocol's ../Prm.Client/<type>.aspx) and keeps its text and URL, and it runs the one kind of
 // page-script statement the client's pages use to reach the host, as script would:
-// cyviRix.X.Y(args), cyviRix.X.Y (read) or cyviRix.X.Y = value, with string, number, true/false and
+// cyviRix.X.Y(args), cyviRix.X.Y (read) or cyviRix.X.Y = value (Y may be a dotted path), with string, number, true/false and
 // null literals, handed to ObjectForScripting.
 using System;
 using System.Collections.Generic;
@@ -26,7 +26,7 @@ namespace WebEngine
     /// </summary>
     public class WebView : Control
     {
-        private static readonly Regex Statement = new Regex(@"^\s*cyviRix\.(\w+)\.(\w+)\s*(?:\((.*)\)|=(.*?))?\s*;?\s*$", RegexOptions.Singleline);
+        private static readonly Regex Statement = new Regex(@"^\s*cyviRix\.(\w+)\.(\w+(?:\.\w+)*)\s*(?:\((.*)\)|=(.*?))?\s*;?\s*$", RegexOptions.Singleline);
         private static readonly Regex Literal = new Regex(@"\G\s*(?:'((?:[^'\\]|\\.)*)'|""((?:[^""\\]|\\.)*)""|(-?\d+(?:\.\d+)?)|(true|false|null))\s*(?:,|$)");
 
         /// <summary>

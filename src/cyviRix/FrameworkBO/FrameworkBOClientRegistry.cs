@@ -11,6 +11,7 @@ namespace cyviRix.FrameworkBO
         {
             // One instance keeps the loaded find tables for every form.
             For<IReadXmlFindAttributesService>().Use<PRMReadXmlFindAttributesService>().Singleton();
+            For<Services.DrFirst.IPatientRxNotificationService>().Use<Services.DrFirst.PatientRxNotificationService>();
         }
     }
 }

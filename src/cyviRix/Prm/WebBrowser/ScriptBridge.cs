@@ -12,7 +12,7 @@ namespace cyviRix.Prm.WebBrowser
     /// <summary>
     /// The browser's script object (window.external). Page script reaches each registered handler by
     /// its short class name and calls its public members by name: methods (an overload is chosen by
-    /// the number of arguments), property reads and writes. The page's string, number and bool
+    /// the number of arguments), property and field reads and writes, also of the objects they give. The page's string, number and bool
     /// arguments are converted to the parameter types; a Task result is awaited and its value
     /// given back.
     /// </summary>
@@ -33,11 +33,36 @@ namespace cyviRix.Prm.WebBrowser
             {
                 throw new MissingMemberException("cyviRix", objectName);
             }
+            // A dotted member (cyviRix.X.Signer.Sign(...)) is reached through the objects its
+            // properties or fields give.
+            string[] path = memberName.Split('.');
+            for (int i = 0; i < path.Length - 1; i++)
+            {
+                PropertyInfo step = handler.GetType().GetProperty(path[i], BindingFlags.Public | BindingFlags.Instance);
+                FieldInfo stepField = handler.GetType().GetField(path[i], BindingFlags.Public | BindingFlags.Instance);
+                if (step == null && stepField == null)
+                {
+                    throw new MissingMemberException(objectName, memberName);
+                }
+                handler = step != null ? step.GetValue(handler) : stepField.GetValue(handler);
+            }
+            memberName = path[path.Length - 1];
             Type type = handler.GetType();
             PropertyInfo property = type.GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
+            FieldInfo field = property == null ? type.GetField(memberName, BindingFlags.Public | BindingFlags.Instance) : null;
             object result;
             Type resultType;
-            if (property != null)
+            if (field != null)
+            {
+                if (assign)
+                {
+                    field.SetValue(handler, ConvertArgument(args[0], field.FieldType));
+                    return null;
+                }
+                result = field.GetValue(handler);
+                resultType = field.FieldType;
+            }
+            else if (property != null)
             {
                 if (assign)
                 {

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace cyviRix.Prm.Client.UtilityLibrary
 {
     /// <summary>Small helpers the client's code shares.</summary>
@@ -7,6 +9,16 @@ namespace cyviRix.Prm.Client.UtilityLibrary
         public static bool IsStringEmpty(string value)
         {
             return string.IsNullOrEmpty(value);
+        }
+
+        /// <summary>Ten digits as (555) 123-4567; any other text as it is, null as "".</summary>
+        public static string FormatAsPhone(string value)
+        {
+            if (value == null || value.Length != 10 || !value.All(char.IsDigit))
+            {
+                return value ?? string.Empty;
+            }
+            return "(" + value.Substring(0, 3) + ") " + value.Substring(3, 3) + "-" + value.Substring(6);
         }
     }
 }

@@ -163,8 +163,8 @@ namespace cyviRix.Prm.Client.Web.External
                         "onkeyup='{ var x = cyviRix.ePrescribeWarning.PhoneNumberChange(this.value); " +
                             "if (x && x != this.value) { this.value = x; } " +
                             "if (cyviRix.ePrescribeWarning.PatientRxNotificationSMSChangeTriggered) { " +
-                                "PatientRxNotificationSMSChangeTriggered = false; " +
-                                "if (cyviRix.ePrescribeWarning.PhoneNumberVerified) { " +
+                                "cyviRix.ePrescribeWarning.PatientRxNotificationSMSChangeTriggered = false; " +
+                                "if (cyviRix.ePrescribeWarning.PhoneNumberVerified()) { " +
                                     "document.getElementById(\"smsFlag\").disabled=false; document.getElementById(\"smsFlag\").readonly=false; document.getElementById(\"smsFlag\").checked=true; cyviRix.ePrescribeWarning.SendPatientRxNotification = true;" +
                                     "document.getElementById(\"smsFlag\").style.backgroundColor=\"white\";" +
                                     "document.getElementById(\"smsInvalid\").style.visibility=\"hidden\";" +
@@ -185,8 +185,8 @@ namespace cyviRix.Prm.Client.Web.External
                         "onblur='{ var x = cyviRix.ePrescribeWarning.PhoneNumberChange(this.value); " +
                             "if (x && x != this.value) { this.value = x; } " +
                             "if (cyviRix.ePrescribeWarning.PatientRxNotificationSMSChangeTriggered) { " +
-                                "PatientRxNotificationSMSChangeTriggered = false; " +
-                                "if (cyviRix.ePrescribeWarning.PhoneNumberVerified) { " +
+                                "cyviRix.ePrescribeWarning.PatientRxNotificationSMSChangeTriggered = false; " +
+                                "if (cyviRix.ePrescribeWarning.PhoneNumberVerified()) { " +
                                     "document.getElementById(\"smsFlag\").disabled=false; document.getElementById(\"smsFlag\").readonly=false; document.getElementById(\"smsFlag\").checked=true; " +
                                     "document.getElementById(\"smsFlag\").style.backgroundColor=\"white\";" +
                                     "document.getElementById(\"smsInvalid\").style.visibility=\"hidden\";" +
@@ -447,7 +447,7 @@ namespace cyviRix.Prm.Client.Web.External
                 s.Append(s1);
                 s.Append("<BR/>");
             }
-            s.Remove(s.Length - 1, 0);
+            s.Remove(s.Length - 5, s.ToString().EndsWith("<BR/>") ? 5 : 0);
             s.Append("</td></tr>");
 
             s.Append("<tr class='std' valign='top'>");

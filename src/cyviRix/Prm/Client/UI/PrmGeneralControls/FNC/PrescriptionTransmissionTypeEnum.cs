@@ -1,0 +1,15 @@
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.FNC
+{
+    /// <summary>
+    /// How a prescription leaves the practice.
+    /// </summary>
+    public enum PrescriptionTransmissionTypeEnum
+    {
+        Fax,
+        Queue,
+        PrintFax,
+        Print,
+        EPCSNotQueued,
+        EPCS,
+    }
+}
