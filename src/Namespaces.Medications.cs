@@ -3,7 +3,6 @@
 
 namespace Log4NetLib { }
 namespace cyviRix.Prm.Utilities { }
-namespace cyviRix.Prm.Client.UI.PrmGeneralControls.FNC.PatientMedication { }
 namespace cyviRix.Prm.Client.Common { }
 namespace cyviRix.Prm.Client.Web.Html { }
 namespace AppService.Core.Models.Medication { }

@@ -47,6 +47,13 @@ namespace ApplicationServerStandIn
                     : DataSetDataStore.Select(data, "ViewFindDispensable", "AlternativeOfMEDID = {0} and FormularyAlternativesOrgUid = {1}", medid, alternativesOrg);
                 return Result(drugs, alternatives, "IsAlternative");
             });
+            // The pharmacy fills of a patient medication.
+            server.Database.RegisterNamedFetch("LoadViewFindFills", (data, args) =>
+            {
+                DataSet result = new DataSet();
+                result.Tables.Add(DataSetDataStore.Select(data, "ViewFindFills", "RelPatientMedicationUid = {0}", Arg(args, "@RelPatientMedicationUid")));
+                return result;
+            });
             // The lab orders of a patient's visit (through their visit procedures) with their results.
             server.Database.RegisterNamedFetch("LoadHL7ObservationOrder", (data, args) =>
             {

@@ -24,5 +24,29 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("MedicationSIGUid"); }
             set { SetColumnValue("MedicationSIGUid", value); }
         }
+
+        /// <summary>
+        /// The prescription (SIG) written.
+        /// </summary>
+        public MedicationSIG MedicationSIG
+        {
+            get { return GetRelatedObject<MedicationSIG>("MedicationSIGUid"); }
+        }
+
+        /// <summary>
+        /// The sequential number printed on the prescription.
+        /// </summary>
+        public int FulfillmentSequentialNumber
+        {
+            get { return GetColumnValue<int>("FulfillmentSequentialNumber"); }
+        }
+
+        /// <summary>
+        /// The sequential number printed on the prescription; null when none was printed.
+        /// </summary>
+        public int? FulfillmentSequentialNumberNull
+        {
+            get { return GetColumnValue<int?>("FulfillmentSequentialNumber"); }
+        }
     }
 }

@@ -880,7 +880,7 @@ namespace cyviRix.Prm.Client.Web.External
                             {
                                 if (!String.IsNullOrEmpty(RxMessageCodes.NCPDP_QuantityUnitOfMeasure_Terminology(viewFindFills.quantityQualifier)))
                                 {
-                                    strQuantity += " " + htmlWriter.HTMLEncode(RxMessageCodes.NCPDP_QuantityUnitOfMeasure_Terminology(viewFindFills.quantityQualifier));
+                                    strQuantity += " " + RxMessageCodes.NCPDP_QuantityUnitOfMeasure_Terminology(viewFindFills.quantityQualifier);
 
                                 }
                                 else if (!String.IsNullOrEmpty(viewFindFills.quantityQualifier))
@@ -889,7 +889,7 @@ namespace cyviRix.Prm.Client.Web.External
                                     cyviRix.Prm.BusinessObject.ListMedicationUnit listMedicationUnit = listMedicationUnitFactory.FindFirst("Name = {0}", viewFindFills.quantityQualifier);
                                     if (listMedicationUnit != null && !String.IsNullOrEmpty(listMedicationUnit.PrescriptionText))
                                     {
-                                        strQuantity += " " + htmlWriter.HTMLEncode(listMedicationUnit.PrescriptionText);
+                                        strQuantity += " " + listMedicationUnit.PrescriptionText;
                                     }
                                     else
                                     {
@@ -898,9 +898,7 @@ namespace cyviRix.Prm.Client.Web.External
                                     }
                                 }
                             }
-                            // strQuantity already has HTML-encoded unit text appended to it, and
-                            // encoding it again here turns any escaped characters into double
-                            // escapes. Plain alphanumeric units are not affected.
+                            // The quantity and its unit text are encoded once, here.
                             sb.Append("<td>" + htmlWriter.HTMLEncode(strQuantity) + "</td>");
                         }
                         else

@@ -1,0 +1,54 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A pharmacy.
+    /// </summary>
+    public class Pharmacy : EntityObject
+    {
+        /// <summary>
+        /// The pharmacy's name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
+        }
+
+        /// <summary>
+        /// Its address.
+        /// </summary>
+        public Guid AddressUid
+        {
+            get { return GetColumnValue<Guid>("AddressUid"); }
+            set { SetColumnValue("AddressUid", value); }
+        }
+
+        /// <summary>
+        /// Its address.
+        /// </summary>
+        public Address Address
+        {
+            get { return GetRelatedObject<Address>("AddressUid"); }
+        }
+
+        /// <summary>
+        /// Its main phone.
+        /// </summary>
+        public Guid Phone1Uid
+        {
+            get { return GetColumnValue<Guid>("Phone1Uid"); }
+            set { SetColumnValue("Phone1Uid", value); }
+        }
+
+        /// <summary>
+        /// Its main phone.
+        /// </summary>
+        public Phone Phone1
+        {
+            get { return GetRelatedObject<Phone>("Phone1Uid"); }
+        }
+    }
+}

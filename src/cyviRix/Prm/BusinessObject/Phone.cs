@@ -1,0 +1,37 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A phone number.
+    /// </summary>
+    public class Phone : EntityObject
+    {
+        /// <summary>
+        /// The number.
+        /// </summary>
+        public string Number
+        {
+            get { return GetColumnValue<string>("Number"); }
+            set { SetColumnValue("Number", value); }
+        }
+
+        /// <summary>
+        /// Its kind (work, fax, mobile, ...).
+        /// </summary>
+        public string PhoneType
+        {
+            get { return GetColumnValue<string>("PhoneType"); }
+            set { SetColumnValue("PhoneType", value); }
+        }
+
+        /// <summary>
+        /// The number with its kind.
+        /// </summary>
+        public string PhoneAndType
+        {
+            get { return string.IsNullOrEmpty(PhoneType) ? Number : Number + " (" + PhoneType + ")"; }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A diagnosis a prescription is written for.
+    /// </summary>
+    public class RelMedicationDiagnosis : EntityObject
+    {
+        /// <summary>
+        /// The prescription.
+        /// </summary>
+        public Guid MedicationSIGUid
+        {
+            get { return GetColumnValue<Guid>("MedicationSIGUid"); }
+            set { SetColumnValue("MedicationSIGUid", value); }
+        }
+
+        /// <summary>
+        /// The diagnosis.
+        /// </summary>
+        public Guid DiagnosisUid
+        {
+            get { return GetColumnValue<Guid>("DiagnosisUid"); }
+            set { SetColumnValue("DiagnosisUid", value); }
+        }
+
+        /// <summary>
+        /// The diagnosis.
+        /// </summary>
+        public Diagnosis Diagnosis
+        {
+            get { return GetRelatedObject<Diagnosis>("DiagnosisUid"); }
+        }
+    }
+}
