@@ -21,6 +21,8 @@ namespace Prm.Client.Tests.Medications
             Guid person = StandInServer.AddUser(login, "pw");
             StandInServer.Connect(login, "pw");
             PrmApplication.RuntimeContext.SetUser(person, true, Guid.Empty, Guid.Empty, Guid.Empty, login, false);
+            string message;
+            PrmApplication.ApplicationContext.LoadCurrentUser(out message, true);
             return person;
         }
 

@@ -9,6 +9,14 @@ namespace cyviRix.Prm.BusinessObject
     public class ListProcedure : EntityObject
     {
         /// <summary>
+        /// The procedure's uid.
+        /// </summary>
+        public Guid ProcedureUid
+        {
+            get { return GetColumnValue<Guid>("ProcedureUid"); }
+        }
+
+        /// <summary>
         /// The procedure code.
         /// </summary>
         public string Code

@@ -41,6 +41,7 @@ namespace cyviRix.Prm.BusinessObject
         public string Note
         {
             get { return GetColumnValue<string>("Note"); }
+            set { SetColumnValue("Note", value); }
         }
     }
 }

@@ -9,6 +9,14 @@ namespace cyviRix.Prm.BusinessObject
     public class VisitProcedure : EntityObject
     {
         /// <summary>
+        /// The visit procedure's uid.
+        /// </summary>
+        public Guid VisitProcedureUid
+        {
+            get { return GetColumnValue<Guid>("VisitProcedureUid"); }
+        }
+
+        /// <summary>
         /// The visit.
         /// </summary>
         public Guid VisitUid
@@ -32,6 +40,32 @@ namespace cyviRix.Prm.BusinessObject
         public ListProcedure Procedure
         {
             get { return GetRelatedObject<ListProcedure>("ProcedureUid"); }
+        }
+
+        /// <summary>
+        /// True for a service performed, false for one ordered.
+        /// </summary>
+        public bool IsPerformed
+        {
+            get { return GetColumnValue<bool>("IsPerformed"); }
+            set { SetColumnValue("IsPerformed", value); }
+        }
+
+        /// <summary>
+        /// Why the service was not done; Guid.Empty when it was.
+        /// </summary>
+        public Guid NegationReasonUid
+        {
+            get { return GetColumnValue<Guid>("NegationReasonUid"); }
+            set { SetColumnValue("NegationReasonUid", value); }
+        }
+
+        /// <summary>
+        /// Why the service was not done, or null.
+        /// </summary>
+        public ListNegationReason NegationReason
+        {
+            get { return GetRelatedObject<ListNegationReason>("NegationReasonUid"); }
         }
     }
 }

@@ -93,6 +93,12 @@ namespace cyviRix.Prm.WebBrowser
                 }
                 resultType = method.ReturnType;
             }
+            // A JScript array reaches the page as an array.
+            Microsoft.JScript.ArrayObject array = result as Microsoft.JScript.ArrayObject;
+            if (array != null)
+            {
+                return Enumerable.Range(0, array.length).Select(i => array[i]).ToArray();
+            }
             Task task = result as Task;
             if (task == null)
             {

@@ -116,5 +116,19 @@ namespace cyviRix.Prm.Client.Data
             fetchSpecification.Qualifier = Qualifier.Format("PersonUid={0}", personUid);
             return objectContext.GetObject<UserPRM>(fetchSpecification);
         }
+
+        /// <summary>
+        /// The value of one of the user's other settings (Settings/OtherSettings/Setting[@name][@value]);
+        /// the type's default when it is not set.
+        /// </summary>
+        public T GetOtherSettings<T>(string name)
+        {
+            var setting = (XmlElement)settings.SelectSingleNode("Settings/OtherSettings/Setting[@name=\"" + name + "\"]");
+            if (setting == null)
+            {
+                return default(T);
+            }
+            return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(setting.GetAttribute("value"));
+        }
     }
 }

@@ -210,5 +210,50 @@ namespace cyviRix.Prm.Client.UI.BaseControls
                 Interlocked.Decrement(ref resourceCount);
             }
         }
+
+        /// <summary>
+        /// Creates a <see cref="FormAsync"/> showing a new control of <paramref name="controlType"/>
+        /// (working in <paramref name="objectContext"/> when given) on a thread of its own; the
+        /// form is shown once the caller, having set the control up, sets <paramref name="loaded"/>.
+        /// </summary>
+        public static FormAsync StartThreadedFormAsync(Type controlType, out EventWaitHandle loaded, Neo.Core.ObjectContext objectContext = null)
+        {
+            var show = new ManualResetEvent(false);
+            var created = new ManualResetEvent(false);
+            FormAsync form = null;
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    var control = (Control)Activator.CreateInstance(controlType);
+                    if (objectContext != null && control is PrmDOUserControl)
+                    {
+                        ((PrmDOUserControl)control).ObjectContext = objectContext;
+                    }
+                    form = new FormAsync(control);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                created.Set();
+                if (error == null)
+                {
+                    show.WaitOne();
+                    Application.Run(form);
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            created.WaitOne();
+            if (error != null)
+            {
+                throw error;
+            }
+            loaded = show;
+            return form;
+        }
     }
 }
