@@ -4,7 +4,6 @@
 namespace Log4NetLib { }
 namespace cyviRix.Prm.Utilities { }
 namespace cyviRix.Prm.Client.Common { }
-namespace cyviRix.Prm.Client.Web.Html { }
 namespace AppService.Core.Models.Medication { }
 namespace AppService.Core.Models.ClinicalInformation { }
 namespace cyviRix.Prm.Client.UI.PrmForms { }

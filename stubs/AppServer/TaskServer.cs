@@ -31,6 +31,7 @@ namespace ApplicationServerStandIn
             EndpointTasks.Register(this);
             AboutTasks.Register(this);
             MedicationTasks.Register(this);
+            AddInTasks.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -209,5 +209,46 @@ namespace cyviRix.Framework.Service
                 return connection;
             }
         }
+
+        /// <summary>
+        /// Raised when a call of <see cref="StartSyncTaskWithMethod(PRMServerContext, string, string, IEntityObject[], object[])"/>
+        /// cannot reach the server; a handler that sets Retry has the call made again.
+        /// </summary>
+        public static event EventHandler<RetryEventArgs> CommunicationExceptionEvent;
+
+        /// <summary>
+        /// Runs a method of the server-side type named by its assembly-qualified name
+        /// <paramref name="typeName"/> with the entities (their rows; null stays null) and arguments.
+        /// </summary>
+        public static object StartSyncTaskWithMethod(PRMServerContext server, string typeName, string method, IEntityObject[] entities, object[] args)
+        {
+            object[] rows = entities.Select(e => e == null ? null : RowTable((EntityObject)e)).ToArray();
+            while (true)
+            {
+                try
+                {
+                    return Run(server, AddInTaskType, method, new object[] { typeName, rows, args });
+                }
+                catch (Exception ex) when (ex is RemotingException || ex is System.Net.Sockets.SocketException)
+                {
+                    var retry = new RetryEventArgs(ex);
+                    CommunicationExceptionEvent?.Invoke(null, retry);
+                    if (!retry.Retry)
+                    {
+                        throw;
+                    }
+                }
+            }
+        }
+
+        /// <summary>The task the server runs server-side types' methods by.</summary>
+        public const string AddInTaskType = AddInTasks.TaskType;
+
+        private static DataTable RowTable(EntityObject entity)
+        {
+            DataTable table = entity.Row.Table.Clone();
+            table.ImportRow(entity.Row);
+            return table;
+        }
     }
 }

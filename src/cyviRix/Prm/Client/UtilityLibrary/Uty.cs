@@ -20,5 +20,15 @@ namespace cyviRix.Prm.Client.UtilityLibrary
             }
             return "(" + value.Substring(0, 3) + ") " + value.Substring(3, 3) + "-" + value.Substring(6);
         }
+
+        /// <summary>The nearest control of type <typeparamref name="T"/> at or above <paramref name="control"/>; null when none.</summary>
+        public static T GetParentControl<T>(System.Windows.Forms.Control control) where T : System.Windows.Forms.Control
+        {
+            while (control != null && !(control is T))
+            {
+                control = control.Parent;
+            }
+            return (T)control;
+        }
     }
 }

@@ -64,7 +64,7 @@ namespace cyviRix.Prm.Client.Web.External
                 Guid accountUid = Guid.Empty;
 
                 Visit visit = null;
-                Appointment appointment = null;
+                cyviRix.Prm.BusinessObject.Appointment appointment = null;
 
                 // Only an appointment edit window or an IFNCParent window can host this slider.
                 // Any other form throws, and the throw is turned into error HTML below.
