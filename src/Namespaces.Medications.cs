@@ -8,3 +8,4 @@ namespace AppService.Core.Models.Medication { }
 namespace AppService.Core.Models.ClinicalInformation { }
 namespace cyviRix.Prm.Client.UI.PrmForms { }
 namespace cyviRix.FrameworkBO.Interface { }
+namespace cyviRix.Framework.Core { }

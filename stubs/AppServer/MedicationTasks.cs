@@ -54,6 +54,23 @@ namespace ApplicationServerStandIn
                 result.Tables.Add(DataSetDataStore.Select(data, "ViewFindFills", "RelPatientMedicationUid = {0}", Arg(args, "@RelPatientMedicationUid")));
                 return result;
             });
+            // A patient's medications with their prescriptions and dosing steps.
+            server.Database.RegisterNamedFetch("LoadPatientMedication", (data, args) =>
+            {
+                DataTable medications = DataSetDataStore.Select(data, "RelPatientMedication", "PatientUid = {0}", Arg(args, "@p_PatientUid"));
+                DataTable sigs = DataSetDataStore.Select(data, "MedicationSIG", "MedicationSIGUid = {0}", Guid.Empty);
+                DataTable details = DataSetDataStore.Select(data, "SIGDetail", "MedicationSIGUid = {0}", Guid.Empty);
+                foreach (DataRow medication in medications.Rows)
+                {
+                    sigs.Merge(DataSetDataStore.Select(data, "MedicationSIG", "MedicationSIGUid = {0}", medication["MedicationSIGUid"]));
+                    details.Merge(DataSetDataStore.Select(data, "SIGDetail", "MedicationSIGUid = {0}", medication["MedicationSIGUid"]));
+                }
+                DataSet result = new DataSet();
+                result.Tables.Add(medications);
+                result.Tables.Add(sigs);
+                result.Tables.Add(details);
+                return result;
+            });
             // The lab orders of a patient's visit (through their visit procedures) with their results.
             server.Database.RegisterNamedFetch("LoadHL7ObservationOrder", (data, args) =>
             {

@@ -56,6 +56,14 @@ namespace Neo.Core
         }
 
         /// <summary>
+        /// The first item that satisfies the qualifier, or null (default) when none does.
+        /// </summary>
+        public T FindFirst(string qualifier, params object[] parameters)
+        {
+            return Find(qualifier, parameters).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The objects of this list that satisfy the qualifier text; dotted paths are followed
         /// through each object's context.
         /// </summary>

@@ -25,6 +25,9 @@ namespace Neo.Core
         /// </summary>
         IEntityObjectList<T> Find(string qualifier, params object[] parameters);
 
+        /// <summary>The first item that satisfies the qualifier, or null when none does.</summary>
+        T FindFirst(string qualifier, params object[] parameters);
+
         /// <summary>
         /// The object of this list with primary key <paramref name="uid"/>, or null.
         /// </summary>

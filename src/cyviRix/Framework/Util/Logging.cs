@@ -64,5 +64,11 @@ namespace cyviRix.Framework.Util
             }
             return LogManager.GetLogger(typeof(Logging).Assembly, name);
         }
+
+        /// <summary>The application's log (the client's log).</summary>
+        public static ILog MyAppLogger
+        {
+            get { return MyLogger; }
+        }
     }
 }

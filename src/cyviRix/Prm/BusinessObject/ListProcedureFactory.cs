@@ -1,3 +1,4 @@
+using System;
 using Neo.Core;
 
 namespace cyviRix.Prm.BusinessObject
@@ -13,6 +14,14 @@ namespace cyviRix.Prm.BusinessObject
         public ListProcedureFactory(ObjectContext context)
             : base(context)
         {
+        }
+
+        /// <summary>
+        /// The procedure whose uid <paramref name="uid"/> gives as text; null when there is none.
+        /// </summary>
+        public ListProcedure FindObject(string uid)
+        {
+            return FindObject(new Guid(uid));
         }
     }
 }

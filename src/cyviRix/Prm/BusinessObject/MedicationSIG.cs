@@ -349,5 +349,16 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return new MedicationConsentInfo(ConsentHowDiscussed, ConsentSymptom); }
         }
+
+        /// <summary>
+        /// Loads the unit, route and frequency lists the prescriptions' texts are built from into
+        /// <paramref name="objectContext"/>.
+        /// </summary>
+        public static void SetMedicationSIGCache(ObjectContext objectContext)
+        {
+            new ListMedicationUnitFactory(objectContext).FindAllObjects();
+            new ListMedicationRouteFactory(objectContext).FindAllObjects();
+            new ListMedicationFrequencyFactory(objectContext).FindAllObjects();
+        }
     }
 }

@@ -24,5 +24,14 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObject<Person>("PersonUid"); }
         }
+
+        /// <summary>
+        /// The organization the provider bills under; Guid.Empty for none.
+        /// </summary>
+        public Guid OrganizationUid
+        {
+            get { return GetColumnValue<Guid>("OrganizationUid"); }
+            set { SetColumnValue("OrganizationUid", value); }
+        }
     }
 }

@@ -17,5 +17,37 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("FormularyCopayOrgUid"); }
             set { SetColumnValue("FormularyCopayOrgUid", value); }
         }
+
+        /// <summary>
+        /// When the Rx benefits of the insurance were last downloaded.
+        /// </summary>
+        public DateTime LastSucceedRXBenefitsDownloadedDate
+        {
+            get { return GetColumnValue<DateTime>("LastSucceedRXBenefitsDownloadedDate"); }
+        }
+
+        /// <summary>
+        /// When the Rx benefits of the insurance were last downloaded; null when never.
+        /// </summary>
+        public DateTime? LastSucceedRXBenefitsDownloadedDateNull
+        {
+            get { return GetColumnValue<DateTime?>("LastSucceedRXBenefitsDownloadedDate"); }
+        }
+
+        /// <summary>
+        /// When the patient's medication history was last downloaded.
+        /// </summary>
+        public DateTime LastSucceedeMedHXDownloadedDate
+        {
+            get { return GetColumnValue<DateTime>("LastSucceedeMedHXDownloadedDate"); }
+        }
+
+        /// <summary>
+        /// When the patient's medication history was last downloaded; null when never.
+        /// </summary>
+        public DateTime? LastSucceedeMedHXDownloadedDateNull
+        {
+            get { return GetColumnValue<DateTime?>("LastSucceedeMedHXDownloadedDate"); }
+        }
     }
 }

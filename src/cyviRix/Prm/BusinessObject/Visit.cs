@@ -85,5 +85,23 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObjects<VisitProcedure>("VisitUid"); }
         }
+
+        /// <summary>
+        /// The patient.
+        /// </summary>
+        public Patient Patient
+        {
+            get { return GetRelatedObject<Patient>("PatientUid"); }
+        }
+
+        /// <summary>
+        /// Takes a service off the visit: it stays, marked deleted, with who deleted it.
+        /// </summary>
+        public void VisitItemDelete(VisitProcedure visitProcedure, string loginName, Guid userUid)
+        {
+            visitProcedure.IsDeleted = true;
+            visitProcedure.DeletedBy = loginName;
+            visitProcedure.DeletedByUid = userUid;
+        }
     }
 }

@@ -130,5 +130,26 @@ namespace cyviRix.Prm.Client.Data
             }
             return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(setting.GetAttribute("value"));
         }
+
+        /// <summary>
+        /// The element of the user's settings at <paramref name="xpath"/> (from the Settings
+        /// root's document); null when it is missing, unless <paramref name="create"/> makes it (the
+        /// path's element names, without their conditions).
+        /// </summary>
+        public XmlElement GetElement(string xpath, bool create)
+        {
+            var element = settings.SelectSingleNode(xpath) as XmlElement;
+            if (element != null || !create)
+            {
+                return element;
+            }
+            XmlNode parent = settings;
+            foreach (string step in xpath.Split('/'))
+            {
+                string name = step.Split('[')[0];
+                parent = parent.SelectSingleNode(step) ?? parent.AppendChild(settings.CreateElement(name));
+            }
+            return (XmlElement)parent;
+        }
     }
 }

@@ -9,5 +9,11 @@ namespace cyviRix.Prm.Client.Interfaces
     {
         /// <summary>The note written.</summary>
         IVisitNote VisitNote { get; }
+
+        /// <summary>True when parts of the chart restricted for the user are hidden.</summary>
+        bool EnforceVisitSecurity { get; }
+
+        /// <summary>The parts of the chart restricted for the user.</summary>
+        IRestrictedPatientChart RestrictedPatientChart { get; }
     }
 }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.BusinessObject.Interfaces;
+using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.Interfaces;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.WebBrowser;
@@ -34,6 +35,48 @@ namespace cyviRix.Prm.Client.UI.FNC
         public IVisitNote VisitNote
         {
             get { return this; }
+        }
+
+        /// <summary>True when parts of the chart restricted for the user are hidden.</summary>
+        public bool EnforceVisitSecurity { get; set; }
+
+        /// <summary>The parts of the chart restricted for the user.</summary>
+        public IRestrictedPatientChart RestrictedPatientChart { get; set; }
+
+        public Guid VisitUid
+        {
+            get { return Visit.VisitUid; }
+        }
+
+        public Guid PatientUid
+        {
+            get { return Visit.PatientUid; }
+        }
+
+        public DateTime VisitDate
+        {
+            get { return Visit.VisitDate; }
+        }
+
+        public Guid ProviderRenderingUid
+        {
+            get { return Visit.ProviderRenderingUid; }
+        }
+
+        public bool IsCompleted
+        {
+            get { return Visit.IsCompleted; }
+        }
+
+        /// <summary>The user's setting "AutoLinkDxCpt".</summary>
+        public bool AutoLinkDxCpt
+        {
+            get { return PrmApplication.ApplicationContext.CurrentUser.GetOtherSettings<bool>("AutoLinkDxCpt"); }
+        }
+
+        public string LoginName
+        {
+            get { return PrmApplication.RuntimeContext.Login; }
         }
 
         /// <summary>The visit's service (not deleted) of the procedure code, performed or ordered; null when none.</summary>

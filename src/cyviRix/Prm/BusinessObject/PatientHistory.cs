@@ -1,0 +1,71 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// An item of a patient's history (an allergy, a habit, ...), active for a time.
+    /// </summary>
+    public class PatientHistory : EntityObject
+    {
+        /// <summary>
+        /// The patient.
+        /// </summary>
+        public Guid PatientUid
+        {
+            get { return GetColumnValue<Guid>("PatientUid"); }
+            set { SetColumnValue("PatientUid", value); }
+        }
+
+        /// <summary>
+        /// The group of the item.
+        /// </summary>
+        public Guid HistoryGroupUid
+        {
+            get { return GetColumnValue<Guid>("HistoryGroupUid"); }
+            set { SetColumnValue("HistoryGroupUid", value); }
+        }
+
+        /// <summary>
+        /// The group of the item.
+        /// </summary>
+        public HistoryGroup HistoryGroup
+        {
+            get { return GetRelatedObject<HistoryGroup>("HistoryGroupUid"); }
+        }
+
+        /// <summary>
+        /// When it became active.
+        /// </summary>
+        public DateTime ActiveDate
+        {
+            get { return GetColumnValue<DateTime>("ActiveDate"); }
+            set { SetColumnValue("ActiveDate", value); }
+        }
+
+        /// <summary>
+        /// When it became inactive; null while active.
+        /// </summary>
+        public DateTime? InactiveDate
+        {
+            get { return GetColumnValue<DateTime?>("InactiveDate"); }
+            set { SetColumnValue("InactiveDate", value); }
+        }
+
+        /// <summary>
+        /// The answers of the item.
+        /// </summary>
+        public IEntityObjectList<PatientHistoryDetail> PatientHistoryDetailPatientHistory
+        {
+            get { return GetRelatedObjects<PatientHistoryDetail>("PatientHistoryUid"); }
+        }
+
+        /// <summary>
+        /// The name of the item's group.
+        /// </summary>
+        public string HistoryGroupName
+        {
+            get { return HistoryGroup == null ? string.Empty : HistoryGroup.Name; }
+        }
+    }
+}
