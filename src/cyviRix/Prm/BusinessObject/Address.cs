@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Address1
         {
             get { return GetColumnValue<string>("Address1"); }
-            set { SetColumnValue("Address1", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string City
         {
             get { return GetColumnValue<string>("City"); }
-            set { SetColumnValue("City", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string State
         {
             get { return GetColumnValue<string>("State"); }
-            set { SetColumnValue("State", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Zip
         {
             get { return GetColumnValue<string>("Zip"); }
-            set { SetColumnValue("Zip", value); }
         }
 
         /// <summary>

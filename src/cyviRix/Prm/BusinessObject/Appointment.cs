@@ -22,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
-            set { SetColumnValue("PatientUid", value); }
         }
 
         /// <summary>
@@ -31,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid AccountUid
         {
             get { return GetColumnValue<Guid>("AccountUid"); }
-            set { SetColumnValue("AccountUid", value); }
         }
     }
 }

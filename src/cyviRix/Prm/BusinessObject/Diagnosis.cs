@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Icd10Code
         {
             get { return GetColumnValue<string>("Icd10Code"); }
-            set { SetColumnValue("Icd10Code", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Description
         {
             get { return GetColumnValue<string>("Description"); }
-            set { SetColumnValue("Description", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string FullDescription
         {
             get { return GetColumnValue<string>("FullDescription"); }
-            set { SetColumnValue("FullDescription", value); }
         }
     }
 }

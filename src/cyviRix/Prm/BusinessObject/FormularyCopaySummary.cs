@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid FormularyCopayOrgUid
         {
             get { return GetColumnValue<Guid>("FormularyCopayOrgUid"); }
-            set { SetColumnValue("FormularyCopayOrgUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ListEffectiveDate
         {
             get { return GetColumnValue<DateTime>("ListEffectiveDate"); }
-            set { SetColumnValue("ListEffectiveDate", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string PharmacyType
         {
             get { return GetColumnValue<string>("PharmacyType"); }
-            set { SetColumnValue("PharmacyType", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid FormularyProdFormuStatUid
         {
             get { return GetColumnValue<Guid>("FormularyProdFormuStatUid"); }
-            set { SetColumnValue("FormularyProdFormuStatUid", value); }
         }
 
         /// <summary>
@@ -58,7 +54,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ProductType
         {
             get { return GetColumnValue<string>("ProductType"); }
-            set { SetColumnValue("ProductType", value); }
         }
 
         /// <summary>
@@ -67,7 +62,6 @@ namespace cyviRix.Prm.BusinessObject
         public string FlatCopayAmount
         {
             get { return GetColumnValue<string>("FlatCopayAmount"); }
-            set { SetColumnValue("FlatCopayAmount", value); }
         }
 
         /// <summary>
@@ -76,7 +70,6 @@ namespace cyviRix.Prm.BusinessObject
         public string FirstCopayTerm
         {
             get { return GetColumnValue<string>("FirstCopayTerm"); }
-            set { SetColumnValue("FirstCopayTerm", value); }
         }
 
         /// <summary>
@@ -85,7 +78,6 @@ namespace cyviRix.Prm.BusinessObject
         public string CopayTier
         {
             get { return GetColumnValue<string>("CopayTier"); }
-            set { SetColumnValue("CopayTier", value); }
         }
 
         /// <summary>
@@ -94,7 +86,6 @@ namespace cyviRix.Prm.BusinessObject
         public string PercentCopayRate
         {
             get { return GetColumnValue<string>("PercentCopayRate"); }
-            set { SetColumnValue("PercentCopayRate", value); }
         }
 
         /// <summary>
@@ -103,7 +94,6 @@ namespace cyviRix.Prm.BusinessObject
         public string MinimumCopay
         {
             get { return GetColumnValue<string>("MinimumCopay"); }
-            set { SetColumnValue("MinimumCopay", value); }
         }
 
         /// <summary>
@@ -112,7 +102,6 @@ namespace cyviRix.Prm.BusinessObject
         public string MaximumCopay
         {
             get { return GetColumnValue<string>("MaximumCopay"); }
-            set { SetColumnValue("MaximumCopay", value); }
         }
 
         /// <summary>
@@ -121,7 +110,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DaysSupplyPerCopay
         {
             get { return GetColumnValue<string>("DaysSupplyPerCopay"); }
-            set { SetColumnValue("DaysSupplyPerCopay", value); }
         }
     }
 }

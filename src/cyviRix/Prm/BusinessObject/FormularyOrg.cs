@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Notes
         {
             get { return GetColumnValue<string>("Notes"); }
-            set { SetColumnValue("Notes", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime LastDownloadedDate
         {
             get { return GetColumnValue<DateTime>("LastDownloadedDate"); }
-            set { SetColumnValue("LastDownloadedDate", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid UnlistedBrandFormularyStatusUid
         {
             get { return GetColumnValue<Guid>("UnlistedBrandFormularyStatusUid"); }
-            set { SetColumnValue("UnlistedBrandFormularyStatusUid", value); }
         }
 
         /// <summary>
@@ -50,7 +46,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid UnlistedGenericFormularyStatusUid
         {
             get { return GetColumnValue<Guid>("UnlistedGenericFormularyStatusUid"); }
-            set { SetColumnValue("UnlistedGenericFormularyStatusUid", value); }
         }
 
         /// <summary>
@@ -59,7 +54,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid UnlistedBrandOTCFormularyStatusUid
         {
             get { return GetColumnValue<Guid>("UnlistedBrandOTCFormularyStatusUid"); }
-            set { SetColumnValue("UnlistedBrandOTCFormularyStatusUid", value); }
         }
 
         /// <summary>
@@ -68,7 +62,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid UnlistedGenericOTCFormularyStatusUid
         {
             get { return GetColumnValue<Guid>("UnlistedGenericOTCFormularyStatusUid"); }
-            set { SetColumnValue("UnlistedGenericOTCFormularyStatusUid", value); }
         }
 
         /// <summary>
@@ -77,7 +70,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid UnlistedSuppliesFormularyStatusUid
         {
             get { return GetColumnValue<Guid>("UnlistedSuppliesFormularyStatusUid"); }
-            set { SetColumnValue("UnlistedSuppliesFormularyStatusUid", value); }
         }
 
         /// <summary>
@@ -86,7 +78,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid RelativeCostLimitFormularyStatusUid
         {
             get { return GetColumnValue<Guid>("RelativeCostLimitFormularyStatusUid"); }
-            set { SetColumnValue("RelativeCostLimitFormularyStatusUid", value); }
         }
 
         /// <summary>

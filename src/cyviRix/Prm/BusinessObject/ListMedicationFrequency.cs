@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string PatientInstructions
         {
             get { return GetColumnValue<string>("PatientInstructions"); }
-            set { SetColumnValue("PatientInstructions", value); }
         }
     }
 }

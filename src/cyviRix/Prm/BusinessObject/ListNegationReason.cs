@@ -22,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -31,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool Inactive
         {
             get { return GetColumnValue<bool>("Inactive"); }
-            set { SetColumnValue("Inactive", value); }
         }
     }
 }

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Answer
         {
             get { return GetColumnValue<string>("Answer"); }
-            set { SetColumnValue("Answer", value); }
         }
     }
 }

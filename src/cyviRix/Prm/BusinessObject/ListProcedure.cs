@@ -22,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Code
         {
             get { return GetColumnValue<string>("Code"); }
-            set { SetColumnValue("Code", value); }
         }
 
         /// <summary>
@@ -31,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ShortDescription
         {
             get { return GetColumnValue<string>("ShortDescription"); }
-            set { SetColumnValue("ShortDescription", value); }
         }
 
         /// <summary>
@@ -40,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
     }
 }

@@ -15,7 +15,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -24,7 +23,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DrugName
         {
             get { return GetColumnValue<string>("DrugName"); }
-            set { SetColumnValue("DrugName", value); }
         }
 
         /// <summary>
@@ -33,7 +31,6 @@ namespace cyviRix.Prm.BusinessObject
         public string HxSource
         {
             get { return GetColumnValue<string>("HxSource"); }
-            set { SetColumnValue("HxSource", value); }
         }
 
         /// <summary>
@@ -42,7 +39,6 @@ namespace cyviRix.Prm.BusinessObject
         public string HxSourceNotes
         {
             get { return GetColumnValue<string>("HxSourceNotes"); }
-            set { SetColumnValue("HxSourceNotes", value); }
         }
 
         /// <summary>
@@ -59,7 +55,6 @@ namespace cyviRix.Prm.BusinessObject
         public int FDB_CLASSID
         {
             get { return GetColumnValue<int>("FDB_CLASSID"); }
-            set { SetColumnValue("FDB_CLASSID", value); }
         }
 
         /// <summary>
@@ -68,7 +63,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Route
         {
             get { return GetColumnValue<string>("Route"); }
-            set { SetColumnValue("Route", value); }
         }
 
         /// <summary>
@@ -77,7 +71,6 @@ namespace cyviRix.Prm.BusinessObject
         public int RefillQuantity
         {
             get { return GetColumnValue<int>("RefillQuantity"); }
-            set { SetColumnValue("RefillQuantity", value); }
         }
 
         /// <summary>
@@ -86,7 +79,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime CreatedDateTime
         {
             get { return GetColumnValue<DateTime>("CreatedDateTime"); }
-            set { SetColumnValue("CreatedDateTime", value); }
         }
 
         /// <summary>
@@ -103,7 +95,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool DispenseAsWritten
         {
             get { return GetColumnValue<bool>("DispenseAsWritten"); }
-            set { SetColumnValue("DispenseAsWritten", value); }
         }
 
         /// <summary>
@@ -112,7 +103,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool IsSampleGiven
         {
             get { return GetColumnValue<bool>("IsSampleGiven"); }
-            set { SetColumnValue("IsSampleGiven", value); }
         }
 
         /// <summary>
@@ -121,7 +111,6 @@ namespace cyviRix.Prm.BusinessObject
         public string FullTextSIG
         {
             get { return GetColumnValue<string>("FullTextSIG"); }
-            set { SetColumnValue("FullTextSIG", value); }
         }
 
         /// <summary>
@@ -130,7 +119,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ReasonForOverrideScreening
         {
             get { return GetColumnValue<string>("ReasonForOverrideScreening"); }
-            set { SetColumnValue("ReasonForOverrideScreening", value); }
         }
 
         /// <summary>
@@ -139,7 +127,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MedicationSiteUid
         {
             get { return GetColumnValue<Guid>("MedicationSiteUid"); }
-            set { SetColumnValue("MedicationSiteUid", value); }
         }
 
         /// <summary>
@@ -156,7 +143,6 @@ namespace cyviRix.Prm.BusinessObject
         public string LotNumber
         {
             get { return GetColumnValue<string>("LotNumber"); }
-            set { SetColumnValue("LotNumber", value); }
         }
 
         /// <summary>
@@ -165,7 +151,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MedicationMfrUid
         {
             get { return GetColumnValue<Guid>("MedicationMfrUid"); }
-            set { SetColumnValue("MedicationMfrUid", value); }
         }
 
         /// <summary>
@@ -182,7 +167,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MedicationFundingSourceUid
         {
             get { return GetColumnValue<Guid>("MedicationFundingSourceUid"); }
-            set { SetColumnValue("MedicationFundingSourceUid", value); }
         }
 
         /// <summary>
@@ -199,7 +183,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? ExpirationDate
         {
             get { return GetColumnValue<DateTime?>("ExpirationDate"); }
-            set { SetColumnValue("ExpirationDate", value); }
         }
 
         /// <summary>
@@ -208,7 +191,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Initials
         {
             get { return GetColumnValue<string>("Initials"); }
-            set { SetColumnValue("Initials", value); }
         }
 
         /// <summary>
@@ -217,7 +199,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? VISDate
         {
             get { return GetColumnValue<DateTime?>("VISDate"); }
-            set { SetColumnValue("VISDate", value); }
         }
 
         /// <summary>
@@ -226,7 +207,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? VISDateGiven
         {
             get { return GetColumnValue<DateTime?>("VISDateGiven"); }
-            set { SetColumnValue("VISDateGiven", value); }
         }
 
         /// <summary>
@@ -235,7 +215,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? AdministeredDateTime
         {
             get { return GetColumnValue<DateTime?>("AdministeredDateTime"); }
-            set { SetColumnValue("AdministeredDateTime", value); }
         }
 
         /// <summary>
@@ -244,7 +223,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool IsAdministered
         {
             get { return GetColumnValue<bool>("IsAdministered"); }
-            set { SetColumnValue("IsAdministered", value); }
         }
 
         /// <summary>
@@ -253,7 +231,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ConsentHowDiscussed
         {
             get { return GetColumnValue<string>("ConsentHowDiscussed"); }
-            set { SetColumnValue("ConsentHowDiscussed", value); }
         }
 
         /// <summary>
@@ -262,7 +239,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ConsentSymptom
         {
             get { return GetColumnValue<string>("ConsentSymptom"); }
-            set { SetColumnValue("ConsentSymptom", value); }
         }
 
         /// <summary>
@@ -271,7 +247,6 @@ namespace cyviRix.Prm.BusinessObject
         public string RXNORMCode
         {
             get { return GetColumnValue<string>("RXNORMCode"); }
-            set { SetColumnValue("RXNORMCode", value); }
         }
 
         /// <summary>
@@ -280,7 +255,6 @@ namespace cyviRix.Prm.BusinessObject
         public string NDC
         {
             get { return GetColumnValue<string>("NDC"); }
-            set { SetColumnValue("NDC", value); }
         }
 
         /// <summary>
@@ -289,7 +263,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PharmacyUid
         {
             get { return GetColumnValue<Guid>("PharmacyUid"); }
-            set { SetColumnValue("PharmacyUid", value); }
         }
 
         /// <summary>
@@ -306,7 +279,6 @@ namespace cyviRix.Prm.BusinessObject
         public string AuthorCode
         {
             get { return GetColumnValue<string>("AuthorCode"); }
-            set { SetColumnValue("AuthorCode", value); }
         }
 
         /// <summary>
@@ -315,7 +287,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid DiscontinueReasonUid
         {
             get { return GetColumnValue<Guid>("DiscontinueReasonUid"); }
-            set { SetColumnValue("DiscontinueReasonUid", value); }
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Measurement
         {
             get { return GetColumnValue<string>("Measurement"); }
-            set { SetColumnValue("Measurement", value); }
         }
     }
 }

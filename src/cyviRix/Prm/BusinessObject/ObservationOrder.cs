@@ -35,7 +35,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
-            set { SetColumnValue("PatientUid", value); }
         }
 
         /// <summary>
@@ -44,7 +43,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid VisitProcedureUid
         {
             get { return GetColumnValue<Guid>("VisitProcedureUid"); }
-            set { SetColumnValue("VisitProcedureUid", value); }
         }
 
         /// <summary>
@@ -61,7 +59,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ApproveDate
         {
             get { return GetColumnValue<DateTime>("ApproveDate"); }
-            set { SetColumnValue("ApproveDate", value); }
         }
 
         /// <summary>
@@ -70,7 +67,6 @@ namespace cyviRix.Prm.BusinessObject
         public AbnormalFlagEnum AbnormalFlag
         {
             get { return GetColumnValue<AbnormalFlagEnum>("AbnormalFlag"); }
-            set { SetColumnValue("AbnormalFlag", value); }
         }
 
         /// <summary>
@@ -79,7 +75,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ObservationOrderResultStatusUid
         {
             get { return GetColumnValue<Guid>("ObservationOrderResultStatusUid"); }
-            set { SetColumnValue("ObservationOrderResultStatusUid", value); }
         }
 
         /// <summary>
@@ -88,7 +83,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ResultStatusCode
         {
             get { return GetColumnValue<string>("ResultStatusCode"); }
-            set { SetColumnValue("ResultStatusCode", value); }
         }
 
         /// <summary>
@@ -97,7 +91,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ResultDate
         {
             get { return GetColumnValue<DateTime>("ResultDate"); }
-            set { SetColumnValue("ResultDate", value); }
         }
 
         /// <summary>
@@ -106,7 +99,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ResultDateTime
         {
             get { return GetColumnValue<DateTime>("ResultDate"); }
-            set { SetColumnValue("ResultDate", value); }
         }
 
         /// <summary>
@@ -115,7 +107,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid LaboratoryUid
         {
             get { return GetColumnValue<Guid>("LaboratoryUid"); }
-            set { SetColumnValue("LaboratoryUid", value); }
         }
 
         /// <summary>
@@ -132,7 +123,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid OrderProviderUid
         {
             get { return GetColumnValue<Guid>("OrderProviderUid"); }
-            set { SetColumnValue("OrderProviderUid", value); }
         }
 
         /// <summary>
@@ -149,7 +139,6 @@ namespace cyviRix.Prm.BusinessObject
         public string CyvirixAccessionNumber
         {
             get { return GetColumnValue<string>("CyvirixAccessionNumber"); }
-            set { SetColumnValue("CyvirixAccessionNumber", value); }
         }
 
         /// <summary>

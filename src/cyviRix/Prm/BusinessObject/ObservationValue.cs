@@ -39,7 +39,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ObservationItemUid
         {
             get { return GetColumnValue<Guid>("ObservationItemUid"); }
-            set { SetColumnValue("ObservationItemUid", value); }
         }
 
         /// <summary>
@@ -56,7 +55,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid LaboratoryUid
         {
             get { return GetColumnValue<Guid>("LaboratoryUid"); }
-            set { SetColumnValue("LaboratoryUid", value); }
         }
 
         /// <summary>
@@ -65,7 +63,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid LaboratoryLocationUid
         {
             get { return GetColumnValue<Guid>("LaboratoryLocationUid"); }
-            set { SetColumnValue("LaboratoryLocationUid", value); }
         }
 
         /// <summary>
@@ -82,7 +79,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ApproveProviderUid
         {
             get { return GetColumnValue<Guid>("ApproveProviderUid"); }
-            set { SetColumnValue("ApproveProviderUid", value); }
         }
 
         /// <summary>
@@ -99,7 +95,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ApproveDate
         {
             get { return GetColumnValue<DateTime>("ApproveDate"); }
-            set { SetColumnValue("ApproveDate", value); }
         }
 
         /// <summary>
@@ -108,7 +103,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -117,7 +111,6 @@ namespace cyviRix.Prm.BusinessObject
         public string AbnormalFlagCode
         {
             get { return GetColumnValue<string>("AbnormalFlagCode"); }
-            set { SetColumnValue("AbnormalFlagCode", value); }
         }
 
         /// <summary>
@@ -126,7 +119,6 @@ namespace cyviRix.Prm.BusinessObject
         public string StringMin
         {
             get { return GetColumnValue<string>("StringMin"); }
-            set { SetColumnValue("StringMin", value); }
         }
 
         /// <summary>
@@ -135,7 +127,6 @@ namespace cyviRix.Prm.BusinessObject
         public string StringMax
         {
             get { return GetColumnValue<string>("StringMax"); }
-            set { SetColumnValue("StringMax", value); }
         }
 
         /// <summary>
@@ -144,7 +135,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ResultStatusID
         {
             get { return GetColumnValue<string>("ResultStatusID"); }
-            set { SetColumnValue("ResultStatusID", value); }
         }
 
         /// <summary>
@@ -153,7 +143,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Notes
         {
             get { return GetColumnValue<string>("Notes"); }
-            set { SetColumnValue("Notes", value); }
         }
 
         /// <summary>

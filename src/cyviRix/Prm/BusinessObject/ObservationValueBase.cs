@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ObservationOrderUid
         {
             get { return GetColumnValue<Guid>("ObservationOrderUid"); }
-            set { SetColumnValue("ObservationOrderUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ObservationValue
         {
             get { return GetColumnValue<string>("ObservationValue"); }
-            set { SetColumnValue("ObservationValue", value); }
         }
     }
 }

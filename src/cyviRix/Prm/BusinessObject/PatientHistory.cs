@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
-            set { SetColumnValue("PatientUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid HistoryGroupUid
         {
             get { return GetColumnValue<Guid>("HistoryGroupUid"); }
-            set { SetColumnValue("HistoryGroupUid", value); }
         }
 
         /// <summary>
@@ -40,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ActiveDate
         {
             get { return GetColumnValue<DateTime>("ActiveDate"); }
-            set { SetColumnValue("ActiveDate", value); }
         }
 
         /// <summary>
@@ -49,7 +46,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? InactiveDate
         {
             get { return GetColumnValue<DateTime?>("InactiveDate"); }
-            set { SetColumnValue("InactiveDate", value); }
         }
 
         /// <summary>

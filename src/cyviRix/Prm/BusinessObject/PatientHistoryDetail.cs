@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PatientHistoryUid
         {
             get { return GetColumnValue<Guid>("PatientHistoryUid"); }
-            set { SetColumnValue("PatientHistoryUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string QuestionName
         {
             get { return GetColumnValue<string>("QuestionName"); }
-            set { SetColumnValue("QuestionName", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string AnswerName
         {
             get { return GetColumnValue<string>("AnswerName"); }
-            set { SetColumnValue("AnswerName", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public int QuestionDisplayOrder
         {
             get { return GetColumnValue<int>("QuestionDisplayOrder"); }
-            set { SetColumnValue("QuestionDisplayOrder", value); }
         }
     }
 }

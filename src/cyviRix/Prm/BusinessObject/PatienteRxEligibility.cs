@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
-            set { SetColumnValue("PatientUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string CoverageXML
         {
             get { return GetColumnValue<string>("CoverageXML"); }
-            set { SetColumnValue("CoverageXML", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime LastDownloadedDateTime
         {
             get { return GetColumnValue<DateTime>("LastDownloadedDateTime"); }
-            set { SetColumnValue("LastDownloadedDateTime", value); }
         }
 
         /// <summary>
@@ -49,7 +46,6 @@ namespace cyviRix.Prm.BusinessObject
         public string InterchangeControlNumber
         {
             get { return GetColumnValue<string>("InterchangeControlNumber"); }
-            set { SetColumnValue("InterchangeControlNumber", value); }
         }
 
         /// <summary>
@@ -58,7 +54,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? EligibilityDate
         {
             get { return GetColumnValue<DateTime?>("EligibilityDate"); }
-            set { SetColumnValue("EligibilityDate", value); }
         }
 
         /// <summary>
@@ -67,7 +62,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? ExpirationDate
         {
             get { return GetColumnValue<DateTime?>("ExpirationDate"); }
-            set { SetColumnValue("ExpirationDate", value); }
         }
 
         /// <summary>
@@ -76,7 +70,6 @@ namespace cyviRix.Prm.BusinessObject
         public string FormularyID
         {
             get { return GetColumnValue<string>("FormularyID"); }
-            set { SetColumnValue("FormularyID", value); }
         }
 
         /// <summary>
@@ -85,7 +78,6 @@ namespace cyviRix.Prm.BusinessObject
         public string AlternativesID
         {
             get { return GetColumnValue<string>("AlternativesID"); }
-            set { SetColumnValue("AlternativesID", value); }
         }
 
         /// <summary>
@@ -94,7 +86,6 @@ namespace cyviRix.Prm.BusinessObject
         public string CopayID
         {
             get { return GetColumnValue<string>("CopayID"); }
-            set { SetColumnValue("CopayID", value); }
         }
 
         /// <summary>
@@ -103,7 +94,6 @@ namespace cyviRix.Prm.BusinessObject
         public string CoverageID
         {
             get { return GetColumnValue<string>("CoverageID"); }
-            set { SetColumnValue("CoverageID", value); }
         }
 
         /// <summary>
@@ -112,7 +102,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid FormularyOrgUid
         {
             get { return GetColumnValue<Guid>("FormularyOrgUid"); }
-            set { SetColumnValue("FormularyOrgUid", value); }
         }
 
         /// <summary>
@@ -121,7 +110,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid FormularyAlternativesOrgUid
         {
             get { return GetColumnValue<Guid>("FormularyAlternativesOrgUid"); }
-            set { SetColumnValue("FormularyAlternativesOrgUid", value); }
         }
 
         /// <summary>
@@ -130,7 +118,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid FormularyCopayOrgUid
         {
             get { return GetColumnValue<Guid>("FormularyCopayOrgUid"); }
-            set { SetColumnValue("FormularyCopayOrgUid", value); }
         }
 
         /// <summary>
@@ -139,7 +126,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid FormularyCoverageOrgUid
         {
             get { return GetColumnValue<Guid>("FormularyCoverageOrgUid"); }
-            set { SetColumnValue("FormularyCoverageOrgUid", value); }
         }
 
         /// <summary>
@@ -180,7 +166,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime LastModifiedDate
         {
             get { return GetColumnValue<DateTime>("LastModifiedDate"); }
-            set { SetColumnValue("LastModifiedDate", value); }
         }
     }
 }

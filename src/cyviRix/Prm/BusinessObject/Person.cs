@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string FirstName
         {
             get { return GetColumnValue<string>("FirstName"); }
-            set { SetColumnValue("FirstName", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string LastName
         {
             get { return GetColumnValue<string>("LastName"); }
-            set { SetColumnValue("LastName", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public string InternalName
         {
             get { return GetColumnValue<string>("InternalName"); }
-            set { SetColumnValue("InternalName", value); }
         }
     }
 }

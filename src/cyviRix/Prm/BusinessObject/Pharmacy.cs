@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid AddressUid
         {
             get { return GetColumnValue<Guid>("AddressUid"); }
-            set { SetColumnValue("AddressUid", value); }
         }
 
         /// <summary>
@@ -40,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid Phone1Uid
         {
             get { return GetColumnValue<Guid>("Phone1Uid"); }
-            set { SetColumnValue("Phone1Uid", value); }
         }
 
         /// <summary>

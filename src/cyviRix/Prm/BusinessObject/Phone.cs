@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Number
         {
             get { return GetColumnValue<string>("Number"); }
-            set { SetColumnValue("Number", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string PhoneType
         {
             get { return GetColumnValue<string>("PhoneType"); }
-            set { SetColumnValue("PhoneType", value); }
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PersonUid
         {
             get { return GetColumnValue<Guid>("PersonUid"); }
-            set { SetColumnValue("PersonUid", value); }
         }
 
         /// <summary>
@@ -31,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid OrganizationUid
         {
             get { return GetColumnValue<Guid>("OrganizationUid"); }
-            set { SetColumnValue("OrganizationUid", value); }
         }
     }
 }

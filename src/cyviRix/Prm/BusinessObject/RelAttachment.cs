@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid AttachmentUid
         {
             get { return GetColumnValue<Guid>("AttachmentUid"); }
-            set { SetColumnValue("AttachmentUid", value); }
         }
     }
 }

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MedicationSIGUid
         {
             get { return GetColumnValue<Guid>("MedicationSIGUid"); }
-            set { SetColumnValue("MedicationSIGUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid DiagnosisUid
         {
             get { return GetColumnValue<Guid>("DiagnosisUid"); }
-            set { SetColumnValue("DiagnosisUid", value); }
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ObservationItemUid
         {
             get { return GetColumnValue<Guid>("ObservationItemUid"); }
-            set { SetColumnValue("ObservationItemUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid LaboratoryUid
         {
             get { return GetColumnValue<Guid>("LaboratoryUid"); }
-            set { SetColumnValue("LaboratoryUid", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string StringMin
         {
             get { return GetColumnValue<string>("StringMin"); }
-            set { SetColumnValue("StringMin", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public string StringMax
         {
             get { return GetColumnValue<string>("StringMax"); }
-            set { SetColumnValue("StringMax", value); }
         }
     }
 }

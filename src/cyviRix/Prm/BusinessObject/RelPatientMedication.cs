@@ -23,7 +23,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
-            set { SetColumnValue("PatientUid", value); }
         }
 
         /// <summary>
@@ -40,7 +39,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MedicationSIGUid
         {
             get { return GetColumnValue<Guid>("MedicationSIGUid"); }
-            set { SetColumnValue("MedicationSIGUid", value); }
         }
 
         /// <summary>
@@ -57,7 +55,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid RelVisitMedicationUid
         {
             get { return GetColumnValue<Guid>("RelVisitMedicationUid"); }
-            set { SetColumnValue("RelVisitMedicationUid", value); }
         }
 
         /// <summary>
@@ -74,7 +71,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ActiveDate
         {
             get { return GetColumnValue<DateTime>("ActiveDate"); }
-            set { SetColumnValue("ActiveDate", value); }
         }
 
         /// <summary>
@@ -83,7 +79,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime? InactiveDate
         {
             get { return GetColumnValue<DateTime?>("InactiveDate"); }
-            set { SetColumnValue("InactiveDate", value); }
         }
 
         /// <summary>
@@ -92,7 +87,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool IsDeleted
         {
             get { return GetColumnValue<bool>("IsDeleted"); }
-            set { SetColumnValue("IsDeleted", value); }
         }
 
         /// <summary>
@@ -101,7 +95,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool IsMaintenance
         {
             get { return GetColumnValue<bool>("IsMaintenance"); }
-            set { SetColumnValue("IsMaintenance", value); }
         }
 
         /// <summary>
@@ -110,7 +103,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DiscontinueComment
         {
             get { return GetColumnValue<string>("DiscontinueComment"); }
-            set { SetColumnValue("DiscontinueComment", value); }
         }
 
         /// <summary>
@@ -119,7 +111,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Notes
         {
             get { return GetColumnValue<string>("Notes"); }
-            set { SetColumnValue("Notes", value); }
         }
 
         /// <summary>
@@ -128,7 +119,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DataXMLString
         {
             get { return GetColumnValue<string>("DataXMLString"); }
-            set { SetColumnValue("DataXMLString", value); }
         }
 
         /// <summary>

@@ -22,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MedicationSIGUid
         {
             get { return GetColumnValue<Guid>("MedicationSIGUid"); }
-            set { SetColumnValue("MedicationSIGUid", value); }
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MedicationSIGUid
         {
             get { return GetColumnValue<Guid>("MedicationSIGUid"); }
-            set { SetColumnValue("MedicationSIGUid", value); }
         }
 
         /// <summary>
@@ -31,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public int FDB_CLASSID
         {
             get { return GetColumnValue<int>("FDB_CLASSID"); }
-            set { SetColumnValue("FDB_CLASSID", value); }
         }
 
         /// <summary>
@@ -40,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Direction
         {
             get { return GetColumnValue<string>("Direction"); }
-            set { SetColumnValue("Direction", value); }
         }
 
         /// <summary>
@@ -49,7 +46,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DosageQuantity
         {
             get { return GetColumnValue<string>("DosageQuantity"); }
-            set { SetColumnValue("DosageQuantity", value); }
         }
 
         /// <summary>
@@ -58,7 +54,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DosageUnit
         {
             get { return GetColumnValue<string>("DosageUnit"); }
-            set { SetColumnValue("DosageUnit", value); }
         }
 
         /// <summary>
@@ -67,7 +62,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Frequency
         {
             get { return GetColumnValue<string>("Frequency"); }
-            set { SetColumnValue("Frequency", value); }
         }
 
         /// <summary>
@@ -76,7 +70,6 @@ namespace cyviRix.Prm.BusinessObject
         public int Duration
         {
             get { return GetColumnValue<int>("Duration"); }
-            set { SetColumnValue("Duration", value); }
         }
 
         /// <summary>
@@ -85,7 +78,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Quantity
         {
             get { return GetColumnValue<string>("Quantity"); }
-            set { SetColumnValue("Quantity", value); }
         }
 
         /// <summary>
@@ -94,7 +86,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ItemStartDate
         {
             get { return GetColumnValue<DateTime>("ItemStartDate"); }
-            set { SetColumnValue("ItemStartDate", value); }
         }
 
         /// <summary>
@@ -103,7 +94,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ItemStopDate
         {
             get { return GetColumnValue<DateTime>("ItemStopDate"); }
-            set { SetColumnValue("ItemStopDate", value); }
         }
 
         /// <summary>
@@ -112,7 +102,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Comment
         {
             get { return GetColumnValue<string>("Comment"); }
-            set { SetColumnValue("Comment", value); }
         }
 
         /// <summary>
@@ -121,7 +110,6 @@ namespace cyviRix.Prm.BusinessObject
         public string SIGComment
         {
             get { return GetColumnValue<string>("SIGComment"); }
-            set { SetColumnValue("SIGComment", value); }
         }
 
         /// <summary>
@@ -130,7 +118,6 @@ namespace cyviRix.Prm.BusinessObject
         public string InternalNote
         {
             get { return GetColumnValue<string>("InternalNote"); }
-            set { SetColumnValue("InternalNote", value); }
         }
     }
 }

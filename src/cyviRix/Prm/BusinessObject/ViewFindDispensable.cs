@@ -18,7 +18,6 @@ namespace cyviRix.Prm.BusinessObject
         public int MEDID
         {
             get { return GetColumnValue<int>("MEDID"); }
-            set { SetColumnValue("MEDID", value); }
         }
 
         /// <summary>
@@ -27,7 +26,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool IsAlternative
         {
             get { return GetColumnValue<bool>("IsAlternative"); }
-            set { SetColumnValue("IsAlternative", value); }
         }
 
         /// <summary>
@@ -36,7 +34,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DescDisplay
         {
             get { return GetColumnValue<string>("DescDisplay"); }
-            set { SetColumnValue("DescDisplay", value); }
         }
 
         /// <summary>
@@ -45,7 +42,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ClassDescription
         {
             get { return GetColumnValue<string>("ClassDescription"); }
-            set { SetColumnValue("ClassDescription", value); }
         }
 
         /// <summary>
@@ -54,7 +50,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DrugTypeDesc
         {
             get { return GetColumnValue<string>("DrugTypeDesc"); }
-            set { SetColumnValue("DrugTypeDesc", value); }
         }
 
         /// <summary>
@@ -63,7 +58,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DisplayFormularyStatusToolTop
         {
             get { return GetColumnValue<string>("DisplayFormularyStatusToolTop"); }
-            set { SetColumnValue("DisplayFormularyStatusToolTop", value); }
         }
 
         /// <summary>
@@ -72,7 +66,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DisplayFormularyCost
         {
             get { return GetColumnValue<string>("DisplayFormularyCost"); }
-            set { SetColumnValue("DisplayFormularyCost", value); }
         }
 
         /// <summary>
@@ -81,7 +74,6 @@ namespace cyviRix.Prm.BusinessObject
         public string HTMLFormularyCopay
         {
             get { return GetColumnValue<string>("HTMLFormularyCopay"); }
-            set { SetColumnValue("HTMLFormularyCopay", value); }
         }
 
         /// <summary>
@@ -90,7 +82,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DisplayFormularyDrugType
         {
             get { return GetColumnValue<string>("DisplayFormularyDrugType"); }
-            set { SetColumnValue("DisplayFormularyDrugType", value); }
         }
 
         /// <summary>
@@ -99,7 +90,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DisplayFormularyDrugClass
         {
             get { return GetColumnValue<string>("DisplayFormularyDrugClass"); }
-            set { SetColumnValue("DisplayFormularyDrugClass", value); }
         }
 
         /// <summary>
@@ -108,7 +98,6 @@ namespace cyviRix.Prm.BusinessObject
         public string DisplayFormularyDrugSource
         {
             get { return GetColumnValue<string>("DisplayFormularyDrugSource"); }
-            set { SetColumnValue("DisplayFormularyDrugSource", value); }
         }
 
         /// <summary>
@@ -117,7 +106,6 @@ namespace cyviRix.Prm.BusinessObject
         public string CoverageFactors
         {
             get { return GetColumnValue<string>("CoverageFactors"); }
-            set { SetColumnValue("CoverageFactors", value); }
         }
 
         /// <summary>
@@ -126,7 +114,6 @@ namespace cyviRix.Prm.BusinessObject
         public string CoverageGender
         {
             get { return GetColumnValue<string>("CoverageGender"); }
-            set { SetColumnValue("CoverageGender", value); }
         }
 
         /// <summary>
@@ -135,7 +122,6 @@ namespace cyviRix.Prm.BusinessObject
         public int CoverageMinimumAge
         {
             get { return GetColumnValue<int>("CoverageMinimumAge"); }
-            set { SetColumnValue("CoverageMinimumAge", value); }
         }
 
         /// <summary>
@@ -144,7 +130,6 @@ namespace cyviRix.Prm.BusinessObject
         public int CoverageMaximumAge
         {
             get { return GetColumnValue<int>("CoverageMaximumAge"); }
-            set { SetColumnValue("CoverageMaximumAge", value); }
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Provider
         {
             get { return GetColumnValue<string>("Provider"); }
-            set { SetColumnValue("Provider", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string name
         {
             get { return GetColumnValue<string>("name"); }
-            set { SetColumnValue("name", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string quantity
         {
             get { return GetColumnValue<string>("quantity"); }
-            set { SetColumnValue("quantity", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public string quantityQualifier
         {
             get { return GetColumnValue<string>("quantityQualifier"); }
-            set { SetColumnValue("quantityQualifier", value); }
         }
 
         /// <summary>
@@ -50,7 +46,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime LastFillDate
         {
             get { return GetColumnValue<DateTime>("LastFillDate"); }
-            set { SetColumnValue("LastFillDate", value); }
         }
 
         /// <summary>
@@ -59,7 +54,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime WrittenDate
         {
             get { return GetColumnValue<DateTime>("WrittenDate"); }
-            set { SetColumnValue("WrittenDate", value); }
         }
 
         /// <summary>
@@ -68,7 +62,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime EffectiveDate
         {
             get { return GetColumnValue<DateTime>("EffectiveDate"); }
-            set { SetColumnValue("EffectiveDate", value); }
         }
 
         /// <summary>
@@ -77,7 +70,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime ExpirationDate
         {
             get { return GetColumnValue<DateTime>("ExpirationDate"); }
-            set { SetColumnValue("ExpirationDate", value); }
         }
     }
 }

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ObservationOrderUid
         {
             get { return GetColumnValue<Guid>("ObservationOrderUid"); }
-            set { SetColumnValue("ObservationOrderUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ObservationItemUid
         {
             get { return GetColumnValue<Guid>("ObservationItemUid"); }
-            set { SetColumnValue("ObservationItemUid", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
-            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ObservationOrderUid
         {
             get { return GetColumnValue<Guid>("ObservationOrderUid"); }
-            set { SetColumnValue("ObservationOrderUid", value); }
         }
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ChangeDateTime
         {
             get { return GetColumnValue<string>("ChangeDateTime"); }
-            set { SetColumnValue("ChangeDateTime", value); }
         }
 
         /// <summary>
@@ -32,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime HistoryLastModifiedDate
         {
             get { return GetColumnValue<DateTime>("HistoryLastModifiedDate"); }
-            set { SetColumnValue("HistoryLastModifiedDate", value); }
         }
 
         /// <summary>
@@ -41,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ResultStatusName
         {
             get { return GetColumnValue<string>("ResultStatusName"); }
-            set { SetColumnValue("ResultStatusName", value); }
         }
 
         /// <summary>
@@ -50,7 +46,6 @@ namespace cyviRix.Prm.BusinessObject
         public string ModifyPersonName
         {
             get { return GetColumnValue<string>("ModifyPersonName"); }
-            set { SetColumnValue("ModifyPersonName", value); }
         }
     }
 }

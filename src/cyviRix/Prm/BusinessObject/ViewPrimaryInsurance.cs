@@ -15,7 +15,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid FormularyCopayOrgUid
         {
             get { return GetColumnValue<Guid>("FormularyCopayOrgUid"); }
-            set { SetColumnValue("FormularyCopayOrgUid", value); }
         }
 
         /// <summary>

@@ -22,7 +22,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
-            set { SetColumnValue("PatientUid", value); }
         }
 
         /// <summary>
@@ -31,7 +30,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid AppointmentUid
         {
             get { return GetColumnValue<Guid>("AppointmentUid"); }
-            set { SetColumnValue("AppointmentUid", value); }
         }
 
         /// <summary>
@@ -40,7 +38,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid AccountUid
         {
             get { return GetColumnValue<Guid>("AccountUid"); }
-            set { SetColumnValue("AccountUid", value); }
         }
 
         /// <summary>
@@ -49,7 +46,6 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime VisitDate
         {
             get { return GetColumnValue<DateTime>("VisitDate"); }
-            set { SetColumnValue("VisitDate", value); }
         }
 
         /// <summary>
@@ -58,7 +54,6 @@ namespace cyviRix.Prm.BusinessObject
         public Guid ProviderRenderingUid
         {
             get { return GetColumnValue<Guid>("ProviderRenderingUid"); }
-            set { SetColumnValue("ProviderRenderingUid", value); }
         }
 
         /// <summary>
@@ -67,7 +62,6 @@ namespace cyviRix.Prm.BusinessObject
         public bool IsCompleted
         {
             get { return GetColumnValue<bool>("IsCompleted"); }
-            set { SetColumnValue("IsCompleted", value); }
         }
 
         /// <summary>
