@@ -55,8 +55,14 @@ namespace Prm.Client.Tests.Medications
 
                 string withFills = (string)Run(page, "cyviRix.MedicationViewDetail.GetHTML('" + medication + "', '2026-04-10', 'True')");
                 Assert.Contains("Medication Detail", withFills);
+                Assert.Contains("Fill History", withFills);
                 Assert.Contains("<td>60 Tablet</td>", withFills);
                 Assert.Contains("<td>2 box &amp; pack</td>", withFills);
+
+                Guid unfilled = Insert(typeof(RelPatientMedication), "PatientUid", patient, "MedicationSIGUid", sig, "ActiveDate", new DateTime(2026, 3, 1));
+                string noFills = (string)Run(page, "cyviRix.MedicationViewDetail.GetHTML('" + unfilled + "', '2026-03-10', 'True')");
+                Assert.Contains("Metformin 500 mg tablet", noFills);
+                Assert.DoesNotContain("Fill History", noFills);
             }
         }
     }
