@@ -31,6 +31,8 @@ namespace ApplicationServerStandIn
             EndpointTasks.Register(this);
             AboutTasks.Register(this);
             CheckoutFetches.Register(this);
+            MedicationTasks.Register(this);
+            AddInTasks.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -11,6 +11,7 @@ namespace cyviRix.Framework.Util
     public static class Logging
     {
         private static readonly object configureLock = new object();
+
         private static bool configured;
 
         public static ILog MyLogger

@@ -1,3 +1,4 @@
+using System;
 using Neo.Core;
 
 namespace cyviRix.Prm.BusinessObject
@@ -13,6 +14,30 @@ namespace cyviRix.Prm.BusinessObject
         public string Code
         {
             get { return GetColumnValue<string>("Code"); }
+        }
+
+        /// <summary>
+        /// The procedure's uid.
+        /// </summary>
+        public Guid ProcedureUid
+        {
+            get { return GetColumnValue<Guid>("ProcedureUid"); }
+        }
+
+        /// <summary>
+        /// The short description.
+        /// </summary>
+        public string ShortDescription
+        {
+            get { return GetColumnValue<string>("ShortDescription"); }
+        }
+
+        /// <summary>
+        /// The name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
         }
     }
 }

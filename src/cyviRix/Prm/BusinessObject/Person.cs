@@ -51,5 +51,13 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<DateTime?>("Birthdate"); }
         }
+
+        /// <summary>
+        /// The name as the practice's lists show it.
+        /// </summary>
+        public string InternalName
+        {
+            get { return GetColumnValue<string>("InternalName"); }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using Neo.Core;
 
 namespace cyviRix.Prm.BusinessObject
@@ -10,6 +11,30 @@ namespace cyviRix.Prm.BusinessObject
         public string PhoneNumber
         {
             get { return GetColumnValue<string>("PhoneNumber"); }
+        }
+
+        /// <summary>
+        /// The number.
+        /// </summary>
+        public string Number
+        {
+            get { return GetColumnValue<string>("Number"); }
+        }
+
+        /// <summary>
+        /// Its kind (work, fax, mobile, ...).
+        /// </summary>
+        public string PhoneType
+        {
+            get { return GetColumnValue<string>("PhoneType"); }
+        }
+
+        /// <summary>
+        /// The number with its kind.
+        /// </summary>
+        public string PhoneAndType
+        {
+            get { return string.IsNullOrEmpty(PhoneType) ? Number : Number + " (" + PhoneType + ")"; }
         }
     }
 }

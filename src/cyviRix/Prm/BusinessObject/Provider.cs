@@ -44,5 +44,13 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<Guid>("DefaultServiceSiteUid"); }
         }
+
+        /// <summary>
+        /// The organization the provider bills under; Guid.Empty for none.
+        /// </summary>
+        public Guid OrganizationUid
+        {
+            get { return GetColumnValue<Guid>("OrganizationUid"); }
+        }
     }
 }

@@ -83,5 +83,37 @@ namespace cyviRix.Prm.BusinessObject
         {
             return Administered;
         }
+
+        /// <summary>
+        /// The prescription (SIG) written.
+        /// </summary>
+        public Guid MedicationSIGUid
+        {
+            get { return GetColumnValue<Guid>("MedicationSIGUid"); }
+        }
+
+        /// <summary>
+        /// The prescription (SIG) written.
+        /// </summary>
+        public MedicationSIG MedicationSIG
+        {
+            get { return GetRelatedObject<MedicationSIG>("MedicationSIGUid"); }
+        }
+
+        /// <summary>
+        /// The sequential number printed on the prescription.
+        /// </summary>
+        public int FulfillmentSequentialNumber
+        {
+            get { return GetColumnValue<int>("FulfillmentSequentialNumber"); }
+        }
+
+        /// <summary>
+        /// The sequential number printed on the prescription; null when none was printed.
+        /// </summary>
+        public int? FulfillmentSequentialNumberNull
+        {
+            get { return GetColumnValue<int?>("FulfillmentSequentialNumber"); }
+        }
     }
 }

@@ -30,9 +30,12 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<string>("VisitName"); }
         }
 
-        public DateTime? VisitDate
+        /// <summary>
+        /// The day of the visit.
+        /// </summary>
+        public DateTime VisitDate
         {
-            get { return GetColumnValue<DateTime?>("VisitDate"); }
+            get { return GetColumnValue<DateTime>("VisitDate"); }
         }
 
         /// <summary>
@@ -129,6 +132,56 @@ namespace cyviRix.Prm.BusinessObject
                     superbill.ARBatchUid = arBatchUid;
                 }
             }
+        }
+
+        /// <summary>
+        /// The account billed.
+        /// </summary>
+        public Guid AccountUid
+        {
+            get { return GetColumnValue<Guid>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// The rendering provider.
+        /// </summary>
+        public Guid ProviderRenderingUid
+        {
+            get { return GetColumnValue<Guid>("ProviderRenderingUid"); }
+        }
+
+        /// <summary>
+        /// True once the note was completed.
+        /// </summary>
+        public bool IsCompleted
+        {
+            get { return GetColumnValue<bool>("IsCompleted"); }
+        }
+
+        /// <summary>
+        /// The procedures of the visit.
+        /// </summary>
+        public IEntityObjectList<VisitProcedure> VisitProcedureVisit
+        {
+            get { return GetRelatedObjects<VisitProcedure>("VisitUid"); }
+        }
+
+        /// <summary>
+        /// The patient.
+        /// </summary>
+        public Patient Patient
+        {
+            get { return GetRelatedObject<Patient>("PatientUid"); }
+        }
+
+        /// <summary>
+        /// Takes a service off the visit: it stays, marked deleted, with who deleted it.
+        /// </summary>
+        public void VisitItemDelete(VisitProcedure visitProcedure, string loginName, Guid userUid)
+        {
+            visitProcedure.IsDeleted = true;
+            visitProcedure.DeletedBy = loginName;
+            visitProcedure.DeletedByUid = userUid;
         }
     }
 }

@@ -36,7 +36,7 @@ namespace cyviRix.Prm.Utilities
             {
                 { "PatientName", patient == null ? "" : patient.FullName },
                 { "VisitName", visit.VisitName },
-                { "VisitDate", visit.VisitDate.HasValue ? visit.VisitDate.Value.ToShortDateString() : "" },
+                { "VisitDate", visit.VisitDate.ToShortDateString() },
                 { "Instructions", includeComments ? Comments(comments, c => c.PatientInstruction) : "" },
                 { "EducationComments", includeComments ? Comments(comments, c => c.EduFormComment) : "" },
                 { "Plan", includeComments ? Comments(comments, c => c.PlanComment) : "" },

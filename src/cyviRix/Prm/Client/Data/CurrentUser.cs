@@ -158,5 +158,40 @@ namespace cyviRix.Prm.Client.Data
             return new ObjectFactory<ARBatch>(objectContext).FindFirst("FinancialCenterUid = {0} AND UserUid = {1} AND AutoAssign = {2} AND IsClosed = {3}",
                 financialCenter.FinancialCenterUid, personUid, true, false);
         }
+
+        /// <summary>
+        /// The value of one of the user's other settings (Settings/OtherSettings/Setting[@name][@value]);
+        /// the type's default when it is not set.
+        /// </summary>
+        public T GetOtherSettings<T>(string name)
+        {
+            var setting = (XmlElement)settings.SelectSingleNode("Settings/OtherSettings/Setting[@name=\"" + name + "\"]");
+            if (setting == null)
+            {
+                return default(T);
+            }
+            return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(setting.GetAttribute("value"));
+        }
+
+        /// <summary>
+        /// The element of the user's settings at <paramref name="xpath"/> (from the Settings
+        /// root's document); null when it is missing, unless <paramref name="create"/> makes it (the
+        /// path's element names, without their conditions).
+        /// </summary>
+        public XmlElement GetElement(string xpath, bool create)
+        {
+            var element = settings.SelectSingleNode(xpath) as XmlElement;
+            if (element != null || !create)
+            {
+                return element;
+            }
+            XmlNode parent = settings;
+            foreach (string step in xpath.Split('/'))
+            {
+                string name = step.Split('[')[0];
+                parent = parent.SelectSingleNode(step) ?? parent.AppendChild(settings.CreateElement(name));
+            }
+            return (XmlElement)parent;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.Linq;
 
 namespace cyviRix.Prm.Client.UtilityLibrary
 {
@@ -39,6 +40,26 @@ namespace cyviRix.Prm.Client.UtilityLibrary
                 }
             }
             return null;
+        }
+
+        /// <summary>Ten digits as (555) 123-4567; any other text as it is, null as "".</summary>
+        public static string FormatAsPhone(string value)
+        {
+            if (value == null || value.Length != 10 || !value.All(char.IsDigit))
+            {
+                return value ?? string.Empty;
+            }
+            return "(" + value.Substring(0, 3) + ") " + value.Substring(3, 3) + "-" + value.Substring(6);
+        }
+
+        /// <summary>The nearest control of type <typeparamref name="T"/> at or above <paramref name="control"/>; null when none.</summary>
+        public static T GetParentControl<T>(System.Windows.Forms.Control control) where T : System.Windows.Forms.Control
+        {
+            while (control != null && !(control is T))
+            {
+                control = control.Parent;
+            }
+            return (T)control;
         }
     }
 }

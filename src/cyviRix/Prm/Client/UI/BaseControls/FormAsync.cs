@@ -7,5 +7,18 @@ namespace cyviRix.Prm.Client.UI.BaseControls
     {
         /// <summary>The control the form is built around.</summary>
         public Control MainControl { get; protected set; }
+
+        /// <summary>A form showing <paramref name="mainControl"/>.</summary>
+        public FormAsync(Control mainControl)
+        {
+            MainControl = mainControl;
+            mainControl.Dock = DockStyle.Fill;
+            Controls.Add(mainControl);
+            mainControl.BringToFront();
+            Text = mainControl.Text;
+        }
+
+        /// <summary>True when the form's data may only be looked at.</summary>
+        public bool IsReadOnly { get; set; }
     }
 }

@@ -3,6 +3,7 @@ using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.Web.External.Messaging;
 using cyviRix.Prm.WebBrowser;
+using cyviRix.Prm.Client.Data;
 
 namespace cyviRix.Prm.Client.UI.Messaging
 {
@@ -13,6 +14,7 @@ namespace cyviRix.Prm.Client.UI.Messaging
     public class ControlMessageNotes : PrmUserControl
     {
         private readonly PrmWebBrowser webBrowser;
+
         private readonly Button buttonNote;
 
         public ControlMessageNotes()

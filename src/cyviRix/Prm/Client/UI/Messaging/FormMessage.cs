@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.BusinessObject.Interfaces;
 
 namespace cyviRix.Prm.Client.UI.Messaging
 {
@@ -42,5 +43,8 @@ namespace cyviRix.Prm.Client.UI.Messaging
         public ControlMessageNotes ControlMessageNotes { get; private set; }
 
         public ControlMessageUpdate ControlMessageUpdate { get; private set; }
+
+        /// <summary>The note of the visit the message is about, or null.</summary>
+        public IVisitNote VisitNote { get; set; }
     }
 }

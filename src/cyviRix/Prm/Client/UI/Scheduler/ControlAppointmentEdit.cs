@@ -14,6 +14,7 @@ namespace cyviRix.Prm.Client.UI.Scheduler
     public class ControlAppointmentEdit : PrmDOUserControl
     {
         private readonly ComboBox comboAccount;
+
         private readonly Appointment appointment;
 
         public ControlAppointmentEdit(Guid appointmentUid, bool showAccount)
@@ -75,5 +76,8 @@ namespace cyviRix.Prm.Client.UI.Scheduler
                 get { return Account.Name; }
             }
         }
+
+        /// <summary>The appointment edited.</summary>
+        public cyviRix.Prm.BusinessObject.Appointment Appointment { get; set; }
     }
 }
