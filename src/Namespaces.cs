@@ -119,3 +119,9 @@ namespace cyviRix.Prm.MobileBrowser.ServerManager.Routes { }
 namespace cyviRix.Prm.Translation { }
 namespace cyviRix.Prm.WebBrowser { }
 namespace cyviRix.Prm.WebBrowser.Protocol { }
+namespace cyviRix.Prm.BusinessObject.Interfaces { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.Scheduler { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Encounter.Manager { }
+namespace cyviRix.Prm.Client.UI.Report { }
+namespace cyviRix.Prm.Client.UI.Report.QueryBased { }
+namespace cyviRix.Prm.Client.UI.Chart.Vitals { }

@@ -30,6 +30,7 @@ namespace ApplicationServerStandIn
             LoginTasks.Register(this);
             EndpointTasks.Register(this);
             AboutTasks.Register(this);
+            PatientFetches.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

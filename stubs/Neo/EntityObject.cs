@@ -158,5 +158,21 @@ namespace Neo.Core
             }
             return Row.RowState == DataRowState.Deleted ? Row[column, DataRowVersion.Original] : Row[column];
         }
+
+        /// <summary>
+        /// True once the object is deleted (or taken out of its context).
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return Row.RowState == DataRowState.Deleted || Row.RowState == DataRowState.Detached; }
+        }
+
+        /// <summary>
+        /// Reads the object's row again from the parent context or data store.
+        /// </summary>
+        public void Reload()
+        {
+            Context.ReloadObjectFromTable(Row.Table.TableName, new object[] { ReadColumn(EntityMap.KeyColumnOf(Row.Table)) });
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace Neo.Core
     /// <summary>
     /// A unit of work over entity objects backed by a DataSet.
     /// </summary>
-    public class ObjectContext : IDataStore, IDisposable
+    public class ObjectContext : IDataStore, IDisposable, IObjectContextAsync
     {
         private readonly IDataStore source;
         private readonly DataSet data = new DataSet("ObjectContext");

@@ -101,6 +101,7 @@ namespace WebEngine
         private void Load(Uri url, string text, string contentType)
         {
             Url = url;
+            Document = new WebDocument();
             documentText = text;
             DocumentType = contentType;
             DocumentCompleted?.Invoke(this, new WebBrowserDocumentCompletedEventArgs(url));
@@ -133,5 +134,10 @@ namespace WebEngine
             }
             return args.ToArray();
         }
+
+        /// <summary>
+        /// The document of the page loaded; a new one with each page.
+        /// </summary>
+        public WebDocument Document { get; private set; }
     }
 }

@@ -30,5 +30,86 @@ namespace cyviRix.Framework.RTF
             graphicNoteUid = parts.Length > 1 ? new Guid(parts[1]) : Guid.Empty;
             return true;
         }
+
+        /// <summary>
+        /// True when the note holds handwriting.
+        /// </summary>
+        public static bool isRtfInk(string rtf)
+        {
+            return rtf != null && rtf.IndexOf(InkMarker, StringComparison.Ordinal) >= 0;
+        }
+
+        /// <summary>
+        /// The plain text of an RTF note: groups that start with a destination ("{\*", font and
+        /// colour tables) and hidden text are dropped, \par and \line become line breaks, other
+        /// control words and braces are removed. Text that is not RTF is returned as it is.
+        /// </summary>
+        public static string Rtf2Text(string rtf)
+        {
+            if (rtf == null || !rtf.TrimStart().StartsWith("{\\rtf", StringComparison.Ordinal))
+            {
+                return rtf;
+            }
+            var text = new System.Text.StringBuilder();
+            var skipDepth = new System.Collections.Generic.Stack<bool>();
+            bool skipping = false;
+            bool hidden = false;
+            for (int i = 0; i < rtf.Length; i++)
+            {
+                char c = rtf[i];
+                if (c == '{')
+                {
+                    skipDepth.Push(skipping);
+                    string ahead = rtf.Substring(i + 1, Math.Min(12, rtf.Length - i - 1));
+                    if (ahead.StartsWith("\\*") || ahead.StartsWith("\\fonttbl") || ahead.StartsWith("\\colortbl") || ahead.StartsWith("\\stylesheet") || ahead.StartsWith("\\pict"))
+                    {
+                        skipping = true;
+                    }
+                }
+                else if (c == '}')
+                {
+                    skipping = skipDepth.Count > 0 && skipDepth.Pop();
+                }
+                else if (c == '\\' && i + 1 < rtf.Length && (rtf[i + 1] == '\\' || rtf[i + 1] == '{' || rtf[i + 1] == '}'))
+                {
+                    if (!skipping && !hidden)
+                    {
+                        text.Append(rtf[i + 1]);
+                    }
+                    i++;
+                }
+                else if (c == '\\')
+                {
+                    int start = ++i;
+                    while (i < rtf.Length && char.IsLetter(rtf[i]))
+                    {
+                        i++;
+                    }
+                    string word = rtf.Substring(start, i - start);
+                    while (i < rtf.Length && (char.IsDigit(rtf[i]) || rtf[i] == '-'))
+                    {
+                        i++;
+                    }
+                    string number = rtf.Substring(start + word.Length, i - start - word.Length);
+                    if (i >= rtf.Length || rtf[i] != ' ')
+                    {
+                        i--;
+                    }
+                    if (word == "v")
+                    {
+                        hidden = number != "0";
+                    }
+                    else if ((word == "par" || word == "line") && !skipping && !hidden)
+                    {
+                        text.Append(Environment.NewLine);
+                    }
+                }
+                else if (c != '\r' && c != '\n' && !skipping && !hidden)
+                {
+                    text.Append(c);
+                }
+            }
+            return text.ToString().Trim();
+        }
     }
 }

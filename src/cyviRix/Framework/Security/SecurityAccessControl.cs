@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Xml;
+using cyviRix.Framework;
 
 namespace cyviRix.Framework.Security
 {
@@ -46,6 +47,19 @@ namespace cyviRix.Framework.Security
                 }
             }
             return new SecurityPermission(false, 0);
+        }
+
+        /// <summary>What the user may do with the rows of a find table (its permission is named after the table).</summary>
+        public SecurityMask GetFindTablePermission(string findTable)
+        {
+            return GetPermission(findTable);
+        }
+
+        /// <summary>True when the user may do each asked operation (create, modify, delete) on the find table's rows.</summary>
+        public bool ValidateFindTablePermssion(object owner, string findTable, bool isNew, bool modify, bool delete)
+        {
+            SecurityMask mask = GetFindTablePermission(findTable);
+            return (!isNew || mask.New) && (!modify || mask.Modify) && (!delete || mask.Delete);
         }
     }
 }

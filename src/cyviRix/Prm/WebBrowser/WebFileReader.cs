@@ -39,5 +39,11 @@ namespace cyviRix.Prm.WebBrowser
             }
             return current;
         }
+
+        /// <summary>The text of the file (UTF-8).</summary>
+        public static string GetFileAsString(string path)
+        {
+            return File.ReadAllText(Resolve(path));
+        }
     }
 }

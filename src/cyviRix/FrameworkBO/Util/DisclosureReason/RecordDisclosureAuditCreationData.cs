@@ -1,4 +1,5 @@
 using System;
+using cyviRix.Prm.BusinessObject;
 
 namespace cyviRix.FrameworkBO.Util.DisclosureReason
 {
@@ -23,5 +24,21 @@ namespace cyviRix.FrameworkBO.Util.DisclosureReason
         public string DisclosureReason { get; set; }
 
         public string DocumentName { get; set; }
+
+        public RecordDisclosureAuditBase.DisclosureMethods DisclosureMethod { get; set; }
+
+        public RecordDisclosureAuditBase.DisclosureTypes DisclosureType { get; set; }
+
+        public Guid DisclosureRecipientUid { get; set; }
+
+        public string DisclosedToDescription { get; set; }
+
+        public string DisclosureDescription { get; set; }
+
+        public string DisclosedBy { get; set; }
+
+        public RecordDisclosureAuditBase.RecipientTypes RecipientType { get; set; }
+
+        public RecordDisclosureAuditBase.IsPortals IsPortal { get; set; }
     }
 }

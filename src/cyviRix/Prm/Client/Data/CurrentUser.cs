@@ -116,5 +116,24 @@ namespace cyviRix.Prm.Client.Data
             fetchSpecification.Qualifier = Qualifier.Format("PersonUid={0}", personUid);
             return objectContext.GetObject<UserPRM>(fetchSpecification);
         }
+
+        /// <summary>The user (the person's uid).</summary>
+        public Guid CurrentUserUid
+        {
+            get { return personUid; }
+        }
+
+        /// <summary>The user's name as shown.</summary>
+        public string FullName
+        {
+            get { return Name; }
+        }
+
+        /// <summary>The value of a user property; <paramref name="defaultValue"/> when the property is not set.</summary>
+        public T GetOtherSettings<T>(string name, T defaultValue)
+        {
+            bool set = settings.SelectSingleNode("Settings/Properties/Property[@name=\"" + name + "\"]") != null;
+            return set ? GetProperty<T>(name) : defaultValue;
+        }
     }
 }

@@ -283,5 +283,38 @@ namespace cyviRix.Prm.Client.Data
             CurrentUser = null;
             InitRuntimeContext(null);
         }
+
+        /// <summary>Tells the open screens that a business object was changed.</summary>
+        public ApplicationNotificationFactory ApplicationNotificationFactory { get; } = new ApplicationNotificationFactory();
+
+        /// <summary>True when named fetches may answer from the application server's cache.</summary>
+        public bool CacheEnabled { get; set; }
+
+        /// <summary>
+        /// Reports an exception a screen caught and goes on: it is logged, and shown to the user
+        /// when <paramref name="display"/> is true.
+        /// </summary>
+        public void RaiseUnhandledException(object sender, Exception ex, bool display)
+        {
+            Logging.LogException("Exception in " + (sender == null ? "" : sender.GetType().FullName) + ": ", ex);
+            if (display)
+            {
+                cyviRix.Prm.Client.UI.BaseControls.ExceptionUI.DisplayException(ex);
+            }
+        }
+
+        /// <summary>
+        /// True when the patient portal is set up (the system setting "PatientPortal" is true);
+        /// otherwise tells the user so over <paramref name="owner"/>.
+        /// </summary>
+        public bool ValidatePortal(Form owner)
+        {
+            if (systemSettings.TryGetValue("PatientPortal", out string value) && string.Equals(value, "true", StringComparison.OrdinalIgnoreCase))
+            {
+                return true;
+            }
+            MessageBox.Show(owner, "The patient portal is not set up for this practice.", "Patient Portal");
+            return false;
+        }
     }
 }

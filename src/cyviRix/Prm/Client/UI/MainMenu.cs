@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
+using System.Drawing;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.Web.External;
 
 namespace cyviRix.Prm.Client.UI
 {
     /// <summary>
-    /// The main menu of a desktop window, and the screens the menu opens. The patient screens are
-    /// not part of this build yet: their entries say so.
+    /// The main menu of a desktop window, and the screens the menu opens.
     /// </summary>
     public class MainMenu
     {
@@ -23,16 +27,56 @@ namespace cyviRix.Prm.Client.UI
             }
         }
 
-        /// <summary>Lets the user find a patient and returns the patient's uid (Guid.Empty: none chosen).</summary>
+        /// <summary>
+        /// Lets the user find a patient (in the patient find, a find control over ViewFindPatient)
+        /// and returns the patient's uid; Guid.Empty when the find is cancelled or nobody is picked.
+        /// </summary>
         public static Guid OpenFindPatient(IWin32Window owner, bool showNew, bool multiSelect)
         {
-            throw new NotSupportedException("Finding a patient is not part of this build yet.");
+            using (var context = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            using (var form = new PrmForm { Name = "FormFindPatient", Text = "Find Patient", Size = new Size(640, 480), StartPosition = FormStartPosition.CenterParent })
+            using (var find = new ControlFind(context, "ViewFindPatient", true) { Dock = DockStyle.Fill, ShowOKCancel = true, MultiSelect = multiSelect })
+            {
+                form.ToolStripContainer.ContentPanel.Controls.Add(find);
+                if (form.ShowDialog(owner) != DialogResult.OK || find.SelectedRows.Length == 0)
+                {
+                    return Guid.Empty;
+                }
+                return (Guid)find.SelectedRows[0]["PersonUid"];
+            }
         }
 
-        /// <summary>Opens the demographics of the patient.</summary>
+        /// <summary>
+        /// Opens the demographics of the patient: a browser form on the patient whose page handler
+        /// (cyviRix.Patient) loads the patient and the page.
+        /// </summary>
         public static void OpenPatientDemographics(IWin32Window owner, Guid patientUid)
         {
-            throw new NotSupportedException("The patient demographics are not part of this build yet.");
+            var form = new PrmFormBrowser { Name = "FormDemographics", Text = "Patient Demographics", PatientUid = patientUid, Size = new Size(1000, 720) };
+            var handler = new Patient(form, form.WebBrowser);
+            form.WebBrowser.AddExternalHandler(handler);
+            form.Show(owner);
+            handler.LoadDataAsync().ContinueWith(t => ExceptionUI.HandleTaskException(t, false), TaskContinuationOptions.OnlyOnFaulted);
+            // The demographics page (markup and script) is not part of this fragment: an empty
+            // page stands for it, and page script calls reach the handler through the browser.
+            form.WebBrowser.axWebBrowser.DocumentText = "";
+        }
+
+        /// <summary>Builds the menu of the screen named <paramref name="menuName"/>: its File menu, whose Close closes the screen.</summary>
+        public void generate(string menuName)
+        {
+            mainMenu.Items.Clear();
+            var file = new ToolStripMenuItem("&File") { Name = "menuFile" };
+            var close = new ToolStripMenuItem("&Close") { Name = "menuClose" };
+            close.Click += (sender, e) => mainMenu.FindForm()?.Close();
+            file.DropDownItems.Add(close);
+            mainMenu.Items.Add(file);
+        }
+
+        /// <summary>Opens the one page summary of the patient.</summary>
+        public static void OnePageSummary(Form owner, Guid patientUid)
+        {
+            throw new NotSupportedException("The one page summary is not part of this build yet.");
         }
     }
 }

@@ -152,5 +152,19 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             }
             base.Dispose(disposing);
         }
+
+        /// <summary>The rows the user selected (those of the selected cells, else the current row).</summary>
+        public DataRow[] SelectedRows
+        {
+            get
+            {
+                var rows = grid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.OwningRow).Distinct().ToList();
+                if (rows.Count == 0 && grid.CurrentRow != null)
+                {
+                    rows.Add(grid.CurrentRow);
+                }
+                return rows.OrderBy(r => r.Index).Select(r => ((DataRowView)r.DataBoundItem).Row).ToArray();
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using cyviRix.Prm.Client.Interfaces;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
@@ -29,5 +30,43 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>True when the record is being created rather than changed.</summary>
         public bool IsNew { get; set; }
+
+        /// <summary>A dialog that edits the business object in <paramref name="editControl"/>.</summary>
+        public FormEdit(string title, IPrmDataObject dataObject, Control editControl)
+            : this(title, dataObject.DataObject == null ? Guid.Empty : dataObject.DataObject.Row[0] as Guid? ?? Guid.Empty, editControl)
+        {
+            PrmDOUserControl = editControl as PrmDOUserControl;
+            if (PrmDOUserControl != null)
+            {
+                PrmDOUserControl.InitDOControl(dataObject);
+            }
+        }
+
+        /// <summary>The edit control, when it is a data object control.</summary>
+        public PrmDOUserControl PrmDOUserControl { get; private set; }
+
+        /// <summary>True when the record is only shown: OK is not offered.</summary>
+        public bool IsReadOnly
+        {
+            get { return !((Button)AcceptButton).Visible; }
+            set
+            {
+                ((Button)AcceptButton).Visible = !value;
+                if (PrmDOUserControl is ControlEditDataObject)
+                {
+                    ((ControlEditDataObject)PrmDOUserControl).ReadOnly = value;
+                }
+            }
+        }
+
+        /// <summary>True when the user may resize the dialog.</summary>
+        public bool IsResizable
+        {
+            get { return FormBorderStyle == FormBorderStyle.Sizable; }
+            set { FormBorderStyle = value ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog; }
+        }
+
+        /// <summary>True when the caption stays the title given.</summary>
+        public bool DontModifyCaption { get; set; }
     }
 }

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
+using cyviRix.Framework.NeoWrapper;
 using cyviRix.Framework.Util;
+using cyviRix.Framework.Xml;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.Interfaces;
 using log4net;
@@ -21,6 +23,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         protected IReadXmlFindAttributesService _readXmlFindAttributesService;
         private ObjectContext objectContext;
         private readonly List<IDisposable> disposableHandlers = new List<IDisposable>();
+        private readonly List<ObjectContext> childContexts = new List<ObjectContext>();
 
         public PrmDOForm()
         {
@@ -56,6 +59,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
                 {
                     handler.Dispose();
                 }
+                childContexts.ForEach(c => c.Dispose());
+                childContexts.Clear();
                 objectContext?.Dispose();
                 objectContext = null;
             }
@@ -79,6 +84,59 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         protected virtual void OnException(Exception e)
         {
             Logging.LogException(log, "Exception in " + Name + ": ", e);
+        }
+
+        /// <summary>The patient the form is about (Guid.Empty: none).</summary>
+        public Guid PatientUid { get; set; }
+
+        /// <summary>The docking layout saved for the form (see <see cref="SaveConfiguration"/>).</summary>
+        public string DockingManagerConfiguration
+        {
+            get { return PersonalStorageLib.OpenXml("FormConfiguration.xml").GetSetting(Name, "docking"); }
+        }
+
+        /// <summary>Saves the form's layout and the layout of what is docked in it.</summary>
+        public override void SaveConfiguration(string name)
+        {
+            base.SaveConfiguration(name);
+            XmlDoc doc = PersonalStorageLib.OpenXml("FormConfiguration.xml");
+            doc.SetSetting(name, "docking", ToolStripContainer.DockingManager.SaveConfiguration());
+            PersonalStorageLib.SaveXml("FormConfiguration.xml", doc);
+        }
+
+        /// <summary>Sets the title: what the form shows, then what it is about.</summary>
+        public void SetCaption(string title, string caption)
+        {
+            Text = string.IsNullOrEmpty(caption) ? title : title + " - " + caption;
+        }
+
+        /// <summary>A child context of the form's context, for a dialog whose changes are saved into the form's; disposed with the form unless detached.</summary>
+        public ObjectContext GetChildObjectContext()
+        {
+            ObjectContext child = ObjectContextFactory.CreateChildContext(ObjectContext, Name);
+            childContexts.Add(child);
+            return child;
+        }
+
+        /// <summary>Lets go of a child context (one of the form's or another): the form no longer disposes it.</summary>
+        public void DetachChildContext(ObjectContext childContext)
+        {
+            childContexts.Remove(childContext);
+        }
+
+        /// <summary>
+        /// Creates the form class named <paramref name="formName"/> (its class name, without
+        /// namespace) over the business object.
+        /// </summary>
+        public static PrmDOForm CreateForm(string formName, PrmDataObject dataObject)
+        {
+            Type type = Array.Find(typeof(PrmDOForm).Assembly.GetTypes(),
+                t => t.Name == formName && typeof(PrmDOForm).IsAssignableFrom(t) && !t.IsAbstract);
+            if (type == null)
+            {
+                throw new TypeLoadException("The form '" + formName + "' could not be found.");
+            }
+            return (PrmDOForm)Activator.CreateInstance(type, dataObject);
         }
     }
 }

@@ -76,5 +76,34 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             }
             base.Dispose(disposing);
         }
+
+        /// <summary>The business object the control edits, once given with <see cref="InitDOControl"/>.</summary>
+        public IPrmDataObject DataObject { get; private set; }
+
+        /// <summary>Gives the control the business object to edit.</summary>
+        public virtual void InitDOControl(IPrmDataObject dataObject)
+        {
+            DataObject = dataObject;
+        }
+
+        /// <summary>
+        /// Creates the control class named <paramref name="controlName"/> (its class name, without
+        /// namespace) and gives it <paramref name="dataObject"/> to edit, when one is given.
+        /// </summary>
+        public static PrmDOUserControl CreateControl(string controlName, EntityObject dataObject = null)
+        {
+            System.Type type = System.Array.Find(typeof(PrmDOUserControl).Assembly.GetTypes(),
+                t => t.Name == controlName && typeof(PrmDOUserControl).IsAssignableFrom(t) && !t.IsAbstract);
+            if (type == null)
+            {
+                throw new System.TypeLoadException("The control '" + controlName + "' could not be found.");
+            }
+            var control = (PrmDOUserControl)System.Activator.CreateInstance(type);
+            if (dataObject != null)
+            {
+                control.InitDOControl(new PrmDataObject(dataObject));
+            }
+            return control;
+        }
     }
 }

@@ -179,7 +179,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// </summary>
         private void InitHtml(string caption)
         {
-            parentControl.axWebBrowser.Document.InvokeScript("init1");
+            ((PrmWebBrowser)parentControl).axWebBrowser.Document.InvokeScript("init1");
             FormBrowser.SetCaption("Patient Demographics", caption);
             // A Tag of true is what the re-entry branch in LoadDataAsync checks to force init1 to
             // run again.
@@ -196,7 +196,7 @@ namespace cyviRix.Prm.Client.Web.External
             loadReady = false;
             // The handler is attached before any await, so a document that completes while the
             // patient is still loading is not missed.
-            parentControl.axWebBrowser.DocumentCompleted += axWebBrowser_DocumentCompleted;
+            ((PrmWebBrowser)parentControl).axWebBrowser.DocumentCompleted += axWebBrowser_DocumentCompleted;
 
             if (parentForm == null) {
                 //Mobile browser, which uses formHolder with no parent form
@@ -259,7 +259,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// </summary>
         private void axWebBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
-            parentControl.axWebBrowser.DocumentCompleted -= axWebBrowser_DocumentCompleted;
+            ((PrmWebBrowser)parentControl).axWebBrowser.DocumentCompleted -= axWebBrowser_DocumentCompleted;
 
             loadReady = true;
             // When the patient is still loading, this only sets loadReady, and LoadDataAsync runs
@@ -394,7 +394,7 @@ namespace cyviRix.Prm.Client.Web.External
                     using (ObjectContext moc = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                     {
                         PatientProviderRelationshipFactory factory = new PatientProviderRelationshipFactory(moc);
-                        PatientProviderRelationship relationship = factory.FindObject(relationshipUid);
+                        PatientProviderRelationship relationship = factory.FindObject(new Guid(relationshipUid));
 
                         IPrmDataObject myDO = new PrmDataObject(relationship);
 
@@ -2505,7 +2505,7 @@ namespace cyviRix.Prm.Client.Web.External
                         Name = patient.Caption
                     }
                 };
-                ControlMobileBrowser.Start(owner, EmbeddedBrowserEngine.Ie, "Patient Appointment List", dataRouteArray);
+                ControlMobileBrowser.Start(owner, EmbeddedBrowserEngine.Internet_Explorer, "Patient Appointment List", dataRouteArray);
             }
         }
 

@@ -37,5 +37,23 @@ namespace cyviRix.Prm.Client.UI.Mobile.MobileBrowser
             Browser = new PrmChromeBrowser(new PrmChromeBrowser.AdditionalParameters { InitialUrl = Url }) { Dock = DockStyle.Fill };
             Controls.Add(Browser);
         }
+
+        /// <summary>
+        /// Opens a page of the mobile service in a form of its own (a <see cref="PrmFormBrowser"/>,
+        /// or <paramref name="formType"/>) titled <paramref name="title"/>: the route is the class
+        /// the first route value (an options object) belongs to. Returns the form, shown.
+        /// </summary>
+        public static Form Start(PrmForm owner, EmbeddedBrowserEngine engine, string title, object[] routeData, Type formType = null)
+        {
+            var form = (Form)Activator.CreateInstance(formType ?? typeof(PrmFormBrowser));
+            form.Text = title;
+            var route = (MobileRoute)Activator.CreateInstance(routeData[0].GetType().DeclaringType);
+            var browser = new ControlMobileBrowser(route) { Dock = DockStyle.Fill, ParentForm = owner, Tag = form };
+            form.Controls.Add(browser);
+            browser.BringToFront();
+            browser.Start(PrmApplication.RuntimeContext.CurrentUserGuid);
+            form.Show(owner);
+            return form;
+        }
     }
 }

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Xml;
+using cyviRix.Prm.BusinessObject;
+using Neo.Core;
+
+namespace cyviRix.FrameworkBO
+{
+    /// <summary>
+    /// Writes a business object and the rows that belong to it as XML, by named export definitions:
+    /// a root element named after the export holds the object's own element (its columns as child
+    /// elements, DB nulls left out) and the elements of its related rows.
+    /// </summary>
+    public class InterfaceExport
+    {
+        private static readonly Dictionary<string, Action<XmlElement, EntityObject>> exports = new Dictionary<string, Action<XmlElement, EntityObject>>
+        {
+            { "PatientDemographics", (root, o) =>
+                {
+                    Person person = (Person)o;
+                    Add(root, "Person", person);
+                    Add(root, "Patient", new PatientFactory(person.Context).FindObject(person.PersonUid));
+                    Add(root, "Address", person.Address1);
+                    foreach (Phone phone in new[] { person.Phone1, person.Phone2, person.Phone3, person.Phone4 })
+                    {
+                        Add(root, "Phone", phone, "PhoneNumber", "PhoneType");
+                    }
+                }
+            },
+            { "PatientAccount", (root, o) => AddAll(root, "Account", new AccountFactory(o.Context).Find("PersonUid = {0}", ((Person)o).PersonUid)) },
+            { "PatientContact", (root, o) =>
+                {
+                    foreach (PersonContact contact in new PersonContactFactory(o.Context).Find("PersonUid = {0}", ((Person)o).PersonUid))
+                    {
+                        XmlElement element = Add(root, "Contact", contact);
+                        Add(element, "ContactPerson", contact.ContactPerson);
+                    }
+                }
+            },
+            { "PatientEmployer", (root, o) =>
+                {
+                    foreach (PersonEmployer employment in new PersonEmployerFactory(o.Context).Find("PersonUid = {0}", ((Person)o).PersonUid))
+                    {
+                        XmlElement element = Add(root, "Employment", employment);
+                        Add(element, "Employer", employment.Employer);
+                    }
+                }
+            },
+            { "PatientPharmacy", (root, o) =>
+                {
+                    foreach (PatientPharmacy pharmacy in ((Patient)o).PatientPharmacyPatient.GetSortedList("DisplayOrder"))
+                    {
+                        XmlElement element = Add(root, "PatientPharmacy", pharmacy);
+                        Add(element, "Pharmacy", pharmacy.Pharmacy);
+                    }
+                }
+            },
+            { "PatientNote", (root, o) => AddAll(root, "PatientNote", ((Patient)o).PatientNotePatient.GetSortedList("CreatedDateTime", SortDirection.Descending)) },
+            { "PatientSurvey", (root, o) =>
+                {
+                    foreach (RelSurveyPatient survey in new RelSurveyPatientFactory(o.Context).Find("PatientUid = {0}", ((Person)o).PersonUid))
+                    {
+                        XmlElement element = Add(root, "PatientSurvey", survey);
+                        Add(element, "Survey", survey.Survey);
+                    }
+                }
+            },
+            { "PatientPrograms", (root, o) =>
+                {
+                    foreach (RelPatientProgram program in new RelPatientProgramFactory(o.Context).Find("PatientUid = {0}", ((Person)o).PersonUid))
+                    {
+                        XmlElement element = Add(root, "PatientProgram", program);
+                        Add(element, "Program", program.Program);
+                    }
+                }
+            },
+            { "PatientPracticeForms", (root, o) => AddAll(root, "PracticeForm", new RelPracticeFormPatientFactory(o.Context).Find("PersonUid = {0}", ((Person)o).PersonUid)) },
+        };
+
+        /// <summary>The export <paramref name="exportName"/> of <paramref name="root"/>; an unknown export name throws.</summary>
+        public XmlDocument Export(string exportName, object root)
+        {
+            Action<XmlElement, EntityObject> export;
+            if (!exports.TryGetValue(exportName, out export))
+            {
+                throw new ArgumentException("There is no export named " + exportName + ".", "exportName");
+            }
+            var document = new XmlDocument();
+            XmlElement element = document.CreateElement(exportName);
+            document.AppendChild(element);
+            export(element, (EntityObject)root);
+            return document;
+        }
+
+        private static void AddAll(XmlElement parent, string name, IEnumerable<EntityObject> rows)
+        {
+            foreach (EntityObject row in rows)
+            {
+                Add(parent, name, row);
+            }
+        }
+
+        /// <summary>The object's element (all its columns, or those named), added to the parent; nothing for null.</summary>
+        private static XmlElement Add(XmlElement parent, string name, EntityObject entity, params string[] columns)
+        {
+            if (entity == null)
+            {
+                return null;
+            }
+            XmlElement element = parent.OwnerDocument.CreateElement(name);
+            parent.AppendChild(element);
+            IEnumerable<DataColumn> written = entity.Row.Table.Columns.Cast<DataColumn>();
+            if (columns.Length > 0)
+            {
+                written = written.Where(c => columns.Contains(c.ColumnName));
+            }
+            foreach (DataColumn column in written)
+            {
+                if (!entity.IsDBNullValue(column.ColumnName))
+                {
+                    XmlElement value = parent.OwnerDocument.CreateElement(column.ColumnName);
+                    value.InnerText = Convert.ToString(entity.Row[column], CultureInfo.InvariantCulture);
+                    element.AppendChild(value);
+                }
+            }
+            return element;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// The party responsible for an account's balance.
+    /// </summary>
+    public class AccountResponsibleParty : EntityObject
+    {
+        /// <summary>
+        /// The responsible party's uid.
+        /// </summary>
+        public Guid AccountResponsiblePartyUid
+        {
+            get { return GetColumnValue<Guid>("AccountResponsiblePartyUid"); }
+        }
+
+        /// <summary>
+        /// The party's name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A company in its role of employer.
+    /// </summary>
+    [EntityTable("Employer", PrimaryKey = "CorporationUid")]
+    public class Employer : EntityObject
+    {
+        /// <summary>
+        /// The company.
+        /// </summary>
+        public Guid CorporationUid
+        {
+            get { return GetColumnValue<Guid>("CorporationUid"); }
+        }
+
+        /// <summary>
+        /// The employer's code.
+        /// </summary>
+        public string EmployerCode
+        {
+            get { return GetColumnValue<string>("EmployerCode"); }
+            set { SetColumnValue("EmployerCode", value); }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A person's access to the patient portal.
+    /// </summary>
+    public class PersonWeb : EntityObject
+    {
+        /// <summary>
+        /// The person (the key is the person's uid).
+        /// </summary>
+        public Guid PersonWebUid
+        {
+            get { return GetColumnValue<Guid>("PersonWebUid"); }
+        }
+
+        /// <summary>
+        /// True when the person may use the portal.
+        /// </summary>
+        public bool PatientWebAccess
+        {
+            get { return GetColumnValue<bool>("PatientWebAccess"); }
+            set { SetColumnValue("PatientWebAccess", value); }
+        }
+
+        /// <summary>
+        /// True when the person must set up the access again.
+        /// </summary>
+        public bool RequireNew
+        {
+            get { return GetColumnValue<bool>("RequireNew"); }
+            set { SetColumnValue("RequireNew", value); }
+        }
+
+        /// <summary>
+        /// The portal user name.
+        /// </summary>
+        public string UserName
+        {
+            get { return GetColumnValue<string>("UserName"); }
+            set { SetColumnValue("UserName", value); }
+        }
+    }
+}

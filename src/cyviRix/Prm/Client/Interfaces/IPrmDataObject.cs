@@ -1,0 +1,12 @@
+using Neo.Core;
+
+namespace cyviRix.Prm.Client.Interfaces
+{
+    /// <summary>The business object a form or control edits, with the context it lives in.</summary>
+    public interface IPrmDataObject
+    {
+        EntityObject DataObject { get; }
+
+        ObjectContext ObjectContext { get; }
+    }
+}

@@ -1,0 +1,49 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace cyviRix.Prm.Client.UI.BaseControls
+{
+    /// <summary>
+    /// A dialog that edits the business object it is given (in a <see cref="ControlEditDataObject"/>),
+    /// with OK and Cancel; the changes stay in the object's context for the caller to save.
+    /// </summary>
+    public class FormEditDataObject : PrmDOForm
+    {
+        private readonly Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+
+        public FormEditDataObject(string title, PrmDataObject dataObject)
+        {
+            Text = title;
+            Size = new Size(480, 400);
+            StartPosition = FormStartPosition.CenterParent;
+            DataObject = dataObject;
+            EditControl = new ControlEditDataObject { Dock = DockStyle.Fill };
+            EditControl.InitDOControl(dataObject);
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            ToolStripContainer.ContentPanel.Controls.Add(EditControl);
+            ToolStripContainer.ContentPanel.Controls.Add(buttons);
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        /// <summary>The business object edited.</summary>
+        public PrmDataObject DataObject { get; private set; }
+
+        /// <summary>The control that edits it.</summary>
+        public ControlEditDataObject EditControl { get; private set; }
+
+        /// <summary>True when the object is only shown: its values cannot be changed and OK is not offered.</summary>
+        public bool IsReadOnly
+        {
+            get { return EditControl.ReadOnly; }
+            set
+            {
+                EditControl.ReadOnly = value;
+                ok.Visible = !value;
+            }
+        }
+    }
+}

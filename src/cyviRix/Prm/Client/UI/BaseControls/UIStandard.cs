@@ -1,0 +1,15 @@
+namespace cyviRix.Prm.Client.UI.BaseControls
+{
+    /// <summary>The look the screens take: the classic menu strip and tool strips, or the ribbon.</summary>
+    public static class UIStandard
+    {
+        /// <summary>True when screens show their menu strip and tool strips (the classic look, the default).</summary>
+        public static bool ShowMenuStrip
+        {
+            get { return !ShowRibbonMenu; }
+        }
+
+        /// <summary>True when screens show the ribbon instead of the menu strip.</summary>
+        public static bool ShowRibbonMenu { get; set; }
+    }
+}

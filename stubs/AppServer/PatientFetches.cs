@@ -1,0 +1,59 @@
+// Stand-in for the product's application server: the named fetches (stored procedures) that load
+// a patient and what the patient screens show with it, answered from the stand-in's own tables.
+using System;
+using System.Data;
+using System.Linq;
+using Neo.Core;
+
+namespace ApplicationServerStandIn
+{
+    /// <summary>Named fetches of the patient screens.</summary>
+    public static class PatientFetches
+    {
+        public static void Register(TaskServer server)
+        {
+            // @guid (the patient), @useCache: the patient with the person's row, address and phones.
+            server.Database.RegisterNamedFetch("LoadPatient", (database, args) => Patient(database, Argument(args, "@guid")));
+            // The patient (first argument): as LoadPatient, with the patient's contacts.
+            server.Database.RegisterNamedFetch("LoadPatientInformation", (database, args) =>
+            {
+                Guid patient = args.OfType<Guid>().First();
+                DataSet result = Patient(database, patient);
+                result.Tables.Add(DataSetDataStore.Select(database, "ViewPersonContact", "PersonUid = {0}", patient));
+                return result;
+            });
+        }
+
+        /// <summary>The value after the argument's name in a named-argument list ("@name", value, ...).</summary>
+        private static Guid Argument(object[] args, string name)
+        {
+            int index = Array.FindIndex(args, a => string.Equals(a as string, name, StringComparison.OrdinalIgnoreCase));
+            return (Guid)args[index + 1];
+        }
+
+        private static DataSet Patient(DataSet database, Guid patientUid)
+        {
+            var result = new DataSet();
+            result.Tables.Add(DataSetDataStore.Select(database, "Patient", "PersonUid = {0}", patientUid));
+            DataTable person = DataSetDataStore.Select(database, "Person", "PersonUid = {0}", patientUid);
+            result.Tables.Add(person);
+            if (person.Rows.Count > 0)
+            {
+                DataRow row = person.Rows[0];
+                Add(result, database, "Address", row, "Address1Uid");
+                Add(result, database, "Phone", row, "Phone1Uid", "Phone2Uid", "Phone3Uid", "Phone4Uid");
+            }
+            return result;
+        }
+
+        /// <summary>The rows of the table the person's uid columns point at.</summary>
+        private static void Add(DataSet result, DataSet database, string table, DataRow row, params string[] columns)
+        {
+            object[] uids = columns.Where(c => row.Table.Columns.Contains(c) && row[c] is Guid).Select(c => row[c]).ToArray();
+            if (uids.Length > 0)
+            {
+                result.Tables.Add(DataSetDataStore.Select(database, table, string.Join(" OR ", uids.Select((u, i) => table + "Uid = {" + i + "}")), uids));
+            }
+        }
+    }
+}
