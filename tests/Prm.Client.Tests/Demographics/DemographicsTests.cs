@@ -71,5 +71,92 @@ namespace Prm.Client.Tests.Demographics
 
             Assert.Null(FindFromDebugWindow(patient, true));
         }
+
+        /// <summary>Every kind of row the demographics sections list, for the patient.</summary>
+        internal static void AddSectionRows(ObjectContext context, Guid patient)
+        {
+            Account account = context.CreateObject<Account>();
+            account.PersonUid = patient;
+            account.Name = "Self pay";
+            Person contactPerson = context.CreateObject<Person>();
+            contactPerson.FullName = "Bob Contact";
+            PersonContact contact = context.CreateObject<PersonContact>();
+            contact.PersonUid = patient;
+            contact.ContactPersonUid = contactPerson.PersonUid;
+            contact.Relationship = "Spouse";
+            Corporation company = context.CreateObject<Corporation>();
+            company.Name = "Acme Mills";
+            new EmployerFactory(context).CreateObject(company.CorporationUid);
+            PersonEmployer employment = context.CreateObject<PersonEmployer>();
+            employment.PersonUid = patient;
+            employment.EmployerUid = company.CorporationUid;
+            ListPharmacy pharmacy = context.CreateObject<ListPharmacy>();
+            pharmacy.Name = "Corner Drugs";
+            PatientPharmacy patientPharmacy = context.CreateObject<PatientPharmacy>();
+            patientPharmacy.PatientUid = patient;
+            patientPharmacy.PharmacyUid = pharmacy.PharmacyUid;
+            patientPharmacy.DisplayOrder = 1;
+            PatientNote note = context.CreateObject<PatientNote>();
+            note.PatientUid = patient;
+            note.Note = "Prefers mornings";
+            ListSurvey survey = new ObjectFactory<ListSurvey>(context).CreateObject();
+            survey.Name = "Intake questionnaire";
+            RelSurveyPatient patientSurvey = context.CreateObject<RelSurveyPatient>();
+            patientSurvey.PatientUid = patient;
+            patientSurvey.SurveyUid = survey.SurveyUid;
+            ListProgram program = new ObjectFactory<ListProgram>(context).CreateObject();
+            program.Name = "Diabetes care";
+            RelPatientProgram patientProgram = context.CreateObject<RelPatientProgram>();
+            patientProgram.PatientUid = patient;
+            patientProgram.ProgramUid = program.ProgramUid;
+            RelPracticeFormPatient form = context.CreateObject<RelPracticeFormPatient>();
+            form.PersonUid = patient;
+            form.Name = "Consent form";
+        }
+
+        [Fact]
+        public void EachSectionListsThePatientsRows()
+        {
+            PatientScreen.Login();
+            Guid patient = PatientScreen.AddPatient("Sections", AddSectionRows);
+            using (PatientScreen screen = PatientScreen.Open(patient))
+            {
+                var demographics = new XmlDocument();
+                demographics.LoadXml((string)screen.Run("cyviRix.Patient.PatientDemographicXML"));
+                Assert.Equal("Ann Sections", demographics.SelectSingleNode("PatientDemographics/Person/FullName").InnerText);
+                Assert.Equal("MRN-Sections", demographics.SelectSingleNode("PatientDemographics/Patient/MedicalRecordNumber").InnerText);
+                Assert.Equal("1 Main St", demographics.SelectSingleNode("PatientDemographics/Address/Address1").InnerText);
+                Assert.Equal("False", demographics.SelectSingleNode("PatientDemographics/Phone[PhoneNumber='555-0100']/SmsEnabled").InnerText);
+                Assert.Equal("True", demographics.SelectSingleNode("PatientDemographics/Phone[PhoneNumber='555-0199']/SmsEnabled").InnerText);
+
+                Assert.Contains("<Name>Self pay</Name>", (string)screen.Run("cyviRix.Patient.PatientAccountXML"));
+                Assert.Contains("<FullName>Bob Contact</FullName>", (string)screen.Run("cyviRix.Patient.PatientContactXML"));
+                Assert.Contains("<Name>Acme Mills</Name>", (string)screen.Run("cyviRix.Patient.PatientEmploymentXML"));
+                Assert.Contains("<Name>Corner Drugs</Name>", (string)screen.Run("cyviRix.Patient.PatientPharmacyXML"));
+                Assert.Contains("<Note>Prefers mornings</Note>", (string)screen.Run("cyviRix.Patient.PatientNotesXML"));
+                Assert.Contains("<Name>Intake questionnaire</Name>", (string)screen.Run("cyviRix.Patient.PatientSurveyXML"));
+                Assert.Contains("<Name>Diabetes care</Name>", (string)screen.Run("cyviRix.Patient.PatientProgramsXML"));
+                Assert.Contains("<Name>Consent form</Name>", (string)screen.Run("cyviRix.Patient.PatientPracticeFormXML"));
+                Assert.Equal("Ann Sections", screen.Run("cyviRix.Patient.PersonFullName"));
+            }
+        }
+
+        [Fact]
+        public void SectionThatCannotBeBuiltGivesItsError()
+        {
+            PatientScreen.Login();
+            Guid patient = PatientScreen.AddPatient("Numberless", (context, uid) =>
+            {
+                Phone phone = context.CreateObject<Phone>();
+                phone.PhoneType = "Work";
+                new PersonFactory(context).FindObject(uid).Phone3Uid = phone.PhoneUid;
+            });
+            using (PatientScreen screen = PatientScreen.Open(patient))
+            {
+                string xml = (string)screen.Run("cyviRix.Patient.PatientDemographicXML");
+
+                Assert.StartsWith("<Error method=\"GetDemographicXML\">", xml);
+            }
+        }
     }
 }

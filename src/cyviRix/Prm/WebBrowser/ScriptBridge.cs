@@ -12,7 +12,7 @@ namespace cyviRix.Prm.WebBrowser
     /// <summary>
     /// The browser's script object (window.external). Page script reaches each registered handler by
     /// its short class name and calls its public members by name: methods (an overload is chosen by
-    /// the number of arguments), property reads and writes. The page's string, number and bool
+    /// the number of arguments), property and field reads and writes. The page's string, number and bool
     /// arguments are converted to the parameter types; a Task result is awaited and its value
     /// given back.
     /// </summary>
@@ -35,8 +35,19 @@ namespace cyviRix.Prm.WebBrowser
             }
             Type type = handler.GetType();
             PropertyInfo property = type.GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
+            FieldInfo field = type.GetField(memberName, BindingFlags.Public | BindingFlags.Instance);
             object result;
             Type resultType;
+            if (field != null)
+            {
+                // Public fields are script properties too, as COM interop gives them to the page.
+                if (assign)
+                {
+                    field.SetValue(handler, ConvertArgument(args[0], field.FieldType));
+                    return null;
+                }
+                return field.GetValue(handler);
+            }
             if (property != null)
             {
                 if (assign)
