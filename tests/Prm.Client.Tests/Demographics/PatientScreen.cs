@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI;
+using cyviRix.Prm.Client.UI.BaseControls;
 using Neo.Core;
 using Prm.Client.Tests.UI;
 
@@ -143,12 +144,48 @@ namespace Prm.Client.Tests.Demographics
             return task.GetAwaiter().GetResult();
         }
 
-        /// <summary>The modal dialog of type T, once it is open.</summary>
-        public T Dialog<T>() where T : Form
+        /// <summary>The modal dialog of type T (and titled <paramref name="title"/>, when given), once it is open.</summary>
+        public T Dialog<T>(string title = null) where T : Form
         {
             T dialog = null;
-            Ui.WaitUntil(() => Ui.On(Form, () => (dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible)) != null));
+            Ui.WaitUntil(() => Ui.On(Form, () => (dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible && (title == null || f.Text == title))) != null));
             return dialog;
+        }
+
+        /// <summary>Fills in the modal dialog of type T on its thread, then clicks its OK.</summary>
+        public void Answer<T>(Action<T> fill, string title = null) where T : Form
+        {
+            T dialog = Dialog<T>(title);
+            Ui.On(dialog, () => fill(dialog));
+            Click(dialog, "OK");
+        }
+
+        /// <summary>Runs a page-script statement that opens a dialog, answers the dialog and gives the statement's value.</summary>
+        public object RunWithDialog<T>(string statement, Action<T> fill, string title = null) where T : Form
+        {
+            IAsyncResult started = Begin(statement);
+            Answer(fill, title);
+            return End(started);
+        }
+
+        /// <summary>The text box of that name on the form.</summary>
+        public static TextBox Text(Form form, string name)
+        {
+            return Find<TextBox>(form, t => t.Name == name);
+        }
+
+        /// <summary>The business object an edit dialog (FormEdit) edits.</summary>
+        public static T Edited<T>(FormEdit dialog) where T : EntityObject
+        {
+            return (T)dialog.PrmDOUserControl.DataObject.DataObject;
+        }
+
+        /// <summary>The first value of <paramref name="element"/> in the section's XML.</summary>
+        public string Value(string section, string element)
+        {
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml((string)Run("cyviRix.Patient." + section));
+            return xml.SelectSingleNode("//" + element)?.InnerText;
         }
 
         /// <summary>Clicks the dialog's button of that text on the dialog's thread.</summary>

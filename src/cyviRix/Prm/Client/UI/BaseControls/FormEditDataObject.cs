@@ -5,7 +5,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 {
     /// <summary>
     /// A dialog that edits the business object it is given (in a <see cref="ControlEditDataObject"/>),
-    /// with OK and Cancel; the changes stay in the object's context for the caller to save.
+    /// with OK and Cancel; OK saves the object's context.
     /// </summary>
     public class FormEditDataObject : PrmDOForm
     {
@@ -34,6 +34,16 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>The control that edits it.</summary>
         public ControlEditDataObject EditControl { get; private set; }
+
+        /// <summary>OK saves the object's context (into its parent, for a child context).</summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (DialogResult == DialogResult.OK && DataObject.ObjectContext != null)
+            {
+                DataObject.ObjectContext.SaveChanges(true);
+            }
+            base.OnFormClosing(e);
+        }
 
         /// <summary>True when the object is only shown: its values cannot be changed and OK is not offered.</summary>
         public bool IsReadOnly

@@ -8,7 +8,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
 {
     /// <summary>
     /// Edits a person's contact: the contact person's name and the relationship. OK makes the
-    /// contact person when the contact has none yet; the changes stay in the contact's context.
+    /// contact person when the contact has none yet; OK saves the contact's context.
     /// </summary>
     public class FormContact : PrmDOForm
     {
@@ -77,6 +77,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
                 person.LastName = textLastName.Text.Trim();
                 person.FullName = (person.FirstName + " " + person.LastName).Trim();
                 contact.Relationship = textRelationship.Text.Trim();
+                contact.Context.SaveChanges(true);
             }
             base.OnFormClosing(e);
         }

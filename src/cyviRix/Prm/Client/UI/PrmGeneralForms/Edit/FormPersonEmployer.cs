@@ -7,7 +7,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
 {
     /// <summary>
     /// Edits a person's employment: the employer (found by name among the companies, or made as a
-    /// new employer) and the occupation; the changes stay in the employment's context.
+    /// new employer) and the occupation; OK saves the employment's context.
     /// </summary>
     public class FormPersonEmployer : PrmDOForm
     {
@@ -62,6 +62,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
                 }
                 employment.EmployerUid = company.CorporationUid;
                 employment.Occupation = textOccupation.Text.Trim();
+                employment.Context.SaveChanges(true);
             }
             base.OnFormClosing(e);
         }
