@@ -12,7 +12,7 @@ namespace ApplicationServerStandIn
     {
         public static void Register(TaskServer server)
         {
-            // @guid (the patient), @useCache: the patient with the person's row, address and phones.
+            // @guid (the patient), @useCache: the patient with the person's row.
             server.Database.RegisterNamedFetch("LoadPatient", (database, args) => Patient(database, Argument(args, "@guid")));
             // The patient (first argument): as LoadPatient, with the patient's contacts.
             server.Database.RegisterNamedFetch("LoadPatientInformation", (database, args) =>
@@ -35,25 +35,8 @@ namespace ApplicationServerStandIn
         {
             var result = new DataSet();
             result.Tables.Add(DataSetDataStore.Select(database, "Patient", "PersonUid = {0}", patientUid));
-            DataTable person = DataSetDataStore.Select(database, "Person", "PersonUid = {0}", patientUid);
-            result.Tables.Add(person);
-            if (person.Rows.Count > 0)
-            {
-                DataRow row = person.Rows[0];
-                Add(result, database, "Address", row, "Address1Uid");
-                Add(result, database, "Phone", row, "Phone1Uid", "Phone2Uid", "Phone3Uid", "Phone4Uid");
-            }
+            result.Tables.Add(DataSetDataStore.Select(database, "Person", "PersonUid = {0}", patientUid));
             return result;
-        }
-
-        /// <summary>The rows of the table the person's uid columns point at.</summary>
-        private static void Add(DataSet result, DataSet database, string table, DataRow row, params string[] columns)
-        {
-            object[] uids = columns.Where(c => row.Table.Columns.Contains(c) && row[c] is Guid).Select(c => row[c]).ToArray();
-            if (uids.Length > 0)
-            {
-                result.Tables.Add(DataSetDataStore.Select(database, table, string.Join(" OR ", uids.Select((u, i) => table + "Uid = {" + i + "}")), uids));
-            }
         }
     }
 }

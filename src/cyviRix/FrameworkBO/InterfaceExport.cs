@@ -23,10 +23,14 @@ namespace cyviRix.FrameworkBO
                     Person person = (Person)o;
                     Add(root, "Person", person);
                     Add(root, "Patient", new PatientFactory(person.Context).FindObject(person.PersonUid));
-                    Add(root, "Address", person.Address1);
+                    Address address = person.Address1;
+                    AddValues(root, "Address", "Address1", address.Address1, "Address2", address.Address2, "City", address.City, "State", address.State, "Zip", address.Zip);
                     foreach (Phone phone in new[] { person.Phone1, person.Phone2, person.Phone3, person.Phone4 })
                     {
-                        Add(root, "Phone", phone, "PhoneNumber", "PhoneType");
+                        if (phone.PhoneNumber.Length > 0 || phone.PhoneType.Length > 0)
+                        {
+                            AddValues(root, "Phone", "PhoneNumber", phone.PhoneNumber, "PhoneType", phone.PhoneType);
+                        }
                     }
                 }
             },
@@ -45,7 +49,7 @@ namespace cyviRix.FrameworkBO
                     foreach (PersonEmployer employment in new PersonEmployerFactory(o.Context).Find("PersonUid = {0}", ((Person)o).PersonUid))
                     {
                         XmlElement element = Add(root, "Employment", employment);
-                        Add(element, "Employer", employment.Employer);
+                        Add(element, "Employer", employment.Corporation);
                     }
                 }
             },
@@ -103,8 +107,24 @@ namespace cyviRix.FrameworkBO
             }
         }
 
-        /// <summary>The object's element (all its columns, or those named), added to the parent; nothing for null.</summary>
-        private static XmlElement Add(XmlElement parent, string name, EntityObject entity, params string[] columns)
+        /// <summary>An element of the values given (name, value, ...), added to the parent; empty values are left out.</summary>
+        private static void AddValues(XmlElement parent, string name, params string[] values)
+        {
+            XmlElement element = parent.OwnerDocument.CreateElement(name);
+            parent.AppendChild(element);
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                if (!string.IsNullOrEmpty(values[i + 1]))
+                {
+                    XmlElement value = parent.OwnerDocument.CreateElement(values[i]);
+                    value.InnerText = values[i + 1];
+                    element.AppendChild(value);
+                }
+            }
+        }
+
+        /// <summary>The object's element (its columns), added to the parent; nothing for null.</summary>
+        private static XmlElement Add(XmlElement parent, string name, EntityObject entity)
         {
             if (entity == null)
             {
@@ -112,12 +132,7 @@ namespace cyviRix.FrameworkBO
             }
             XmlElement element = parent.OwnerDocument.CreateElement(name);
             parent.AppendChild(element);
-            IEnumerable<DataColumn> written = entity.Row.Table.Columns.Cast<DataColumn>();
-            if (columns.Length > 0)
-            {
-                written = written.Where(c => columns.Contains(c.ColumnName));
-            }
-            foreach (DataColumn column in written)
+            foreach (DataColumn column in entity.Row.Table.Columns)
             {
                 if (!entity.IsDBNullValue(column.ColumnName))
                 {

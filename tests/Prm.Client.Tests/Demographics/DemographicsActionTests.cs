@@ -26,13 +26,10 @@ namespace Prm.Client.Tests.Demographics
                 {
                     PracticeSettings practice = context.CreateObject<PracticeSettings>();
                     practice.Name = "Main Street Clinic";
-                    Address address = context.CreateObject<Address>();
-                    address.Address1 = "9 Elm Rd";
-                    address.Address2 = "";
-                    address.City = "Dover";
-                    address.State = "DE";
-                    address.Zip = "19901";
-                    practice.MainAddressUid = address.AddressUid;
+                    practice.MainAddress1 = "9 Elm Rd";
+                    practice.MainCity = "Dover";
+                    practice.MainState = "DE";
+                    practice.MainZip = "19901";
                 }
             });
             using (PatientScreen screen = PatientScreen.Open(patient))

@@ -147,9 +147,7 @@ namespace Prm.Client.Tests.Demographics
             PatientScreen.Login();
             Guid patient = PatientScreen.AddPatient("Numberless", (context, uid) =>
             {
-                Phone phone = context.CreateObject<Phone>();
-                phone.PhoneType = "Work";
-                new PersonFactory(context).FindObject(uid).Phone3Uid = phone.PhoneUid;
+                new PersonFactory(context).FindObject(uid).Phone3Type = "Work";
             });
             using (PatientScreen screen = PatientScreen.Open(patient))
             {

@@ -59,26 +59,20 @@ namespace Prm.Client.Tests.Demographics
         {
             using (var context = new ObjectContext(StandInServer.Server.Database))
             {
-                Address address = context.CreateObject<Address>();
-                address.Address1 = "1 Main St";
-                address.City = "Springfield";
-                address.State = "IL";
-                address.Zip = "62701";
-                Phone home = context.CreateObject<Phone>();
-                home.PhoneNumber = "555-0100";
-                home.PhoneType = "Home";
-                Phone cell = context.CreateObject<Phone>();
-                cell.PhoneNumber = "555-0199";
-                cell.PhoneType = "Cell";
-                cell.SmsEnabled = true;
                 Person person = context.CreateObject<Person>();
                 person.FirstName = "Ann";
                 person.LastName = lastName;
                 person.FullName = "Ann " + lastName;
                 person.Birthdate = new DateTime(1970, 5, 4);
-                person.Address1Uid = address.AddressUid;
-                person.Phone1Uid = home.PhoneUid;
-                person.Phone2Uid = cell.PhoneUid;
+                person.Address1Line1 = "1 Main St";
+                person.Address1City = "Springfield";
+                person.Address1State = "IL";
+                person.Address1Zip = "62701";
+                person.Phone1Number = "555-0100";
+                person.Phone1Type = "Home";
+                person.Phone2Number = "555-0199";
+                person.Phone2Type = "Cell";
+                person.Phone2SmsEnabled = true;
                 Guid uid = person.PersonUid;
                 cyviRix.Prm.BusinessObject.Patient patient = new PatientFactory(context).CreateObject(uid);
                 patient.MedicalRecordNumber = "MRN-" + lastName;

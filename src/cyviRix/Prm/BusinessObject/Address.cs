@@ -1,76 +1,60 @@
-using System;
-using Neo.Core;
-
 namespace cyviRix.Prm.BusinessObject
 {
     /// <summary>
-    /// A postal address.
+    /// A postal address as a business object holds it in its own columns (a person's main
+    /// address, a pharmacy's address): a value read from those columns.
     /// </summary>
-    public class Address : EntityObject
+    public class Address
     {
-        /// <summary>
-        /// The address's uid.
-        /// </summary>
-        public Guid AddressUid
+        public Address(string address1, string address2, string city, string state, string zip)
         {
-            get { return GetColumnValue<Guid>("AddressUid"); }
+            Address1 = address1 ?? "";
+            Address2 = address2 ?? "";
+            City = city ?? "";
+            State = state ?? "";
+            Zip = zip ?? "";
         }
 
-        /// <summary>
-        /// The street line.
-        /// </summary>
-        public string Address1
+        /// <summary>The street line.</summary>
+        public string Address1 { get; private set; }
+
+        /// <summary>The second line.</summary>
+        public string Address2 { get; private set; }
+
+        public string City { get; private set; }
+
+        public string State { get; private set; }
+
+        public string Zip { get; private set; }
+
+        /// <summary>True when the street, city, state and ZIP code are all given.</summary>
+        public bool IsComplete
         {
-            get { return GetColumnValue<string>("Address1"); }
-            set { SetColumnValue("Address1", value); }
+            get { return Address1.Length > 0 && City.Length > 0 && State.Length > 0 && Zip.Length > 0; }
         }
 
-        /// <summary>
-        /// The second line.
-        /// </summary>
-        public string Address2
+        /// <summary>The street lines, on one line.</summary>
+        public string AddressString
         {
-            get { return GetColumnValue<string>("Address2"); }
-            set { SetColumnValue("Address2", value); }
+            get { return Address2.Length == 0 ? Address1 : Address1 + " " + Address2; }
         }
 
-        /// <summary>
-        /// The city.
-        /// </summary>
-        public string City
+        /// <summary>"City, ST 12345".</summary>
+        public string CityStateZipString
         {
-            get { return GetColumnValue<string>("City"); }
-            set { SetColumnValue("City", value); }
+            get { return (City + ", " + State + " " + Zip).Trim(' ', ','); }
         }
 
-        /// <summary>
-        /// The state.
-        /// </summary>
-        public string State
-        {
-            get { return GetColumnValue<string>("State"); }
-            set { SetColumnValue("State", value); }
-        }
-
-        /// <summary>
-        /// The ZIP code.
-        /// </summary>
-        public string Zip
-        {
-            get { return GetColumnValue<string>("Zip"); }
-            set { SetColumnValue("Zip", value); }
-        }
-
-        /// <summary>
-        /// The address on one line: street lines, city, state and ZIP code.
-        /// </summary>
+        /// <summary>The address on one line.</summary>
         public string FullAddress
         {
-            get
-            {
-                string street = string.IsNullOrEmpty(Address2) ? Address1 : Address1 + " " + Address2;
-                return (street + ", " + City + ", " + State + " " + Zip).Trim(' ', ',');
-            }
+            get { return (AddressString + ", " + CityStateZipString).Trim(' ', ','); }
+        }
+
+        /// <summary>The address on its lines (separated by "\n").</summary>
+        public override string ToString()
+        {
+            return (Address2.Length == 0 ? Address1 : Address1 + "\n" + Address2) + "\n" + CityStateZipString;
         }
     }
 }

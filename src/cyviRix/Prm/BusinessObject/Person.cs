@@ -53,12 +53,165 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// The main address.
+        /// The e-mail address.
         /// </summary>
-        public Guid Address1Uid
+        public string Email1
         {
-            get { return GetColumnValue<Guid>("Address1Uid"); }
-            set { SetColumnValue("Address1Uid", value); }
+            get { return GetColumnValue<string>("Email1"); }
+            set { SetColumnValue("Email1", value); }
+        }
+
+        /// <summary>
+        /// The main address: street line.
+        /// </summary>
+        public string Address1Line1
+        {
+            get { return GetColumnValue<string>("Address1Line1"); }
+            set { SetColumnValue("Address1Line1", value); }
+        }
+
+        /// <summary>
+        /// The main address: second line.
+        /// </summary>
+        public string Address1Line2
+        {
+            get { return GetColumnValue<string>("Address1Line2"); }
+            set { SetColumnValue("Address1Line2", value); }
+        }
+
+        /// <summary>
+        /// The main address: city.
+        /// </summary>
+        public string Address1City
+        {
+            get { return GetColumnValue<string>("Address1City"); }
+            set { SetColumnValue("Address1City", value); }
+        }
+
+        /// <summary>
+        /// The main address: state.
+        /// </summary>
+        public string Address1State
+        {
+            get { return GetColumnValue<string>("Address1State"); }
+            set { SetColumnValue("Address1State", value); }
+        }
+
+        /// <summary>
+        /// The main address: ZIP code.
+        /// </summary>
+        public string Address1Zip
+        {
+            get { return GetColumnValue<string>("Address1Zip"); }
+            set { SetColumnValue("Address1Zip", value); }
+        }
+
+        /// <summary>
+        /// The first phone's number.
+        /// </summary>
+        public string Phone1Number
+        {
+            get { return GetColumnValue<string>("Phone1Number"); }
+            set { SetColumnValue("Phone1Number", value); }
+        }
+
+        /// <summary>
+        /// The first phone's kind.
+        /// </summary>
+        public string Phone1Type
+        {
+            get { return GetColumnValue<string>("Phone1Type"); }
+            set { SetColumnValue("Phone1Type", value); }
+        }
+
+        /// <summary>
+        /// True when the first phone takes text messages.
+        /// </summary>
+        public bool Phone1SmsEnabled
+        {
+            get { return GetColumnValue<bool>("Phone1SmsEnabled"); }
+            set { SetColumnValue("Phone1SmsEnabled", value); }
+        }
+
+        /// <summary>
+        /// The second phone's number.
+        /// </summary>
+        public string Phone2Number
+        {
+            get { return GetColumnValue<string>("Phone2Number"); }
+            set { SetColumnValue("Phone2Number", value); }
+        }
+
+        /// <summary>
+        /// The second phone's kind.
+        /// </summary>
+        public string Phone2Type
+        {
+            get { return GetColumnValue<string>("Phone2Type"); }
+            set { SetColumnValue("Phone2Type", value); }
+        }
+
+        /// <summary>
+        /// True when the second phone takes text messages.
+        /// </summary>
+        public bool Phone2SmsEnabled
+        {
+            get { return GetColumnValue<bool>("Phone2SmsEnabled"); }
+            set { SetColumnValue("Phone2SmsEnabled", value); }
+        }
+
+        /// <summary>
+        /// The third phone's number.
+        /// </summary>
+        public string Phone3Number
+        {
+            get { return GetColumnValue<string>("Phone3Number"); }
+            set { SetColumnValue("Phone3Number", value); }
+        }
+
+        /// <summary>
+        /// The third phone's kind.
+        /// </summary>
+        public string Phone3Type
+        {
+            get { return GetColumnValue<string>("Phone3Type"); }
+            set { SetColumnValue("Phone3Type", value); }
+        }
+
+        /// <summary>
+        /// True when the third phone takes text messages.
+        /// </summary>
+        public bool Phone3SmsEnabled
+        {
+            get { return GetColumnValue<bool>("Phone3SmsEnabled"); }
+            set { SetColumnValue("Phone3SmsEnabled", value); }
+        }
+
+        /// <summary>
+        /// The fourth phone's number.
+        /// </summary>
+        public string Phone4Number
+        {
+            get { return GetColumnValue<string>("Phone4Number"); }
+            set { SetColumnValue("Phone4Number", value); }
+        }
+
+        /// <summary>
+        /// The fourth phone's kind.
+        /// </summary>
+        public string Phone4Type
+        {
+            get { return GetColumnValue<string>("Phone4Type"); }
+            set { SetColumnValue("Phone4Type", value); }
+        }
+
+        /// <summary>
+        /// True when the fourth phone takes text messages.
+        /// </summary>
+        public bool Phone4SmsEnabled
+        {
+            get { return GetColumnValue<bool>("Phone4SmsEnabled"); }
+            set { SetColumnValue("Phone4SmsEnabled", value); }
         }
 
         /// <summary>
@@ -66,43 +219,7 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public Address Address1
         {
-            get { return GetRelatedObject<Address>("Address1Uid"); }
-        }
-
-        /// <summary>
-        /// The first phone.
-        /// </summary>
-        public Guid Phone1Uid
-        {
-            get { return GetColumnValue<Guid>("Phone1Uid"); }
-            set { SetColumnValue("Phone1Uid", value); }
-        }
-
-        /// <summary>
-        /// The second phone.
-        /// </summary>
-        public Guid Phone2Uid
-        {
-            get { return GetColumnValue<Guid>("Phone2Uid"); }
-            set { SetColumnValue("Phone2Uid", value); }
-        }
-
-        /// <summary>
-        /// The third phone.
-        /// </summary>
-        public Guid Phone3Uid
-        {
-            get { return GetColumnValue<Guid>("Phone3Uid"); }
-            set { SetColumnValue("Phone3Uid", value); }
-        }
-
-        /// <summary>
-        /// The fourth phone.
-        /// </summary>
-        public Guid Phone4Uid
-        {
-            get { return GetColumnValue<Guid>("Phone4Uid"); }
-            set { SetColumnValue("Phone4Uid", value); }
+            get { return new Address(Address1Line1, Address1Line2, Address1City, Address1State, Address1Zip); }
         }
 
         /// <summary>
@@ -110,7 +227,7 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public Phone Phone1
         {
-            get { return GetRelatedObject<Phone>("Phone1Uid"); }
+            get { return new Phone(Phone1Number, Phone1Type, Phone1SmsEnabled); }
         }
 
         /// <summary>
@@ -118,7 +235,7 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public Phone Phone2
         {
-            get { return GetRelatedObject<Phone>("Phone2Uid"); }
+            get { return new Phone(Phone2Number, Phone2Type, Phone2SmsEnabled); }
         }
 
         /// <summary>
@@ -126,7 +243,7 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public Phone Phone3
         {
-            get { return GetRelatedObject<Phone>("Phone3Uid"); }
+            get { return new Phone(Phone3Number, Phone3Type, Phone3SmsEnabled); }
         }
 
         /// <summary>
@@ -134,16 +251,15 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public Phone Phone4
         {
-            get { return GetRelatedObject<Phone>("Phone4Uid"); }
+            get { return new Phone(Phone4Number, Phone4Type, Phone4SmsEnabled); }
         }
 
         /// <summary>
-        /// The e-mail address.
+        /// The person's employment (the first one recorded), or null.
         /// </summary>
-        public string Email1
+        public PersonEmployer CurrentEmployer
         {
-            get { return GetColumnValue<string>("Email1"); }
-            set { SetColumnValue("Email1", value); }
+            get { return new PersonEmployerFactory(Context).FindFirst("PersonUid = {0}", PersonUid); }
         }
 
         /// <summary>

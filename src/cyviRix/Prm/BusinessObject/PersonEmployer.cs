@@ -37,7 +37,7 @@ namespace cyviRix.Prm.BusinessObject
         /// <summary>
         /// The employing company.
         /// </summary>
-        public Corporation Employer
+        public Corporation Corporation
         {
             get { return GetRelatedObject<Corporation>("EmployerUid"); }
         }

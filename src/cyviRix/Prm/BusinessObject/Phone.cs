@@ -1,46 +1,36 @@
-using System;
-using Neo.Core;
-
 namespace cyviRix.Prm.BusinessObject
 {
     /// <summary>
-    /// A phone number.
+    /// A phone as a business object holds it in its own columns (a person's phones 1 to 4): a value
+    /// read from those columns.
     /// </summary>
-    public class Phone : EntityObject
+    public class Phone
     {
-        /// <summary>
-        /// The phone's uid.
-        /// </summary>
-        public Guid PhoneUid
+        public Phone(string phoneNumber, string phoneType, bool smsEnabled)
         {
-            get { return GetColumnValue<Guid>("PhoneUid"); }
+            PhoneNumber = phoneNumber ?? "";
+            PhoneType = phoneType ?? "";
+            SmsEnabled = smsEnabled;
         }
 
-        /// <summary>
-        /// The number.
-        /// </summary>
-        public string PhoneNumber
+        public string PhoneNumber { get; private set; }
+
+        /// <summary>The kind of phone (home, work, cell).</summary>
+        public string PhoneType { get; private set; }
+
+        /// <summary>True when the number takes text messages.</summary>
+        public bool SmsEnabled { get; private set; }
+
+        /// <summary>True when there is a number.</summary>
+        public bool IsComplete
         {
-            get { return GetColumnValue<string>("PhoneNumber"); }
-            set { SetColumnValue("PhoneNumber", value); }
+            get { return PhoneNumber.Length > 0; }
         }
 
-        /// <summary>
-        /// The kind of phone (home, work, cell).
-        /// </summary>
-        public string PhoneType
+        /// <summary>"555-0100 (Home)".</summary>
+        public string PhoneAndType
         {
-            get { return GetColumnValue<string>("PhoneType"); }
-            set { SetColumnValue("PhoneType", value); }
-        }
-
-        /// <summary>
-        /// True when the number takes text messages.
-        /// </summary>
-        public bool SmsEnabled
-        {
-            get { return GetColumnValue<bool>("SmsEnabled"); }
-            set { SetColumnValue("SmsEnabled", value); }
+            get { return PhoneType.Length == 0 ? PhoneNumber : PhoneNumber + " (" + PhoneType + ")"; }
         }
     }
 }

@@ -11,7 +11,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit
         public static List<string> GetSmsEnabledPhoneNumbers(Person person)
         {
             return new[] { person.Phone1, person.Phone2, person.Phone3, person.Phone4 }
-                .Where(p => p != null && p.SmsEnabled)
+                .Where(p => p.IsComplete && p.SmsEnabled)
                 .Select(p => p.PhoneNumber)
                 .ToList();
         }

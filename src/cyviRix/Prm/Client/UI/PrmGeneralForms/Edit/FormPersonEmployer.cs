@@ -33,7 +33,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
             ToolStripContainer.ContentPanel.Controls.Add(buttons);
             AcceptButton = ok;
             CancelButton = cancel;
-            textEmployer.Text = employment.Employer == null ? "" : employment.Employer.Name;
+            textEmployer.Text = employment.Corporation == null ? "" : employment.Corporation.Name;
             textOccupation.Text = employment.Occupation;
         }
 
