@@ -14,14 +14,29 @@ namespace ApplicationServerStandIn
         {
             // @guid (the patient), @useCache: the patient with the person's row.
             server.Database.RegisterNamedFetch("LoadPatient", (database, args) => Patient(database, Argument(args, "@guid")));
-            // The patient (first argument): as LoadPatient, with the patient's contacts.
+            // The patient (first argument): as LoadPatient, with the patient's contacts and visits.
             server.Database.RegisterNamedFetch("LoadPatientInformation", (database, args) =>
             {
                 Guid patient = args.OfType<Guid>().First();
                 DataSet result = Patient(database, patient);
-                result.Tables.Add(DataSetDataStore.Select(database, "ViewPersonContact", "PersonUid = {0}", patient));
+                result.Tables.Add(ViewPersonContact(database, patient));
+                result.Tables.Add(DataSetDataStore.Select(database, "ViewVisit", "PatientUid = {0}", patient));
                 return result;
             });
+        }
+
+        /// <summary>The view of the patient's contacts: each PersonContact row with the contact person's FullName.</summary>
+        private static DataTable ViewPersonContact(DataSet database, Guid patientUid)
+        {
+            DataTable contacts = DataSetDataStore.Select(database, "PersonContact", "PersonUid = {0}", patientUid);
+            contacts.TableName = "ViewPersonContact";
+            contacts.Columns.Add("FullName", typeof(string));
+            foreach (DataRow contact in contacts.Rows)
+            {
+                DataTable person = DataSetDataStore.Select(database, "Person", "PersonUid = {0}", contact["ContactPersonUid"]);
+                contact["FullName"] = person.Rows.Count == 0 ? DBNull.Value : person.Rows[0]["FullName"];
+            }
+            return contacts;
         }
 
         /// <summary>The value after the argument's name in a named-argument list ("@name", value, ...).</summary>

@@ -8,6 +8,7 @@ using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.WebBrowser;
 using Neo.Core;
 using Prm.Client.Tests.UI;
 
@@ -20,12 +21,16 @@ namespace Prm.Client.Tests.Demographics
     /// </summary>
     internal sealed class PatientScreen : IDisposable
     {
-        public PatientScreen(PrmFormBrowser form)
+        public PatientScreen(Form form, PrmWebBrowser browser)
         {
             Form = form;
+            Browser = browser;
         }
 
-        public PrmFormBrowser Form { get; private set; }
+        public Form Form { get; private set; }
+
+        /// <summary>The browser showing the page.</summary>
+        public PrmWebBrowser Browser { get; private set; }
 
         /// <summary>Logs a new user in as the program does up to the licence check; returns the user's person.</summary>
         public static Guid Login(int mask = 15)
@@ -87,15 +92,26 @@ namespace Prm.Client.Tests.Demographics
         /// <summary>Opens the patient's demographics as the desktop's patient links do, on a UI thread of its own.</summary>
         public static PatientScreen Open(Guid patientUid)
         {
-            PrmFormBrowser form = null;
+            var form = (PrmFormBrowser)Start(() =>
+            {
+                cyviRix.Prm.Client.UI.MainMenu.OpenPatientDemographics(null, patientUid);
+                return Application.OpenForms.OfType<PrmFormBrowser>().Last(f => f.PatientUid == patientUid);
+            });
+            Ui.WaitUntil(() => Ui.On(form, () => form.WebBrowser.axWebBrowser.Document.InvokedScripts.Contains("init1")));
+            return new PatientScreen(form, form.WebBrowser);
+        }
+
+        /// <summary>Runs <paramref name="open"/> on a UI thread of its own, which then runs the form it gives.</summary>
+        public static Form Start(Func<Form> open)
+        {
+            Form form = null;
             Exception error = null;
             var opened = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
                 try
                 {
-                    cyviRix.Prm.Client.UI.MainMenu.OpenPatientDemographics(null, patientUid);
-                    form = Application.OpenForms.OfType<PrmFormBrowser>().Last(f => f.PatientUid == patientUid);
+                    form = open();
                 }
                 catch (Exception ex)
                 {
@@ -114,9 +130,7 @@ namespace Prm.Client.Tests.Demographics
             {
                 throw error;
             }
-            var screen = new PatientScreen(form);
-            Ui.WaitUntil(() => Ui.On(form, () => form.WebBrowser.axWebBrowser.Document.InvokedScripts.Contains("init1")));
-            return screen;
+            return form;
         }
 
         /// <summary>Runs the page-script statement and gives its value.</summary>
@@ -128,7 +142,7 @@ namespace Prm.Client.Tests.Demographics
         /// <summary>Starts the page-script statement (one that opens a dialog goes on meanwhile).</summary>
         public IAsyncResult Begin(string statement)
         {
-            return Form.BeginInvoke(new Func<Task<object>>(() => Form.WebBrowser.axWebBrowser.RunScript(statement)));
+            return Form.BeginInvoke(new Func<Task<object>>(() => Browser.axWebBrowser.RunScript(statement)));
         }
 
         /// <summary>The value of a statement started with <see cref="Begin"/>.</summary>

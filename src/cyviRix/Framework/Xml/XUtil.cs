@@ -15,5 +15,12 @@ namespace cyviRix.Framework.Xml
             XAttribute attribute = element?.Attribute(name);
             return attribute != null ? attribute.Value : defaultValue;
         }
+
+        /// <summary>The attribute's value as <typeparamref name="T"/>; <paramref name="defaultValue"/> when the element or attribute is missing.</summary>
+        public static T GetAttributeValue<T>(XElement element, string name, T defaultValue)
+        {
+            XAttribute attribute = element?.Attribute(name);
+            return attribute == null ? defaultValue : (T)System.Convert.ChangeType(attribute.Value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

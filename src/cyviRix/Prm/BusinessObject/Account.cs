@@ -65,5 +65,22 @@ namespace cyviRix.Prm.BusinessObject
         {
             return AccountPeriodAccount.FirstOrDefault(p => p.StartDate <= date && (p.EndDate == null || p.EndDate >= date));
         }
+
+        /// <summary>
+        /// The party responsible for the balance.
+        /// </summary>
+        public Guid AccountResponsiblePartyUid
+        {
+            get { return GetColumnValue<Guid>("AccountResponsiblePartyUid"); }
+            set { SetColumnValue("AccountResponsiblePartyUid", value); }
+        }
+
+        /// <summary>
+        /// The party responsible for the balance.
+        /// </summary>
+        public AccountResponsibleParty AccountResponsibleParty
+        {
+            get { return GetRelatedObject<AccountResponsibleParty>("AccountResponsiblePartyUid"); }
+        }
     }
 }

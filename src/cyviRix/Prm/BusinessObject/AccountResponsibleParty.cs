@@ -24,5 +24,22 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<string>("Name"); }
             set { SetColumnValue("Name", value); }
         }
+
+        /// <summary>
+        /// The company responsible, when it is a company (Guid.Empty: a person).
+        /// </summary>
+        public Guid CorporationUid
+        {
+            get { return GetColumnValue<Guid>("CorporationUid"); }
+            set { SetColumnValue("CorporationUid", value); }
+        }
+
+        /// <summary>
+        /// The company responsible, when it is a company.
+        /// </summary>
+        public Corporation Corporation
+        {
+            get { return GetRelatedObject<Corporation>("CorporationUid"); }
+        }
     }
 }

@@ -111,5 +111,43 @@ namespace cyviRix.Prm.BusinessObject
             patientPharmacy.DisplayOrder = pharmacies.Count == 0 ? 1 : pharmacies.Max(p => p.DisplayOrder) + 1;
             return patientPharmacy;
         }
+
+        /// <summary>
+        /// The patient's usual service site (Guid.Empty: none).
+        /// </summary>
+        public Guid ServiceSiteUid
+        {
+            get { return GetColumnValue<Guid>("ServiceSiteUid"); }
+            set { SetColumnValue("ServiceSiteUid", value); }
+        }
+
+        /// <summary>
+        /// The patient's usual service site.
+        /// </summary>
+        public ServiceSite ServiceSite
+        {
+            get { return GetRelatedObject<ServiceSite>("ServiceSiteUid"); }
+        }
+
+        /// <summary>
+        /// The patient's appointments.
+        /// </summary>
+        public IEntityObjectList<Appointment> AppointmentPatient
+        {
+            get { return GetRelatedObjects<Appointment>("PatientUid"); }
+        }
+
+        /// <summary>
+        /// The primary insurance of the patient's account <paramref name="accountUid"/>, or of the
+        /// patient's first insured account when it is Guid.Empty; null when there is none.
+        /// </summary>
+        public ViewPrimaryInsurance GetPrimaryInsurance(Guid accountUid)
+        {
+            var fetch = new FetchSpecification<ViewPrimaryInsurance>();
+            fetch.Qualifier = accountUid == Guid.Empty
+                ? Qualifier.Format("PersonUid = {0}", PersonUid)
+                : Qualifier.Format("PersonUid = {0} AND AccountUid = {1}", PersonUid, accountUid);
+            return Context.GetObject<ViewPrimaryInsurance>(fetch);
+        }
     }
 }

@@ -11,5 +11,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>True when screens show the ribbon instead of the menu strip.</summary>
         public static bool ShowRibbonMenu { get; set; }
+
+        /// <summary>The background colour of the client's web pages, as an HTML colour.</summary>
+        public static string WebBackgroudColorTag
+        {
+            get { return "#F5F5F5"; }
+        }
     }
 }

@@ -79,7 +79,7 @@ namespace cyviRix.Prm.Client.Web.External
                     disposeContext = true;
                 }
 
-                var patient = context.FetchObjectGraph<Patient>("LoadPatientInformation", new Guid(patientUid));
+                var patient = context.FetchObjectGraph<cyviRix.Prm.BusinessObject.Patient>("LoadPatientInformation", new Guid(patientUid));
                 Account account = null;
 
                 // The account is resolved in a fixed order: an explicit AccountUid first, then the
@@ -103,7 +103,7 @@ namespace cyviRix.Prm.Client.Web.External
                 }
                 else if (account == null && !string.IsNullOrEmpty(appointmentUid))
                 {
-                    Appointment appointment = (Appointment)context.GetObjectFromTable("Appointment", new Guid(appointmentUid), null, ObjectContext.LoadRules.ReadThrough | ObjectContext.LoadRules.UseCache);
+                    cyviRix.Prm.BusinessObject.Appointment appointment = (cyviRix.Prm.BusinessObject.Appointment)context.GetObjectFromTable("Appointment", new Guid(appointmentUid), null, ObjectContext.LoadRules.ReadThrough | ObjectContext.LoadRules.UseCache);
 
                     if (appointment != null)
                     {
@@ -167,7 +167,7 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     using (ObjectContext context = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                     {
-                        Patient patient = context.GetObject<Patient>("LoadPatient", new object[] { "@guid", patientUid, "@useCache", 0 });
+                        cyviRix.Prm.BusinessObject.Patient patient = context.GetObject<cyviRix.Prm.BusinessObject.Patient>("LoadPatient", new object[] { "@guid", patientUid, "@useCache", 0 });
                         ControlEditPatient.ShowDialog(this.ParentForm, context, patientUid, false);
                     }
                 }
@@ -186,7 +186,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// HTML-encoded. The openPatient callback receives the patient's PersonUid, which is the id
         /// the patient is keyed by throughout.
         /// </summary>
-        protected string GetHTML(Patient patient, Account account)
+        protected string GetHTML(cyviRix.Prm.BusinessObject.Patient patient, Account account)
         {
             StringBuilder builder = new StringBuilder();
             builder.AppendLine("<table border='0' width='100%'>");
@@ -255,10 +255,9 @@ namespace cyviRix.Prm.Client.Web.External
                 builder.AppendLine("<tr class='smallHeader'>");
                 builder.AppendLine("<td>");
                 builder.Append("Email 1:");
-                builder.Append("</a>");
                 builder.Append("</td>");
                 builder.Append("<td>");
-                builder.Append("<a target=\"_blank\" href=\"mailto://").Append(WebUtility.HtmlEncode(patient.Person.Email1)).Append("\">");
+                builder.Append("<a target=\"_blank\" href=\"mailto:").Append(WebUtility.HtmlEncode(patient.Person.Email1)).Append("\">");
                 builder.Append(WebUtility.HtmlEncode(patient.Person.Email1));
                 builder.Append("</a>");
                 builder.AppendLine("</td>");
@@ -466,6 +465,8 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     builder.Append("<br>" + WebUtility.HtmlEncode(pharmacy.Phone3.PhoneAndType));
                 }
+                builder.AppendLine("</td>");
+                builder.AppendLine("</tr>");
             }
 
             if (patient.AppointmentPatient.Count > 0)
@@ -474,12 +475,12 @@ namespace cyviRix.Prm.Client.Web.External
                 bool last = false;
                 // DateTime.Today is midnight. An appointment at 09:00 today is therefore later
                 // than Today and is listed under future appointments, not the last ones.
-                IEntityObjectList<Appointment> lastAppointments = patient.AppointmentPatient.Find("StartDateTime <= {0}", DateTime.Today);
+                IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> lastAppointments = patient.AppointmentPatient.Find("StartDateTime <= {0}", DateTime.Today);
                 // Past appointments are listed newest first and future ones soonest first. Only
                 // the first row of each group carries the label, and later rows get an empty label
                 // cell.
                 lastAppointments.Sort(new PropertyComparer("StartDateTime", SortDirection.Descending));
-                foreach (Appointment appointment in lastAppointments)
+                foreach (cyviRix.Prm.BusinessObject.Appointment appointment in lastAppointments)
                 {
                     if (last)
                     {
@@ -495,9 +496,9 @@ namespace cyviRix.Prm.Client.Web.External
                 }
 
                 last = false;
-                IEntityObjectList<Appointment> nextAppointments = patient.AppointmentPatient.Find("StartDateTime > {0}", DateTime.Today);
+                IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> nextAppointments = patient.AppointmentPatient.Find("StartDateTime > {0}", DateTime.Today);
                 nextAppointments.Sort(new PropertyComparer("StartDateTime", SortDirection.Ascending));
-                foreach (Appointment appointment in nextAppointments)
+                foreach (cyviRix.Prm.BusinessObject.Appointment appointment in nextAppointments)
                 {
                     if (last)
                     {
@@ -593,7 +594,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// <summary>
         /// Writes the value cell and closes the row that the caller opened with its label cell.
         /// </summary>
-        protected void OutputAppointment(StringBuilder sb, Appointment appointment)
+        protected void OutputAppointment(StringBuilder sb, cyviRix.Prm.BusinessObject.Appointment appointment)
         {
             sb.AppendFormat("<td>{0}", appointment.StartDateTime.ToShortDateString());
             if (appointment.ProviderUid != Guid.Empty)

@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using ChromeBrowser;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.UI.Mobile.RoutingClasses;
+using cyviRix.Prm.WebBrowser;
 
 namespace cyviRix.Prm.Client.UI.Mobile.MobileBrowser
 {
@@ -25,7 +27,7 @@ namespace cyviRix.Prm.Client.UI.Mobile.MobileBrowser
         /// <summary>The page's address: the mobile service, the route and the user.</summary>
         public string Url
         {
-            get { return (PrmApplication.RuntimeContext?.MobileUrl ?? "") + route.Route + "?user=" + UserUid; }
+            get { return (PrmApplication.RuntimeContext?.MobileUrl ?? "") + route.Route + "?user=" + UserUid + RouteQuery; }
         }
 
         public Guid UserUid { get; private set; }
@@ -38,20 +40,57 @@ namespace cyviRix.Prm.Client.UI.Mobile.MobileBrowser
             Controls.Add(Browser);
         }
 
+        /// <summary>The values the page is opened with (the public properties of an options object), in the query string.</summary>
+        public object RouteData { get; set; }
+
+        private string RouteQuery
+        {
+            get
+            {
+                if (RouteData == null)
+                {
+                    return "";
+                }
+                return string.Concat(RouteData.GetType().GetProperties().Select(p => "&" + p.Name + "=" + Uri.EscapeDataString(Convert.ToString(p.GetValue(RouteData)))));
+            }
+        }
+
         /// <summary>
-        /// Opens a page of the mobile service in a form of its own (a <see cref="PrmFormBrowser"/>,
-        /// or <paramref name="formType"/>) titled <paramref name="title"/>: the route is the class
-        /// the first route value (an options object) belongs to. Returns the form, shown.
+        /// Opens a page in a form of its own (a <see cref="PrmFormBrowser"/>, or
+        /// <paramref name="formType"/>) titled <paramref name="title"/>, and returns the form,
+        /// shown. The first route value (an options object) names the page: the patient
+        /// information panel is a page of the client's own browser (Internet Explorer), whose
+        /// script handler it registers; any other is the mobile service's page of the route the
+        /// options belong to.
         /// </summary>
         public static Form Start(PrmForm owner, EmbeddedBrowserEngine engine, string title, object[] routeData, Type formType = null)
         {
             var form = (Form)Activator.CreateInstance(formType ?? typeof(PrmFormBrowser));
             form.Text = title;
+            form.Size = new System.Drawing.Size(640, 720);
+            var patientInformation = routeData[0] as PatientInformation.OptionsDto;
+            if (patientInformation != null)
+            {
+                PrmWebBrowser browser = (form as PrmFormBrowser)?.WebBrowser;
+                if (browser == null)
+                {
+                    browser = new PrmWebBrowser { Dock = DockStyle.Fill };
+                    form.Controls.Add(browser);
+                    browser.BringToFront();
+                }
+                browser.Tag = form;
+                browser.AddExternalHandler(new cyviRix.Prm.Client.Web.External.PatientInformation(null, browser));
+                form.Show(owner);
+                // The panel's page (markup and script) is not part of this fragment: an empty page
+                // stands for it; its script asks the handler for the panel with these values.
+                browser.axWebBrowser.DocumentText = "";
+                return form;
+            }
             var route = (MobileRoute)Activator.CreateInstance(routeData[0].GetType().DeclaringType);
-            var browser = new ControlMobileBrowser(route) { Dock = DockStyle.Fill, ParentForm = owner, Tag = form };
-            form.Controls.Add(browser);
-            browser.BringToFront();
-            browser.Start(PrmApplication.RuntimeContext.CurrentUserGuid);
+            var mobile = new ControlMobileBrowser(route) { Dock = DockStyle.Fill, ParentForm = owner, Tag = form, RouteData = routeData[0] };
+            form.Controls.Add(mobile);
+            mobile.BringToFront();
+            mobile.Start(PrmApplication.RuntimeContext.CurrentUserGuid);
             form.Show(owner);
             return form;
         }
