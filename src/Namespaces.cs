@@ -125,3 +125,4 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Encounter.Manager { }
 namespace cyviRix.Prm.Client.UI.Report { }
 namespace cyviRix.Prm.Client.UI.Report.QueryBased { }
 namespace cyviRix.Prm.Client.UI.Chart.Vitals { }
+namespace FrameworkBO.CL { }

@@ -23,6 +23,34 @@ namespace ApplicationServerStandIn
                 result.Tables.Add(DataSetDataStore.Select(database, "ViewVisit", "PatientUid = {0}", patient));
                 return result;
             });
+            // @guid (the patient): the patient's provider relationships and the documents each provider gets.
+            server.Database.RegisterNamedFetch("LoadPatientProviderUnifiedSummary", (database, args) => ProviderSummary(database, Argument(args, "@guid")));
+        }
+
+        /// <summary>The patient's provider relationships, with their providers and the documents they get.</summary>
+        private static DataSet ProviderSummary(DataSet database, Guid patientUid)
+        {
+            var result = new DataSet();
+            DataTable relationships = DataSetDataStore.Select(database, "PatientProviderRelationship", "PatientUid = {0}", patientUid);
+            result.Tables.Add(relationships);
+            DataTable documents = null;
+            foreach (DataRow relationship in relationships.Rows)
+            {
+                DataTable rows = DataSetDataStore.Select(database, "RelPatientProviderCDAFormatting", "PatientProviderRelationshipUid = {0}", relationship["PatientProviderRelationshipUid"]);
+                if (documents == null)
+                {
+                    documents = rows;
+                }
+                else
+                {
+                    documents.Merge(rows);
+                }
+            }
+            if (documents != null)
+            {
+                result.Tables.Add(documents);
+            }
+            return result;
         }
 
         /// <summary>The view of the patient's contacts: each PersonContact row with the contact person's FullName.</summary>

@@ -79,7 +79,9 @@ namespace WebEngine
                 return;
             }
             Uri file = new Uri(Path.GetFullPath(url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url));
-            Load(file, File.ReadAllText(file.LocalPath), "text/html");
+            // A file: URL keeps its query string, as the page's script (and its host) read it.
+            string query = url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(url).Query : "";
+            Load(new Uri(file.AbsoluteUri + query), File.ReadAllText(file.LocalPath), "text/html");
         }
 
         /// <summary>

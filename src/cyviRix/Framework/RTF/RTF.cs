@@ -111,5 +111,12 @@ namespace cyviRix.Framework.RTF
             }
             return text.ToString().Trim();
         }
+
+        /// <summary>Plain text as an RTF document (line breaks become paragraphs).</summary>
+        public static string Text2Rtf(string text)
+        {
+            string escaped = (text ?? "").Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}").Replace("\r\n", "\n").Replace("\n", "\\par ");
+            return "{\\rtf1\\ansi " + escaped + "}";
+        }
     }
 }

@@ -64,5 +64,11 @@ namespace cyviRix.Framework.Util
             }
             return LogManager.GetLogger(typeof(Logging).Assembly, name);
         }
+
+        /// <summary>The log of the application's own events.</summary>
+        public static ILog MyAppLogger
+        {
+            get { return GetLogger("Prm.Client.Application"); }
+        }
     }
 }

@@ -42,5 +42,47 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("ProviderCareTypeUid"); }
             set { SetColumnValue("ProviderCareTypeUid", value); }
         }
+
+        /// <summary>
+        /// The company, when the provider is a medical services provider (Guid.Empty otherwise).
+        /// </summary>
+        public Guid MedicalServicesProviderUid
+        {
+            get { return GetColumnValue<Guid>("MedicalServicesProviderUid"); }
+            set { SetColumnValue("MedicalServicesProviderUid", value); }
+        }
+
+        /// <summary>
+        /// The last day the relationship is in force (null: open).
+        /// </summary>
+        public DateTime? CareTypeActiveUntil
+        {
+            get { return GetColumnValue<DateTime?>("CareTypeActiveUntil"); }
+            set { SetColumnValue("CareTypeActiveUntil", value); }
+        }
+
+        /// <summary>
+        /// The provider.
+        /// </summary>
+        public Provider Provider
+        {
+            get { return GetRelatedObject<Provider>("ProviderUid"); }
+        }
+
+        /// <summary>
+        /// The medical services provider.
+        /// </summary>
+        public MedicalServicesProvider MedicalServicesProvider
+        {
+            get { return GetRelatedObject<MedicalServicesProvider>("MedicalServicesProviderUid"); }
+        }
+
+        /// <summary>
+        /// The documents the provider gets about the patient.
+        /// </summary>
+        public IEntityObjectList<RelPatientProviderCDAFormatting> RelPatientProviderCDAFormattingPatientProviderRelationship
+        {
+            get { return GetRelatedObjects<RelPatientProviderCDAFormatting>("PatientProviderRelationshipUid"); }
+        }
     }
 }

@@ -276,5 +276,23 @@ namespace cyviRix.Prm.BusinessObject
             }
             return missing;
         }
+
+        /// <summary>
+        /// The person's age group (Guid.Empty: not set).
+        /// </summary>
+        public Guid AgeGroup
+        {
+            get { return GetColumnValue<Guid>("AgeGroup"); }
+            set { SetColumnValue("AgeGroup", value); }
+        }
+
+        /// <summary>
+        /// The person's gender (Guid.Empty: not set).
+        /// </summary>
+        public Guid GenderUid
+        {
+            get { return GetColumnValue<Guid>("GenderUid"); }
+            set { SetColumnValue("GenderUid", value); }
+        }
     }
 }

@@ -41,5 +41,21 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObject<Account>("AccountUid"); }
         }
+
+        /// <summary>
+        /// The patient.
+        /// </summary>
+        public Patient Patient
+        {
+            get { return GetRelatedObject<Patient>("PatientUid"); }
+        }
+
+        /// <summary>
+        /// The procedures done at the visit.
+        /// </summary>
+        public IEntityObjectList<VisitProcedure> VisitProcedureVisit
+        {
+            get { return GetRelatedObjects<VisitProcedure>("VisitUid"); }
+        }
     }
 }

@@ -45,5 +45,11 @@ namespace cyviRix.Prm.WebBrowser
         {
             return File.ReadAllText(Resolve(path));
         }
+
+        /// <summary>The full path of the file.</summary>
+        public static string GetFilePath(string path)
+        {
+            return Resolve(path);
+        }
     }
 }

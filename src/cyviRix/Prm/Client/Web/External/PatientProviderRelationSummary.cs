@@ -327,10 +327,9 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     foreach (SummaryFormattingCDADocument formattingCDADocument in recipientProvider.FormattingCDADocumentList)
                     {
-                        // Both uids are compared with FormattingTemplateUid only. CDA sections
-                        // added from relationships store their uid in CDASectionUid, so they are
-                        // found only when the same uid is passed as a template uid.
-                        if (formattingCDADocument.FormattingTemplateUid == formattingTemplateUid || formattingCDADocument.FormattingTemplateUid == cdaSectionUid)
+                        // A template uid is compared with the template, a section uid with the
+                        // section; Guid.Empty stands for "not looked for" and matches nothing.
+                        if ((formattingTemplateUid != Guid.Empty && formattingCDADocument.FormattingTemplateUid == formattingTemplateUid) || (cdaSectionUid != Guid.Empty && formattingCDADocument.CDASectionUid == cdaSectionUid))
                         {
                             return recipientProvider;
                         }
@@ -348,7 +347,7 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     foreach (SummaryFormattingCDADocument formattingCDADocument in recipientProvider.FormattingCDADocumentList)
                     {
-                        if (formattingCDADocument.FormattingTemplateUid == formattingTemplateUid || formattingCDADocument.FormattingTemplateUid == cdaSectionUid)
+                        if ((formattingTemplateUid != Guid.Empty && formattingCDADocument.FormattingTemplateUid == formattingTemplateUid) || (cdaSectionUid != Guid.Empty && formattingCDADocument.CDASectionUid == cdaSectionUid))
                         {
                             return formattingCDADocument;
                         }
@@ -366,7 +365,7 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     foreach (SummaryFormattingCDADocument formattingCDADocument in recipientProvider.FormattingCDADocumentList)
                     {
-                        if (formattingCDADocument.FormattingTemplateUid == formattingTemplateUid || formattingCDADocument.FormattingTemplateUid == cdaSectionUid)
+                        if ((formattingTemplateUid != Guid.Empty && formattingCDADocument.FormattingTemplateUid == formattingTemplateUid) || (cdaSectionUid != Guid.Empty && formattingCDADocument.CDASectionUid == cdaSectionUid))
                         {
                             // Returns straight after Remove, so the loop never continues over the
                             // list it has just changed.
@@ -610,6 +609,7 @@ namespace cyviRix.Prm.Client.Web.External
                                 {
                                     disclosureReasonFindUid = new Guid(node.Attributes["FindUid"].Value);
                                 }
+                                nodes = null;
                                 if (rdgdnPNodeUidProcedure != Guid.Empty)
                                 {
                                     // Each child of the formatting model node names one formatting
@@ -681,6 +681,7 @@ namespace cyviRix.Prm.Client.Web.External
                                         }
                                     }
                                 }
+                                nodes = null;
                                 if (rdgdnPNodeUidDisease != Guid.Empty)
                                 {
                                     // Each child of the CCD document type node names one CDA
@@ -703,11 +704,7 @@ namespace cyviRix.Prm.Client.Web.External
                                                 if (recipientProvider == null)
                                                 {
                                                     sfcDoc = new SummaryFormattingCDADocument();
-                                                    // The section uid is stored in
-                                                    // FormattingTemplateUid, not CDASectionUid. The
-                                                    // lookups match on FormattingTemplateUid against
-                                                    // both uids, so they still find it.
-                                                    sfcDoc.FormattingTemplateUid = uidFindUid;
+                                                    sfcDoc.CDASectionUid = uidFindUid;
                                                     sfcDoc.Name = cdaSection.Name;
                                                     sfcDoc.IsCDA = true;
                                                     sfcDoc.PatientProviderRelationshipUid = patientProviderRelationship.PatientProviderRelationshipUid;
@@ -731,10 +728,7 @@ namespace cyviRix.Prm.Client.Web.External
                                                 }
                                                 else
                                                 {
-                                                    sfcDoc = GetSummaryFormattingCDADocument(recipientProviderUid, uidFindUid, Guid.Empty);
-                                                    // The existing entry is looked up by the section uid
-                                                    // passed as the template uid, because that is where
-                                                    // the section uid is stored.
+                                                    sfcDoc = GetSummaryFormattingCDADocument(recipientProviderUid, Guid.Empty, uidFindUid);
                                                     sfcDoc.ContainerUid = GetContainingUid("VisitProcedure", Guid.Empty, Guid.Empty, vp1.VisitProcedureUid);
                                                 }
                                             }
@@ -1015,8 +1009,8 @@ namespace cyviRix.Prm.Client.Web.External
                     sb.AppendLine("<div class='caption'>Patient/Provider Summary</div>");
                     sb.AppendLine("<table  border='0' width='100%'>");
                     sb.AppendLine("<tr class='smallHeader'>");
-                    sb.AppendLine("<td <b>Provider</b></td>");
-                    sb.AppendLine("<td <b>Formatting Model/CDA</b></td>");
+                    sb.AppendLine("<td><b>Provider</b></td>");
+                    sb.AppendLine("<td><b>Formatting Model/CDA</b></td>");
                     sb.AppendLine("</tr>");
 
                     cyviRix.Prm.Client.UI.Report.HtmlWriter htmlWriter = new cyviRix.Prm.Client.UI.Report.HtmlWriter();

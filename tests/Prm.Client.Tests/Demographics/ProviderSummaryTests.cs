@@ -1,0 +1,109 @@
+using System;
+using System.Windows.Forms;
+using cyviRix.Prm.BusinessObject;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.UI;
+using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.UI.PrmGeneralControls.FNC;
+using Neo.Core;
+using Prm.Client.Tests.UI;
+using Xunit;
+
+namespace Prm.Client.Tests.Demographics
+{
+    /// <summary>The Patient/Provider Summary of a visit checkout (cyviRix.PatientProviderRelationSummary).</summary>
+    [Collection("WinForms")]
+    public class ProviderSummaryTests
+    {
+        [Fact]
+        public void SummaryListsTheRecipientProvidersWithTheirDocumentsAndLetsThemBePickedAndCleared()
+        {
+            PatientScreen.Login();
+            Guid visitUid = Guid.Empty, doctorUid = Guid.Empty, medicationListUid = Guid.Empty;
+            Guid patient = PatientScreen.AddPatient("Referred", (context, uid) =>
+            {
+                Visit visit = context.CreateObject<Visit>();
+                visit.PatientUid = uid;
+                visitUid = visit.VisitUid;
+
+                Person doctor = context.CreateObject<Person>();
+                doctor.FullName = "Dr Rel " + uid;
+                doctorUid = doctor.PersonUid;
+                new ObjectFactory<Provider>(context).CreateObject(doctorUid);
+                PatientProviderRelationship referring = context.CreateObject<PatientProviderRelationship>();
+                referring.PatientUid = uid;
+                referring.ProviderUid = doctorUid;
+                ListCDASection problems = new ListCDASectionFactory(context).CreateObject();
+                problems.Name = "Problems";
+                RelPatientProviderCDAFormatting section = context.CreateObject<RelPatientProviderCDAFormatting>();
+                section.PatientProviderRelationshipUid = referring.PatientProviderRelationshipUid;
+                section.CDASectionUid = problems.CDASectionUid;
+                ListFormattingTemplate letter = new ListFormattingTemplateFactory(context).CreateObject();
+                letter.Name = "Referral letter";
+                letter.RootObjectType = "Visit";
+                RelPatientProviderCDAFormatting model = context.CreateObject<RelPatientProviderCDAFormatting>();
+                model.PatientProviderRelationshipUid = referring.PatientProviderRelationshipUid;
+                model.FormattingTemplateUid = letter.FormattingTemplateUid;
+
+                Corporation imaging = context.CreateObject<Corporation>();
+                imaging.Name = "Imaging Center";
+                new ObjectFactory<MedicalServicesProvider>(context).CreateObject(imaging.CorporationUid);
+                PatientProviderRelationship services = context.CreateObject<PatientProviderRelationship>();
+                services.PatientUid = uid;
+                services.MedicalServicesProviderUid = imaging.CorporationUid;
+                ListFormattingTemplate summary = new ListFormattingTemplateFactory(context).CreateObject();
+                summary.Name = "Patient summary";
+                summary.RootObjectType = "Patient";
+                RelPatientProviderCDAFormatting summaryModel = context.CreateObject<RelPatientProviderCDAFormatting>();
+                summaryModel.PatientProviderRelationshipUid = services.PatientProviderRelationshipUid;
+                summaryModel.FormattingTemplateUid = summary.FormattingTemplateUid;
+
+                PatientProviderRelationship ended = context.CreateObject<PatientProviderRelationship>();
+                ended.PatientUid = uid;
+                ended.ProviderUid = context.CreateObject<Person>().PersonUid;
+                ended.CareTypeActiveUntil = DateTime.Today.AddDays(-1);
+
+                medicationListUid = Guid.NewGuid();
+            });
+            lock (StandInServer.Data)
+            {
+                StandInServer.Server.Database.EnsureTable(typeof(ViewFindFormattingModelCDA));
+                StandInServer.Data.Tables["FindFormattingModelCDA"].Rows.Add(medicationListUid, "Medication list " + patient, true, null, Guid.Empty);
+            }
+
+            ControlVisitCheckout checkout = null;
+            Form form = PatientScreen.Start(() =>
+            {
+                Visit visit = new VisitFactory(PrmApplication.ApplicationContext.CreateDefaultObjectContext()).FindObject(visitUid);
+                checkout = new ControlVisitCheckout(visit);
+                return checkout.ShowPatientProviderSummary();
+            });
+            using (var summary = new PatientScreen(form, ((PrmFormBrowser)form).WebBrowser))
+            {
+                string html = (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()");
+                Assert.Contains("<td><b>Provider</b></td>", html);
+                Assert.Contains("<td>Dr Rel " + patient + "</td><td>Problems; Referral letter</td>", html);
+                Assert.Contains("<td>Imaging Center</td><td>Patient summary</td>", html);
+                Assert.DoesNotContain("Exception", html);
+                Assert.Equal(2, checkout.SummaryRecipientProviderList.Count);
+
+                Assert.Equal(true, summary.RunWithDialog<PrmForm>("cyviRix.PatientProviderRelationSummary.FindButton('" + doctorUid + "')", find =>
+                {
+                    var grid = PatientScreen.Find<DataGridView>(find, g => true);
+                    foreach (DataGridViewRow row in grid.Rows)
+                    {
+                        if ((Guid)((System.Data.DataRowView)row.DataBoundItem)["PKUid"] == medicationListUid)
+                        {
+                            grid.CurrentCell = row.Cells[0];
+                        }
+                    }
+                }, "Find"));
+                Assert.Contains("<td>Dr Rel " + patient + "</td><td>Medication list " + patient + "</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
+
+                Assert.Equal(true, summary.Run("cyviRix.PatientProviderRelationSummary.RemoveButton('" + doctorUid + "-d')"));
+                Assert.Contains("<td>Dr Rel " + patient + "</td><td>&nbsp;</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
+                Assert.Contains("<td>Imaging Center</td><td>Patient summary</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
+            }
+        }
+    }
+}
