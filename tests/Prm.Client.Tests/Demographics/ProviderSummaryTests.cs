@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
@@ -103,6 +104,70 @@ namespace Prm.Client.Tests.Demographics
                 Assert.Equal(true, summary.Run("cyviRix.PatientProviderRelationSummary.RemoveButton('" + doctorUid + "-d')"));
                 Assert.Contains("<td>Dr Rel " + patient + "</td><td>&nbsp;</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
                 Assert.Contains("<td>Imaging Center</td><td>Patient summary</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
+            }
+        }
+
+        /// <summary>A node of a document plan group, of the kind <paramref name="kind"/>, shown and in use.</summary>
+        private static Guid AddPlanNode(ObjectContext context, Guid group, string kind)
+        {
+            BusinessObjectSettings settings = context.CreateObject<BusinessObjectSettings>();
+            RelDpnGroupDpnNode node = context.CreateObject<RelDpnGroupDpnNode>();
+            node.DpnGroupUid = group;
+            node.DpnNodeUid = new Guid(kind);
+            node.BusinessObjectUid = settings.BusinessObjectUid;
+            return node.RelDpnGroupDpnNodeUid;
+        }
+
+        [Fact]
+        public void PlanDocumentsBelongToTheProcedureWhosePlanChoseThem()
+        {
+            const string recipientNode = "65761A3B-1231-4ED2-ABF5-B40666BF2A02";
+            const string formattingModelNode = "F530A606-9135-4052-B8CB-057B15C6BB96";
+            PatientScreen.Login();
+            Guid visitUid = Guid.Empty, doctorUid = Guid.Empty, firstProcedure = Guid.Empty;
+            PatientScreen.AddPatient("Planned", (context, uid) =>
+            {
+                Visit visit = context.CreateObject<Visit>();
+                visit.PatientUid = uid;
+                visitUid = visit.VisitUid;
+                Person doctor = context.CreateObject<Person>();
+                doctor.FullName = "Dr Plan";
+                doctorUid = doctor.PersonUid;
+                new ObjectFactory<Provider>(context).CreateObject(doctorUid);
+                PatientProviderRelationship referring = context.CreateObject<PatientProviderRelationship>();
+                referring.PatientUid = uid;
+                referring.ProviderUid = doctorUid;
+                ListFormattingTemplate letter = new ListFormattingTemplateFactory(context).CreateObject();
+                letter.Name = "Lab letter";
+                letter.RootObjectType = "VisitProcedure";
+
+                // The first procedure's plan sends the letter to the doctor; the second's names the doctor only.
+                Guid firstGroup = Guid.NewGuid(), secondGroup = Guid.NewGuid();
+                string choice = "<Node RelDpnGroupDpnNodeUid='{0}'><Choice FindUid='{1}'/></Node>";
+                VisitProcedure first = context.CreateObject<VisitProcedure>();
+                first.VisitUid = visit.VisitUid;
+                first.DpnGroupUid = firstGroup;
+                first.DpnXml = "<Dpn>" + string.Format(choice, AddPlanNode(context, firstGroup, recipientNode), doctorUid)
+                    + string.Format(choice, AddPlanNode(context, firstGroup, formattingModelNode), letter.FormattingTemplateUid) + "</Dpn>";
+                firstProcedure = first.VisitProcedureUid;
+                VisitProcedure second = context.CreateObject<VisitProcedure>();
+                second.VisitUid = visit.VisitUid;
+                second.DpnGroupUid = secondGroup;
+                second.DpnXml = "<Dpn>" + string.Format(choice, AddPlanNode(context, secondGroup, recipientNode), doctorUid) + "</Dpn>";
+            });
+
+            ControlVisitCheckout checkout = null;
+            Form form = PatientScreen.Start(() =>
+            {
+                checkout = new ControlVisitCheckout(new VisitFactory(PrmApplication.ApplicationContext.CreateDefaultObjectContext()).FindObject(visitUid));
+                return checkout.ShowPatientProviderSummary();
+            });
+            using (var summary = new PatientScreen(form, ((PrmFormBrowser)form).WebBrowser))
+            {
+                Assert.Contains("<td>Dr Plan</td><td>Lab letter</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
+
+                FrameworkBO.FNC.SummaryFormattingCDADocument document = checkout.SummaryRecipientProviderList.Find(r => r.RecipientProviderUid == doctorUid).FormattingCDADocumentList.Single();
+                Assert.Equal(firstProcedure, document.ContainerUid);
             }
         }
     }
