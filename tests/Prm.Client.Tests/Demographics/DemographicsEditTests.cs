@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.UI.Billing;
 using cyviRix.Prm.Client.UI.PrmGeneralForms.Edit;
 using Neo.Core;
 using Xunit;
@@ -175,6 +176,22 @@ namespace Prm.Client.Tests.Demographics
 
                 Assert.Equal(true, screen.Run("cyviRix.Patient.DeleteNote('" + note + "')"));
                 Assert.Contains("No Patient Notes listed for this patient.", (string)screen.Run("cyviRix.Patient.GetNoteList('" + patient + "')"));
+            }
+        }
+
+        [Fact]
+        public void AccountIsAddedInTheAccountEditor()
+        {
+            PatientScreen.Login();
+            Guid patient = PatientScreen.AddPatient("Accounts");
+            using (PatientScreen screen = PatientScreen.Open(patient))
+            {
+                object saved = screen.RunWithDialog<FormEdit>("cyviRix.Patient.AddAccount('" + patient + "')", dialog =>
+                    ((Account)PatientScreen.Find<ControlAccount>(dialog, c => true).DataObject.DataObject).Name = "Family account");
+
+                Assert.Equal(true, saved);
+                Assert.Equal("Family account", screen.Value("PatientAccountXML", "Account/Name"));
+                Assert.Single(PatientScreen.Rows("Account", "PersonUid = '" + patient + "' AND Name = 'Family account'"));
             }
         }
     }

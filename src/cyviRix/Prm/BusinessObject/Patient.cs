@@ -87,12 +87,12 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// Sets the caption's primary insurance from the name of the patient's first account.
+        /// Sets the caption's primary insurance from the patient's primary insurance (its carrier).
         /// </summary>
         public void ResetCaptionPrimaryInsurance()
         {
-            Account account = new AccountFactory(Context).FindFirst("PersonUid = {0}", PersonUid);
-            CaptionPrimaryInsurance = account == null ? null : account.Name;
+            ViewPrimaryInsurance insurance = GetPrimaryInsurance(Guid.Empty);
+            CaptionPrimaryInsurance = insurance == null ? null : insurance.InsuranceCarrierName;
         }
 
         /// <summary>

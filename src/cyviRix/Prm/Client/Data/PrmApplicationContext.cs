@@ -292,9 +292,9 @@ namespace cyviRix.Prm.Client.Data
 
         /// <summary>
         /// Reports an exception a screen caught and goes on: it is logged, and shown to the user
-        /// when <paramref name="display"/> is true.
+        /// unless <paramref name="display"/> is false.
         /// </summary>
-        public void RaiseUnhandledException(object sender, Exception ex, bool display)
+        public void RaiseUnhandledException(object sender, Exception ex, bool display = true)
         {
             Logging.LogException("Exception in " + (sender == null ? "" : sender.GetType().FullName) + ": ", ex);
             if (display)
