@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 
 namespace cyviRix.Framework.RTF
 {
@@ -40,9 +41,9 @@ namespace cyviRix.Framework.RTF
         }
 
         /// <summary>
-        /// The plain text of an RTF note: groups that start with a destination ("{\*", font and
-        /// colour tables) and hidden text are dropped, \par and \line become line breaks, other
-        /// control words and braces are removed. Text that is not RTF is returned as it is.
+        /// The plain text of an RTF note: destination groups ({\* ...}, font and colour tables,
+        /// pictures) and hidden text are dropped, \par and \line become line breaks, other control
+        /// words and braces are removed. Text that is not RTF is returned as it is.
         /// </summary>
         public static string Rtf2Text(string rtf)
         {
@@ -50,66 +51,19 @@ namespace cyviRix.Framework.RTF
             {
                 return rtf;
             }
-            var text = new System.Text.StringBuilder();
-            var skipDepth = new System.Collections.Generic.Stack<bool>();
-            bool skipping = false;
-            bool hidden = false;
-            for (int i = 0; i < rtf.Length; i++)
+            string text = rtf.Replace("\\\\", "\\u92?").Replace("\\{", "\\u123?").Replace("\\}", "\\u125?").Replace("\r", "").Replace("\n", "");
+            string before;
+            do
             {
-                char c = rtf[i];
-                if (c == '{')
-                {
-                    skipDepth.Push(skipping);
-                    string ahead = rtf.Substring(i + 1, Math.Min(12, rtf.Length - i - 1));
-                    if (ahead.StartsWith("\\*") || ahead.StartsWith("\\fonttbl") || ahead.StartsWith("\\colortbl") || ahead.StartsWith("\\stylesheet") || ahead.StartsWith("\\pict"))
-                    {
-                        skipping = true;
-                    }
-                }
-                else if (c == '}')
-                {
-                    skipping = skipDepth.Count > 0 && skipDepth.Pop();
-                }
-                else if (c == '\\' && i + 1 < rtf.Length && (rtf[i + 1] == '\\' || rtf[i + 1] == '{' || rtf[i + 1] == '}'))
-                {
-                    if (!skipping && !hidden)
-                    {
-                        text.Append(rtf[i + 1]);
-                    }
-                    i++;
-                }
-                else if (c == '\\')
-                {
-                    int start = ++i;
-                    while (i < rtf.Length && char.IsLetter(rtf[i]))
-                    {
-                        i++;
-                    }
-                    string word = rtf.Substring(start, i - start);
-                    while (i < rtf.Length && (char.IsDigit(rtf[i]) || rtf[i] == '-'))
-                    {
-                        i++;
-                    }
-                    string number = rtf.Substring(start + word.Length, i - start - word.Length);
-                    if (i >= rtf.Length || rtf[i] != ' ')
-                    {
-                        i--;
-                    }
-                    if (word == "v")
-                    {
-                        hidden = number != "0";
-                    }
-                    else if ((word == "par" || word == "line") && !skipping && !hidden)
-                    {
-                        text.Append(Environment.NewLine);
-                    }
-                }
-                else if (c != '\r' && c != '\n' && !skipping && !hidden)
-                {
-                    text.Append(c);
-                }
+                before = text;
+                text = Regex.Replace(text, @"\{\\(\*|fonttbl|colortbl|stylesheet|pict)([^{}]|\{[^{}]*\})*\}", "");
             }
-            return text.ToString().Trim();
+            while (text != before);
+            text = Regex.Replace(text, @"\\v(?![a-z0-9]).*?\\v0 ?", "");
+            text = Regex.Replace(text, @"\\(par|line)(?![a-z]) ?", "\n");
+            text = Regex.Replace(text, @"\\(?!u\d)[a-z]+-?\d* ?|[{}]", "");
+            text = Regex.Replace(text, @"\\u(\d+)\?", m => ((char)int.Parse(m.Groups[1].Value)).ToString());
+            return text.Trim().Replace("\n", Environment.NewLine);
         }
 
         /// <summary>Plain text as an RTF document (line breaks become paragraphs).</summary>

@@ -42,14 +42,5 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<DateTime?>("EndDate"); }
             set { SetColumnValue("EndDate", value); }
         }
-
-        /// <summary>
-        /// The eligibility found for the period.
-        /// </summary>
-        public string EligibilityStatus
-        {
-            get { return GetColumnValue<string>("EligibilityStatus"); }
-            set { SetColumnValue("EligibilityStatus", value); }
-        }
     }
 }

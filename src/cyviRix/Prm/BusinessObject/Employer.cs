@@ -16,14 +16,5 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<Guid>("CorporationUid"); }
         }
-
-        /// <summary>
-        /// The employer's code.
-        /// </summary>
-        public string EmployerCode
-        {
-            get { return GetColumnValue<string>("EmployerCode"); }
-            set { SetColumnValue("EmployerCode", value); }
-        }
     }
 }

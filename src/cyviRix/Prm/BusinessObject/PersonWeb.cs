@@ -33,14 +33,5 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<bool>("RequireNew"); }
             set { SetColumnValue("RequireNew", value); }
         }
-
-        /// <summary>
-        /// The portal user name.
-        /// </summary>
-        public string UserName
-        {
-            get { return GetColumnValue<string>("UserName"); }
-            set { SetColumnValue("UserName", value); }
-        }
     }
 }

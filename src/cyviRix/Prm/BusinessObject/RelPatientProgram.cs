@@ -52,15 +52,6 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// When the patient left.
-        /// </summary>
-        public DateTime? EndDate
-        {
-            get { return GetColumnValue<DateTime?>("EndDate"); }
-            set { SetColumnValue("EndDate", value); }
-        }
-
-        /// <summary>
         /// Called once a change of the entry is saved; nothing else hangs on the entry in this fragment.
         /// </summary>
         public void UpdateCompleted()

@@ -25,13 +25,5 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<string>("Caption"); }
             set { SetColumnValue("Caption", value); }
         }
-
-        /// <summary>
-        /// The medical record number.
-        /// </summary>
-        public string MedicalRecordNumber
-        {
-            get { return GetColumnValue<string>("MedicalRecordNumber"); }
-        }
     }
 }
