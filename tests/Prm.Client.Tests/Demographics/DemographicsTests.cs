@@ -8,6 +8,7 @@ using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.UI.Desktop;
+using cyviRix.Prm.Client.UI.PrmGeneralControls.Misc.HarmonyCares;
 using Neo.Core;
 using Prm.Client.Tests.UI;
 using Xunit;
@@ -138,6 +139,8 @@ namespace Prm.Client.Tests.Demographics
                 Assert.Contains("<Name>Diabetes care</Name>", (string)screen.Run("cyviRix.Patient.PatientProgramsXML"));
                 Assert.Contains("<Name>Consent form</Name>", (string)screen.Run("cyviRix.Patient.PatientPracticeFormXML"));
                 Assert.Equal("Ann Sections", screen.Run("cyviRix.Patient.PersonFullName"));
+                // No licence row for the HarmonyCares integration: its attestation slider stays away.
+                Assert.Null(Ui.On(screen.Form, () => Ui.Find<ControlHarmonyCaresAttestation>(screen.Form)));
             }
         }
 
