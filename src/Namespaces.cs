@@ -139,3 +139,8 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls.FNC { }
 namespace cyviRix.Prm.Client.UI.Search { }
 namespace cyviRix.Prm.Client.UI.SendToCollection { }
 namespace cyviRix.Prm.Client.UI.Utility { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Encounter.Manager { }
+namespace cyviRix.Prm.Client.UI.Report { }
+namespace cyviRix.Prm.Client.UI.Report.QueryBased { }
+namespace cyviRix.Prm.Client.UI.Chart.Vitals { }
+namespace FrameworkBO.CL { }

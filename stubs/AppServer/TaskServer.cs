@@ -33,6 +33,7 @@ namespace ApplicationServerStandIn
             CheckoutFetches.Register(this);
             MedicationTasks.Register(this);
             AddInTasks.Register(this);
+            PatientFetches.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -12,8 +12,11 @@ namespace Neo.Core.Qualifiers
     public class DynamicQualifier
     {
         private readonly StringBuilder text = new StringBuilder();
+
         private readonly List<object> parameters = new List<object>();
+
         private readonly Stack<string> conjunctors = new Stack<string>();
+
         private bool groupStart = true;
 
         /// <summary>How a property is compared with a value.</summary>
@@ -89,6 +92,15 @@ namespace Neo.Core.Qualifiers
             string[] operators = { "=", "!=", "<", "<=", ">", ">=" };
             parameters.Add(value);
             return property + " " + operators[(int)comparison] + " {" + (parameters.Count - 1) + "}";
+        }
+
+        private readonly Stack<KeyValuePair<ConjunctorType, List<string>>> groups = new Stack<KeyValuePair<ConjunctorType, List<string>>>();
+
+        private readonly List<string> top = new List<string>();
+
+        private List<string> Current
+        {
+            get { return groups.Count == 0 ? top : groups.Peek().Value; }
         }
     }
 }

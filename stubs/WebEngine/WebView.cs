@@ -79,7 +79,9 @@ namespace WebEngine
                 return;
             }
             Uri file = new Uri(Path.GetFullPath(url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url));
-            Load(file, File.ReadAllText(file.LocalPath), "text/html");
+            // A file: URL keeps its query string, as the page's script (and its host) read it.
+            string query = url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(url).Query : "";
+            Load(new Uri(file.AbsoluteUri + query), File.ReadAllText(file.LocalPath), "text/html");
         }
 
         /// <summary>
@@ -101,6 +103,7 @@ namespace WebEngine
         private void Load(Uri url, string text, string contentType)
         {
             Url = url;
+            Document = new WebDocument();
             documentText = text;
             DocumentType = contentType;
             DocumentCompleted?.Invoke(this, new WebBrowserDocumentCompletedEventArgs(url));
@@ -133,5 +136,10 @@ namespace WebEngine
             }
             return args.ToArray();
         }
+
+        /// <summary>
+        /// The document of the page loaded; a new one with each page.
+        /// </summary>
+        public WebDocument Document { get; private set; }
     }
 }

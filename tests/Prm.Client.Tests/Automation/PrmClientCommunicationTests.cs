@@ -12,6 +12,7 @@ using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.Interfaces;
+using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.Mobile.MobileBrowser;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.Filters;
 using cyviRix.Prm.Client.UI.PrmGeneralForms;
@@ -160,9 +161,11 @@ namespace Prm.Client.Tests.Automation
         [Fact]
         public void OpenPatientDemographicsReachesTheDemographicsScreen()
         {
-            // The demographics screen comes with the patient issue; until then MainMenu says so, and the error is shown.
-            WaitForError(() => remote.OpenPatient(PrmClientCommunication_PatientOperation.Demographics, Guid.Empty, null, "MRN-" + client.Tag),
-                "The patient demographics are not part of this build yet.");
+            Guid patient = Demographics.PatientScreen.AddPatient("Remote " + client.Tag);
+            remote.OpenPatient(PrmClientCommunication_PatientOperation.Demographics, patient, null, null);
+            PrmFormBrowser screen = null;
+            Ui.WaitUntil(() => (screen = Application.OpenForms.OfType<PrmFormBrowser>().FirstOrDefault(f => f.PatientUid == patient)) != null);
+            Ui.Close(screen);
         }
 
         [Theory]

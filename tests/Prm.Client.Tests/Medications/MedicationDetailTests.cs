@@ -16,7 +16,7 @@ namespace Prm.Client.Tests.Medications
         {
             LogIn();
             Guid patient = Insert(typeof(Person), "FirstName", "Ann", "LastName", "Lee");
-            Insert(typeof(Patient), "PatientUid", patient);
+            Insert(typeof(Patient), "PersonUid", patient);
             Guid prescriber = Insert(typeof(Provider), "PersonUid", Insert(typeof(Person), "FirstName", "Dr.", "LastName", "Stone"));
             Guid cancelled = Insert(typeof(ListeRxStatus), "Name", "Cancel requested");
             Insert(typeof(ListMedicationUnit), "Name", "TAB", "PrescriptionText", "tablet");

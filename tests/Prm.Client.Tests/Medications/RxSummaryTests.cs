@@ -21,7 +21,7 @@ namespace Prm.Client.Tests.Medications
             LogIn();
             DateTime today = DateTime.Today;
             Guid patient = Insert(typeof(Person), "FirstName", "Ann", "LastName", "Lee");
-            Insert(typeof(Patient), "PatientUid", patient);
+            Insert(typeof(Patient), "PersonUid", patient);
             Guid account = Insert(typeof(ViewPrimaryInsurance), "LastSucceedRXBenefitsDownloadedDate", today.AddDays(-3));
             Guid provider = Insert(typeof(Provider), "OrganizationUid", Guid.NewGuid());
             Guid visit = Insert(typeof(Visit), "PatientUid", patient, "VisitDate", today, "AccountUid", account, "ProviderRenderingUid", provider);

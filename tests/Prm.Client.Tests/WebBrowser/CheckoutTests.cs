@@ -61,9 +61,9 @@ namespace Prm.Client.Tests.WebBrowser
                 if (user == Guid.Empty)
                 {
                     foreach (Type type in new[] { typeof(Appointment), typeof(Visit), typeof(Account), typeof(Deposit), typeof(Person), typeof(Patient), typeof(VisitComment),
-                        typeof(PatientRecall), typeof(Provider), typeof(ListSpecialty), typeof(ServiceSite), typeof(Phone), typeof(RelVisitMedication), typeof(VisitEduForm),
+                        typeof(PatientRecall), typeof(Provider), typeof(ListSpecialty), typeof(ServiceSite), typeof(RelVisitMedication), typeof(VisitEduForm),
                         typeof(ListEduForm), typeof(Attachment), typeof(RawAttachment), typeof(Superbill), typeof(SuperbillDetail), typeof(ListFormattingTemplate),
-                        typeof(FinancialCenter), typeof(ARBatch), typeof(PersonWeb), typeof(RecordDisclosureAuditBase), typeof(ViewFindProviderAndMedicalServicesProvider) })
+                        typeof(FinancialCenter), typeof(ARBatch), typeof(PersonWeb), typeof(RecordDisclosure), typeof(ViewFindProviderAndMedicalServicesProvider) })
                     {
                         StandInServer.Server.Database.EnsureTable(type);
                     }
@@ -96,7 +96,7 @@ namespace Prm.Client.Tests.WebBrowser
             {
                 s.Patient = Guid.NewGuid();
                 Insert("Person", "PersonUid", s.Patient, "FirstName", "Pat", "LastName", s.Tag);
-                Insert("Patient", "PatientUid", s.Patient);
+                Insert("Patient", "PersonUid", s.Patient);
                 s.Account1 = Insert("Account", "PersonUid", s.Patient, "Name", "Self", "AccountBalanceAll", 150.5m, "PersonBalanceAll", 225.75m);
                 s.Account2 = Insert("Account", "PersonUid", s.Patient, "Name", "Employer", "AccountBalanceAll", 75.25m, "PersonBalanceAll", 225.75m);
                 s.Appointment = Insert("Appointment", "AccountUid", s.Account1, "PatientUid", s.Patient, "CalendarUid", Guid.NewGuid(),
@@ -120,9 +120,9 @@ namespace Prm.Client.Tests.WebBrowser
                 Insert("PatientRecall", "VisitUid", s.Visit1, "AppointmentUid", booked, "Notes", "Hypertension");
                 Guid doctor = Guid.NewGuid();
                 Insert("Person", "PersonUid", doctor, "FirstName", "Dr.", "LastName", "Heart " + s.Tag);
-                Guid provider = Insert("Provider", "PersonUid", doctor, "SpecialtyUid", Insert("ListSpecialty", "Name", "Cardiology"),
-                    "DefaultServiceSiteUid", Insert("ServiceSite", "Phone1Uid", Insert("Phone", "PhoneNumber", "555-0100")));
-                StandInServer.Data.Tables["VisitReferral"].Rows.Add(Guid.NewGuid(), s.Visit1, provider, 1);
+                Insert("Provider", "PersonUid", doctor, "SpecialtyUid", Insert("ListSpecialty", "Name", "Cardiology"),
+                    "DefaultServiceSiteUid", Insert("ServiceSite", "Phone1Number", "555-0100"));
+                StandInServer.Data.Tables["VisitReferral"].Rows.Add(Guid.NewGuid(), s.Visit1, doctor, 1);
                 Insert("RelVisitMedication", "VisitUid", s.Visit1, "MedicationName", "Amoxicillin " + s.Tag, "Sig", "1 cap tid", "Quantity", "30", "ReadyToPrescribe", true);
                 Insert("RelVisitMedication", "VisitUid", s.Visit1, "MedicationName", "Lisinopril " + s.Tag, "ReadyToPrescribe", true, "EPrescribe", true);
                 Guid attachment = Insert("Attachment");
@@ -288,7 +288,7 @@ namespace Prm.Client.Tests.WebBrowser
             Assert.Single(PrintJobs(start, s.Superbill.ToString()), j => j.Contains("Report: " + SystemGuid.ReportSuperbill) && j.Contains("AppointmentUid=" + s.Appointment));
             lock (StandInServer.Data)
             {
-                DataRow audit = StandInServer.Data.Tables["RecordDisclosureAudit"].Select("PatientUid = '" + s.Patient + "'").Single();
+                DataRow audit = StandInServer.Data.Tables["RecordDisclosure"].Select("PatientUid = '" + s.Patient + "'").Single();
                 Assert.Equal(s.Visit1, audit["VisitUid"]);
                 Assert.Equal((int)RecordDisclosureAuditBase.DisclosureTypes.ClinicalSummary, audit["DisclosureType"]);
                 Assert.Equal("Clinical Summary", audit["DocumentName"]);

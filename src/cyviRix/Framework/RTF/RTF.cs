@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace cyviRix.Framework.RTF
 {
@@ -235,6 +236,21 @@ namespace cyviRix.Framework.RTF
         private static string Encode(string text)
         {
             return System.Net.WebUtility.HtmlEncode(text);
+        }
+
+        /// <summary>
+        /// True when the note holds handwriting.
+        /// </summary>
+        public static bool isRtfInk(string rtf)
+        {
+            return rtf != null && rtf.IndexOf(InkMarker, StringComparison.Ordinal) >= 0;
+        }
+
+        /// <summary>Plain text as an RTF document (line breaks become paragraphs).</summary>
+        public static string Text2Rtf(string text)
+        {
+            string escaped = (text ?? "").Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}").Replace("\r\n", "\n").Replace("\n", "\\par ");
+            return "{\\rtf1\\ansi " + escaped + "}";
         }
     }
 }

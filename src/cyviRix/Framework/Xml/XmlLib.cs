@@ -1,4 +1,5 @@
 using System.Security;
+using System.Xml;
 
 namespace cyviRix.Framework.Xml
 {
@@ -9,6 +10,18 @@ namespace cyviRix.Framework.Xml
         public static string Escape(string text)
         {
             return SecurityElement.Escape(text);
+        }
+
+        /// <summary>The node's text.</summary>
+        public static string ValueOf(XmlNode node)
+        {
+            return node == null ? null : node.InnerText;
+        }
+
+        /// <summary>The text with XML's character entities (&amp;lt; &amp;gt; &amp;quot; &amp;apos; &amp;amp;) replaced by their characters.</summary>
+        public static string Unescape(string text)
+        {
+            return text == null ? null : text.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
         }
     }
 }

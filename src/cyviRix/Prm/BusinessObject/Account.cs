@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Neo.Core;
 
 namespace cyviRix.Prm.BusinessObject
@@ -14,14 +15,16 @@ namespace cyviRix.Prm.BusinessObject
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
-        /// The patient the account belongs to.
+        /// The person the account bills.
         /// </summary>
         public Guid PersonUid
         {
             get { return GetColumnValue<Guid>("PersonUid"); }
+            set { SetColumnValue("PersonUid", value); }
         }
 
         /// <summary>
@@ -58,9 +61,44 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetRelatedObject<AccountResponsibleParty>("AccountResponsiblePartyUid"); }
         }
 
+        /// <summary>
+        /// The party responsible for the balance.
+        /// </summary>
         public Guid AccountResponsiblePartyUid
         {
             get { return GetColumnValue<Guid>("AccountResponsiblePartyUid"); }
+            set { SetColumnValue("AccountResponsiblePartyUid", value); }
+        }
+
+        /// <summary>
+        /// The account's periods.
+        /// </summary>
+        public IEntityObjectList<AccountPeriod> AccountPeriodAccount
+        {
+            get { return GetRelatedObjects<AccountPeriod>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// A new account of the person, named after the person, with a period open from today.
+        /// </summary>
+        public static Account NewPersonAccount(Guid personUid, ObjectContext context)
+        {
+            Account account = context.CreateObject<Account>();
+            account.PersonUid = personUid;
+            Person person = new PersonFactory(context).FindObject(personUid);
+            account.Name = person == null ? null : person.FullName;
+            AccountPeriod period = context.CreateObject<AccountPeriod>();
+            period.AccountUid = account.AccountUid;
+            period.StartDate = DateTime.Today;
+            return account;
+        }
+
+        /// <summary>
+        /// The period of the account that covers <paramref name="date"/>, or null.
+        /// </summary>
+        public AccountPeriod GetAccountPeriod(DateTime date)
+        {
+            return AccountPeriodAccount.FirstOrDefault(p => p.StartDate <= date && (p.EndDate == null || p.EndDate >= date));
         }
     }
 }

@@ -22,9 +22,13 @@ namespace cyviRix.Prm.BusinessObject
             set { SetColumnValue("AccountUid", value); }
         }
 
+        /// <summary>
+        /// The patient.
+        /// </summary>
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
+            set { SetColumnValue("PatientUid", value); }
         }
 
         public Guid CalendarUid
@@ -32,9 +36,13 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("CalendarUid"); }
         }
 
-        public DateTime? StartDateTime
+        /// <summary>
+        /// When it starts.
+        /// </summary>
+        public DateTime StartDateTime
         {
-            get { return GetColumnValue<DateTime?>("StartDateTime"); }
+            get { return GetColumnValue<DateTime>("StartDateTime"); }
+            set { SetColumnValue("StartDateTime", value); }
         }
 
         /// <summary>
@@ -73,6 +81,57 @@ namespace cyviRix.Prm.BusinessObject
         {
             IEntityObjectList<Deposit> deposits = DepositAppointment.Find("IsCopay = {0} AND CopayLevel = {1}", true, copayLevel);
             return deposits.Count == 0 ? null : deposits[0];
+        }
+
+        /// <summary>
+        /// The account the appointment bills.
+        /// </summary>
+        public Account Account
+        {
+            get { return GetRelatedObject<Account>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// The provider seen.
+        /// </summary>
+        public Guid ProviderUid
+        {
+            get { return GetColumnValue<Guid>("ProviderUid"); }
+            set { SetColumnValue("ProviderUid", value); }
+        }
+
+        /// <summary>
+        /// The kind of appointment.
+        /// </summary>
+        public Guid AppointmentTypeUid
+        {
+            get { return GetColumnValue<Guid>("AppointmentTypeUid"); }
+            set { SetColumnValue("AppointmentTypeUid", value); }
+        }
+
+        /// <summary>
+        /// The kind of appointment.
+        /// </summary>
+        public ListAppointmentType AppointmentType
+        {
+            get { return GetRelatedObject<ListAppointmentType>("AppointmentTypeUid"); }
+        }
+
+        /// <summary>
+        /// Where the appointment stands.
+        /// </summary>
+        public Guid AppointmentStatusUid
+        {
+            get { return GetColumnValue<Guid>("AppointmentStatusUid"); }
+            set { SetColumnValue("AppointmentStatusUid", value); }
+        }
+
+        /// <summary>
+        /// Where the appointment stands.
+        /// </summary>
+        public ListAppointmentStatus AppointmentStatus
+        {
+            get { return GetRelatedObject<ListAppointmentStatus>("AppointmentStatusUid"); }
         }
     }
 }

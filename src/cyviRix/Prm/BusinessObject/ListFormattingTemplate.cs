@@ -11,9 +11,13 @@ namespace cyviRix.Prm.BusinessObject
     public class ListFormattingTemplate : EntityObject
     {
         private Guid headerTemplateUid;
+
         private string pageNumberLocation;
+
         private string pageNumberStyle;
+
         private bool suppressLogo;
+
         private bool qualifiesAsClinicalSummary;
 
         public Guid FormattingTemplateUid
@@ -21,9 +25,13 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("FormattingTemplateUid"); }
         }
 
+        /// <summary>
+        /// The model's name.
+        /// </summary>
         public string Name
         {
             get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
         }
 
         /// <summary>
@@ -110,6 +118,24 @@ namespace cyviRix.Prm.BusinessObject
             pageNumberStyle = parameters == null ? "" : parameters.GetAttribute("PageNumberStyle");
             suppressLogo = parameters != null && parameters.GetAttribute("SuppressLogo") == "true";
             qualifiesAsClinicalSummary = parameters != null && parameters.GetAttribute("ClinicalSummary") == "true";
+        }
+
+        /// <summary>
+        /// What the document is generated from (Patient, Visit, VisitProcedure, ObservationOrder).
+        /// </summary>
+        public string RootObjectType
+        {
+            get { return GetColumnValue<string>("RootObjectType"); }
+            set { SetColumnValue("RootObjectType", value); }
+        }
+
+        /// <summary>
+        /// The kind of attachment made (Guid.Empty: a generated document).
+        /// </summary>
+        public Guid AttachmentTypeUid
+        {
+            get { return GetColumnValue<Guid>("AttachmentTypeUid"); }
+            set { SetColumnValue("AttachmentTypeUid", value); }
         }
     }
 }

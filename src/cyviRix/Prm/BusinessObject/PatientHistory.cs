@@ -57,11 +57,21 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// The name of the item's group.
+        /// The name of the entry's history group.
         /// </summary>
         public string HistoryGroupName
         {
-            get { return HistoryGroup == null ? string.Empty : HistoryGroup.Name; }
+            get { return GetColumnValue<string>("HistoryGroupName"); }
+            set { SetColumnValue("HistoryGroupName", value); }
+        }
+
+        /// <summary>
+        /// The place of the entry's history group among the groups.
+        /// </summary>
+        public int HistoryGroupDisplayOrder
+        {
+            get { return GetColumnValue<int>("HistoryGroupDisplayOrder"); }
+            set { SetColumnValue("HistoryGroupDisplayOrder", value); }
         }
     }
 }

@@ -9,11 +9,12 @@ namespace cyviRix.Prm.BusinessObject
     public class PatientHistoryDetail : EntityObject
     {
         /// <summary>
-        /// The item.
+        /// The history entry the detail belongs to.
         /// </summary>
         public Guid PatientHistoryUid
         {
             get { return GetColumnValue<Guid>("PatientHistoryUid"); }
+            set { SetColumnValue("PatientHistoryUid", value); }
         }
 
         /// <summary>
@@ -22,6 +23,7 @@ namespace cyviRix.Prm.BusinessObject
         public string QuestionName
         {
             get { return GetColumnValue<string>("QuestionName"); }
+            set { SetColumnValue("QuestionName", value); }
         }
 
         /// <summary>
@@ -30,14 +32,16 @@ namespace cyviRix.Prm.BusinessObject
         public string AnswerName
         {
             get { return GetColumnValue<string>("AnswerName"); }
+            set { SetColumnValue("AnswerName", value); }
         }
 
         /// <summary>
-        /// Where the question is shown.
+        /// The place of the question among the group's questions (DB null when none is set).
         /// </summary>
         public int QuestionDisplayOrder
         {
             get { return GetColumnValue<int>("QuestionDisplayOrder"); }
+            set { SetColumnValue("QuestionDisplayOrder", value); }
         }
     }
 }

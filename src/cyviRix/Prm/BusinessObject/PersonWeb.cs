@@ -1,3 +1,4 @@
+using System;
 using Neo.Core;
 
 namespace cyviRix.Prm.BusinessObject
@@ -9,11 +10,29 @@ namespace cyviRix.Prm.BusinessObject
     public class PersonWeb : EntityObject
     {
         /// <summary>
-        /// True when the patient may use the portal.
+        /// True when the person may use the portal.
         /// </summary>
         public bool PatientWebAccess
         {
             get { return GetColumnValue<bool>("PatientWebAccess"); }
+            set { SetColumnValue("PatientWebAccess", value); }
+        }
+
+        /// <summary>
+        /// The person (the key is the person's uid).
+        /// </summary>
+        public Guid PersonWebUid
+        {
+            get { return GetColumnValue<Guid>("PersonWebUid"); }
+        }
+
+        /// <summary>
+        /// True when the person must set up the access again.
+        /// </summary>
+        public bool RequireNew
+        {
+            get { return GetColumnValue<bool>("RequireNew"); }
+            set { SetColumnValue("RequireNew", value); }
         }
     }
 }

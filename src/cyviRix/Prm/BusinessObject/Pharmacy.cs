@@ -17,27 +17,59 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// Its address.
+        /// The street line of its address.
         /// </summary>
-        public Guid AddressUid
+        public string Address1
         {
-            get { return GetColumnValue<Guid>("AddressUid"); }
+            get { return GetColumnValue<string>("Address1"); }
         }
 
         /// <summary>
-        /// Its address.
+        /// The second street line of its address.
+        /// </summary>
+        public string Address2
+        {
+            get { return GetColumnValue<string>("Address2"); }
+        }
+
+        /// <summary>
+        /// The city of its address.
+        /// </summary>
+        public string City
+        {
+            get { return GetColumnValue<string>("City"); }
+        }
+
+        /// <summary>
+        /// The state of its address.
+        /// </summary>
+        public string State
+        {
+            get { return GetColumnValue<string>("State"); }
+        }
+
+        /// <summary>
+        /// The zip code of its address.
+        /// </summary>
+        public string Zip
+        {
+            get { return GetColumnValue<string>("Zip"); }
+        }
+
+        /// <summary>
+        /// Its address; null when none is on file.
         /// </summary>
         public Address Address
         {
-            get { return GetRelatedObject<Address>("AddressUid"); }
+            get { return IsDBNullValue("Address1") ? null : new Address(Address1, Address2, City, State, Zip); }
         }
 
         /// <summary>
-        /// Its main phone.
+        /// The number of its main phone.
         /// </summary>
-        public Guid Phone1Uid
+        public string Phone1Number
         {
-            get { return GetColumnValue<Guid>("Phone1Uid"); }
+            get { return GetColumnValue<string>("Phone1Number"); }
         }
 
         /// <summary>
@@ -45,7 +77,7 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public Phone Phone1
         {
-            get { return GetRelatedObject<Phone>("Phone1Uid"); }
+            get { return new Phone(Phone1Number, "Phone", false); }
         }
     }
 }

@@ -1,40 +1,36 @@
-using System;
-using Neo.Core;
-
 namespace cyviRix.Prm.BusinessObject
 {
     /// <summary>
-    /// A phone number.
+    /// A phone as a business object holds it in its own columns (a person's phones 1 to 4): a value
+    /// read from those columns.
     /// </summary>
-    public class Phone : EntityObject
+    public class Phone
     {
-        public string PhoneNumber
+        public Phone(string phoneNumber, string phoneType, bool smsEnabled)
         {
-            get { return GetColumnValue<string>("PhoneNumber"); }
+            PhoneNumber = phoneNumber ?? "";
+            PhoneType = phoneType ?? "";
+            SmsEnabled = smsEnabled;
         }
 
-        /// <summary>
-        /// The number.
-        /// </summary>
-        public string Number
+        public string PhoneNumber { get; private set; }
+
+        /// <summary>The kind of phone (home, work, cell).</summary>
+        public string PhoneType { get; private set; }
+
+        /// <summary>True when the number takes text messages.</summary>
+        public bool SmsEnabled { get; private set; }
+
+        /// <summary>True when there is a number.</summary>
+        public bool IsComplete
         {
-            get { return GetColumnValue<string>("Number"); }
+            get { return PhoneNumber.Length > 0; }
         }
 
-        /// <summary>
-        /// Its kind (work, fax, mobile, ...).
-        /// </summary>
-        public string PhoneType
-        {
-            get { return GetColumnValue<string>("PhoneType"); }
-        }
-
-        /// <summary>
-        /// The number with its kind.
-        /// </summary>
+        /// <summary>"555-0100 (Home)".</summary>
         public string PhoneAndType
         {
-            get { return string.IsNullOrEmpty(PhoneType) ? Number : Number + " (" + PhoneType + ")"; }
+            get { return PhoneType.Length == 0 ? PhoneNumber : PhoneNumber + " (" + PhoneType + ")"; }
         }
     }
 }

@@ -1,83 +1,36 @@
-using System;
-using Neo.Core;
-
 namespace cyviRix.Prm.BusinessObject
 {
     /// <summary>
-    /// A record that part of a patient's chart was disclosed: what, to whom, how and why.
+    /// The kinds a record disclosure audit is described by.
     /// </summary>
-    [EntityTable("RecordDisclosureAudit")]
-    public class RecordDisclosureAuditBase : EntityObject
+    public static class RecordDisclosureAuditBase
     {
-        public enum DisclosureTypes
-        {
-            MedicalRecords = 0,
-            ClinicalSummary = 1
-        }
-
+        /// <summary>How the records were disclosed.</summary>
         public enum DisclosureMethods
         {
-            Printed = 0
+            Manual = 1,
+            Printed = 2
         }
 
-        public Guid PatientUid
+        /// <summary>What was disclosed.</summary>
+        public enum DisclosureTypes
         {
-            get { return GetColumnValue<Guid>("PatientUid"); }
-            set { SetColumnValue("PatientUid", value); }
+            RecordsPrinted = 1,
+            MedicalRecords = 2,
+            ClinicalSummary = 3
         }
 
-        public Guid VisitUid
+        /// <summary>The kind of recipient.</summary>
+        public enum RecipientTypes
         {
-            get { return GetColumnValue<Guid>("VisitUid"); }
-            set { SetColumnValue("VisitUid", value); }
+            PrintedCopy = 1
         }
 
-        public DisclosureTypes DisclosureType
+        /// <summary>Whether the disclosure went through the patient portal.</summary>
+        public enum IsPortals
         {
-            get { return GetColumnValue<DisclosureTypes>("DisclosureType"); }
-            set { SetColumnValue("DisclosureType", value); }
-        }
-
-        public DisclosureMethods DisclosureMethod
-        {
-            get { return GetColumnValue<DisclosureMethods>("DisclosureMethod"); }
-            set { SetColumnValue("DisclosureMethod", value); }
-        }
-
-        public Guid DisclosureReasonUid
-        {
-            get { return GetColumnValue<Guid>("DisclosureReasonUid"); }
-            set { SetColumnValue("DisclosureReasonUid", value); }
-        }
-
-        public string DocumentName
-        {
-            get { return GetColumnValue<string>("DocumentName"); }
-            set { SetColumnValue("DocumentName", value); }
-        }
-
-        public string DisclosedTo
-        {
-            get { return GetColumnValue<string>("DisclosedTo"); }
-            set { SetColumnValue("DisclosedTo", value); }
-        }
-
-        public string DisclosureDescription
-        {
-            get { return GetColumnValue<string>("DisclosureDescription"); }
-            set { SetColumnValue("DisclosureDescription", value); }
-        }
-
-        public Guid DisclosedByUid
-        {
-            get { return GetColumnValue<Guid>("DisclosedByUid"); }
-            set { SetColumnValue("DisclosedByUid", value); }
-        }
-
-        public DateTime DisclosureDate
-        {
-            get { return GetColumnValue<DateTime>("DisclosureDate"); }
-            set { SetColumnValue("DisclosureDate", value); }
+            NotPortal = 0,
+            Portal = 1
         }
     }
 }

@@ -8,24 +8,53 @@ namespace cyviRix.Prm.BusinessObject
     /// </summary>
     public class ServiceSite : EntityObject
     {
+        /// <summary>
+        /// The site's main phone.
+        /// </summary>
         public Phone Phone1
         {
-            get { return GetRelatedObject<Phone>("Phone1Uid"); }
+            get { return new Phone(Phone1Number, "Phone", false); }
         }
 
+        /// <summary>
+        /// The site's second phone.
+        /// </summary>
         public Phone Phone2
         {
-            get { return GetRelatedObject<Phone>("Phone2Uid"); }
+            get { return new Phone(Phone2Number, "Phone", false); }
         }
 
-        public Guid Phone1Uid
+        /// <summary>
+        /// The number of the site's main phone.
+        /// </summary>
+        public string Phone1Number
         {
-            get { return GetColumnValue<Guid>("Phone1Uid"); }
+            get { return GetColumnValue<string>("Phone1Number"); }
         }
 
-        public Guid Phone2Uid
+        /// <summary>
+        /// The number of the site's second phone.
+        /// </summary>
+        public string Phone2Number
         {
-            get { return GetColumnValue<Guid>("Phone2Uid"); }
+            get { return GetColumnValue<string>("Phone2Number"); }
+        }
+
+        /// <summary>
+        /// The site's uid.
+        /// </summary>
+        public Guid ServiceSiteUid
+        {
+            get { return GetColumnValue<Guid>("ServiceSiteUid"); }
+        }
+
+        /// <summary>
+        /// The site's name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
         }
     }
 }

@@ -32,5 +32,14 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<string>("MedicalRecordNumber"); }
         }
+
+        /// <summary>
+        /// The patient as captions show it (name, birth date, record number).
+        /// </summary>
+        public string Caption
+        {
+            get { return GetColumnValue<string>("Caption"); }
+            set { SetColumnValue("Caption", value); }
+        }
     }
 }

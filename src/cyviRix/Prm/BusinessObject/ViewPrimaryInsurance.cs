@@ -48,5 +48,37 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<DateTime?>("LastSucceedeMedHXDownloadedDate"); }
         }
+
+        /// <summary>
+        /// The account.
+        /// </summary>
+        public Guid AccountUid
+        {
+            get { return GetColumnValue<Guid>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// The patient the account bills.
+        /// </summary>
+        public Guid PersonUid
+        {
+            get { return GetColumnValue<Guid>("PersonUid"); }
+        }
+
+        /// <summary>
+        /// The insurer.
+        /// </summary>
+        public string InsuranceCarrierName
+        {
+            get { return GetColumnValue<string>("InsuranceCarrierName"); }
+        }
+
+        /// <summary>
+        /// The plan.
+        /// </summary>
+        public string InsurancePlanName
+        {
+            get { return GetColumnValue<string>("InsurancePlanName"); }
+        }
     }
 }

@@ -20,9 +20,13 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("AppointmentUid"); }
         }
 
+        /// <summary>
+        /// The patient.
+        /// </summary>
         public Guid PatientUid
         {
             get { return GetColumnValue<Guid>("PatientUid"); }
+            set { SetColumnValue("PatientUid", value); }
         }
 
         public string VisitName
@@ -107,7 +111,7 @@ namespace cyviRix.Prm.BusinessObject
                 {
                     PatientRecallUid = recall.PatientRecallUid,
                     AppointmentUid = booked == null ? (Guid?)null : booked.AppointmentUid,
-                    AppointmentStartDateTime = booked == null ? null : booked.StartDateTime,
+                    AppointmentStartDateTime = booked == null ? (DateTime?)null : booked.StartDateTime,
                     ReturnDateNumber = recall.ReturnDateNumber,
                     ReturnDatePeriod = recall.ReturnDatePeriod,
                     ReturnDateDisplayText = recall.ReturnDateNumber.HasValue && !string.IsNullOrEmpty(recall.ReturnDatePeriod)
@@ -135,11 +139,12 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// The account billed.
+        /// The account the visit bills.
         /// </summary>
         public Guid AccountUid
         {
             get { return GetColumnValue<Guid>("AccountUid"); }
+            set { SetColumnValue("AccountUid", value); }
         }
 
         /// <summary>
@@ -182,6 +187,14 @@ namespace cyviRix.Prm.BusinessObject
             visitProcedure.IsDeleted = true;
             visitProcedure.DeletedBy = loginName;
             visitProcedure.DeletedByUid = userUid;
+        }
+
+        /// <summary>
+        /// The account the visit bills.
+        /// </summary>
+        public Account Account
+        {
+            get { return GetRelatedObject<Account>("AccountUid"); }
         }
     }
 }

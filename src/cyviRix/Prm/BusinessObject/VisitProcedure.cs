@@ -171,5 +171,31 @@ namespace cyviRix.Prm.BusinessObject
         {
             IsCompleted = IsPerformed && NegationReasonUid == Guid.Empty;
         }
+
+        /// <summary>
+        /// The document plan group the procedure follows.
+        /// </summary>
+        public Guid DpnGroupUid
+        {
+            get { return GetColumnValue<Guid>("DpnGroupUid"); }
+            set { SetColumnValue("DpnGroupUid", value); }
+        }
+
+        /// <summary>
+        /// The document plan's choices, as XML (Node elements by RelDpnGroupDpnNodeUid, each choice a child with a FindUid).
+        /// </summary>
+        public string DpnXml
+        {
+            get { return GetColumnValue<string>("DpnXml"); }
+            set { SetColumnValue("DpnXml", value); }
+        }
+
+        /// <summary>
+        /// The order actions run for the procedure.
+        /// </summary>
+        public IEntityObjectList<VisitProcedureOrderAction> VisitProcedureOrderActionVisitProcedure
+        {
+            get { return GetRelatedObjects<VisitProcedureOrderAction>("VisitProcedureUid"); }
+        }
     }
 }

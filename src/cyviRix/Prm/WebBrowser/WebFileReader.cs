@@ -39,5 +39,17 @@ namespace cyviRix.Prm.WebBrowser
             }
             return current;
         }
+
+        /// <summary>The text of the file (UTF-8).</summary>
+        public static string GetFileAsString(string path)
+        {
+            return File.ReadAllText(Resolve(path));
+        }
+
+        /// <summary>The full path of the file.</summary>
+        public static string GetFilePath(string path)
+        {
+            return Resolve(path);
+        }
     }
 }

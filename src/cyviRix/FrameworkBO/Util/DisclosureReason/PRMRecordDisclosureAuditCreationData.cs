@@ -16,12 +16,6 @@ namespace cyviRix.FrameworkBO.Util.DisclosureReason
 
         public Guid DisclosureReasonUid { get; set; }
 
-        public RecordDisclosureAuditBase.DisclosureTypes DisclosureType { get; set; }
-
-        public RecordDisclosureAuditBase.DisclosureMethods DisclosureMethod { get; set; }
-
-        public string DisclosureDescription { get; set; }
-
         /// <summary>Names the patient the record was given to (the patient).</summary>
         public void FillInDisclosureDescription(Person person)
         {

@@ -4,26 +4,35 @@ using Neo.Core;
 
 namespace cyviRix.FrameworkBO.Util.DisclosureReason
 {
-    /// <summary>Records disclosures as RecordDisclosureAudit rows.</summary>
+    /// <summary>Records disclosures of patients' records as rows of the disclosure audit.</summary>
     public class RecordDisclosureAuditCreator : IRecordDisclosureAuditCreator
     {
-        public void CreateAudit(ObjectContext objectContext, RecordDisclosureAuditCreationData disclosureData)
+        /// <summary>Adds the disclosure's audit row, made now on this workstation, to the context; the caller saves it.</summary>
+        public RecordDisclosure CreateAudit(ObjectContext context, RecordDisclosureAuditCreationData data)
         {
-            RecordDisclosureAuditBase audit = objectContext.CreateObject<RecordDisclosureAuditBase>();
-            audit.PatientUid = disclosureData.PatientUid;
-            audit.DocumentName = disclosureData.DocumentName;
-            audit.DisclosedTo = disclosureData.DisclosedTo;
-            audit.DisclosedByUid = disclosureData.UserUid;
-            audit.DisclosureDate = DateTime.Now;
-            PRMRecordDisclosureAuditCreationData prmData = disclosureData as PRMRecordDisclosureAuditCreationData;
+            RecordDisclosure audit = context.CreateObject<RecordDisclosure>();
+            audit.PatientUid = data.PatientUid;
+            audit.DisclosedTo = data.DisclosedTo;
+            audit.Reason = data.DisclosureReason;
+            audit.Workstation = Environment.MachineName;
+            audit.Date = DateTime.Now;
+            audit.CreatedByUid = data.UserUid;
+            audit.DisclosedBy = data.DisclosedBy;
+            audit.DisclosureMethod = (int)data.DisclosureMethod;
+            audit.DisclosureType = (int)data.DisclosureType;
+            audit.RecipientType = (int)data.RecipientType;
+            audit.IsPortal = (int)data.IsPortal;
+            audit.DisclosureRecipientUid = data.DisclosureRecipientUid;
+            audit.DisclosedToDescription = data.DisclosedToDescription;
+            audit.DisclosureDescription = data.DisclosureDescription;
+            audit.DocumentName = data.DocumentName;
+            PRMRecordDisclosureAuditCreationData prmData = data as PRMRecordDisclosureAuditCreationData;
             if (prmData != null)
             {
                 audit.VisitUid = prmData.VisitUid;
-                audit.DisclosureType = prmData.DisclosureType;
-                audit.DisclosureMethod = prmData.DisclosureMethod;
                 audit.DisclosureReasonUid = prmData.DisclosureReasonUid;
-                audit.DisclosureDescription = prmData.DisclosureDescription;
             }
+            return audit;
         }
     }
 }

@@ -193,5 +193,17 @@ namespace cyviRix.Prm.Client.Data
             }
             return (XmlElement)parent;
         }
+
+        /// <summary>The user (the person's uid).</summary>
+        public Guid CurrentUserUid
+        {
+            get { return personUid; }
+        }
+
+        /// <summary>The user's name as shown.</summary>
+        public string FullName
+        {
+            get { return Name; }
+        }
     }
 }

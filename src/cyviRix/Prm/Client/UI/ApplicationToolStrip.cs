@@ -10,27 +10,27 @@ namespace cyviRix.Prm.Client.UI
     /// </summary>
     public static class ApplicationToolStrip
     {
-        public static ToolStripItem StartPageButton(bool showText)
+        public static PrmToolStripButton StartPageButton(bool showText)
         {
             return Button("menuStartPage", "Start Page", showText, null);
         }
 
-        public static ToolStripItem ScheduleButton(bool showText)
+        public static PrmToolStripButton ScheduleButton(bool showText)
         {
             return Button("menuSchedule", "Schedule", showText, null);
         }
 
-        public static ToolStripItem MessageCenterButton(bool showText)
+        public static PrmToolStripButton MessageCenterButton(bool showText)
         {
             return Button("menuMessageCenter", "Message Center", showText, null);
         }
 
-        public static ToolStripItem OnePageSummaryButton(bool showText, EventHandler onClick)
+        public static PrmToolStripButton OnePageSummaryButton(bool showText, EventHandler onClick)
         {
             return Button("menuOnePageSummary", "One Page Summary", showText, onClick);
         }
 
-        private static ToolStripItem Button(string name, string text, bool showText, EventHandler onClick)
+        private static PrmToolStripButton Button(string name, string text, bool showText, EventHandler onClick)
         {
             PrmToolStripButton button = new PrmToolStripButton(name, onClick);
             button.ToolTipText = text;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.WebBrowser;
 
 namespace cyviRix.Prm.Client.UI.Attachments
 {
@@ -11,7 +12,9 @@ namespace cyviRix.Prm.Client.UI.Attachments
     public class ControlAttachmentViewer : PrmDOUserControl
     {
         private readonly Label labelFileName = new Label { Name = "labelFileName", Dock = DockStyle.Fill };
+
         private readonly Button buttonDelete = new Button { Name = "buttonDelete", Text = "Delete", Dock = DockStyle.Bottom };
+
         private bool isReadOnly;
 
         /// <summary>What the uid given to <see cref="LoadAttachment"/> names.</summary>
@@ -19,6 +22,7 @@ namespace cyviRix.Prm.Client.UI.Attachments
         {
             AttachmentUid,
             RelationshipUid,
+            Attachment,
         }
 
         public ControlAttachmentViewer()
@@ -68,5 +72,8 @@ namespace cyviRix.Prm.Client.UI.Attachments
             labelFileName.Text = string.Empty;
             AttachmentDeleted?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>The browser showing the attachment.</summary>
+        public PrmWebBrowser Browser { get; private set; }
     }
 }

@@ -8,6 +8,7 @@ using cyviRix.Prm.Client.Interfaces;
 using log4net;
 using Neo.Core;
 using cyviRix.Framework.NeoWrapper;
+using cyviRix.Framework.Xml;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
@@ -20,7 +21,9 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         protected static readonly ILog log = Logging.MyLogger;
 
         protected IReadXmlFindAttributesService _readXmlFindAttributesService;
+
         private ObjectContext objectContext;
+
         private readonly List<IDisposable> disposableHandlers = new List<IDisposable>();
 
         public PrmDOForm()
@@ -97,6 +100,47 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         /// </summary>
         public void DetachChildContext(ObjectContext child)
         {
+        }
+
+        private readonly List<ObjectContext> childContexts = new List<ObjectContext>();
+
+        /// <summary>The patient the form is about (Guid.Empty: none).</summary>
+        public Guid PatientUid { get; set; }
+
+        /// <summary>The docking layout saved for the form (see <see cref="SaveConfiguration"/>).</summary>
+        public string DockingManagerConfiguration
+        {
+            get { return PersonalStorageLib.OpenXml("FormConfiguration.xml").GetSetting(Name, "docking"); }
+        }
+
+        /// <summary>Saves the form's layout and the layout of what is docked in it.</summary>
+        public override void SaveConfiguration(string name)
+        {
+            base.SaveConfiguration(name);
+            XmlDoc doc = PersonalStorageLib.OpenXml("FormConfiguration.xml");
+            doc.SetSetting(name, "docking", ToolStripContainer.DockingManager.SaveConfiguration());
+            PersonalStorageLib.SaveXml("FormConfiguration.xml", doc);
+        }
+
+        /// <summary>Sets the title: what the form shows, then what it is about.</summary>
+        public void SetCaption(string title, string caption)
+        {
+            Text = string.IsNullOrEmpty(caption) ? title : title + " - " + caption;
+        }
+
+        /// <summary>
+        /// Creates the form class named <paramref name="formName"/> (its class name, without
+        /// namespace) over the business object.
+        /// </summary>
+        public static PrmDOForm CreateForm(string formName, PrmDataObject dataObject)
+        {
+            Type type = Array.Find(typeof(PrmDOForm).Assembly.GetTypes(),
+                t => t.Name == formName && typeof(PrmDOForm).IsAssignableFrom(t) && !t.IsAbstract);
+            if (type == null)
+            {
+                throw new TypeLoadException("The form '" + formName + "' could not be found.");
+            }
+            return (PrmDOForm)Activator.CreateInstance(type, dataObject);
         }
     }
 }

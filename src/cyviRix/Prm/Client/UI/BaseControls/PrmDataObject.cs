@@ -1,16 +1,21 @@
+using cyviRix.Prm.Client.Interfaces;
 using Neo.Core;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
-    /// <summary>The business object an edit form or control is given to show and edit.</summary>
-    public class PrmDataObject
+    /// <summary>A business object handed to a form or control to edit; the edits stay in the object's context.</summary>
+    public class PrmDataObject : IPrmDataObject
     {
-        public PrmDataObject(EntityObject entityObject)
+        public PrmDataObject(EntityObject dataObject)
         {
-            EntityObject = entityObject;
+            DataObject = dataObject;
         }
 
-        /// <summary>The object edited; it is saved through its own context.</summary>
-        public EntityObject EntityObject { get; private set; }
+        public EntityObject DataObject { get; private set; }
+
+        public ObjectContext ObjectContext
+        {
+            get { return DataObject == null ? null : DataObject.Context; }
+        }
     }
 }

@@ -12,5 +12,14 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         {
             get { return "#ffffff"; }
         }
+
+        /// <summary>True when screens show their menu strip and tool strips (the classic look, the default).</summary>
+        public static bool ShowMenuStrip
+        {
+            get { return !ShowRibbonMenu; }
+        }
+
+        /// <summary>True when screens show the ribbon instead of the menu strip.</summary>
+        public static bool ShowRibbonMenu { get; set; }
     }
 }

@@ -45,7 +45,7 @@ namespace cyviRix.Prm.Client.UI.Messaging
         /// <summary>Opens the note in the note editor, which saves it on OK.</summary>
         public void OpenNoteEditForm(PrmDataObject note)
         {
-            using (FormMessageNote form = new FormMessageNote((MessageNote)note.EntityObject))
+            using (FormMessageNote form = new FormMessageNote((MessageNote)note.DataObject))
             {
                 form.ShowDialog(FindForm());
             }

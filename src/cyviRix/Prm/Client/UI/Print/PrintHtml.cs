@@ -1,4 +1,5 @@
 using System.Drawing.Printing;
+using Printing;
 
 namespace cyviRix.Prm.Client.UI.Print
 {
@@ -15,9 +16,10 @@ namespace cyviRix.Prm.Client.UI.Print
         }
 
         /// <summary>Prints the HTML.</summary>
-        public void PrintHtmlString(string html, bool preview)
+        public bool PrintHtmlString(string html, bool preview)
         {
             Printing.PrintSink.Print(preview ? "HTML preview" : "HTML", html);
+            return true;
         }
     }
 }

@@ -22,7 +22,7 @@ namespace cyviRix.Prm.Client.UI.Report
             StringBuilder text = new StringBuilder();
             text.AppendLine("Patient Visit Receipt");
             text.AppendLine("Patient: " + (patient == null ? "" : patient.FullName));
-            text.AppendLine("Date: " + (appointment.StartDateTime.HasValue ? appointment.StartDateTime.Value.ToShortDateString() : ""));
+            text.AppendLine("Date: " + appointment.StartDateTime.ToShortDateString());
             decimal charges = 0;
             foreach (Superbill superbill in appointment.SuperbillAppointment)
             {
