@@ -216,10 +216,11 @@ namespace Prm.Client.Tests.Automation
         [Fact]
         public void CallsWaitForReadyForCalls()
         {
+            FormRecordView[] before = Application.OpenForms.OfType<FormRecordView>().ToArray();
             Probe.NotReady();
             Task call = Task.Run(() => remote.OpenSuperbill(client.Superbill, null));
             Assert.False(call.Wait(1500));
-            Assert.DoesNotContain(Application.OpenForms.OfType<FormRecordView>().ToArray(), f => f.Text == "Superbill");
+            Assert.DoesNotContain(Application.OpenForms.OfType<FormRecordView>().Except(before).ToArray(), f => f.Text == "Superbill");
             PrmClientCommunication.ReadyForCalls();
             Assert.True(call.Wait(10000));
             Ui.Close(WaitForView("Superbill", client.Superbill));

@@ -57,7 +57,8 @@ namespace Prm.Client.Tests.Medications
         public void AttachmentOpensInAViewerAndItsDeletionRefreshesThePage()
         {
             LogIn();
-            Guid attachment = Insert(typeof(Attachment), "FileName", "xray.jpg");
+            Guid attachment = Insert(typeof(Attachment), "FileName", "xray.jpg", "AttachmentContentSize", 4);
+            Insert(typeof(RawAttachment), "AttachmentUid", attachment, "AttachmentContent", new byte[] { 1, 2, 3, 4 });
             using (var form = new FormRPN())
             {
                 Run(form.WebBrowser.axWebBrowser, "cyviRix.FNC.OpenAttachment('" + attachment + "')");

@@ -11,6 +11,8 @@ namespace cyviRix.Framework.Util
     /// </summary>
     public static class CommonStorageLib
     {
+        // Forms on several UI threads read and write the same files.
+        private static readonly object fileLock = new object();
         private static string baseFolder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), "Dralano");
 
         /// <summary>The folder that holds the files; created on first use.</summary>
@@ -51,9 +53,12 @@ namespace cyviRix.Framework.Util
             string path = Path.Combine(folder, name);
             try
             {
-                if (File.Exists(path))
+                lock (fileLock)
                 {
-                    doc.XmlDocument.Load(path);
+                    if (File.Exists(path))
+                    {
+                        doc.XmlDocument.Load(path);
+                    }
                 }
             }
             catch (XmlException)
@@ -65,7 +70,10 @@ namespace cyviRix.Framework.Util
 
         internal static void SaveXml(string folder, string name, XmlDoc doc)
         {
-            doc.XmlDocument.Save(Path.Combine(folder, name));
+            lock (fileLock)
+            {
+                doc.XmlDocument.Save(Path.Combine(folder, name));
+            }
         }
     }
 }

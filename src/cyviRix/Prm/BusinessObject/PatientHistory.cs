@@ -57,11 +57,11 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// The name of the entry's history group.
+        /// The name of the entry's history group: as stored, else its group's.
         /// </summary>
         public string HistoryGroupName
         {
-            get { return GetColumnValue<string>("HistoryGroupName"); }
+            get { return IsDBNullValue("HistoryGroupName") ? (HistoryGroup == null ? string.Empty : HistoryGroup.Name) : GetColumnValue<string>("HistoryGroupName"); }
             set { SetColumnValue("HistoryGroupName", value); }
         }
 

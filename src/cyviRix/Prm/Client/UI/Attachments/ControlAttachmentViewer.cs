@@ -11,7 +11,7 @@ namespace cyviRix.Prm.Client.UI.Attachments
     /// </summary>
     public class ControlAttachmentViewer : PrmDOUserControl
     {
-        private readonly Label labelFileName = new Label { Name = "labelFileName", Dock = DockStyle.Fill };
+        private readonly Label labelFileName = new Label { Name = "labelFileName", Dock = DockStyle.Top };
 
         private readonly Button buttonDelete = new Button { Name = "buttonDelete", Text = "Delete", Dock = DockStyle.Bottom };
 
@@ -28,6 +28,8 @@ namespace cyviRix.Prm.Client.UI.Attachments
         public ControlAttachmentViewer()
         {
             Text = "Attachment";
+            Browser = new PrmWebBrowser { Name = "Browser", Dock = DockStyle.Fill };
+            Controls.Add(Browser);
             Controls.Add(labelFileName);
             Controls.Add(buttonDelete);
             buttonDelete.Click += (sender, e) => DeleteAttachment();
@@ -57,6 +59,8 @@ namespace cyviRix.Prm.Client.UI.Attachments
             }
             Attachment = attachmentUid == Guid.Empty ? null : ObjectContext.GetObjectFromTable<Attachment>(attachmentUid);
             labelFileName.Text = Attachment == null ? "The attachment was not found." : Attachment.FileName;
+            Browser.ObjectContext = ObjectContext;
+            Browser.axWebBrowser.Navigate(@"..\Prm.Client\cyviRix.Prm.Client.Web.PageHandlers.AttachmentContent.aspx?AttachmentUid=" + attachmentUid);
         }
 
         /// <summary>Deletes the attachment shown, unless read-only, and raises <see cref="AttachmentDeleted"/>.</summary>
