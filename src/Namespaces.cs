@@ -4,6 +4,7 @@
 namespace AppService.Core.Models.Identity { }
 namespace AppService.Frameworks.Validation { }
 namespace Framework.Activation { }
+namespace Framework.Security { }
 namespace FrameworkBO.Util { }
 namespace cyviRix.ApplicationServer.Images { }
 namespace cyviRix.Framework { }
@@ -36,6 +37,7 @@ namespace cyviRix.FrameworkBO.Interfaces.IcPortal { }
 namespace cyviRix.FrameworkBO.Rx { }
 namespace cyviRix.FrameworkBO.Util { }
 namespace cyviRix.Prm.BusinessObject { }
+namespace cyviRix.Prm.BusinessObject.Interfaces { }
 namespace cyviRix.Prm.Client { }
 namespace cyviRix.Prm.Client.Controlers { }
 namespace cyviRix.Prm.Client.Controlers.RemoteScan { }
@@ -59,10 +61,13 @@ namespace cyviRix.Prm.Client.UI.Behavior { }
 namespace cyviRix.Prm.Client.UI.Billing { }
 namespace cyviRix.Prm.Client.UI.BirthAnnouncementRoomControls { }
 namespace cyviRix.Prm.Client.UI.Desktop { }
+namespace cyviRix.Prm.Client.UI.Desktop.Eligibility { }
 namespace cyviRix.Prm.Client.UI.Desktop.Help { }
 namespace cyviRix.Prm.Client.UI.Dispatcher { }
+namespace cyviRix.Prm.Client.UI.FNC { }
 namespace cyviRix.Prm.Client.UI.FormsManager { }
 namespace cyviRix.Prm.Client.UI.FrameworkControls { }
+namespace cyviRix.Prm.Client.UI.Fullnote { }
 namespace cyviRix.Prm.Client.UI.HTML { }
 namespace cyviRix.Prm.Client.UI.HTMLControls { }
 namespace cyviRix.Prm.Client.UI.IntraoperativeRoom { }
@@ -89,6 +94,7 @@ namespace cyviRix.Prm.Client.UI.PrmBaseForms { }
 namespace cyviRix.Prm.Client.UI.PrmControls { }
 namespace cyviRix.Prm.Client.UI.PrmFormsManager { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.ListBuilder { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Find { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Misc { }
 namespace cyviRix.Prm.Client.UI.PrmGeneralForms { }
@@ -103,6 +109,8 @@ namespace cyviRix.Prm.Client.UI.QuickLinks { }
 namespace cyviRix.Prm.Client.UI.RemoteScan { }
 namespace cyviRix.Prm.Client.UI.Scheduling { }
 namespace cyviRix.Prm.Client.UI.Security { }
+namespace cyviRix.Prm.Client.UI.Shared.Controls { }
+namespace cyviRix.Prm.Client.UI.Shared.Properties { }
 namespace cyviRix.Prm.Client.UI.SpinnerControls { }
 namespace cyviRix.Prm.Client.UI.Summary { }
 namespace cyviRix.Prm.Client.UI.Toolbox { }
@@ -115,6 +123,7 @@ namespace cyviRix.Prm.Client.UI.WorkFlow { }
 namespace cyviRix.Prm.Client.UI.eRxControls { }
 namespace cyviRix.Prm.Client.Utility { }
 namespace cyviRix.Prm.Client.UtilityLibrary { }
+namespace cyviRix.Prm.Client.Web.External.Private { }
 namespace cyviRix.Prm.MobileBrowser.ServerManager.Routes { }
 namespace cyviRix.Prm.Translation { }
 namespace cyviRix.Prm.WebBrowser { }

@@ -60,5 +60,21 @@ namespace Neo.Core
         {
             return Value.ToString();
         }
+
+        /// <summary>
+        /// The date <paramref name="days"/> days later.
+        /// </summary>
+        public NeoDate AddDays(double days)
+        {
+            return new NeoDate(Value.AddDays(days));
+        }
+
+        /// <summary>
+        /// The date in the DateTime format <paramref name="format"/>.
+        /// </summary>
+        public string ToString(string format)
+        {
+            return Value.ToString(format);
+        }
     }
 }

@@ -47,5 +47,22 @@ namespace cyviRix.Framework.Security
             }
             return new SecurityPermission(false, 0);
         }
+
+        /// <summary>True when the user holds the named right.</summary>
+        public bool ValidateAllowAccess(object owner, string name)
+        {
+            return GetPermission(name).Allow;
+        }
+
+        /// <summary>
+        /// True when the user may use the find table <paramref name="findTable"/> as asked: its
+        /// right is allowed and its mask holds each asked bit (1 view, 2 add, 4 modify).
+        /// </summary>
+        public bool ValidateFindTablePermssion(object owner, string findTable, bool view, bool add, bool modify)
+        {
+            SecurityPermission permission = GetPermission(findTable);
+            int asked = (view ? 1 : 0) | (add ? 2 : 0) | (modify ? 4 : 0);
+            return permission.Allow && (permission.Mask & asked) == asked;
+        }
     }
 }

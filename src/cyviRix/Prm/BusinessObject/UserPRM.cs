@@ -29,5 +29,13 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<string>("InternalName"); }
         }
+
+        /// <summary>
+        /// The person who is the user.
+        /// </summary>
+        public Person Person
+        {
+            get { return GetRelatedObject<Person>("PersonUid"); }
+        }
     }
 }

@@ -42,5 +42,22 @@ namespace cyviRix.Prm.WebBrowser
         {
             scriptBridge.Add(handler);
         }
+
+        /// <summary>Loads the page again, so its script reads the handlers anew; nothing while no page is loaded.</summary>
+        public void RefreshWebPage()
+        {
+            if (axWebBrowser.Url == null)
+            {
+                return;
+            }
+            if (axWebBrowser.Url.IsAbsoluteUri && axWebBrowser.Url.Scheme == "about")
+            {
+                axWebBrowser.DocumentText = axWebBrowser.DocumentText;
+            }
+            else
+            {
+                axWebBrowser.Navigate(axWebBrowser.Url.IsAbsoluteUri && axWebBrowser.Url.IsFile ? axWebBrowser.Url.LocalPath : axWebBrowser.Url.OriginalString);
+            }
+        }
     }
 }

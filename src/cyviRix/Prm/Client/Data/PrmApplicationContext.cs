@@ -30,10 +30,10 @@ namespace cyviRix.Prm.Client.Data
 
         public IMainForm IMainForm { get; private set; }
 
-        /// <summary>The menu and toolbar images of the main window.</summary>
+        /// <summary>The menu and toolbar images of the main window; null while there is none.</summary>
         public ImageList MenuToolbarImageList
         {
-            get { return IMainForm.MenuToolbarImageList; }
+            get { return IMainForm?.MenuToolbarImageList; }
         }
 
         /// <summary>The main window as a form, for marshalling calls to its thread.</summary>
@@ -283,5 +283,8 @@ namespace cyviRix.Prm.Client.Data
             CurrentUser = null;
             InitRuntimeContext(null);
         }
+
+        /// <summary>Tells the views of the program that business objects were saved.</summary>
+        public ApplicationNotificationFactory ApplicationNotificationFactory { get; } = new ApplicationNotificationFactory();
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using Neo.Core;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
@@ -29,5 +31,40 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>True when the record is being created rather than changed.</summary>
         public bool IsNew { get; set; }
+
+        /// <summary>The help topic of the dialog.</summary>
+        public string HelpName { get; set; }
+
+        /// <summary>The record the dialog edits.</summary>
+        public Guid Guid
+        {
+            get { return RecordUid; }
+        }
+
+        /// <summary>The object the edit control edits, once loaded.</summary>
+        public EntityObject DataObject { get; private set; }
+
+        /// <summary>
+        /// Loads the record <paramref name="uid"/> of <paramref name="type"/> (Guid.Empty: a new
+        /// one) into the edit control's context and hands it to the control; OK then saves it.
+        /// </summary>
+        public void LoadDataObject(object parentObject, Type type, Guid uid)
+        {
+            PrmDOUserControl control = Controls.OfType<PrmDOUserControl>().Single();
+            ObjectContext context = control.ObjectContext;
+            IsNew = uid == Guid.Empty;
+            DataObject = IsNew
+                ? (EntityObject)typeof(ObjectContext).GetMethod("CreateObject", Type.EmptyTypes).MakeGenericMethod(type).Invoke(context, null)
+                : context.GetObjectFromTable(ObjectContext.EntityMapFactory.GetMap(type, true).TableName, uid);
+            control.LoadDataObject(DataObject);
+            AcceptButton.DialogResult = DialogResult.None;
+            ((Button)AcceptButton).Click += (sender, e) =>
+            {
+                if (control.SaveData(false))
+                {
+                    DialogResult = DialogResult.OK;
+                }
+            };
+        }
     }
 }

@@ -80,5 +80,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         {
             Logging.LogException(log, "Exception in " + Name + ": ", e);
         }
+
+        /// <summary>Shows the text in the status strip until the next one.</summary>
+        public void SetTemporaryStatusText(string text)
+        {
+            statusLabelText.Text = text;
+        }
     }
 }

@@ -67,6 +67,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         {
         }
 
+        /// <summary>Shows the object to edit (one of this control's context); the base control shows nothing.</summary>
+        public virtual void LoadDataObject(EntityObject dataObject)
+        {
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && objectContext != null)

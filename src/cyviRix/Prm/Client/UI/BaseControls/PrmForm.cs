@@ -190,6 +190,12 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             base.Dispose(disposing);
         }
 
+        /// <summary>Starts the form of <paramref name="formType"/> with these constructor arguments on a thread of its own, without waiting for it.</summary>
+        public static System.Threading.Tasks.Task StartThreadedFormAsync(Type formType, params object[] args)
+        {
+            return System.Threading.Tasks.Task.Run(() => ReturnStartThreadedForm(formType, args));
+        }
+
         /// <summary>The number of client forms created and not yet disposed.</summary>
         public static class ResourceTracker
         {

@@ -19,6 +19,7 @@ namespace cyviRix.Prm.Client.UI.Desktop
         public FormDesktop()
         {
             InitializeComponent();
+            InitializeStartPage();
         }
 
         /// <summary>The desktop's main menu, shown at the top of the window.</summary>
@@ -46,7 +47,8 @@ namespace cyviRix.Prm.Client.UI.Desktop
 
         public void SetSyncingCache(bool inSync, string message)
         {
-            throw new NotSupportedException();
+            cacheMonitor.AddLog(message);
+            cacheMonitor.RefreshDisplay(IDesktopControl_RefreshReasons.ExplicitRefresh);
         }
 
         public void RedrawDisplay()
@@ -86,6 +88,77 @@ namespace cyviRix.Prm.Client.UI.Desktop
             Name = "FormDesktop";
             Text = "Desktop";
             Size = new System.Drawing.Size(1024, 768);
+        }
+
+        private Panel startPage;
+        private ControlDesktopCacheMonitor cacheMonitor;
+
+        /// <summary>The start page: the desktop panels.</summary>
+        public Panel StartPage
+        {
+            get { return startPage; }
+        }
+
+        /// <summary>The panels of the start page.</summary>
+        public ControlDesktopBrowser[] DesktopPanels { get; private set; }
+
+        /// <summary>
+        /// The start page with its panels, the Start Page menu item (View) and the toolbar. The
+        /// desktop is setting up until the panels have loaded their rows.
+        /// </summary>
+        private void InitializeStartPage()
+        {
+            SettingUp = true;
+            cacheMonitor = new ControlDesktopCacheMonitor(this);
+            DesktopPanels = new ControlDesktopBrowser[]
+            {
+                new ControlDesktopMessage(this), new ControlDesktopMessageCount(this), new ControlNote(this), new ControlDesktopVisitFilter(this),
+                new ControlDesktopExternalPatient(this), new ControlDesktopDocumentLinking(this), new ControlDesktopMeaningfulUse(this), cacheMonitor
+            };
+            var layout = new TableLayoutPanel { Name = "layoutStartPage", Dock = DockStyle.Fill, ColumnCount = 2, RowCount = DesktopPanels.Length / 2 };
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
+            for (int i = 0; i < layout.RowCount; i++)
+            {
+                layout.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / layout.RowCount));
+            }
+            foreach (ControlDesktopBrowser panel in DesktopPanels)
+            {
+                panel.Dock = DockStyle.Fill;
+                layout.Controls.Add(panel);
+            }
+            startPage = new Panel { Name = "startPage", Dock = DockStyle.Fill };
+            startPage.Controls.Add(layout);
+            toolStripContainer.ContentPanel.Controls.Add(startPage);
+
+            var menuView = new ToolStripMenuItem("&View") { Name = "menuView" };
+            menuView.DropDownItems.Add(new ToolStripMenuItem("&Start Page", null, (sender, e) => ShowStartPage(), ApplicationToolStrip.StartPageButton(false).Name));
+            MainMenu.mainMenu.Items.Insert(1, menuView);
+            var toolStrip = new PrmToolStrip { Name = "toolStripDesktop" };
+            toolStrip.Items.Add(ApplicationToolStrip.StartPageButton(true));
+            toolStripContainer.TopToolStripPanel.Join(toolStrip, 1);
+        }
+
+        /// <summary>Brings the start page in front of the screens the desktop shows.</summary>
+        public void ShowStartPage()
+        {
+            startPage.Visible = true;
+            startPage.BringToFront();
+        }
+
+        /// <summary>The panels load their rows; then the desktop is set up and their pages show the rows.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            foreach (ControlDesktopBrowser panel in DesktopPanels)
+            {
+                panel.RefreshDisplay(IDesktopControl_RefreshReasons.Startup);
+            }
+            SettingUp = false;
+            foreach (ControlDesktopBrowser panel in DesktopPanels)
+            {
+                panel.WebBrowser.RefreshWebPage();
+            }
         }
     }
 }

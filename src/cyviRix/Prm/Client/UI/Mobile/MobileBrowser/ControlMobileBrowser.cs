@@ -37,5 +37,27 @@ namespace cyviRix.Prm.Client.UI.Mobile.MobileBrowser
             Browser = new PrmChromeBrowser(new PrmChromeBrowser.AdditionalParameters { InitialUrl = Url }) { Dock = DockStyle.Fill };
             Controls.Add(Browser);
         }
+
+        /// <summary>
+        /// Opens a window of <paramref name="formType"/> titled <paramref name="title"/> on a thread
+        /// of its own, showing the page <paramref name="args"/>[0] names (a route, or the options of
+        /// the patient information page) for the user args[1] (default: the current user). Every
+        /// engine shows the page in the embedded browser.
+        /// </summary>
+        public static Form Start(Form owner, EmbeddedBrowserEngine engine, string title, object[] args, Type formType)
+        {
+            MobileRoute route = args[0] as MobileRoute ?? new PatientInformation.MobilePatientInformation((PatientInformation.OptionsDto)args[0]);
+            Guid userUid = args.Length > 1 ? (Guid)args[1] : PrmApplication.RuntimeContext.CurrentUserGuid;
+            Form form = PrmForm.ReturnStartThreadedForm(formType, null);
+            form.Invoke(new MethodInvoker(() =>
+            {
+                form.Text = title;
+                var browser = new ControlMobileBrowser(route) { Name = "controlMobileBrowser", Dock = DockStyle.Fill, ParentForm = form as PrmForm };
+                form.Controls.Add(browser);
+                browser.BringToFront();
+                browser.Start(userUid);
+            }));
+            return form;
+        }
     }
 }

@@ -13,11 +13,11 @@ using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.Edit;
 using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.FNC;
-using cyviRix.Prm.Client.UI.MainMenu;
 using cyviRix.Prm.Client.UI.PrmGeneralControls;
 using cyviRix.Prm.Client.UI.PrmGeneralForms.Edit;
-using cyviRix.Prm.Client.Data.PrmApplication;
+using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.BusinessObject;
+using MainMenu = cyviRix.Prm.Client.UI.MainMenu;
 
 namespace cyviRix.Prm.Client.Web.External.Desktop
 {
@@ -426,7 +426,7 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
                 Guid messageUid = values[1];
 
                 // Only call, task, referral and authorization types open a new message; any other
-                // type opens nothing.
+                // type is reported as an error.
                 if (messageTypeUid == SystemGuid.TCMessageType)
                     MainMenu.NewCallMessage(this.parentForm, messageUid);
                 else if (messageTypeUid == SystemGuid.TaskMessageType)
@@ -436,7 +436,7 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
                 else if (messageTypeUid == SystemGuid.AuthorizationMessageType)
                     MainMenu.NewAuthorizationMessage(this.parentForm, messageUid);
                 else
-                    new DeveloperException("The message type of " + messageTypeUid.ToString() + " was not handled");
+                    throw new DeveloperException("The message type of " + messageTypeUid.ToString() + " was not handled");
             }
         }
 		#endregion

@@ -10,6 +10,7 @@ using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.UI.Desktop;
 using cyviRix.Prm.Client.UI.PrmGeneralControls;
+using MainMenu = cyviRix.Prm.Client.UI.MainMenu;
 
 
 /// <summary>

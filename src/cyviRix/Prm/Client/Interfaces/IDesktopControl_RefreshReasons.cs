@@ -1,0 +1,12 @@
+namespace cyviRix.Prm.Client.Interfaces
+{
+    /// <summary>Why a desktop panel reloads what it shows.</summary>
+    public enum IDesktopControl_RefreshReasons
+    {
+        /// <summary>The desktop is being set up.</summary>
+        Startup,
+
+        /// <summary>The user, or a change the user made, asks for the newest data.</summary>
+        ExplicitRefresh
+    }
+}
