@@ -30,6 +30,7 @@ namespace ApplicationServerStandIn
             LoginTasks.Register(this);
             EndpointTasks.Register(this);
             AboutTasks.Register(this);
+            DesktopTasks.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -9,6 +9,12 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         public PrmContextMenu(IContainer container)
             : base(container)
         {
+            // Mono's ContextMenuStrip does not add itself to the container, which then would not
+            // dispose it.
+            if (container != null && Site == null)
+            {
+                container.Add(this);
+            }
         }
 
         public void Add(ToolStripItem item)
