@@ -14,6 +14,7 @@ using cyviRix.Prm.Client.UI.Desktop.Eligibility;
 using cyviRix.Prm.Client.UI.Fullnote;
 using cyviRix.Prm.Client.UI.Mobile.MobileBrowser;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.Edit;
+using cyviRix.Prm.Client.UI.PrmGeneralForms.Edit;
 using cyviRix.Prm.Client.Web.External;
 using Prm.Client.Tests.UI;
 using Xunit;
@@ -239,6 +240,87 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
+                Close(desktop);
+            }
+        }
+
+        [Fact]
+        public void StartPageMenuItemAndToolbarButtonBringTheStartPageForward()
+        {
+            FormDesktop desktop = OpenDesktop();
+            try
+            {
+                foreach (Action click in new Action[]
+                {
+                    // As Checkout's NavigateToDesktop does.
+                    () => desktop.MainMenu.ClickMenu(cyviRix.Prm.Client.UI.ApplicationToolStrip.StartPageButton(false).Name),
+                    () => ((ToolStrip)desktop.ToolStripContainer.TopToolStripPanel.Controls["toolStripDesktop"]).Items["StartPageButton"].PerformClick()
+                })
+                {
+                    Ui.On(desktop, () =>
+                    {
+                        var cover = new Panel { Dock = DockStyle.Fill };
+                        desktop.ToolStripContainer.ContentPanel.Controls.Add(cover);
+                        cover.BringToFront();
+                        click();
+                        Assert.Equal(0, desktop.ToolStripContainer.ContentPanel.Controls.GetChildIndex(desktop.StartPage));
+                        cover.Dispose();
+                    });
+                }
+            }
+            finally
+            {
+                Close(desktop);
+            }
+        }
+
+        [Fact]
+        public void RightsInTheDataDecideWhetherTheNewVisitAndSuperbillMenusOpen()
+        {
+            FormDesktop desktop = OpenDesktop();
+            try
+            {
+                ControlDesktopBrowser panel = Panel<ControlDesktopExternalPatient>(desktop);
+                Func<string, int> click = item =>
+                {
+                    Run(panel, "cyviRix.ExternalPatient.ShowContextMenu('" + DesktopData.RickStay + "', 5, 5)");
+                    Ui.On(desktop, () =>
+                    {
+                        var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
+                        PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
+                        menu.Items[item].PerformClick();
+                        menu.Close();
+                    });
+                    return Ui.On(desktop, () => Application.OpenForms.OfType<FormSuperbill>().Count() + Application.OpenForms.OfType<FormFullNote>().Count(f => f.LocationUid == DesktopData.RickStay));
+                };
+
+                Assert.Equal(0, click("New Visit"));
+                Assert.Equal(0, click("New Superbill"));
+
+                lock (AppServer.Data)
+                {
+                    AppServer.Data.Tables["AccessControl"].Rows.Add(DesktopData.User, "AddVisit", true, 0);
+                    AppServer.Data.Tables["AccessControl"].Rows.Add(DesktopData.User, "ViewSuperbill", true, 3);
+                }
+                PrmApplication.ApplicationContext.LoadAccessControl(DesktopData.User);
+
+                Assert.Equal(1, click("New Visit"));
+                Assert.Equal(2, click("New Superbill"));
+                Form superbill = Ui.On(desktop, () => Application.OpenForms.OfType<FormSuperbill>().Single());
+                Assert.Equal(DesktopData.RickStay, ((FormSuperbill)superbill).HospitalRound.HospitalRoundUid);
+                Close(superbill);
+                Close(Ui.On(desktop, () => Application.OpenForms.OfType<FormFullNote>().Single()));
+            }
+            finally
+            {
+                lock (AppServer.Data)
+                {
+                    foreach (DataRow row in AppServer.Data.Tables["AccessControl"].Select("Permission IN ('AddVisit', 'ViewSuperbill')"))
+                    {
+                        row.Delete();
+                    }
+                    AppServer.Data.AcceptChanges();
+                }
                 Close(desktop);
             }
         }

@@ -20,7 +20,7 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>Clicks the menu item of that name, wherever it is in the menu; an unknown name does nothing.</summary>
         public void ClickMenu(string name)
         {
-            ToolStripItem item = mainMenu.Items.Find(name, true).FirstOrDefault();
+            ToolStripItem item = Find(mainMenu.Items, name);
             if (item != null)
             {
                 item.PerformClick();
@@ -90,6 +90,20 @@ namespace cyviRix.Prm.Client.UI
         private static void NewMessage(Guid messageTypeUid, Guid messageUid)
         {
             PrmForm.StartThreadedForm("cyviRix.Prm.Client.UI.Messaging.FormMessage", messageTypeUid, messageUid);
+        }
+
+        /// <summary>The item of that name among the items and their drop-downs (Mono's Find(name, true) looks at the top items only).</summary>
+        private static ToolStripItem Find(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripItem found = item.Name == name ? item : (item as ToolStripDropDownItem)?.HasDropDownItems == true ? Find(((ToolStripDropDownItem)item).DropDownItems, name) : null;
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
     }
 }
