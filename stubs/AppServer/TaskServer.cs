@@ -34,6 +34,7 @@ namespace ApplicationServerStandIn
             MedicationTasks.Register(this);
             AddInTasks.Register(this);
             PatientFetches.Register(this);
+            DesktopTasks.Register(this);
         }
 
         public DataSetDataStore Database { get; private set; }

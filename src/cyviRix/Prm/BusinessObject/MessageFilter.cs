@@ -4,16 +4,32 @@ using Neo.Core;
 namespace cyviRix.Prm.BusinessObject
 {
     /// <summary>
-    /// A message centre: a user's saved filter over <see cref="ViewMessageFilter"/>.
+    /// A message centre: a named selection of messages a user keeps on the desktop.
     /// </summary>
     public class MessageFilter : EntityObject
     {
+        /// <summary>
+        /// The message centre.
+        /// </summary>
+        public Guid MessageFilterUid
+        {
+            get { return GetColumnValue<Guid>("MessageFilterUid"); }
+        }
+
         /// <summary>
         /// The user the message centre belongs to.
         /// </summary>
         public Guid UserUid
         {
             get { return GetColumnValue<Guid>("UserUid"); }
+        }
+
+        /// <summary>
+        /// The name of the message centre.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
         }
 
         /// <summary>

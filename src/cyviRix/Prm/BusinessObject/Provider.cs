@@ -52,5 +52,13 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<Guid>("OrganizationUid"); }
         }
+
+        /// <summary>
+        /// True when the provider no longer works for the practice.
+        /// </summary>
+        public bool Inactive
+        {
+            get { return GetColumnValue<bool>("Inactive"); }
+        }
     }
 }

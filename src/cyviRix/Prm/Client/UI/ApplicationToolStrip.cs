@@ -12,12 +12,12 @@ namespace cyviRix.Prm.Client.UI
     {
         public static PrmToolStripButton StartPageButton(bool showText)
         {
-            return Button("menuStartPage", "Start Page", showText, null);
+            return Button("menuStartPage", "Start Page", showText, ClickMainMenu);
         }
 
         public static PrmToolStripButton ScheduleButton(bool showText)
         {
-            return Button("menuSchedule", "Schedule", showText, null);
+            return Button("menuSchedule", "Schedule", showText, ClickMainMenu);
         }
 
         public static PrmToolStripButton MessageCenterButton(bool showText)
@@ -37,6 +37,18 @@ namespace cyviRix.Prm.Client.UI
             button.Text = text;
             button.DisplayStyle = showText ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
             return button;
+        }
+
+        /// <summary>Clicks the entry of the button's name in the main menu of the button's window.</summary>
+        private static void ClickMainMenu(object sender, EventArgs e)
+        {
+            var item = (ToolStripItem)sender;
+            Form form = item.Owner == null ? null : item.Owner.FindForm();
+            MainMenu mainMenu = form is Desktop.FormDesktop ? ((Desktop.FormDesktop)form).MainMenu : form is PrmFormBrowser ? ((PrmFormBrowser)form).MainMenu : null;
+            if (mainMenu != null)
+            {
+                mainMenu.ClickMenu(item.Name);
+            }
         }
     }
 }

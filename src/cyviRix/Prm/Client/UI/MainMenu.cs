@@ -6,6 +6,9 @@ using System.Windows.Forms;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.Web.External;
+using cyviRix.Prm.BusinessObject;
+using cyviRix.Prm.Client.UI.Desktop.Eligibility;
+using cyviRix.Prm.Client.UI.Fullnote;
 
 namespace cyviRix.Prm.Client.UI
 {
@@ -20,7 +23,7 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>Clicks the menu item of that name, wherever it is in the menu; an unknown name does nothing.</summary>
         public void ClickMenu(string name)
         {
-            ToolStripItem item = mainMenu.Items.Find(name, true).FirstOrDefault();
+            ToolStripItem item = Find(mainMenu.Items, name);
             if (item != null)
             {
                 item.PerformClick();
@@ -67,8 +70,9 @@ namespace cyviRix.Prm.Client.UI
         private static Form ShowPatientDemographics(IWin32Window owner, Guid patientUid)
         {
             var form = new PrmFormBrowser { Name = "FormDemographics", Text = "Patient Demographics", PatientUid = patientUid, Size = new Size(1000, 720) };
-            var handler = new Patient(form, form.WebBrowser);
+            var handler = new Web.External.Patient(form, form.WebBrowser);
             form.WebBrowser.AddExternalHandler(handler);
+            form.WebBrowser.AddExternalHandler(new Web.External.Desktop.Common(form, form.WebBrowser));
             form.Show(owner);
             handler.LoadDataAsync().ContinueWith(t => ExceptionUI.HandleTaskException(t, false), TaskContinuationOptions.OnlyOnFaulted);
             // The demographics page (markup and script) is not part of this fragment: an empty
@@ -127,6 +131,67 @@ namespace cyviRix.Prm.Client.UI
             {
                 form.ShowDialog(owner);
             }
+        }
+
+        /// <summary>Opens the note composer on the visit (Guid.Empty: a new note for the patient's appointment).</summary>
+        public static void OpenFullNoteComposer(IWin32Window owner, Guid patientUid, Guid appointmentUid, Guid visitUid)
+        {
+            PrmForm.ReturnStartThreadedForm(typeof(FormFullNote), new object[] { patientUid, appointmentUid, visitUid });
+        }
+
+        /// <summary>Opens the note composer on the group note of the appointment.</summary>
+        public static void OpenGroupFullNoteComposer(IWin32Window owner, Guid appointmentUid)
+        {
+            PrmForm.ReturnStartThreadedForm(typeof(FormFullNote), new object[] { appointmentUid });
+        }
+
+        /// <summary>Checks the eligibility of the account; true when the check was made and saved.</summary>
+        public static bool OpenEligibility(IWin32Window owner, Guid accountUid)
+        {
+            using (FormEligibility form = new FormEligibility(accountUid))
+            {
+                return form.ShowDialog(owner) == DialogResult.OK;
+            }
+        }
+
+        public static void NewCallMessage(IWin32Window owner, Guid messageUid)
+        {
+            NewMessage(SystemGuid.TCMessageType, messageUid);
+        }
+
+        public static void NewTaskMessage(IWin32Window owner, Guid messageUid)
+        {
+            NewMessage(SystemGuid.TaskMessageType, messageUid);
+        }
+
+        public static void NewPatientReferralMessage(IWin32Window owner, Guid messageUid)
+        {
+            NewMessage(SystemGuid.PatientReferralMessageType, messageUid);
+        }
+
+        public static void NewAuthorizationMessage(IWin32Window owner, Guid messageUid)
+        {
+            NewMessage(SystemGuid.AuthorizationMessageType, messageUid);
+        }
+
+        /// <summary>Opens the message form on a new message of the type (the message Guid.Empty) or on the message.</summary>
+        private static void NewMessage(Guid messageTypeUid, Guid messageUid)
+        {
+            PrmForm.StartThreadedForm("cyviRix.Prm.Client.UI.Messaging.FormMessage", messageTypeUid, messageUid);
+        }
+
+        /// <summary>The item of that name among the items and their drop-downs (Mono's Find(name, true) looks at the top items only).</summary>
+        private static ToolStripItem Find(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripItem found = item.Name == name ? item : (item as ToolStripDropDownItem)?.HasDropDownItems == true ? Find(((ToolStripDropDownItem)item).DropDownItems, name) : null;
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
     }
 }

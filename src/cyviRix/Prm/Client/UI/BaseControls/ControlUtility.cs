@@ -32,5 +32,19 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             e.Retry = MessageBox.Show(form, "The application server cannot be reached:\n" + e.Exception.Message + "\n\nTry again?", "Communication Error",
                 MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning) == DialogResult.Retry;
         }
+
+        /// <summary>The control itself when it is a <typeparamref name="T"/>, else its nearest parent that is one; null when none is.</summary>
+        public static T FindParentControl<T>(Control control) where T : Control
+        {
+            for (Control current = control; current != null; current = current.Parent)
+            {
+                T found = current as T;
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
     }
 }

@@ -1,18 +1,17 @@
 using System;
 using System.Windows.Forms;
-using cyviRix.Prm.Client.UI.Desktop;
 using cyviRix.Prm.Client.Web.External;
 using cyviRix.Prm.WebBrowser;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
     /// <summary>
-    /// The checkout of an appointment: a desktop window whose browser shows the checkout page,
+    /// The checkout of an appointment: a window whose browser shows the checkout page,
     /// served by the <see cref="Checkout"/> script handler. What the checkout changes (the
     /// patient's clinical summary choice, printed forms and prescriptions, the disclosure audit)
     /// is saved when the window closes.
     /// </summary>
-    public class FormCheckout : FormDesktop
+    public class FormCheckout : PrmDOForm
     {
         /// <summary>The appointment checked out.</summary>
         internal readonly Guid _appointmentUid;

@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Linq;
 using cyviRix.Prm.Client.Interfaces;
+using Neo.Core;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
@@ -69,5 +71,40 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>True when the caption stays the title given.</summary>
         public bool DontModifyCaption { get; set; }
+
+        /// <summary>The help topic of the dialog.</summary>
+        public string HelpName { get; set; }
+
+        /// <summary>The record the dialog edits.</summary>
+        public Guid Guid
+        {
+            get { return RecordUid; }
+        }
+
+        /// <summary>The object the edit control edits, once loaded.</summary>
+        public EntityObject DataObject { get; private set; }
+
+        /// <summary>
+        /// Loads the record <paramref name="uid"/> of <paramref name="type"/> (Guid.Empty: a new
+        /// one) into the edit control's context and hands it to the control; OK then saves it.
+        /// </summary>
+        public void LoadDataObject(object parentObject, Type type, Guid uid)
+        {
+            PrmDOUserControl control = Controls.OfType<PrmDOUserControl>().Single();
+            ObjectContext context = control.ObjectContext;
+            IsNew = uid == Guid.Empty;
+            DataObject = IsNew
+                ? (EntityObject)typeof(ObjectContext).GetMethod("CreateObject", Type.EmptyTypes).MakeGenericMethod(type).Invoke(context, null)
+                : context.GetObjectFromTable(ObjectContext.EntityMapFactory.GetMap(type, true).TableName, uid);
+            control.LoadDataObject(DataObject);
+            AcceptButton.DialogResult = DialogResult.None;
+            ((Button)AcceptButton).Click += (sender, e) =>
+            {
+                if (control.SaveData(false))
+                {
+                    DialogResult = DialogResult.OK;
+                }
+            };
+        }
     }
 }

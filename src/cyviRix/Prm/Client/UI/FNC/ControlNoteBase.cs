@@ -8,6 +8,7 @@ using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.Interfaces;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.WebBrowser;
+using cyviRix.Prm.Client.UI.Fullnote;
 
 namespace cyviRix.Prm.Client.UI.FNC
 {
@@ -151,6 +152,12 @@ namespace cyviRix.Prm.Client.UI.FNC
                 NotePage.Tag = form;
                 NotePage.AddExternalHandler(new cyviRix.Prm.Client.Web.External.FNC(form, NotePage));
             }
+        }
+
+        /// <summary>Opens the note composer on a note of the type (Guid.Empty: a new one) at the location and service site.</summary>
+        public static void OpenNoteProviderServiceSite(PrmDOForm parentForm, Guid noteTypeUid, Guid noteUid, Guid locationUid, Guid serviceSiteUid)
+        {
+            PrmForm.ReturnStartThreadedForm(typeof(FormFullNote), new object[] { noteTypeUid, noteUid, locationUid, serviceSiteUid });
         }
     }
 }

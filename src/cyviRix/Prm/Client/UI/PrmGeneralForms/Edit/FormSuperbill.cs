@@ -1,4 +1,6 @@
+using System.Windows.Forms;
 using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.BusinessObject;
 
 namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
 {
@@ -9,5 +11,14 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
             : base("Superbill", dataObject)
         {
         }
+
+        public FormSuperbill(HospitalRound hospitalRound)
+            : base("Superbill", new PrmDataObject(hospitalRound))
+        {
+            HospitalRound = hospitalRound;
+            Name = "FormSuperbill";
+        }
+
+        public HospitalRound HospitalRound { get; private set; }
     }
 }
