@@ -47,5 +47,22 @@ namespace cyviRix.Framework.Security
             }
             return new SecurityPermission(false, 0);
         }
+
+        /// <summary>True when the right is granted; otherwise, with <paramref name="showMessage"/>, the user is told so.</summary>
+        public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right, bool showMessage)
+        {
+            bool allowed = GetPermission(right).Allow;
+            if (!allowed && showMessage)
+            {
+                System.Windows.Forms.MessageBox.Show(owner, "You do not have the right '" + right + "'.", "Access denied");
+            }
+            return allowed;
+        }
+
+        /// <summary>True when the right is granted; otherwise the user is told so.</summary>
+        public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right)
+        {
+            return ValidateAllowAccess(owner, right, true);
+        }
     }
 }

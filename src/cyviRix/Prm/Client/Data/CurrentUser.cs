@@ -4,6 +4,7 @@ using System.Xml;
 using cyviRix.Framework.Util;
 using cyviRix.Framework.Xml;
 using cyviRix.Prm.BusinessObject;
+using cyviRix.Prm.BusinessObject.Interfaces;
 using Neo.Core;
 
 namespace cyviRix.Prm.Client.Data
@@ -12,7 +13,7 @@ namespace cyviRix.Prm.Client.Data
     /// The logged-in user and the user's settings, kept as XML in the UserPRM row
     /// (<c>Settings/Properties/Property[@name][@value]</c>).
     /// </summary>
-    public class CurrentUser
+    public class CurrentUser : ICurrentUserBase
     {
         private readonly Guid personUid;
         private readonly XmlDocument settings = new XmlDocument();
@@ -115,6 +116,60 @@ namespace cyviRix.Prm.Client.Data
             var fetchSpecification = new FetchSpecification<UserPRM>();
             fetchSpecification.Qualifier = Qualifier.Format("PersonUid={0}", personUid);
             return objectContext.GetObject<UserPRM>(fetchSpecification);
+        }
+
+        /// <summary>The user's own calendar (Guid.Empty: none).</summary>
+        public Guid CalendarUid
+        {
+            get { return GetProperty<Guid>("CalendarUid"); }
+            set { SetProperty("CalendarUid", value.ToString()); }
+        }
+
+        /// <summary>The appointments on the user's clipboard, in the order put there.</summary>
+        public static System.Collections.Generic.List<Guid> AppointmentClipboardList { get; set; } = new System.Collections.Generic.List<Guid>();
+
+        /// <summary>A yes/no setting of the user of that kind; <paramref name="defaultValue"/> when never set.</summary>
+        public bool GetSetting(SettingType settingType, string name, bool defaultValue)
+        {
+            string value = GetSetting(settingType.ToString(), name);
+            return value == null ? defaultValue : bool.Parse(value);
+        }
+
+        /// <summary>Keeps a setting of the user of that kind.</summary>
+        public void SetSetting(SettingType settingType, string name, object value, bool flush)
+        {
+            SetSetting(settingType.ToString(), name, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The settings element of that kind (made when missing).</summary>
+        public XmlElement GetSettingElement(SettingType settingType)
+        {
+            return GetElement(settingType.ToString(), true);
+        }
+
+        /// <summary>The settings element of that name (made when missing).</summary>
+        public XmlElement GetSettingElement(string name)
+        {
+            return GetElement(name, true);
+        }
+
+        /// <summary>The element of that name under the user's settings; made when missing and <paramref name="create"/>.</summary>
+        public XmlElement GetElement(string name, bool create)
+        {
+            return XmlUtil.GetElement(settings.DocumentElement, "./" + name, create);
+        }
+
+        private void SetProperty(string name, string value)
+        {
+            XmlElement properties = GetElement("Properties", true);
+            var property = (XmlElement)properties.SelectSingleNode("Property[@name=\"" + name + "\"]");
+            if (property == null)
+            {
+                property = settings.CreateElement("Property");
+                property.SetAttribute("name", name);
+                properties.AppendChild(property);
+            }
+            property.SetAttribute("value", value);
         }
     }
 }

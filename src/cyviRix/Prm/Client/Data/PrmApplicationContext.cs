@@ -283,5 +283,11 @@ namespace cyviRix.Prm.Client.Data
             CurrentUser = null;
             InitRuntimeContext(null);
         }
+
+        /// <summary>The notification bus of the client's screens.</summary>
+        public ApplicationNotificationFactory ApplicationNotificationFactory { get; } = new ApplicationNotificationFactory();
+
+        /// <summary>True when named fetches may answer from the server's cache.</summary>
+        public bool CacheEnabled { get; set; }
     }
 }

@@ -34,5 +34,11 @@ namespace cyviRix.Prm.Client.UI
         {
             throw new NotSupportedException("The patient demographics are not part of this build yet.");
         }
+
+        /// <summary>Opens the note composer on the patient's visit.</summary>
+        public static void OpenFullNoteComposer(IWin32Window owner, Guid patientUid, Guid appointmentUid, Guid visitUid)
+        {
+            throw new NotSupportedException("The note composer is not part of this build yet.");
+        }
     }
 }

@@ -80,5 +80,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         {
             Logging.LogException(log, "Exception in " + Name + ": ", e);
         }
+
+        /// <summary>The patient the form shows (Guid.Empty: none).</summary>
+        public Guid PatientUid { get; set; }
     }
 }

@@ -14,9 +14,7 @@ namespace cyviRix.Prm.Client.Web.External
 
     using cyviRix.Prm.BusinessObject;
     using cyviRix.Prm.BusinessObject.Interfaces;
-    using cyviRix.Prm.Client.Data.PrmApplication;
-    using cyviRix.Prm.Client.Data.PrmApplication.HistoryNavigation;
-    using cyviRix.Prm.Client.Data.PrmApplication.PrmSettings;
+    using cyviRix.Prm.Client.Data;
     using cyviRix.Prm.Client.UI.BaseControls;
     using cyviRix.Prm.Client.UI.Declarations;
     using cyviRix.Prm.Client.UI.Desktop;

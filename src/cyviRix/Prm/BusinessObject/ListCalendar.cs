@@ -1,0 +1,133 @@
+using System;
+using Neo.Core;
+
+namespace cyviRix.Prm.BusinessObject
+{
+    /// <summary>
+    /// A calendar appointments are booked on (a provider's, a room's ...), with its office hours and booking rule.
+    /// </summary>
+    public class ListCalendar : EntityObject
+    {
+        /// <summary>
+        /// The calendar's name.
+        /// </summary>
+        public string Name
+        {
+            get { return GetColumnValue<string>("Name"); }
+            set { SetColumnValue("Name", value); }
+        }
+
+        /// <summary>
+        /// How many appointments a slot may hold (BookingLevels).
+        /// </summary>
+        public int BookingLevel
+        {
+            get { return GetColumnValue<int>("BookingLevel"); }
+            set { SetColumnValue("BookingLevel", value); }
+        }
+
+        /// <summary>
+        /// True when the calendar is no longer used.
+        /// </summary>
+        public bool Inactive
+        {
+            get { return GetColumnValue<bool>("Inactive"); }
+            set { SetColumnValue("Inactive", value); }
+        }
+
+        /// <summary>
+        /// The provider booked by default.
+        /// </summary>
+        public Guid DefaultProviderUid
+        {
+            get { return GetColumnValue<Guid>("DefaultProviderUid"); }
+            set { SetColumnValue("DefaultProviderUid", value); }
+        }
+
+        /// <summary>
+        /// The service site booked by default.
+        /// </summary>
+        public Guid DefaultServiceSiteUid
+        {
+            get { return GetColumnValue<Guid>("DefaultServiceSiteUid"); }
+            set { SetColumnValue("DefaultServiceSiteUid", value); }
+        }
+
+        /// <summary>
+        /// The provider name the schedule shows.
+        /// </summary>
+        public string DisplayProviderName
+        {
+            get { return GetColumnValue<string>("DisplayProviderName"); }
+            set { SetColumnValue("DisplayProviderName", value); }
+        }
+
+        /// <summary>
+        /// The calendar's time zone.
+        /// </summary>
+        public string TimeZone
+        {
+            get { return GetColumnValue<string>("TimeZone"); }
+            set { SetColumnValue("TimeZone", value); }
+        }
+
+        /// <summary>
+        /// The opening time in minutes after midnight.
+        /// </summary>
+        public short StartTime
+        {
+            get { return GetColumnValue<short>("StartTime"); }
+            set { SetColumnValue("StartTime", value); }
+        }
+
+        /// <summary>
+        /// The closing time in minutes after midnight.
+        /// </summary>
+        public short EndTime
+        {
+            get { return GetColumnValue<short>("EndTime"); }
+            set { SetColumnValue("EndTime", value); }
+        }
+
+        /// <summary>
+        /// The length of a slot in minutes.
+        /// </summary>
+        public short DisplayInterval
+        {
+            get { return GetColumnValue<short>("DisplayInterval"); }
+            set { SetColumnValue("DisplayInterval", value); }
+        }
+
+        /// <summary>
+        /// The calendar's uid.
+        /// </summary>
+        public Guid CalendarUid
+        {
+            get { return GetColumnValue<Guid>("CalendarUid"); }
+        }
+
+        /// <summary>
+        /// The default provider's practice data; null when the calendar has none.
+        /// </summary>
+        public Provider DefaultProvider
+        {
+            get { return GetRelatedObject<Provider>("DefaultProviderUid"); }
+        }
+
+        /// <summary>
+        /// The templates assigned to the calendar.
+        /// </summary>
+        public IEntityObjectList<RelCalendarCalendarTemplateHead> RelCalendarCalendarTemplateHeadCalendar
+        {
+            get { return GetRelatedObjects<RelCalendarCalendarTemplateHead>("CalendarUid"); }
+        }
+
+        /// <summary>
+        /// The calendar's hours and templates by date.
+        /// </summary>
+        public CalendarUtilities CalendarUtilities
+        {
+            get { return new CalendarUtilities(this); }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+
+namespace cyviRix.Prm.Client.Data
+{
+    /// <summary>
+    /// The client's in-process notification bus: screens subscribe to updates of a business
+    /// object type, and code that changed such objects notifies them.
+    /// </summary>
+    public class ApplicationNotificationFactory
+    {
+        private readonly List<Subscription> subscriptions = new List<Subscription>();
+
+        /// <summary>Calls <paramref name="handler"/> on each update of the type.</summary>
+        public void SubscribeBusinessObjectUpdated(Type businessObject, BusinessObjectUpdated handler)
+        {
+            SubscribeBusinessObjectUpdated(businessObject, handler, null);
+        }
+
+        /// <summary>Calls <paramref name="handler"/> on each update of the type; the filter is the subscriber's own.</summary>
+        public void SubscribeBusinessObjectUpdated(Type businessObject, BusinessObjectUpdated handler, object filter)
+        {
+            lock (subscriptions)
+            {
+                subscriptions.Add(new Subscription { Type = businessObject, Handler = handler, Filter = filter });
+            }
+        }
+
+        /// <summary>Ends the subscriber's subscriptions to the type.</summary>
+        public void UnSubscribeBusinessObjectUpdated(Type businessObject, object subscriber)
+        {
+            lock (subscriptions)
+            {
+                subscriptions.RemoveAll(s => s.Type == businessObject && s.Handler.Target == subscriber);
+            }
+        }
+
+        /// <summary>Tells the subscribers of the type that the object changed.</summary>
+        public void NotifyBusinessObjectUpdate(Type businessObject, Guid uid, params object[] parms)
+        {
+            Subscription[] current;
+            lock (subscriptions)
+            {
+                current = subscriptions.FindAll(s => s.Type == businessObject).ToArray();
+            }
+            foreach (Subscription subscription in current)
+            {
+                subscription.Handler(businessObject, uid, parms);
+            }
+        }
+
+        private class Subscription
+        {
+            public Type Type;
+            public BusinessObjectUpdated Handler;
+            public object Filter;
+        }
+    }
+}
