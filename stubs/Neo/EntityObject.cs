@@ -31,6 +31,14 @@ namespace Neo.Core
         }
 
         /// <summary>
+        /// True once the object was deleted (saved or not).
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return Row.RowState == DataRowState.Deleted || Row.RowState == DataRowState.Detached; }
+        }
+
+        /// <summary>
         /// True when the column holds DB null.
         /// </summary>
         public bool IsDBNullValue(string column)

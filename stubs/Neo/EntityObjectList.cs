@@ -168,6 +168,73 @@ namespace Neo.Core
         {
             items.Add((T)item);
         }
+
+        object IList.this[int index]
+        {
+            get { return items[index]; }
+            set { items[index] = (T)value; }
+        }
+
+        bool IList.IsFixedSize
+        {
+            get { return false; }
+        }
+
+        bool IList.IsReadOnly
+        {
+            get { return false; }
+        }
+
+        bool ICollection.IsSynchronized
+        {
+            get { return false; }
+        }
+
+        object ICollection.SyncRoot
+        {
+            get { return ((ICollection)items).SyncRoot; }
+        }
+
+        int IList.Add(object value)
+        {
+            items.Add((T)value);
+            return items.Count - 1;
+        }
+
+        void IList.Clear()
+        {
+            items.Clear();
+        }
+
+        bool IList.Contains(object value)
+        {
+            return ((IList)items).Contains(value);
+        }
+
+        int IList.IndexOf(object value)
+        {
+            return ((IList)items).IndexOf(value);
+        }
+
+        void IList.Insert(int index, object value)
+        {
+            items.Insert(index, (T)value);
+        }
+
+        void IList.Remove(object value)
+        {
+            items.Remove((T)value);
+        }
+
+        void IList.RemoveAt(int index)
+        {
+            items.RemoveAt(index);
+        }
+
+        void ICollection.CopyTo(Array array, int index)
+        {
+            ((ICollection)items).CopyTo(array, index);
+        }
     }
 
     /// <summary>

@@ -8,12 +8,12 @@ namespace Neo.Core
     /// <summary>
     /// A list of entity objects, untyped.
     /// </summary>
-    public interface IEntityObjectList : IEnumerable
+    public interface IEntityObjectList : IList
     {
         /// <summary>
         /// Number of objects.
         /// </summary>
-        int Count { get; }
+        new int Count { get; }
 
         /// <summary>
         /// Sorts the list in place (stable).

@@ -1,5 +1,5 @@
 // Stand-in for the Neo ORM (third-party, not served by any registry): a typed list of entity
-// objects, as fetches, factories and relations return it.
+// objects, as fetches, factories and relations return it (also a non-generic IList).
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +13,7 @@ namespace Neo.Core
         /// <summary>
         /// The object at <paramref name="index"/>.
         /// </summary>
-        T this[int index] { get; }
+        new T this[int index] { get; }
 
         /// <summary>
         /// Appends an object.

@@ -48,11 +48,11 @@ namespace cyviRix.Framework.Security
             return new SecurityPermission(false, 0);
         }
 
-        /// <summary>True when the right is granted; otherwise, with <paramref name="showMessage"/>, the user is told so.</summary>
-        public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right, bool showMessage)
+        /// <summary>True when the right is granted; otherwise, unless <paramref name="silent"/>, the user is told so.</summary>
+        public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right, bool silent)
         {
             bool allowed = GetPermission(right).Allow;
-            if (!allowed && showMessage)
+            if (!allowed && !silent)
             {
                 System.Windows.Forms.MessageBox.Show(owner, "You do not have the right '" + right + "'.", "Access denied");
             }
@@ -62,7 +62,7 @@ namespace cyviRix.Framework.Security
         /// <summary>True when the right is granted; otherwise the user is told so.</summary>
         public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right)
         {
-            return ValidateAllowAccess(owner, right, true);
+            return ValidateAllowAccess(owner, right, false);
         }
     }
 }

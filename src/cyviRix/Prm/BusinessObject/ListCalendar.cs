@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Neo.Core;
 
 namespace cyviRix.Prm.BusinessObject
@@ -128,6 +129,46 @@ namespace cyviRix.Prm.BusinessObject
         public CalendarUtilities CalendarUtilities
         {
             get { return new CalendarUtilities(this); }
+        }
+
+        /// <summary>
+        /// The template slots of the calendar that overlap the time from <paramref name="start"/>
+        /// to <paramref name="end"/>, less those taken out on their date.
+        /// </summary>
+        public static List<TemplateDaySlot> InAllocatedBlockedTime(ObjectContext context, Guid calendarUid, DateTime start, DateTime end)
+        {
+            var slots = new List<TemplateDaySlot>();
+            ListCalendar calendar = new ListCalendarFactory(context).FindObject(calendarUid);
+            if (calendar == null)
+            {
+                return slots;
+            }
+            for (DateTime day = start.Date; day <= end.Date; day = day.AddDays(1))
+            {
+                RelCalendarCalendarTemplateHead relation = calendar.CalendarUtilities.GetCalendarTemplateRelation(day);
+                ListCalendarTemplateHead head = relation == null ? null : relation.CalendarTemplateHead;
+                if (head == null || head.NumDays <= 0)
+                {
+                    continue;
+                }
+                short templateDay = (short)((day - relation.StartDate.Date).Days % head.NumDays + 1);
+                foreach (ListCalendarTemplateDay dayOfTemplate in head.ListCalendarTemplateDayCalendarTemplateHead.Find("TemplateDay = {0} AND IsOpen = {1} AND Inactive = {2}", templateDay, true, false))
+                {
+                    foreach (ListCalendarTemplateDaySlot slot in dayOfTemplate.ListCalendarTemplateDaySlotCalendarTemplateDay)
+                    {
+                        DateTime slotStart = day.AddMinutes(slot.StartTime);
+                        DateTime slotEnd = day.AddMinutes(slot.EndTime);
+                        bool excluded = new RelCalendarTemplateHeadDaySlotExcludeFactory(context).FindFirst(
+                            "RelCalendarCalendarTemplateHeadUid = {0} AND Date >= {1} AND Date < {2} AND StartTime = {3} AND AppointmentTypeUid = {4}",
+                            relation.RelCalendarCalendarTemplateHeadUid, day, day.AddDays(1), slot.StartTime, slot.AppointmentTypeUid) != null;
+                        if (slotStart < end && slotEnd > start && !excluded)
+                        {
+                            slots.Add(new TemplateDaySlot(slot, day));
+                        }
+                    }
+                }
+            }
+            return slots;
         }
     }
 }

@@ -62,6 +62,14 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
+        /// The template; null for hidden days.
+        /// </summary>
+        public ListCalendarTemplateHead CalendarTemplateHead
+        {
+            get { return GetRelatedObject<ListCalendarTemplateHead>("CalendarTemplateHeadUid"); }
+        }
+
+        /// <summary>
         /// True when the relation covers <paramref name="date"/>.
         /// </summary>
         public bool Covers(DateTime date)

@@ -8,5 +8,13 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         {
             control.Modified = false;
         }
+
+        /// <summary>
+        /// Marks the fields the find table's definition requires; this build holds no such
+        /// definitions, so the control's own checks stand.
+        /// </summary>
+        public static void SetRequiredFields(PrmDOUserControl control, string findTableUid)
+        {
+        }
     }
 }

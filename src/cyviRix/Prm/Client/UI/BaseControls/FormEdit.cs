@@ -25,9 +25,28 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             CancelButton = cancel;
         }
 
+        /// <summary>
+        /// The dialog editing the data object in the control (a PrmDOUserControl, which works in the
+        /// object's context); OK saves it.
+        /// </summary>
+        public FormEdit(string title, PrmDataObject data, Control editControl)
+            : this(title, Guid.Empty, editControl)
+        {
+            PrmDOUserControl = editControl as PrmDOUserControl;
+            if (PrmDOUserControl != null)
+            {
+                PrmDOUserControl.ObjectContext = data.GO.Context;
+                PrmDOUserControl.DataObject = data;
+            }
+            FormClosing += (s, e) => e.Cancel = DialogResult == DialogResult.OK && PrmDOUserControl != null && !PrmDOUserControl.SaveData(false);
+        }
+
         public Guid RecordUid { get; private set; }
 
         /// <summary>True when the record is being created rather than changed.</summary>
         public bool IsNew { get; set; }
+
+        /// <summary>The edit control, when it edits a data object.</summary>
+        public PrmDOUserControl PrmDOUserControl { get; private set; }
     }
 }

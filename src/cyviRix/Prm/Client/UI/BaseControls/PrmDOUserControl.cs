@@ -76,5 +76,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             }
             base.Dispose(disposing);
         }
+
+        /// <summary>The data object the control edits, when a FormEdit hands it one.</summary>
+        public PrmDataObject DataObject { get; set; }
     }
 }

@@ -206,7 +206,7 @@ namespace cyviRix.Prm.Client.Web.External
             return retVal;
         }
 
-        private Appointment ClipboardAppointment(Guid uid)
+        private cyviRix.Prm.BusinessObject.Appointment ClipboardAppointment(Guid uid)
         {
             AppointmentFactory factory = new AppointmentFactory(objectContext);
             return factory.FindObject(uid);
@@ -261,7 +261,7 @@ namespace cyviRix.Prm.Client.Web.External
             DropAppointment(RIGHTBUTTON, clipboardData, clipboardArgs, new Guid(((ToolStripMenuItem)sender).Tag.ToString()));
         }
 
-        private Appointment GetAppointment(Guid uid)
+        private cyviRix.Prm.BusinessObject.Appointment GetAppointment(Guid uid)
         {
             AppointmentFactory factory = new AppointmentFactory(objectContext);
             return factory.FindObject(uid);
@@ -467,7 +467,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// clipboard. An appointment that is free or already held by the current user returns
         /// false.
         /// </summary>
-        public static bool AppointmentInClipboard(Appointment appt)
+        public static bool AppointmentInClipboard(cyviRix.Prm.BusinessObject.Appointment appt)
         {
             bool retVal = false;
 
@@ -533,7 +533,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 using (ObjectContext oc = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                 {
-                    Appointment appt = new AppointmentFactory(oc).FindFirst("AppointmentUid={0}", appointmentUid);
+                    cyviRix.Prm.BusinessObject.Appointment appt = new AppointmentFactory(oc).FindFirst("AppointmentUid={0}", appointmentUid);
                     if (appt.AppointmentStatus.IsCanceledStatus)
                     {
                         MessageBox.Show("Appointment that is cancelled or has a cancelled status cannot be added to the appointment clipboard. " +
@@ -569,15 +569,15 @@ namespace cyviRix.Prm.Client.Web.External
         /// duration. For example, 09:00 and 30 minutes checks up to 09:30. The slot is open when
         /// none are found.
         /// </summary>
-        private bool SlotIsOpen(Appointment appointment, Guid calendarUid, DateTime startDateTime, int duration)
+        private bool SlotIsOpen(cyviRix.Prm.BusinessObject.Appointment appointment, Guid calendarUid, DateTime startDateTime, int duration)
         {
             DateTime endDateTime = startDateTime.AddMinutes(duration);
-            IEntityObjectList<Appointment> apptColl = new AppointmentFactory(appointment.Context).Find("(StartDateTime>={0} and EndDateTime<{1}) or (StartDateTime>={0} and EndDateTime<{1}) and " +
+            IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> apptColl = new AppointmentFactory(appointment.Context).Find("(StartDateTime>={0} and EndDateTime<{1}) or (StartDateTime>={0} and EndDateTime<{1}) and " +
                                                                                                        "CalendarUid={2} and AppointmentUid!={3}", startDateTime, endDateTime, calendarUid, appointment.AppointmentUid);
             return (apptColl == null || apptColl.Count == 0);
         }
 
-        private void ChangeProvidersServiceSite(Appointment appt, Guid renderingProviderUid, Guid billingProviderUid, Guid serviceSiteUid)
+        private void ChangeProvidersServiceSite(cyviRix.Prm.BusinessObject.Appointment appt, Guid renderingProviderUid, Guid billingProviderUid, Guid serviceSiteUid)
         {
             appt.ProviderUid = renderingProviderUid;
             appt.BillingProviderUid = billingProviderUid;
@@ -595,7 +595,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 ListCalendar toCalendar = new ListCalendarFactory(oc).FindObject(toCalendarUid);
                 AppointmentFactory factory = new AppointmentFactory(oc);
-                Appointment fromAppt = factory.FindObject(fromAppointmentUid);
+                cyviRix.Prm.BusinessObject.Appointment fromAppt = factory.FindObject(fromAppointmentUid);
 
                 Guid calendarFromUid = fromAppt.CalendarUid;
                 // isMove is true when either the calendar or the start time changes. Only then
@@ -702,7 +702,7 @@ namespace cyviRix.Prm.Client.Web.External
                     // calendarFromUid.
                     fromAppt.CalendarUid = toCalendarUid;
 
-                    Appointment newAppointment = (Appointment)fromAppt.Clone();
+                    cyviRix.Prm.BusinessObject.Appointment newAppointment = (cyviRix.Prm.BusinessObject.Appointment)fromAppt.Clone();
                     newAppointment.StartDateTime = toStartDateTime;
                     newAppointment.EndDateTime = toStartDateTime.AddMinutes(duration);
                     // The clone stands in for the appointment at its new time so validation sees
@@ -858,7 +858,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// template slots, then existing appointments. Moving a check changes which message the
         /// user sees.
         /// </summary>
-        private AppointmentValidationResult ValidateAppointment(Appointment appointment, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool hasApt, bool blocked, bool overBooked)
+        private AppointmentValidationResult ValidateAppointment(cyviRix.Prm.BusinessObject.Appointment appointment, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool hasApt, bool blocked, bool overBooked)
         {
             if (appointment.Calendar.Inactive)
                 return AppointmentValidationResult.INACTIVECALENDAR;
@@ -935,7 +935,7 @@ namespace cyviRix.Prm.Client.Web.External
                 return AppointmentValidationResult.OPENTIMESLOT;
         }
 
-        private bool OverlapWithBlockingAppointment(Appointment appt, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool blocked)
+        private bool OverlapWithBlockingAppointment(cyviRix.Prm.BusinessObject.Appointment appt, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool blocked)
         {
             ListCalendar calendar = new ListCalendarFactory(appt.Context).FindObject(toCalendarUid);
             // True only when the slot is blocked and the appointment type does not allow a block
@@ -952,7 +952,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 // Appointment listeners are notified with no uid only when
                 // MoveAppointmenttoNewCalendar returns true, which it always does.
-                PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(Appointment), Guid.Empty);
+                PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(cyviRix.Prm.BusinessObject.Appointment), Guid.Empty);
             }
             return retVal;
         }
@@ -961,12 +961,12 @@ namespace cyviRix.Prm.Client.Web.External
         /// Returns null unless the uid is in the current user's clipboard. Otherwise the
         /// appointment is read fresh from the database.
         /// </summary>
-        private Appointment GetAppointmentFromClipboard(Guid appointmentUid)
+        private cyviRix.Prm.BusinessObject.Appointment GetAppointmentFromClipboard(Guid appointmentUid)
         {
-            Appointment appointment = null;
+            cyviRix.Prm.BusinessObject.Appointment appointment = null;
             if (CurrentUser.AppointmentClipboardList != null && CurrentUser.AppointmentClipboardList.Contains(appointmentUid))
             {
-                appointment = objectContext.GetObjectFromTable<Appointment>(appointmentUid, ObjectContext.LoadRules.FromDB);
+                appointment = objectContext.GetObjectFromTable<cyviRix.Prm.BusinessObject.Appointment>(appointmentUid, ObjectContext.LoadRules.FromDB);
             }
             return appointment;
         }

@@ -42,11 +42,11 @@ namespace cyviRix.Prm.Client.Web.External
       }
 
       // The patient is loaded only to get its PersonUid for the patient toolbar.
-      CreateAddInToolbar(parentForm.ObjectContext.FetchObjectGraph<Patient>("LoadPatient", "@guid", patientUid, "@useCache", PrmApplication.ApplicationContext.CacheEnabled));
+      CreateAddInToolbar(parentForm.ObjectContext.FetchObjectGraph<cyviRix.Prm.BusinessObject.Patient>("LoadPatient", "@guid", patientUid, "@useCache", PrmApplication.ApplicationContext.CacheEnabled));
       CreateAppointmentsToolStrip();
 
       // Subscribe for update notifications from various places
-      PrmApplication.ApplicationContext.ApplicationNotificationFactory.SubscribeBusinessObjectUpdated(typeof(Appointment), AppointmentUpdated);
+      PrmApplication.ApplicationContext.ApplicationNotificationFactory.SubscribeBusinessObjectUpdated(typeof(cyviRix.Prm.BusinessObject.Appointment), AppointmentUpdated);
     }
 
     private void AppointmentUpdated(Type businessObject, Guid uid, params object[] parms)
@@ -72,11 +72,11 @@ namespace cyviRix.Prm.Client.Web.External
       }
       // Unsubscribing here releases the notification factory's hold on this handler; without it a
       // disposed handler would keep refreshing the page.
-      PrmApplication.ApplicationContext.ApplicationNotificationFactory.UnSubscribeBusinessObjectUpdated(typeof(Appointment), this);
+      PrmApplication.ApplicationContext.ApplicationNotificationFactory.UnSubscribeBusinessObjectUpdated(typeof(cyviRix.Prm.BusinessObject.Appointment), this);
       base.Dispose();
     }
 
-    protected void CreateAddInToolbar(Patient patient)
+    protected void CreateAddInToolbar(cyviRix.Prm.BusinessObject.Patient patient)
     {
       // If there is already a PatientToolStrip somewhere in the toolbar container, just return.
       foreach (Control ctrl in parentForm.ToolStripContainer.TopToolStripPanel.Controls)
