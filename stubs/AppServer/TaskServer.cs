@@ -30,6 +30,7 @@ namespace ApplicationServerStandIn
             LoginTasks.Register(this);
             EndpointTasks.Register(this);
             AboutTasks.Register(this);
+            SchedulingFetches.Register(database);
         }
 
         public DataSetDataStore Database { get; private set; }

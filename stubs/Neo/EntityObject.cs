@@ -67,10 +67,14 @@ namespace Neo.Core
 
         /// <summary>
         /// Marks the row deleted; the deletion reaches the parent or data store on SaveChanges.
+        /// Deleting an object already deleted does nothing.
         /// </summary>
         public void Delete()
         {
-            Row.Delete();
+            if (!IsDeleted)
+            {
+                Row.Delete();
+            }
         }
 
         /// <summary>

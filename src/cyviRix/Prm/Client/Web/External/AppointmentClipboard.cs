@@ -572,7 +572,7 @@ namespace cyviRix.Prm.Client.Web.External
         private bool SlotIsOpen(cyviRix.Prm.BusinessObject.Appointment appointment, Guid calendarUid, DateTime startDateTime, int duration)
         {
             DateTime endDateTime = startDateTime.AddMinutes(duration);
-            IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> apptColl = new AppointmentFactory(appointment.Context).Find("(StartDateTime>={0} and EndDateTime<{1}) or (StartDateTime>={0} and EndDateTime<{1}) and " +
+            IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> apptColl = new AppointmentFactory(appointment.Context).Find("StartDateTime<{1} and EndDateTime>{0} and " +
                                                                                                        "CalendarUid={2} and AppointmentUid!={3}", startDateTime, endDateTime, calendarUid, appointment.AppointmentUid);
             return (apptColl == null || apptColl.Count == 0);
         }
@@ -603,10 +603,10 @@ namespace cyviRix.Prm.Client.Web.External
                 bool isMove = fromAppt.CalendarUid != toCalendarUid || fromAppt.StartDateTime != toStartDateTime;
 
                 int duration = fromAppt.Duration;
-                // True when the target already has an appointment and its booking level is
-                // anything other than OnlyAllowOne. It is passed as ValidateAppointment's
-                // overBooked argument, which returns OVERBOOKED for it.
-                bool overbookOverride = hasAppt && toCalendar.BookingLevel != (int)BookingLevels.OnlyAllowOne;
+                // True when the target already has an appointment and its calendar allows only
+                // one. It is passed as ValidateAppointment's overBooked argument, which returns
+                // OVERBOOKED for it.
+                bool overbookOverride = hasAppt && toCalendar.BookingLevel == (int)BookingLevels.OnlyAllowOne;
                 bool isCalendarChange = (calendarFromUid != toCalendarUid);
 
                 bool changeProviderServiceSite = false;
@@ -693,6 +693,7 @@ namespace cyviRix.Prm.Client.Web.External
                     // The appointment is claimed for the current user and saved before validation
                     // starts. Every later path either clears that claim or removes the appointment
                     // from the clipboard.
+                    Guid claimedBefore = fromAppt.ClipboardUserUid;
                     fromAppt.ClipboardUserUid = PrmApplication.RuntimeContext.CurrentUserGuid;
                     fromAppt.Context.SaveChanges();
 
@@ -828,16 +829,14 @@ namespace cyviRix.Prm.Client.Web.External
                             }
                             else
                             {
-                                // On overlap, the clipboard claim is released and saved before the
-                                // message is shown.
-                                fromAppt.ClipboardUserUid = Guid.Empty;
-                                fromAppt.Context.SaveChanges();
+                                // On overlap nothing is changed; the claim is released below.
                                 MessageBox.Show(moveCopy + " appointment that overlaps another appointment cannot be done at this time.", "Appointment Clipboard");
                             }
                         }
                     }
                     // On success, the claim taken earlier is cleared. Otherwise the clone is
-                    // deleted, which also covers the OVERBOOKOVERRIDE answer No.
+                    // deleted, which also covers the OVERBOOKOVERRIDE answer No, the changes
+                    // are undone and the claim is given back.
                     if (retVal)
                     {
                         fromAppt.ClipboardUserUid = Guid.Empty;
@@ -846,6 +845,9 @@ namespace cyviRix.Prm.Client.Web.External
                     else
                     {
                         newAppointment.Delete();
+                        fromAppt.Context.RejectChanges();
+                        fromAppt.ClipboardUserUid = claimedBefore;
+                        fromAppt.Context.SaveChanges();
                     }
                 }
             }
