@@ -572,9 +572,13 @@ namespace cyviRix.Prm.Client.Web.External
         private bool SlotIsOpen(cyviRix.Prm.BusinessObject.Appointment appointment, Guid calendarUid, DateTime startDateTime, int duration)
         {
             DateTime endDateTime = startDateTime.AddMinutes(duration);
-            IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> apptColl = new AppointmentFactory(appointment.Context).Find("StartDateTime<{1} and EndDateTime>{0} and " +
+            // Only saved appointments count: the drop's own copy in appointment.Context is not one.
+            using (ObjectContext saved = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+            IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> apptColl = new AppointmentFactory(saved).Find("StartDateTime<{1} and EndDateTime>{0} and " +
                                                                                                        "CalendarUid={2} and AppointmentUid!={3}", startDateTime, endDateTime, calendarUid, appointment.AppointmentUid);
             return (apptColl == null || apptColl.Count == 0);
+            }
         }
 
         private void ChangeProvidersServiceSite(cyviRix.Prm.BusinessObject.Appointment appt, Guid renderingProviderUid, Guid billingProviderUid, Guid serviceSiteUid)
@@ -706,6 +710,8 @@ namespace cyviRix.Prm.Client.Web.External
                     cyviRix.Prm.BusinessObject.Appointment newAppointment = (cyviRix.Prm.BusinessObject.Appointment)fromAppt.Clone();
                     newAppointment.StartDateTime = toStartDateTime;
                     newAppointment.EndDateTime = toStartDateTime.AddMinutes(duration);
+                    // The claim is the original's; a copy is on nobody's clipboard.
+                    newAppointment.ClipboardUserUid = Guid.Empty;
                     // The clone stands in for the appointment at its new time so validation sees
                     // the target calendar, start and end.
                     AppointmentValidationResult result = ValidateAppointment(newAppointment, fromAppointmentUid, toCalendarUid, toStartDateTime, hasAppt, blocked, overbookOverride);
