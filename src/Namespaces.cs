@@ -133,5 +133,5 @@ namespace cyviRix.Prm.Client.UI.PrmWorkflowControls { }
 namespace cyviRix.Prm.Client.UI.RecallInterface { }
 namespace cyviRix.Prm.Client.UI.StatusInterface { }
 namespace cyviRix.Prm.Client.UI.ReportingControls { }
-namespace cyviRix.Prm.Client.UI.PrmViewGeneralControls { }
-namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Domain { }
+namespace cyviRix.Prm.Client.UI.PrmViewGeneralControls.Data { }
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Domain.GeneralList { }

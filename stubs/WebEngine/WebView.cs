@@ -4,7 +4,9 @@
 // protocol's ../Prm.Client/<type>.aspx) and keeps its text and URL, and it runs the one kind of
 // page-script statement the client's pages use to reach the host, as script would:
 // cyviRix.X.Y(args), cyviRix.X.Y (read) or cyviRix.X.Y = value, with string, number, true/false and
-// null literals, handed to ObjectForScripting.
+// null literals, handed to ObjectForScripting; document.body passes the page's body element (its
+// DOM, parsed from the page's HTML), and a click on an element is handed to ElementClicked, which
+// stands for the page's own script.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,7 +29,7 @@ namespace WebEngine
     public class WebView : Control
     {
         private static readonly Regex Statement = new Regex(@"^\s*cyviRix\.(\w+)\.(\w+)\s*(?:\((.*)\)|=(.*?))?\s*;?\s*$", RegexOptions.Singleline);
-        private static readonly Regex Literal = new Regex(@"\G\s*(?:'((?:[^'\\]|\\.)*)'|""((?:[^""\\]|\\.)*)""|(-?\d+(?:\.\d+)?)|(true|false|null))\s*(?:,|$)");
+        private static readonly Regex Literal = new Regex(@"\G\s*(?:'((?:[^'\\]|\\.)*)'|""((?:[^""\\]|\\.)*)""|(-?\d+(?:\.\d+)?)|(true|false|null)|(document\.body))\s*(?:,|$)");
 
         /// <summary>
         /// The object page script reaches as cyviRix (window.external).
@@ -59,6 +61,33 @@ namespace WebEngine
         }
 
         private string documentText;
+
+        /// <summary>
+        /// The body of the page loaded, as the DOM the page's script and its handlers work on.
+        /// </summary>
+        public DomElement Body
+        {
+            get
+            {
+                if (body == null && DocumentType == "text/html")
+                {
+                    body = new DomElement(this, new AngleSharp.Html.Parser.HtmlParser().ParseDocument(documentText ?? string.Empty).Body);
+                }
+                return body;
+            }
+        }
+
+        private DomElement body;
+
+        /// <summary>
+        /// Raised when an element of the page is clicked (the page script's click handler).
+        /// </summary>
+        public event Action<DomElement> ElementClicked;
+
+        internal void OnElementClicked(DomElement element)
+        {
+            ElementClicked?.Invoke(element);
+        }
 
         /// <summary>
         /// Raised when a page has been loaded.
@@ -103,10 +132,11 @@ namespace WebEngine
             Url = url;
             documentText = text;
             DocumentType = contentType;
+            body = null;
             DocumentCompleted?.Invoke(this, new WebBrowserDocumentCompletedEventArgs(url));
         }
 
-        private static object[] ParseArguments(string text)
+        private object[] ParseArguments(string text)
         {
             List<object> args = new List<object>();
             int position = 0;
@@ -120,6 +150,10 @@ namespace WebEngine
                 if (match.Groups[1].Success || match.Groups[2].Success)
                 {
                     args.Add(Regex.Unescape(match.Groups[1].Success ? match.Groups[1].Value : match.Groups[2].Value));
+                }
+                else if (match.Groups[5].Success)
+                {
+                    args.Add(Body);
                 }
                 else if (match.Groups[3].Success)
                 {

@@ -20,6 +20,7 @@ namespace Prm.Client.Tests.Scheduling
     internal sealed class Scheduling : IDisposable
     {
         private static int users;
+        private readonly SynchronizationContext testContext = SynchronizationContext.Current;
         private readonly DesktopForm mainForm = new DesktopForm("http://127.0.0.1:1");
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 30 };
         private readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
@@ -165,6 +166,8 @@ namespace Prm.Client.Tests.Scheduling
             timer.Dispose();
             PrmApplication.ApplicationContext.SetMainForm(null);
             mainForm.Dispose();
+            // A form shown on the test's thread leaves WinForms' context there; later tests block on tasks.
+            SynchronizationContext.SetSynchronizationContext(testContext);
         }
     }
 }

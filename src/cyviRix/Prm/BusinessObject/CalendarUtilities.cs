@@ -5,7 +5,8 @@ namespace cyviRix.Prm.BusinessObject
 {
     /// <summary>
     /// A calendar's hours and templates by date: the template relation in force on a day is the
-    /// one covering it with the highest ZIndex.
+    /// one covering it with the highest ZIndex. A day under a template has the hours of its
+    /// template day (or the template's); other days have the calendar's own hours, Monday to Friday.
     /// </summary>
     public class CalendarUtilities
     {
@@ -33,11 +34,21 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
+        /// The template in force on the date; null when none is, or the day is hidden.
+        /// </summary>
+        public ListCalendarTemplateHead GetCalendarTemplate(DateTime date)
+        {
+            RelCalendarCalendarTemplateHead relation = GetCalendarTemplateRelation(date);
+            return relation == null ? null : relation.CalendarTemplateHead;
+        }
+
+        /// <summary>
         /// The opening time of the day in minutes after midnight.
         /// </summary>
         public short GetStartTime(DateTime date)
         {
-            return calendar.StartTime;
+            ListCalendarTemplateDay day = GetTemplateDay(date);
+            return day == null ? calendar.StartTime : day.IsDBNullValue("StartTime") ? day.CalendarTemplateHead.StartTime : day.StartTime;
         }
 
         /// <summary>
@@ -45,7 +56,8 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public short GetEndTime(DateTime date)
         {
-            return calendar.EndTime;
+            ListCalendarTemplateDay day = GetTemplateDay(date);
+            return day == null ? calendar.EndTime : day.IsDBNullValue("EndTime") ? day.CalendarTemplateHead.EndTime : day.EndTime;
         }
 
         /// <summary>
@@ -53,7 +65,8 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public short GetDisplayInterval(DateTime date)
         {
-            return calendar.DisplayInterval;
+            ListCalendarTemplateHead head = GetCalendarTemplate(date);
+            return head != null && head.DisplayInterval > 0 ? head.DisplayInterval : calendar.DisplayInterval;
         }
 
         /// <summary>
@@ -61,7 +74,29 @@ namespace cyviRix.Prm.BusinessObject
         /// </summary>
         public bool IsOpen(DateTime date)
         {
-            return calendar.EndTime > calendar.StartTime;
+            if (GetCalendarTemplate(date) != null)
+            {
+                ListCalendarTemplateDay day = GetTemplateDay(date);
+                return day != null && day.IsOpen;
+            }
+            return date.DayOfWeek != DayOfWeek.Saturday && date.DayOfWeek != DayOfWeek.Sunday && calendar.EndTime > calendar.StartTime;
+        }
+
+        /// <summary>
+        /// The active template day in force on the date (day n of the template's cycle counted
+        /// from the relation's start); null when no template is in force or it has no such day.
+        /// </summary>
+        public ListCalendarTemplateDay GetTemplateDay(DateTime date)
+        {
+            RelCalendarCalendarTemplateHead relation = GetCalendarTemplateRelation(date);
+            ListCalendarTemplateHead head = relation == null ? null : relation.CalendarTemplateHead;
+            if (head == null || head.NumDays <= 0)
+            {
+                return null;
+            }
+            short templateDay = (short)((date.Date - relation.StartDate.Date).Days % head.NumDays + 1);
+            IEntityObjectList<ListCalendarTemplateDay> days = head.ListCalendarTemplateDayCalendarTemplateHead.Find("TemplateDay = {0} AND Inactive = {1}", templateDay, false);
+            return days.Count == 0 ? null : days[0];
         }
 
         /// <summary>

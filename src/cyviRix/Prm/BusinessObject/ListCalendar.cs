@@ -55,11 +55,11 @@ namespace cyviRix.Prm.BusinessObject
         }
 
         /// <summary>
-        /// The provider name the schedule shows.
+        /// True when the schedule shows the calendar's provider by name.
         /// </summary>
-        public string DisplayProviderName
+        public bool DisplayProviderName
         {
-            get { return GetColumnValue<string>("DisplayProviderName"); }
+            get { return GetColumnValue<bool>("DisplayProviderName"); }
             set { SetColumnValue("DisplayProviderName", value); }
         }
 
@@ -146,13 +146,8 @@ namespace cyviRix.Prm.BusinessObject
             for (DateTime day = start.Date; day <= end.Date; day = day.AddDays(1))
             {
                 RelCalendarCalendarTemplateHead relation = calendar.CalendarUtilities.GetCalendarTemplateRelation(day);
-                ListCalendarTemplateHead head = relation == null ? null : relation.CalendarTemplateHead;
-                if (head == null || head.NumDays <= 0)
-                {
-                    continue;
-                }
-                short templateDay = (short)((day - relation.StartDate.Date).Days % head.NumDays + 1);
-                foreach (ListCalendarTemplateDay dayOfTemplate in head.ListCalendarTemplateDayCalendarTemplateHead.Find("TemplateDay = {0} AND IsOpen = {1} AND Inactive = {2}", templateDay, true, false))
+                ListCalendarTemplateDay dayOfTemplate = calendar.CalendarUtilities.GetTemplateDay(day);
+                if (dayOfTemplate != null && dayOfTemplate.IsOpen)
                 {
                     foreach (ListCalendarTemplateDaySlot slot in dayOfTemplate.ListCalendarTemplateDaySlotCalendarTemplateDay)
                     {

@@ -104,5 +104,109 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<int>("ScheduleType"); }
         }
+
+        /// <summary>
+        /// True when the appointment can be checked out.
+        /// </summary>
+        public bool AllowCheckout
+        {
+            get { return GetColumnValue<bool>("AllowCheckout"); }
+        }
+
+        /// <summary>
+        /// Where the reminder call stands; DB null: no call.
+        /// </summary>
+        public Guid CallConfirmStatusUid
+        {
+            get { return GetColumnValue<Guid>("CallConfirmStatusUid"); }
+        }
+
+        /// <summary>
+        /// True when the patient's account has a balance.
+        /// </summary>
+        public bool HasArpBalance
+        {
+            get { return GetColumnValue<bool>("HasArpBalance"); }
+        }
+
+        /// <summary>
+        /// The account's collection status.
+        /// </summary>
+        public Guid CollectionStatusUid
+        {
+            get { return GetColumnValue<Guid>("CollectionStatusUid"); }
+        }
+
+        /// <summary>
+        /// The collection status's name.
+        /// </summary>
+        public string CollectionStatusName
+        {
+            get { return GetColumnValue<string>("CollectionStatusName"); }
+        }
+
+        /// <summary>
+        /// True when the collection status alerts.
+        /// </summary>
+        public bool CollectionAlerted
+        {
+            get { return GetColumnValue<bool>("CollectionAlerted"); }
+        }
+
+        /// <summary>
+        /// The insurance eligibility status.
+        /// </summary>
+        public int EligibilityStatus
+        {
+            get { return GetColumnValue<int>("EligibilityStatus"); }
+        }
+
+        /// <summary>
+        /// The other payer's type code.
+        /// </summary>
+        public string OtherPayerTypeCode
+        {
+            get { return GetColumnValue<string>("OtherPayerTypeCode"); }
+        }
+
+        /// <summary>
+        /// The patient's plan member id.
+        /// </summary>
+        public string PlanMemberID
+        {
+            get { return GetColumnValue<string>("PlanMemberID"); }
+        }
+
+        /// <summary>
+        /// The subscriber id the eligibility check gave.
+        /// </summary>
+        public string eligibilitySubscriberID
+        {
+            get { return GetColumnValue<string>("eligibilitySubscriberID"); }
+        }
+
+        /// <summary>
+        /// The eligibility status, or null when none was checked.
+        /// </summary>
+        public int? EligibilityStatusNull
+        {
+            get { return IsDBNullValue("EligibilityStatus") ? (int?)null : EligibilityStatus; }
+        }
+
+        /// <summary>
+        /// The status.
+        /// </summary>
+        public ListAppointmentStatus AppointmentStatus
+        {
+            get { return GetRelatedObject<ListAppointmentStatus>("AppointmentStatusUid"); }
+        }
+
+        /// <summary>
+        /// Where the reminder call stands.
+        /// </summary>
+        public ListCallConfirmStatus CallConfirmStatus
+        {
+            get { return GetRelatedObject<ListCallConfirmStatus>("CallConfirmStatusUid"); }
+        }
     }
 }

@@ -42,5 +42,8 @@ namespace cyviRix.Prm.WebBrowser
         {
             scriptBridge.Add(handler);
         }
+
+        /// <summary>True when the page's context menu offers Copy.</summary>
+        public bool EnableCopyContextMenu { get; set; } = true;
     }
 }

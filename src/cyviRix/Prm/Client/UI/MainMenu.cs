@@ -13,6 +13,12 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>The menu strip the window shows.</summary>
         public MenuStrip mainMenu = new MenuStrip { Name = "mainMenu" };
 
+        /// <summary>A menu with the entries the tool strips' buttons click (Schedule).</summary>
+        public MainMenu()
+        {
+            mainMenu.Items.Add(new ToolStripMenuItem("&Schedule", null, (sender, e) => OpenSchedule(this, new[] { Data.PrmApplication.ApplicationContext.CurrentUser.CalendarUid }, DateTime.Today, BusinessObject.ScheduleViewType.OneDay), "Schedule"));
+        }
+
         /// <summary>Clicks the menu item of that name, wherever it is in the menu; an unknown name does nothing.</summary>
         public void ClickMenu(string name)
         {
@@ -39,6 +45,24 @@ namespace cyviRix.Prm.Client.UI
         public static void OpenFullNoteComposer(IWin32Window owner, Guid patientUid, Guid appointmentUid, Guid visitUid)
         {
             throw new NotSupportedException("The note composer is not part of this build yet.");
+        }
+
+        /// <summary>
+        /// Opens the schedule of the calendars on the date in the view; its tool strip's start page
+        /// and message center click this menu.
+        /// </summary>
+        public static PrmFormBrowser OpenSchedule(MainMenu mainMenu, Guid[] calendarUids, DateTime date, BusinessObject.ScheduleViewType view)
+        {
+            var form = new PrmFormBrowser { MainMenu = mainMenu, Text = "Schedule" };
+            string url = Desktop.ControlDesktopCalendar.BuildSchedulerUrl(calendarUids, date, view);
+            form.FormSwitchName = url;
+            form.WebBrowser.AddExternalHandler(new Web.External.Scheduler.Schedule(form, form.WebBrowser));
+            form.WebBrowser.AddExternalHandler(new Web.External.Appointment(form, form.WebBrowser));
+            form.WebBrowser.AddExternalHandler(new Web.External.AppointmentClipboard(form, form.WebBrowser));
+            form.WebBrowser.AddExternalHandler(new Web.External.AppointmentType(form, form.WebBrowser));
+            form.Show();
+            form.Navigate(url);
+            return form;
         }
     }
 }

@@ -20,30 +20,55 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>The browser showing the form's page.</summary>
         public PrmWebBrowser WebBrowser { get; private set; }
 
-        /// <summary>The address of the form's page.</summary>
-        public string Url { get; private set; }
+        private string address;
 
-        /// <summary>Loads the page at the address.</summary>
+        /// <summary>The address of the form's page.</summary>
+        public System.Uri Url
+        {
+            get { return WebBrowser.axWebBrowser.Url; }
+        }
+
+        /// <summary>Refreshes the page while it runs; the page's handler starts it.</summary>
+        public Timer RefreshTimer { get; } = new Timer();
+
+        /// <summary>The main menu whose items the form's tool strip buttons click.</summary>
+        public MainMenu MainMenu { get; set; } = new MainMenu();
+
+        /// <summary>Loads the page at the address (a file or a URL the browser serves).</summary>
         public void Navigate(string url)
         {
-            Url = url;
+            address = url;
             WebBrowser.axWebBrowser.Navigate(url);
         }
 
         /// <summary>Loads the page again.</summary>
         public void RefreshWebPage()
         {
-            if (Url != null)
+            if (address != null)
             {
-                WebBrowser.axWebBrowser.Navigate(Url);
+                WebBrowser.axWebBrowser.Navigate(address);
             }
         }
 
         /// <summary>A value of the page address's query; null when it has none of that name.</summary>
         public string QueryString(string name)
         {
-            int query = Url == null ? -1 : Url.IndexOf('?');
-            return query < 0 ? null : System.Web.HttpUtility.ParseQueryString(Url.Substring(query + 1))[name];
+            return Url == null ? null : System.Web.HttpUtility.ParseQueryString(Url.Query)[name];
+        }
+
+        /// <summary>Shows the screen's name and what it shows in the title.</summary>
+        public void SetCaption(string screen, string detail)
+        {
+            Text = screen + " - " + detail;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                RefreshTimer.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

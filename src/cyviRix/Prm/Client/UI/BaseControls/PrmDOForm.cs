@@ -83,5 +83,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>The patient the form shows (Guid.Empty: none).</summary>
         public Guid PatientUid { get; set; }
+
+        /// <summary>Shows the text in the status strip.</summary>
+        public void SetStatusText(string text)
+        {
+            statusLabelText.Text = text;
+        }
     }
 }

@@ -7,6 +7,10 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls
     /// </summary>
     public class SelectedItem
     {
+        public SelectedItem()
+        {
+        }
+
         public SelectedItem(Guid guidKey, string text, object tag)
         {
             GuidKey = guidKey;
@@ -14,9 +18,9 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls
             Tag = tag;
         }
 
-        public Guid GuidKey { get; private set; }
+        public Guid GuidKey { get; set; }
 
-        public string Text { get; private set; }
+        public string Text { get; set; }
 
         public object Tag { get; set; }
     }

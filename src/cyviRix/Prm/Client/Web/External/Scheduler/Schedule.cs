@@ -1091,6 +1091,9 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 				_schedulerToolBar.AppointmentClipboardButton.DragEnter -= new System.Windows.Forms.DragEventHandler(AppointmentClipboardButton_DragEnter);
 				_schedulerToolBar.AppointmentClipboardButton.DragOver -= new System.Windows.Forms.DragEventHandler(AppointmentClipboardButton_DragOver);
 				_schedulerToolBar.AppointmentClipboardButton.DragDrop -= new System.Windows.Forms.DragEventHandler(AppointmentClipboardButton_DragDrop);
+				_schedulerToolBar.PrintScheduleButton.Click -= new System.EventHandler(PrintScheduleButton_Click);
+				_schedulerToolBar.StartPageButton.Click -= new System.EventHandler(passClickToMainMenu);
+				_schedulerToolBar.MessageCenterButton.Click -= new System.EventHandler(passClickToMainMenu);
 
 				PrmApplication.ApplicationContext.ApplicationNotificationFactory.UnSubscribeBusinessObjectUpdated(typeof(ViewFindAppointmentClipboard), this);//update clipboard icon when new record is added
 
@@ -1314,10 +1317,9 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 				DateTime endDate;
 				GetDisplayStartEndDates(out startDate, out endDate);
 
-				// The date is outside the displayed range only when it falls before the start and
-				// on or after the end at once, which cannot happen, so every update with a date
-				// still reloads; a bare update with no parameters always reloads.
-				if (startDate.CompareTo(date.Date) > 0 && endDate.CompareTo(date.Date) <= 0)
+				// An update dated outside the displayed range is ignored; a bare update with no
+				// parameters always reloads.
+				if (startDate.CompareTo(date.Date) > 0 || endDate.CompareTo(date.Date) < 0)
 					return;
 			}
 			LoadData();
@@ -1461,13 +1463,13 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 
 			using (ObjectContext tempContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
 			{
-				Appointment appointment = null;
+				cyviRix.Prm.BusinessObject.Appointment appointment = null;
 				// An appointment already on the clipboard is loaded into the page context and is
 				// then never saved or announced again, so dropping the same appointment twice adds
 				// nothing.
 				if (CurrentUser.AppointmentClipboardList != null && CurrentUser.AppointmentClipboardList.Contains(apptGuid))
 				{
-					appointment = objectContext.GetObjectFromTable<Appointment>(apptGuid, ObjectContext.LoadRules.Refresh);
+					appointment = objectContext.GetObjectFromTable<cyviRix.Prm.BusinessObject.Appointment>(apptGuid, ObjectContext.LoadRules.Refresh);
 				}
 				if (appointment == null)
 				{
@@ -1477,7 +1479,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 					if (appointment != null && AppointmentClipboard.AppointmentInClipboard(appointment) == false && CurrentUser.AppointmentClipboardList.Contains(apptGuid) == false)
 					{
 						CurrentUser.AppointmentClipboardList.Add(appointment.AppointmentUid);
-						PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(Appointment), Guid.Empty);
+						PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(cyviRix.Prm.BusinessObject.Appointment), Guid.Empty);
 						// The icon notification fires only on the empty-to-one transition; later
 						// additions leave the already checked icon as it is.
 						if (CurrentUser.AppointmentClipboardList.Count == 1)
@@ -1605,9 +1607,9 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 			{
 				AppointmentFactory af = new AppointmentFactory(tempContext);
 
-				IEntityObjectList<Appointment> appointments = af.Find("ClipboardUserUid={0}", PrmApplication.RuntimeContext.CurrentUserGuid);
+				IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> appointments = af.Find("ClipboardUserUid={0}", PrmApplication.RuntimeContext.CurrentUserGuid);
 
-				foreach (Appointment appointment in appointments)
+				foreach (cyviRix.Prm.BusinessObject.Appointment appointment in appointments)
 				{
 					if ((CurrentUser.AppointmentClipboardList.Contains(appointment.AppointmentUid) == false))
 					{
@@ -1676,7 +1678,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 
 				FormBrowser.ToolStripContainer.DockingManager.InnerControl = _webBrowser;
 				ControlSliderAppointmentClipboard control = new ControlSliderAppointmentClipboard(FormBrowser, pageState.OuterXml, RefreshInterval());
-				control.Name = "Scheduler_ControlWaitingList";
+				control.Name = "Scheduler_ControlAppointmentClipboard";
 				sliderAppointmentClipboard = new PrmSlider<ControlSliderAppointmentClipboard>(FormBrowser, control, "Clipboard", 62, State.DockLeft);
 
 				//Force inital load

@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+namespace cyviRix.Prm.Client.UI.PrmGeneralControls.ToolBar
+{
+    /// <summary>A tool strip item holding the calendars chosen.</summary>
+    public class ToolStripFindCalendar : ToolStripControlHost
+    {
+        public ToolStripFindCalendar()
+            : base(new PrmGeneralControls.FindTextControl { Width = 240 })
+        {
+            Name = "FindCalendar";
+        }
+
+        /// <summary>The calendars chosen.</summary>
+        public PrmGeneralControls.FindTextControl FindTextControl
+        {
+            get { return (PrmGeneralControls.FindTextControl)Control; }
+        }
+    }
+}
