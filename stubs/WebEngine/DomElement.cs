@@ -1,12 +1,11 @@
 // Stand-in for the embedded browser's rendering engine: an element of the loaded page's DOM as the
-// mshtml interfaces show it (Internet Explorer's view of HTML: tags upper case in the markup it
-// gives, TBODY inserted, <TD/> taken as an open cell). The HTML is parsed by AngleSharp, an HTML5
-// parser that builds the tree the same way. A click is handed to the page's script, the host's
-// WebView.ElementClicked.
+// mshtml interfaces show it, in Internet Explorer's view of HTML: tags upper case in the markup it
+// gives, a TBODY around the rows of a table, <TD/> taken as an open cell. The HTML is parsed by
+// HtmlAgilityPack; DomParser makes those repairs. A click is handed to the page's script, the
+// host's WebView.ElementClicked.
 using System.Linq;
-using System.Net;
 using System.Text;
-using AngleSharp.Dom;
+using HtmlAgilityPack;
 using mshtml;
 
 namespace WebEngine
@@ -18,18 +17,18 @@ namespace WebEngine
     {
         private readonly WebView view;
 
-        internal DomElement(WebView view, IElement element)
+        internal DomElement(WebView view, HtmlNode element)
         {
             this.view = view;
             Element = element;
         }
 
         /// <summary>The parsed element.</summary>
-        public IElement Element { get; private set; }
+        public HtmlNode Element { get; private set; }
 
         public IHTMLElementCollection children
         {
-            get { return new DomElementCollection(view, Element.Children.ToArray()); }
+            get { return new DomElementCollection(view, Element.ChildNodes.Where(n => n.NodeType == HtmlNodeType.Element).ToArray()); }
         }
 
         public string innerHTML
@@ -37,13 +36,20 @@ namespace WebEngine
             get
             {
                 var markup = new StringBuilder();
-                foreach (INode child in Element.ChildNodes)
+                foreach (HtmlNode child in Element.ChildNodes)
                 {
                     Write(child, markup);
                 }
                 return markup.ToString();
             }
-            set { Element.InnerHtml = value; }
+            set
+            {
+                Element.RemoveAllChildren();
+                foreach (HtmlNode node in DomParser.Parse(value).ChildNodes.ToArray())
+                {
+                    Element.AppendChild(node);
+                }
+            }
         }
 
         public string outerHTML
@@ -54,25 +60,33 @@ namespace WebEngine
                 Write(Element, markup);
                 return markup.ToString();
             }
-            set { Element.OuterHtml = value; }
+            set
+            {
+                HtmlNode parent = Element.ParentNode;
+                foreach (HtmlNode node in DomParser.Parse(value).ChildNodes.ToArray())
+                {
+                    parent.InsertBefore(node, Element);
+                }
+                parent.RemoveChild(Element);
+            }
         }
 
         public string value
         {
-            get { return Element.GetAttribute("value"); }
-            set { Element.SetAttribute("value", value); }
+            get { return Element.GetAttributeValue("value", string.Empty); }
+            set { Element.SetAttributeValue("value", value); }
         }
 
         public string src
         {
-            get { return Element.GetAttribute("src"); }
-            set { Element.SetAttribute("src", value); }
+            get { return Element.GetAttributeValue("src", string.Empty); }
+            set { Element.SetAttributeValue("src", value); }
         }
 
         public string alt
         {
-            get { return Element.GetAttribute("alt"); }
-            set { Element.SetAttribute("alt", value); }
+            get { return Element.GetAttributeValue("alt", string.Empty); }
+            set { Element.SetAttributeValue("alt", value); }
         }
 
         /// <summary>Runs the element's click handler of the page script.</summary>
@@ -82,34 +96,32 @@ namespace WebEngine
         }
 
         /// <summary>Markup as Internet Explorer gives it: upper-case tags, attributes as written.</summary>
-        private static void Write(INode node, StringBuilder markup)
+        private static void Write(HtmlNode node, StringBuilder markup)
         {
-            IElement element = node as IElement;
-            if (element == null)
+            if (node.NodeType == HtmlNodeType.Text)
             {
-                markup.Append(node.NodeType == NodeType.Text ? WebUtility.HtmlEncode(node.TextContent) : string.Empty);
+                markup.Append(((HtmlTextNode)node).Text);
                 return;
             }
-            string tag = element.LocalName.ToUpperInvariant();
-            markup.Append('<').Append(tag);
-            foreach (IAttr attribute in element.Attributes)
+            if (node.NodeType != HtmlNodeType.Element)
             {
-                markup.Append(' ').Append(attribute.Name).Append("=\"").Append(WebUtility.HtmlEncode(attribute.Value)).Append('"');
+                return;
+            }
+            string tag = node.Name.ToUpperInvariant();
+            markup.Append('<').Append(tag);
+            foreach (HtmlAttribute attribute in node.Attributes)
+            {
+                markup.Append(' ').Append(attribute.Name).Append("=\"").Append(attribute.Value).Append('"');
             }
             markup.Append('>');
-            foreach (INode child in element.ChildNodes)
+            foreach (HtmlNode child in node.ChildNodes)
             {
                 Write(child, markup);
             }
-            if (!IsVoid(tag))
+            if (!DomParser.IsVoid(node.Name))
             {
                 markup.Append("</").Append(tag).Append('>');
             }
-        }
-
-        private static bool IsVoid(string tag)
-        {
-            return tag == "IMG" || tag == "INPUT" || tag == "BR" || tag == "COL" || tag == "HR";
         }
     }
 }

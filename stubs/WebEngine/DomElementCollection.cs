@@ -1,7 +1,7 @@
 // Stand-in for the embedded browser's rendering engine: the direct children of a DOM element, as
 // IHTMLElement.children gives them.
 using System;
-using AngleSharp.Dom;
+using HtmlAgilityPack;
 using mshtml;
 
 namespace WebEngine
@@ -12,9 +12,9 @@ namespace WebEngine
     public class DomElementCollection : IHTMLElementCollection
     {
         private readonly WebView view;
-        private readonly IElement[] elements;
+        private readonly HtmlNode[] elements;
 
-        internal DomElementCollection(WebView view, IElement[] elements)
+        internal DomElementCollection(WebView view, HtmlNode[] elements)
         {
             this.view = view;
             this.elements = elements;
@@ -24,9 +24,9 @@ namespace WebEngine
         {
             if (name != null)
             {
-                foreach (IElement element in elements)
+                foreach (HtmlNode element in elements)
                 {
-                    if (string.Equals(element.Id, (string)name, StringComparison.OrdinalIgnoreCase) || string.Equals(element.GetAttribute("name"), (string)name, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(element.GetAttributeValue("id", null), (string)name, StringComparison.OrdinalIgnoreCase) || string.Equals(element.GetAttributeValue("name", null), (string)name, StringComparison.OrdinalIgnoreCase))
                     {
                         return new DomElement(view, element);
                     }

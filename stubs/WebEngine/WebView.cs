@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -71,7 +72,8 @@ namespace WebEngine
             {
                 if (body == null && DocumentType == "text/html")
                 {
-                    body = new DomElement(this, new AngleSharp.Html.Parser.HtmlParser().ParseDocument(documentText ?? string.Empty).Body);
+                    HtmlAgilityPack.HtmlNode document = DomParser.Parse(documentText);
+                    body = new DomElement(this, document.Descendants("body").FirstOrDefault() ?? document);
                 }
                 return body;
             }
