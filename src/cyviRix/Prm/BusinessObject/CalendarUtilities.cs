@@ -106,5 +106,18 @@ namespace cyviRix.Prm.BusinessObject
         {
             return calendar.DefaultProviderUid;
         }
+
+        /// <summary>
+        /// The rank a new template relation of the calendar takes: above all it has.
+        /// </summary>
+        public int GetNextZIndex()
+        {
+            int next = 1;
+            foreach (RelCalendarCalendarTemplateHead relation in calendar.RelCalendarCalendarTemplateHeadCalendar)
+            {
+                next = Math.Max(next, relation.ZIndex + 1);
+            }
+            return next;
+        }
     }
 }

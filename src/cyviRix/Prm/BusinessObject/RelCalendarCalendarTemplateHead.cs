@@ -76,5 +76,19 @@ namespace cyviRix.Prm.BusinessObject
         {
             return StartDate.Date <= date.Date && (IsDBNullValue("EndDate") || EndDate.Date >= date.Date);
         }
+
+        /// <summary>
+        /// Takes the day out of the relation: a relation without template for that day alone is put
+        /// above it.
+        /// </summary>
+        public void RemoveDay(DateTime date)
+        {
+            var factory = new RelCalendarCalendarTemplateHeadFactory(Context);
+            RelCalendarCalendarTemplateHead hidden = factory.CreateObject();
+            hidden.CalendarUid = CalendarUid;
+            hidden.StartDate = date.Date;
+            hidden.EndDate = date.Date;
+            hidden.ZIndex = new ListCalendarFactory(Context).FindObject(CalendarUid).CalendarUtilities.GetNextZIndex();
+        }
     }
 }

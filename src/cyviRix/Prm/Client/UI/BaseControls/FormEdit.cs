@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
     /// <summary>A dialog that hosts an edit control for one record, with OK and Cancel.</summary>
-    public class FormEdit : PrmForm
+    public class FormEdit : PrmDOForm
     {
         public FormEdit(string title, Guid recordUid, Control editControl)
         {
@@ -16,7 +16,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             editControl.Dock = DockStyle.Fill;
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var ok = new PrmButton(new System.ComponentModel.Container()) { Text = "OK", DialogResult = DialogResult.OK };
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(ok);
             Controls.Add(editControl);
@@ -39,6 +39,14 @@ namespace cyviRix.Prm.Client.UI.BaseControls
                 PrmDOUserControl.DataObject = data;
             }
             FormClosing += (s, e) => e.Cancel = DialogResult == DialogResult.OK && PrmDOUserControl != null && !PrmDOUserControl.SaveData(false);
+            FormClosed += (s, e) => { if (PrmDOUserControl != null) PrmDOUserControl.ObjectContext = null; };
+        }
+
+        /// <summary>The dialog editing the data object; <paramref name="isNew"/> tells a new record.</summary>
+        public FormEdit(string title, PrmDataObject data, Control editControl, bool isNew)
+            : this(title, data, editControl)
+        {
+            IsNew = isNew;
         }
 
         public Guid RecordUid { get; private set; }

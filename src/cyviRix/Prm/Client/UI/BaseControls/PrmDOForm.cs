@@ -21,6 +21,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         protected IReadXmlFindAttributesService _readXmlFindAttributesService;
         private ObjectContext objectContext;
         private readonly List<IDisposable> disposableHandlers = new List<IDisposable>();
+        private readonly List<ObjectContext> childContexts = new List<ObjectContext>();
 
         public PrmDOForm()
         {
@@ -56,6 +57,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
                 {
                     handler.Dispose();
                 }
+                childContexts.ForEach(c => c.Dispose());
                 objectContext?.Dispose();
                 objectContext = null;
             }
@@ -88,6 +90,20 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         public void SetStatusText(string text)
         {
             statusLabelText.Text = text;
+        }
+
+        /// <summary>A context on the form's: its SaveChanges saves into the form's context. Disposed with the form unless detached.</summary>
+        public ObjectContext GetChildObjectContext()
+        {
+            ObjectContext child = cyviRix.Framework.NeoWrapper.ObjectContextFactory.CreateChildContext(ObjectContext, Name);
+            childContexts.Add(child);
+            return child;
+        }
+
+        /// <summary>Takes the child context off the form; its owner disposes it.</summary>
+        public void DetachChildContext(ObjectContext child)
+        {
+            childContexts.Remove(child);
         }
     }
 }

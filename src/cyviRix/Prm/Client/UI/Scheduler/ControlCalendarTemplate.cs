@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.Web.External.Scheduler;
+using cyviRix.Prm.WebBrowser;
+
+namespace cyviRix.Prm.Client.UI.Scheduler
+{
+    /// <summary>
+    /// A calendar template's editor: its days and slots (the CalendarTemplateSlots page), in the
+    /// FormEdit that edits the template.
+    /// </summary>
+    public class ControlCalendarTemplate : PrmDOUserControl
+    {
+        public ControlCalendarTemplate()
+        {
+            WebBrowser = new PrmWebBrowser { Name = "WebBrowser", Dock = DockStyle.Fill };
+            var page = new Panel { Dock = DockStyle.Fill };
+            var pages = new Panel { Dock = DockStyle.Fill };
+            page.Controls.Add(WebBrowser);
+            pages.Controls.Add(page);
+            Controls.Add(pages);
+        }
+
+        /// <summary>The template edited.</summary>
+        public Guid CalendarTemplateHeadUid { get; set; }
+
+        /// <summary>The browser showing the template's days.</summary>
+        public PrmWebBrowser WebBrowser { get; private set; }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            WebBrowser.AddExternalHandler(new CalendarTemplateSlots((PrmDOForm)FindForm(), WebBrowser));
+            WebBrowser.axWebBrowser.Navigate(Path.Combine(Path.GetDirectoryName(typeof(ControlCalendarTemplate).Assembly.Location), "Web", "Scheduler", "CalendarTemplateSlots.htm"));
+        }
+    }
+}
