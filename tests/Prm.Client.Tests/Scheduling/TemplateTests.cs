@@ -53,6 +53,7 @@ namespace Prm.Client.Tests.Scheduling
                     form.ToolStripContainer.TopToolStripPanel.Controls.OfType<CalendarTemplateToolBar>().Single().FindStartingDate.Value = April.AddDays(9);
 
                     Assert.Contains("Mornings: AM only", page.Body.innerHTML);
+                    Assert.DoesNotContain("height=\"20px\"></TR>", page.Body.innerHTML);
                     Assert.Contains("cyviRix.CalendarTemplateAssignment.ClickDay(2031,4,15", page.Body.innerHTML.Replace(", ", ","));
 
                     Scheduling.Run(page, "cyviRix.CalendarTemplateAssignment.ClickDay(2031, 4, 15, 5, 5)");

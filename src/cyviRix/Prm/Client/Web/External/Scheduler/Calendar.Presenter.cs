@@ -298,7 +298,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 
         private string RenderCalendarHeader(DateTime WeekStartDate)
         {
-            StringBuilder sbBody = new StringBuilder("<tr class=\"std\" align=\"center\"  height=\"20px\">");
+            StringBuilder sbBody = new StringBuilder();
             sbBody.Append("<tr class=\"std\" align=\"center\" height=\"20px\">");
 
             for (int j = 0; j < 7; j++)
