@@ -4,6 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using cyviRix.Prm.BusinessObject;
+using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.UI.Desktop;
+using cyviRix.Prm.Client.UI.BaseControls;
+using Application = System.Windows.Forms.Application;
 using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.ToolBar;
 using Printing;
@@ -110,6 +114,11 @@ namespace Prm.Client.Tests.Scheduling
                     script.Take();
                     Assert.Equal(new[] { onA.ToString(), onB.ToString() }, script.AppointmentsAnswered());
 
+                    PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(ListCalendar), first, wednesday.AddDays(30));
+                    Assert.Empty(script.Take());
+                    PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(ListCalendar), first, wednesday.AddHours(15));
+                    Assert.Equal(2, script.Take().Length);
+
                     string[] before = Directory.Exists(PrintSink.Folder) ? Directory.GetFiles(PrintSink.Folder) : new string[0];
                     toolbar.PrintScheduleButton.PerformClick();
                     string printed = File.ReadAllText(Directory.GetFiles(PrintSink.Folder).Except(before).Single());
@@ -120,6 +129,34 @@ namespace Prm.Client.Tests.Scheduling
                 finally
                 {
                     form.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void ScheduleButtonOpensTheUsersScheduleThroughTheMainMenu()
+        {
+            using (var session = new Scheduling())
+            using (var desktop = new FormDesktop())
+            {
+                Guid calendar = Scheduling.Calendar("Own", BookingLevels.AllowMany);
+                PrmApplication.ApplicationContext.CurrentUser.CalendarUid = calendar;
+                var strip = new PrmToolStrip();
+                strip.Items.Add(ApplicationToolStrip.ScheduleButton(true));
+                desktop.Controls.Add(strip);
+                desktop.Show();
+
+                strip.Items["Schedule"].PerformClick();
+
+                PrmFormBrowser schedule = Application.OpenForms.OfType<PrmFormBrowser>().Single(f => f.Url != null && f.Url.LocalPath.EndsWith("Schedule.htm"));
+                try
+                {
+                    Assert.Same(desktop.MainMenu, schedule.MainMenu);
+                    Assert.Contains("uid=" + calendar, schedule.FormSwitchName);
+                }
+                finally
+                {
+                    schedule.Dispose();
                 }
             }
         }

@@ -17,11 +17,15 @@ namespace cyviRix.Prm.Client.Data
             SubscribeBusinessObjectUpdated(businessObject, handler, null);
         }
 
-        /// <summary>Calls <paramref name="handler"/> on each update of the type; the filter is the subscriber's own.</summary>
+        /// <summary>
+        /// Calls <paramref name="handler"/> on each update of the type; the filter is the
+        /// subscriber's own. Subscribing the same handler again replaces its subscription.
+        /// </summary>
         public void SubscribeBusinessObjectUpdated(Type businessObject, BusinessObjectUpdated handler, object filter)
         {
             lock (subscriptions)
             {
+                subscriptions.RemoveAll(s => s.Type == businessObject && s.Handler.Target == handler.Target && s.Handler.Method == handler.Method);
                 subscriptions.Add(new Subscription { Type = businessObject, Handler = handler, Filter = filter });
             }
         }
