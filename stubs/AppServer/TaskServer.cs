@@ -34,6 +34,7 @@ namespace ApplicationServerStandIn
             MedicationTasks.Register(this);
             AddInTasks.Register(this);
             PatientFetches.Register(this);
+            SchedulingFetches.Register(database);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -31,6 +31,14 @@ namespace Neo.Core
         }
 
         /// <summary>
+        /// True once the object was deleted (saved or not).
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return Row.RowState == DataRowState.Deleted || Row.RowState == DataRowState.Detached; }
+        }
+
+        /// <summary>
         /// True when the column holds DB null.
         /// </summary>
         public bool IsDBNullValue(string column)
@@ -59,10 +67,14 @@ namespace Neo.Core
 
         /// <summary>
         /// Marks the row deleted; the deletion reaches the parent or data store on SaveChanges.
+        /// Deleting an object already deleted does nothing.
         /// </summary>
         public void Delete()
         {
-            Row.Delete();
+            if (!IsDeleted)
+            {
+                Row.Delete();
+            }
         }
 
         /// <summary>
@@ -157,14 +169,6 @@ namespace Neo.Core
                 throw new NeoException("Table '" + Row.Table.TableName + "' has no column '" + column + "'.");
             }
             return Row.RowState == DataRowState.Deleted ? Row[column, DataRowVersion.Original] : Row[column];
-        }
-
-        /// <summary>
-        /// True once the object is deleted (or taken out of its context).
-        /// </summary>
-        public bool IsDeleted
-        {
-            get { return Row.RowState == DataRowState.Deleted || Row.RowState == DataRowState.Detached; }
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ namespace Neo.Core.Util
     public class ObjectContextUnloadType : IDisposable
     {
         private readonly ObjectContext context;
+
         private readonly Type[] entityTypes;
 
         public ObjectContextUnloadType(ObjectContext context, params Type[] entityTypes)
@@ -32,6 +33,14 @@ namespace Neo.Core.Util
             {
                 context.UnMarkAsLoaded(entityType);
             }
+        }
+
+        private readonly Type entityType;
+
+        public ObjectContextUnloadType(ObjectContext context, Type entityType)
+        {
+            this.context = context;
+            this.entityType = entityType;
         }
     }
 }

@@ -187,7 +187,7 @@ namespace Prm.Client.Tests.Demographics
             using (PatientScreen screen = PatientScreen.Open(patient))
             {
                 object saved = screen.RunWithDialog<FormEdit>("cyviRix.Patient.AddAccount('" + patient + "')", dialog =>
-                    ((Account)PatientScreen.Find<ControlAccount>(dialog, c => true).DataObject.DataObject).Name = "Family account");
+                    ((Account)PatientScreen.Find<ControlAccount>(dialog, c => true).DataObject.GO).Name = "Family account");
 
                 Assert.Equal(true, saved);
                 Assert.Equal("Family account", screen.Value("PatientAccountXML", "Account/Name"));

@@ -183,7 +183,7 @@ namespace Prm.Client.Tests.Demographics
         /// <summary>The business object an edit dialog (FormEdit) edits.</summary>
         public static T Edited<T>(FormEdit dialog) where T : EntityObject
         {
-            return (T)dialog.PrmDOUserControl.DataObject.DataObject;
+            return (T)dialog.PrmDOUserControl.DataObject.GO;
         }
 
         /// <summary>The first value of <paramref name="element"/> in the section's XML.</summary>

@@ -74,5 +74,22 @@ namespace cyviRix.Framework.Security
             SecurityMask mask = GetFindTablePermission(findTable);
             return (!isNew || mask.New) && (!modify || mask.Modify) && (!delete || mask.Delete);
         }
+
+        /// <summary>True when the right is granted; otherwise, unless <paramref name="silent"/>, the user is told so.</summary>
+        public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right, bool silent)
+        {
+            bool allowed = GetPermission(right).Allow;
+            if (!allowed && !silent)
+            {
+                System.Windows.Forms.MessageBox.Show(owner, "You do not have the right '" + right + "'.", "Access denied");
+            }
+            return allowed;
+        }
+
+        /// <summary>True when the right is granted; otherwise the user is told so.</summary>
+        public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right)
+        {
+            return ValidateAllowAccess(owner, right, false);
+        }
     }
 }

@@ -26,5 +26,20 @@ namespace cyviRix.Framework.Xml
         {
             return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(text);
         }
+
+        /// <summary>
+        /// The element the XPath selects under <paramref name="parent"/>; with
+        /// <paramref name="create"/> a missing child element ("./Name") is made, else null.
+        /// </summary>
+        public static XmlElement GetElement(XmlElement parent, string xpath, bool create)
+        {
+            XmlElement element = parent.SelectSingleNode(xpath) as XmlElement;
+            if (element == null && create)
+            {
+                element = parent.OwnerDocument.CreateElement(xpath.TrimStart('.', '/'));
+                parent.AppendChild(element);
+            }
+            return element;
+        }
     }
 }

@@ -52,5 +52,14 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<Guid>("OrganizationUid"); }
         }
+
+        /// <summary>
+        /// The provider who bills for this provider's work; Guid.Empty: the provider.
+        /// </summary>
+        public Guid DefaultBillingProviderUid
+        {
+            get { return GetColumnValue<Guid>("DefaultBillingProviderUid"); }
+            set { SetColumnValue("DefaultBillingProviderUid", value); }
+        }
     }
 }

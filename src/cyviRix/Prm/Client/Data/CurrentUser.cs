@@ -6,6 +6,7 @@ using cyviRix.Framework.Util;
 using cyviRix.Framework.Xml;
 using cyviRix.Prm.BusinessObject;
 using Neo.Core;
+using cyviRix.Prm.BusinessObject.Interfaces;
 
 namespace cyviRix.Prm.Client.Data
 {
@@ -204,6 +205,54 @@ namespace cyviRix.Prm.Client.Data
         public string FullName
         {
             get { return Name; }
+        }
+
+        /// <summary>The user's own calendar (Guid.Empty: none).</summary>
+        public Guid CalendarUid
+        {
+            get { return GetProperty<Guid>("CalendarUid"); }
+            set { SetProperty("CalendarUid", value.ToString()); }
+        }
+
+        /// <summary>The appointments on the user's clipboard, in the order put there.</summary>
+        public static System.Collections.Generic.List<Guid> AppointmentClipboardList { get; set; } = new System.Collections.Generic.List<Guid>();
+
+        /// <summary>A yes/no setting of the user of that kind; <paramref name="defaultValue"/> when never set.</summary>
+        public bool GetSetting(SettingType settingType, string name, bool defaultValue)
+        {
+            string value = GetSetting(settingType.ToString(), name);
+            return value == null ? defaultValue : bool.Parse(value);
+        }
+
+        /// <summary>Keeps a setting of the user of that kind.</summary>
+        public void SetSetting(SettingType settingType, string name, object value, bool flush)
+        {
+            SetSetting(settingType.ToString(), name, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The settings element of that kind (made when missing).</summary>
+        public XmlElement GetSettingElement(SettingType settingType)
+        {
+            return GetElement(settingType.ToString(), true);
+        }
+
+        /// <summary>The settings element of that name (made when missing).</summary>
+        public XmlElement GetSettingElement(string name)
+        {
+            return GetElement(name, true);
+        }
+
+        private void SetProperty(string name, string value)
+        {
+            XmlElement properties = GetElement("Properties", true);
+            var property = (XmlElement)properties.SelectSingleNode("Property[@name=\"" + name + "\"]");
+            if (property == null)
+            {
+                property = settings.CreateElement("Property");
+                property.SetAttribute("name", name);
+                properties.AppendChild(property);
+            }
+            property.SetAttribute("value", value);
         }
     }
 }

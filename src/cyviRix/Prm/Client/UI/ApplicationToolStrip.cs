@@ -38,5 +38,17 @@ namespace cyviRix.Prm.Client.UI
             button.DisplayStyle = showText ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
             return button;
         }
+
+        /// <summary>Clicks the entry of the button's name in the main menu of the button's window.</summary>
+        private static void ClickMainMenu(object sender, EventArgs e)
+        {
+            var item = (ToolStripItem)sender;
+            Form form = item.Owner == null ? null : item.Owner.FindForm();
+            MainMenu mainMenu = form is Desktop.FormDesktop ? ((Desktop.FormDesktop)form).MainMenu : form is PrmFormBrowser ? ((PrmFormBrowser)form).MainMenu : null;
+            if (mainMenu != null)
+            {
+                mainMenu.ClickMenu(item.Name);
+            }
+        }
     }
 }

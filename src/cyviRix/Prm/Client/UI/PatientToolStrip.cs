@@ -14,7 +14,8 @@ namespace cyviRix.Prm.Client.UI
         public enum HideButtonsEnum
         {
             None = 0,
-            NavigationButtons = 1
+            NavigationButtons = 1,
+            PatientCalendar = 2
         }
 
         private PatientToolStrip()
@@ -37,6 +38,20 @@ namespace cyviRix.Prm.Client.UI
         }
 
         /// <summary>Shows the patient as captions show it.</summary>
+        /// <summary>Adds the patient's tool strip, with a Demographics button, to the form's top panel.</summary>
+        public static PatientToolStrip AddPatientToolStrip(PrmDOForm parentForm, Guid personUid, Guid appointmentUid, Guid visitUid, Guid accountUid, HideButtonsEnum hideButtons)
+        {
+            var strip = new PatientToolStrip();
+            BO.Patient patient = new BO.PatientFactory(parentForm.ObjectContext).FindObject(personUid);
+            if (patient != null)
+            {
+                strip.ReloadPatientToolStrip(patient);
+            }
+            strip.Items.Add(new PrmToolStripButton("Demographics", (s, e) => MainMenu.OpenPatientDemographics(parentForm, personUid)));
+            parentForm.ToolStripContainer.TopToolStripPanel.Controls.Add(strip);
+            return strip;
+        }
+
         public void ReloadPatientToolStrip(BO.Patient patient)
         {
             labelPatient.Text = patient.Caption;

@@ -61,5 +61,12 @@ namespace cyviRix.Prm.Client.UtilityLibrary
             }
             return (T)control;
         }
+
+        /// <summary>True when the text is a date.</summary>
+        public static bool IsValidDate(string value)
+        {
+            System.DateTime date;
+            return System.DateTime.TryParse(value, out date);
+        }
     }
 }

@@ -32,5 +32,20 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             e.Retry = MessageBox.Show(form, "The application server cannot be reached:\n" + e.Exception.Message + "\n\nTry again?", "Communication Error",
                 MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning) == DialogResult.Retry;
         }
+
+        /// <summary>
+        /// The nearest control of type <typeparamref name="T"/> among the control and its parents; null when none.
+        /// </summary>
+        public static T FindParentControl<T>(Control control) where T : Control
+        {
+            for (Control current = control; current != null; current = current.Parent)
+            {
+                if (current is T)
+                {
+                    return (T)current;
+                }
+            }
+            return null;
+        }
     }
 }

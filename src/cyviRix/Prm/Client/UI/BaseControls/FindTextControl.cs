@@ -4,6 +4,9 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using cyviRix.Prm.BusinessObject;
+using cyviRix.Prm.Client.Data;
+using Neo.Core;
 
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
@@ -15,7 +18,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
     {
         public FindTextControl()
         {
-            SelectedItems = new List<SelectedItem>();
+            SelectedItems = new SelectedItemsCollection();
             ControlContext = new ControlContext();
         }
 
@@ -29,7 +32,54 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         public ControlContext ControlContext { get; private set; }
 
         /// <summary>The rows picked: set beforehand to preselect them, replaced when the user picks with OK.</summary>
-        public List<SelectedItem> SelectedItems { get; private set; }
+        public SelectedItemsCollection SelectedItems { get; private set; }
+
+        /// <summary>Raised when the user changed the items chosen.</summary>
+        public event EventHandler SelectionChanged;
+
+        /// <summary>The first item chosen; Guid.Empty when none.</summary>
+        public Guid SelectedGuid
+        {
+            get { return SelectedItems.Count == 0 ? Guid.Empty : SelectedItems.Item(0).GuidKey; }
+        }
+
+        /// <summary>The items chosen.</summary>
+        public Guid[] SelectedGuids
+        {
+            get { return SelectedItems.GetGuidList().Cast<Guid>().ToArray(); }
+        }
+
+        /// <summary>Shows the calendars as the items chosen.</summary>
+        public void LoadData(Guid[] calendarUids)
+        {
+            SelectedItems.Clear();
+            using (ObjectContext context = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+                foreach (Guid uid in calendarUids)
+                {
+                    ListCalendar calendar = new ListCalendarFactory(context).FindObject(uid);
+                    if (calendar != null)
+                    {
+                        SelectedItems.Add(new SelectedItem(uid, calendar.Name, calendar.DisplayInterval));
+                    }
+                }
+            }
+            Refresh();
+        }
+
+        /// <summary>The user chooses the calendars.</summary>
+        public void Choose(Guid[] calendarUids)
+        {
+            LoadData(calendarUids);
+            SelectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Shows the names of the items chosen.</summary>
+        public override void Refresh()
+        {
+            Text = string.Join(", ", SelectedItems.Cast<SelectedItem>().Select(i => i.Text ?? i.Name));
+            base.Refresh();
+        }
 
         /// <summary>Opens the find dialog searching for <paramref name="searchText"/>; true when the user picked with OK.</summary>
         public bool ShowDialog(string searchText)

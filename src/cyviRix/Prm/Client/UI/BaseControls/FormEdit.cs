@@ -6,7 +6,7 @@ using cyviRix.Prm.Client.Interfaces;
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
     /// <summary>A dialog that hosts an edit control for one record, with OK and Cancel.</summary>
-    public class FormEdit : PrmForm
+    public class FormEdit : PrmDOForm
     {
         public FormEdit(string title, Guid recordUid, Control editControl)
         {
@@ -35,15 +35,24 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         /// <summary>The edit control, when it is a data object control (else null).</summary>
         public PrmDOUserControl PrmDOUserControl { get; private set; }
 
-        /// <summary>A dialog that edits the business object in <paramref name="editControl"/>.</summary>
-        public FormEdit(string title, IPrmDataObject dataObject, Control editControl)
-            : this(title, dataObject.DataObject == null ? Guid.Empty : dataObject.DataObject.Row[0] as Guid? ?? Guid.Empty, editControl)
+        /// <summary>
+        /// The dialog editing the data object in the control (a PrmDOUserControl, which works in the
+        /// object's context); OK saves it.
+        /// </summary>
+        public FormEdit(string title, IPrmDataObject data, Control editControl)
+            : this(title, data.GO == null ? Guid.Empty : data.GO.Row[0] as Guid? ?? Guid.Empty, editControl)
         {
             PrmDOUserControl = editControl as PrmDOUserControl;
             if (PrmDOUserControl != null)
             {
-                PrmDOUserControl.InitDOControl(dataObject);
+                if (data.GO != null)
+                {
+                    PrmDOUserControl.ObjectContext = data.GO.Context;
+                }
+                PrmDOUserControl.InitDOControl(data);
             }
+            FormClosing += (s, e) => e.Cancel = DialogResult == DialogResult.OK && PrmDOUserControl != null && !PrmDOUserControl.SaveData(false);
+            FormClosed += (s, e) => { if (PrmDOUserControl != null) PrmDOUserControl.ObjectContext = null; };
         }
 
         /// <summary>True when the record is only shown: OK is not offered.</summary>
@@ -69,5 +78,12 @@ namespace cyviRix.Prm.Client.UI.BaseControls
 
         /// <summary>True when the caption stays the title given.</summary>
         public bool DontModifyCaption { get; set; }
+
+        /// <summary>The dialog editing the data object; <paramref name="isNew"/> tells a new record.</summary>
+        public FormEdit(string title, IPrmDataObject data, Control editControl, bool isNew)
+            : this(title, data, editControl)
+        {
+            IsNew = isNew;
+        }
     }
 }

@@ -142,5 +142,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             }
             return (PrmDOForm)Activator.CreateInstance(type, dataObject);
         }
+
+        /// <summary>Shows the text in the status strip.</summary>
+        public void SetStatusText(string text)
+        {
+            statusLabelText.Text = text;
+        }
     }
 }

@@ -13,6 +13,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
     public class PrmDOUserControl : PrmUserControl, IPrmControl
     {
         private bool modified;
+
         private ObjectContext objectContext;
 
         public event EventHandler ModifiedChanged;

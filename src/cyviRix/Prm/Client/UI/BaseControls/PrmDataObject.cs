@@ -8,14 +8,15 @@ namespace cyviRix.Prm.Client.UI.BaseControls
     {
         public PrmDataObject(EntityObject dataObject)
         {
-            DataObject = dataObject;
+            GO = dataObject;
         }
 
-        public EntityObject DataObject { get; private set; }
+        /// <summary>The business object.</summary>
+        public EntityObject GO { get; private set; }
 
         public ObjectContext ObjectContext
         {
-            get { return DataObject == null ? null : DataObject.Context; }
+            get { return GO == null ? null : GO.Context; }
         }
     }
 }

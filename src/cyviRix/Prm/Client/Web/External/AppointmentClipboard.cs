@@ -206,7 +206,7 @@ namespace cyviRix.Prm.Client.Web.External
             return retVal;
         }
 
-        private Appointment ClipboardAppointment(Guid uid)
+        private cyviRix.Prm.BusinessObject.Appointment ClipboardAppointment(Guid uid)
         {
             AppointmentFactory factory = new AppointmentFactory(objectContext);
             return factory.FindObject(uid);
@@ -261,7 +261,7 @@ namespace cyviRix.Prm.Client.Web.External
             DropAppointment(RIGHTBUTTON, clipboardData, clipboardArgs, new Guid(((ToolStripMenuItem)sender).Tag.ToString()));
         }
 
-        private Appointment GetAppointment(Guid uid)
+        private cyviRix.Prm.BusinessObject.Appointment GetAppointment(Guid uid)
         {
             AppointmentFactory factory = new AppointmentFactory(objectContext);
             return factory.FindObject(uid);
@@ -467,7 +467,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// clipboard. An appointment that is free or already held by the current user returns
         /// false.
         /// </summary>
-        public static bool AppointmentInClipboard(Appointment appt)
+        public static bool AppointmentInClipboard(cyviRix.Prm.BusinessObject.Appointment appt)
         {
             bool retVal = false;
 
@@ -533,7 +533,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 using (ObjectContext oc = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                 {
-                    Appointment appt = new AppointmentFactory(oc).FindFirst("AppointmentUid={0}", appointmentUid);
+                    cyviRix.Prm.BusinessObject.Appointment appt = new AppointmentFactory(oc).FindFirst("AppointmentUid={0}", appointmentUid);
                     if (appt.AppointmentStatus.IsCanceledStatus)
                     {
                         MessageBox.Show("Appointment that is cancelled or has a cancelled status cannot be added to the appointment clipboard. " +
@@ -569,15 +569,19 @@ namespace cyviRix.Prm.Client.Web.External
         /// duration. For example, 09:00 and 30 minutes checks up to 09:30. The slot is open when
         /// none are found.
         /// </summary>
-        private bool SlotIsOpen(Appointment appointment, Guid calendarUid, DateTime startDateTime, int duration)
+        private bool SlotIsOpen(cyviRix.Prm.BusinessObject.Appointment appointment, Guid calendarUid, DateTime startDateTime, int duration)
         {
             DateTime endDateTime = startDateTime.AddMinutes(duration);
-            IEntityObjectList<Appointment> apptColl = new AppointmentFactory(appointment.Context).Find("(StartDateTime>={0} and EndDateTime<{1}) or (StartDateTime>={0} and EndDateTime<{1}) and " +
+            // Only saved appointments count: the drop's own copy in appointment.Context is not one.
+            using (ObjectContext saved = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+            {
+            IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> apptColl = new AppointmentFactory(saved).Find("StartDateTime<{1} and EndDateTime>{0} and " +
                                                                                                        "CalendarUid={2} and AppointmentUid!={3}", startDateTime, endDateTime, calendarUid, appointment.AppointmentUid);
             return (apptColl == null || apptColl.Count == 0);
+            }
         }
 
-        private void ChangeProvidersServiceSite(Appointment appt, Guid renderingProviderUid, Guid billingProviderUid, Guid serviceSiteUid)
+        private void ChangeProvidersServiceSite(cyviRix.Prm.BusinessObject.Appointment appt, Guid renderingProviderUid, Guid billingProviderUid, Guid serviceSiteUid)
         {
             appt.ProviderUid = renderingProviderUid;
             appt.BillingProviderUid = billingProviderUid;
@@ -595,7 +599,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 ListCalendar toCalendar = new ListCalendarFactory(oc).FindObject(toCalendarUid);
                 AppointmentFactory factory = new AppointmentFactory(oc);
-                Appointment fromAppt = factory.FindObject(fromAppointmentUid);
+                cyviRix.Prm.BusinessObject.Appointment fromAppt = factory.FindObject(fromAppointmentUid);
 
                 Guid calendarFromUid = fromAppt.CalendarUid;
                 // isMove is true when either the calendar or the start time changes. Only then
@@ -603,10 +607,10 @@ namespace cyviRix.Prm.Client.Web.External
                 bool isMove = fromAppt.CalendarUid != toCalendarUid || fromAppt.StartDateTime != toStartDateTime;
 
                 int duration = fromAppt.Duration;
-                // True when the target already has an appointment and its booking level is
-                // anything other than OnlyAllowOne. It is passed as ValidateAppointment's
-                // overBooked argument, which returns OVERBOOKED for it.
-                bool overbookOverride = hasAppt && toCalendar.BookingLevel != (int)BookingLevels.OnlyAllowOne;
+                // True when the target already has an appointment and its calendar allows only
+                // one. It is passed as ValidateAppointment's overBooked argument, which returns
+                // OVERBOOKED for it.
+                bool overbookOverride = hasAppt && toCalendar.BookingLevel == (int)BookingLevels.OnlyAllowOne;
                 bool isCalendarChange = (calendarFromUid != toCalendarUid);
 
                 bool changeProviderServiceSite = false;
@@ -693,6 +697,7 @@ namespace cyviRix.Prm.Client.Web.External
                     // The appointment is claimed for the current user and saved before validation
                     // starts. Every later path either clears that claim or removes the appointment
                     // from the clipboard.
+                    Guid claimedBefore = fromAppt.ClipboardUserUid;
                     fromAppt.ClipboardUserUid = PrmApplication.RuntimeContext.CurrentUserGuid;
                     fromAppt.Context.SaveChanges();
 
@@ -702,9 +707,11 @@ namespace cyviRix.Prm.Client.Web.External
                     // calendarFromUid.
                     fromAppt.CalendarUid = toCalendarUid;
 
-                    Appointment newAppointment = (Appointment)fromAppt.Clone();
+                    cyviRix.Prm.BusinessObject.Appointment newAppointment = (cyviRix.Prm.BusinessObject.Appointment)fromAppt.Clone();
                     newAppointment.StartDateTime = toStartDateTime;
                     newAppointment.EndDateTime = toStartDateTime.AddMinutes(duration);
+                    // The claim is the original's; a copy is on nobody's clipboard.
+                    newAppointment.ClipboardUserUid = Guid.Empty;
                     // The clone stands in for the appointment at its new time so validation sees
                     // the target calendar, start and end.
                     AppointmentValidationResult result = ValidateAppointment(newAppointment, fromAppointmentUid, toCalendarUid, toStartDateTime, hasAppt, blocked, overbookOverride);
@@ -828,16 +835,14 @@ namespace cyviRix.Prm.Client.Web.External
                             }
                             else
                             {
-                                // On overlap, the clipboard claim is released and saved before the
-                                // message is shown.
-                                fromAppt.ClipboardUserUid = Guid.Empty;
-                                fromAppt.Context.SaveChanges();
+                                // On overlap nothing is changed; the claim is released below.
                                 MessageBox.Show(moveCopy + " appointment that overlaps another appointment cannot be done at this time.", "Appointment Clipboard");
                             }
                         }
                     }
                     // On success, the claim taken earlier is cleared. Otherwise the clone is
-                    // deleted, which also covers the OVERBOOKOVERRIDE answer No.
+                    // deleted, which also covers the OVERBOOKOVERRIDE answer No, the changes
+                    // are undone and the claim is given back.
                     if (retVal)
                     {
                         fromAppt.ClipboardUserUid = Guid.Empty;
@@ -846,6 +851,9 @@ namespace cyviRix.Prm.Client.Web.External
                     else
                     {
                         newAppointment.Delete();
+                        fromAppt.Context.RejectChanges();
+                        fromAppt.ClipboardUserUid = claimedBefore;
+                        fromAppt.Context.SaveChanges();
                     }
                 }
             }
@@ -858,7 +866,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// template slots, then existing appointments. Moving a check changes which message the
         /// user sees.
         /// </summary>
-        private AppointmentValidationResult ValidateAppointment(Appointment appointment, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool hasApt, bool blocked, bool overBooked)
+        private AppointmentValidationResult ValidateAppointment(cyviRix.Prm.BusinessObject.Appointment appointment, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool hasApt, bool blocked, bool overBooked)
         {
             if (appointment.Calendar.Inactive)
                 return AppointmentValidationResult.INACTIVECALENDAR;
@@ -935,7 +943,7 @@ namespace cyviRix.Prm.Client.Web.External
                 return AppointmentValidationResult.OPENTIMESLOT;
         }
 
-        private bool OverlapWithBlockingAppointment(Appointment appt, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool blocked)
+        private bool OverlapWithBlockingAppointment(cyviRix.Prm.BusinessObject.Appointment appt, Guid origApptUid, Guid toCalendarUid, DateTime toDateTime, bool blocked)
         {
             ListCalendar calendar = new ListCalendarFactory(appt.Context).FindObject(toCalendarUid);
             // True only when the slot is blocked and the appointment type does not allow a block
@@ -952,7 +960,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 // Appointment listeners are notified with no uid only when
                 // MoveAppointmenttoNewCalendar returns true, which it always does.
-                PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(Appointment), Guid.Empty);
+                PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(cyviRix.Prm.BusinessObject.Appointment), Guid.Empty);
             }
             return retVal;
         }
@@ -961,12 +969,12 @@ namespace cyviRix.Prm.Client.Web.External
         /// Returns null unless the uid is in the current user's clipboard. Otherwise the
         /// appointment is read fresh from the database.
         /// </summary>
-        private Appointment GetAppointmentFromClipboard(Guid appointmentUid)
+        private cyviRix.Prm.BusinessObject.Appointment GetAppointmentFromClipboard(Guid appointmentUid)
         {
-            Appointment appointment = null;
+            cyviRix.Prm.BusinessObject.Appointment appointment = null;
             if (CurrentUser.AppointmentClipboardList != null && CurrentUser.AppointmentClipboardList.Contains(appointmentUid))
             {
-                appointment = objectContext.GetObjectFromTable<Appointment>(appointmentUid, ObjectContext.LoadRules.FromDB);
+                appointment = objectContext.GetObjectFromTable<cyviRix.Prm.BusinessObject.Appointment>(appointmentUid, ObjectContext.LoadRules.FromDB);
             }
             return appointment;
         }

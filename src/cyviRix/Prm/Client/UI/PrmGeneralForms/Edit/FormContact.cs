@@ -20,7 +20,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
 
         public FormContact(PrmDataObject dataObject)
         {
-            contact = (PersonContact)dataObject.DataObject;
+            contact = (PersonContact)dataObject.GO;
             Text = "Contact";
             Size = new Size(400, 220);
             StartPosition = FormStartPosition.CenterParent;

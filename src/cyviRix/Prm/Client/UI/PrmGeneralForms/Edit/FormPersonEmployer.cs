@@ -18,7 +18,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
 
         public FormPersonEmployer(PrmDataObject dataObject)
         {
-            employment = (PersonEmployer)dataObject.DataObject;
+            employment = (PersonEmployer)dataObject.GO;
             Text = "Employer";
             Size = new Size(400, 180);
             StartPosition = FormStartPosition.CenterParent;
