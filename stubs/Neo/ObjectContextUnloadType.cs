@@ -34,13 +34,5 @@ namespace Neo.Core.Util
                 context.UnMarkAsLoaded(entityType);
             }
         }
-
-        private readonly Type entityType;
-
-        public ObjectContextUnloadType(ObjectContext context, Type entityType)
-        {
-            this.context = context;
-            this.entityType = entityType;
-        }
     }
 }

@@ -85,11 +85,5 @@ namespace cyviRix.Framework.Security
             }
             return allowed;
         }
-
-        /// <summary>True when the right is granted; otherwise the user is told so.</summary>
-        public bool ValidateAllowAccess(System.Windows.Forms.IWin32Window owner, string right)
-        {
-            return ValidateAllowAccess(owner, right, false);
-        }
     }
 }

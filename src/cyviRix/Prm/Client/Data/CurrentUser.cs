@@ -14,7 +14,7 @@ namespace cyviRix.Prm.Client.Data
     /// The logged-in user and the user's settings, kept as XML in the UserPRM row
     /// (<c>Settings/Properties/Property[@name][@value]</c>).
     /// </summary>
-    public class CurrentUser
+    public class CurrentUser : ICurrentUserBase
     {
         private readonly Guid personUid;
 
@@ -233,18 +233,24 @@ namespace cyviRix.Prm.Client.Data
         /// <summary>The settings element of that kind (made when missing).</summary>
         public XmlElement GetSettingElement(SettingType settingType)
         {
-            return GetElement(settingType.ToString(), true);
+            return GetElement("Settings/" + settingType, true);
         }
 
         /// <summary>The settings element of that name (made when missing).</summary>
         public XmlElement GetSettingElement(string name)
         {
-            return GetElement(name, true);
+            return GetElement("Settings/" + name, true);
+        }
+
+        /// <summary>The element of that name under the user's settings; made when missing and <paramref name="create"/>.</summary>
+        XmlElement ICurrentUserBase.GetElement(string name, bool create)
+        {
+            return GetElement("Settings/" + name, create);
         }
 
         private void SetProperty(string name, string value)
         {
-            XmlElement properties = GetElement("Properties", true);
+            XmlElement properties = GetElement("Settings/Properties", true);
             var property = (XmlElement)properties.SelectSingleNode("Property[@name=\"" + name + "\"]");
             if (property == null)
             {

@@ -18,7 +18,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             editControl.Dock = DockStyle.Fill;
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var ok = new PrmButton(new System.ComponentModel.Container()) { Text = "OK", DialogResult = DialogResult.OK };
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(ok);
             Controls.Add(editControl);

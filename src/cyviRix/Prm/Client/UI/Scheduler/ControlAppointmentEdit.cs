@@ -54,7 +54,7 @@ namespace cyviRix.Prm.Client.UI.Scheduler
 
         public override bool SaveData(bool refresh)
         {
-            AccountItem selected = comboAccount.SelectedItem as AccountItem;
+            AccountItem selected = comboAccount?.SelectedItem as AccountItem;
             if (selected != null)
             {
                 appointment.AccountUid = selected.Account.AccountUid;
