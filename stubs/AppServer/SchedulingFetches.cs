@@ -42,7 +42,7 @@ namespace ApplicationServerStandIn
                 return Result(view);
             }
             IEnumerable<DataRow> rows = appointments.Rows.Cast<DataRow>()
-                .Where(r => r.RowState != DataRowState.Deleted && calendars.Contains((Guid)r["CalendarUid"]))
+                .Where(r => r.RowState != DataRowState.Deleted && r["CalendarUid"] is Guid && calendars.Contains((Guid)r["CalendarUid"]))
                 .Where(r => (DateTime)r["StartDateTime"] >= start && (DateTime)r["StartDateTime"] < end)
                 .OrderBy(r => (DateTime)r["StartDateTime"]);
             foreach (DataRow row in rows)

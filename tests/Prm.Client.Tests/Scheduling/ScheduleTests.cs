@@ -146,7 +146,7 @@ namespace Prm.Client.Tests.Scheduling
                 desktop.Controls.Add(strip);
                 desktop.Show();
 
-                strip.Items["Schedule"].PerformClick();
+                strip.Items["menuSchedule"].PerformClick();
 
                 PrmFormBrowser schedule = Application.OpenForms.OfType<PrmFormBrowser>().Single(f => f.Url != null && f.Url.LocalPath.EndsWith("Schedule.htm"));
                 try

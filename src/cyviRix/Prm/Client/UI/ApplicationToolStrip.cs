@@ -17,7 +17,7 @@ namespace cyviRix.Prm.Client.UI
 
         public static PrmToolStripButton ScheduleButton(bool showText)
         {
-            return Button("menuSchedule", "Schedule", showText, null);
+            return Button("menuSchedule", "Schedule", showText, ClickMainMenu);
         }
 
         public static PrmToolStripButton MessageCenterButton(bool showText)

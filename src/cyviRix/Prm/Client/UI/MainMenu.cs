@@ -20,7 +20,7 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>A menu with the entries the tool strips' buttons click (Schedule).</summary>
         public MainMenu()
         {
-            mainMenu.Items.Add(new ToolStripMenuItem("&Schedule", null, (sender, e) => OpenSchedule(this, new[] { Data.PrmApplication.ApplicationContext.CurrentUser.CalendarUid }, DateTime.Today, BusinessObject.ScheduleViewType.OneDay), "Schedule"));
+            mainMenu.Items.Add(new ToolStripMenuItem("&Schedule", null, (sender, e) => OpenSchedule(this, new[] { Data.PrmApplication.ApplicationContext.CurrentUser.CalendarUid }, DateTime.Today, BusinessObject.ScheduleViewType.OneDay), "menuSchedule"));
         }
 
         /// <summary>Clicks the menu item of that name, wherever it is in the menu; an unknown name does nothing.</summary>
