@@ -35,6 +35,7 @@ namespace ApplicationServerStandIn
             AddInTasks.Register(this);
             PatientFetches.Register(this);
             DesktopTasks.Register(this);
+            SchedulingFetches.Register(database);
         }
 
         public DataSetDataStore Database { get; private set; }

@@ -28,6 +28,8 @@ namespace Neo.Core.Qualifiers
             IsLessThanOrEqualTo,
             IsGreaterThan,
             IsGreaterThanOrEqualTo,
+            NotEqualTo,
+            GreaterThanOrEqualTo,
         }
 
         /// <summary>How the conditions of a group are joined.</summary>
@@ -89,18 +91,9 @@ namespace Neo.Core.Qualifiers
 
         private string Condition(string property, ComparisonType comparison, object value)
         {
-            string[] operators = { "=", "!=", "<", "<=", ">", ">=" };
+            string[] operators = { "=", "!=", "<", "<=", ">", ">=", "!=", ">=" };
             parameters.Add(value);
             return property + " " + operators[(int)comparison] + " {" + (parameters.Count - 1) + "}";
-        }
-
-        private readonly Stack<KeyValuePair<ConjunctorType, List<string>>> groups = new Stack<KeyValuePair<ConjunctorType, List<string>>>();
-
-        private readonly List<string> top = new List<string>();
-
-        private List<string> Current
-        {
-            get { return groups.Count == 0 ? top : groups.Peek().Value; }
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Neo.Core.Util
     public class ObjectContextUnloadType : IDisposable
     {
         private readonly ObjectContext context;
+
         private readonly Type[] entityTypes;
 
         public ObjectContextUnloadType(ObjectContext context, params Type[] entityTypes)

@@ -31,9 +31,13 @@ namespace cyviRix.Prm.BusinessObject
             set { SetColumnValue("PatientUid", value); }
         }
 
+        /// <summary>
+        /// The calendar.
+        /// </summary>
         public Guid CalendarUid
         {
             get { return GetColumnValue<Guid>("CalendarUid"); }
+            set { SetColumnValue("CalendarUid", value); }
         }
 
         /// <summary>
@@ -132,6 +136,91 @@ namespace cyviRix.Prm.BusinessObject
         public ListAppointmentStatus AppointmentStatus
         {
             get { return GetRelatedObject<ListAppointmentStatus>("AppointmentStatusUid"); }
+        }
+
+        /// <summary>
+        /// The end.
+        /// </summary>
+        public DateTime EndDateTime
+        {
+            get { return GetColumnValue<DateTime>("EndDateTime"); }
+            set { SetColumnValue("EndDateTime", value); }
+        }
+
+        /// <summary>
+        /// The length in minutes.
+        /// </summary>
+        public int Duration
+        {
+            get { return GetColumnValue<int>("Duration"); }
+            set { SetColumnValue("Duration", value); }
+        }
+
+        /// <summary>
+        /// The billing provider.
+        /// </summary>
+        public Guid BillingProviderUid
+        {
+            get { return GetColumnValue<Guid>("BillingProviderUid"); }
+            set { SetColumnValue("BillingProviderUid", value); }
+        }
+
+        /// <summary>
+        /// The service site.
+        /// </summary>
+        public Guid ServiceSiteUid
+        {
+            get { return GetColumnValue<Guid>("ServiceSiteUid"); }
+            set { SetColumnValue("ServiceSiteUid", value); }
+        }
+
+        /// <summary>
+        /// The reason for the appointment.
+        /// </summary>
+        public string Reason
+        {
+            get { return GetColumnValue<string>("Reason"); }
+            set { SetColumnValue("Reason", value); }
+        }
+
+        /// <summary>
+        /// The user whose appointment clipboard holds the appointment; Guid.Empty: none.
+        /// </summary>
+        public Guid ClipboardUserUid
+        {
+            get { return GetColumnValue<Guid>("ClipboardUserUid"); }
+            set { SetColumnValue("ClipboardUserUid", value); }
+        }
+
+        /// <summary>
+        /// The calendar.
+        /// </summary>
+        public ListCalendar Calendar
+        {
+            get { return GetRelatedObject<ListCalendar>("CalendarUid"); }
+        }
+
+        /// <summary>
+        /// True when the appointment starts after now.
+        /// </summary>
+        public bool ScheduledInFuture
+        {
+            get { return StartDateTime > DateTime.Now; }
+        }
+
+        /// <summary>
+        /// True when the appointment lies within its calendar's open hours of its day.
+        /// </summary>
+        public bool ScheduledInOfficeHours
+        {
+            get
+            {
+                CalendarUtilities hours = Calendar.CalendarUtilities;
+                DateTime day = StartDateTime.Date;
+                return hours.IsOpen(day)
+                    && StartDateTime >= day.AddMinutes(hours.GetStartTime(day))
+                    && EndDateTime <= day.AddMinutes(hours.GetEndTime(day));
+            }
         }
     }
 }

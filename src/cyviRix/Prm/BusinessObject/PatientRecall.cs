@@ -66,5 +66,22 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetRelatedObject<Appointment>("AppointmentUid"); }
         }
+
+        /// <summary>
+        /// The patient.
+        /// </summary>
+        public Guid PatientUid
+        {
+            get { return GetColumnValue<Guid>("PatientUid"); }
+            set { SetColumnValue("PatientUid", value); }
+        }
+
+        /// <summary>
+        /// The visit-plan diagnoses linked to the recall.
+        /// </summary>
+        public IEntityObjectList<VisitPlanDiagnosisRecall> VisitPlanDiagnosisRecall
+        {
+            get { return GetRelatedObjects<VisitPlanDiagnosisRecall>("PatientRecallUid"); }
+        }
     }
 }

@@ -24,5 +24,21 @@ namespace cyviRix.Prm.BusinessObject
         {
             get { return GetColumnValue<string>("FormattedInternalName"); }
         }
+
+        /// <summary>
+        /// The provider's name.
+        /// </summary>
+        public string FullName
+        {
+            get { return GetColumnValue<string>("FullName"); }
+        }
+
+        /// <summary>
+        /// The provider's person.
+        /// </summary>
+        public Guid PersonUid
+        {
+            get { return GetColumnValue<Guid>("PersonUid"); }
+        }
     }
 }

@@ -15,9 +15,13 @@ namespace cyviRix.Prm.BusinessObject
             get { return GetColumnValue<Guid>("VisitUid"); }
         }
 
+        /// <summary>
+        /// The appointment of the visit; DB null for a visit without one.
+        /// </summary>
         public Guid AppointmentUid
         {
             get { return GetColumnValue<Guid>("AppointmentUid"); }
+            set { SetColumnValue("AppointmentUid", value); }
         }
 
         /// <summary>
@@ -195,6 +199,18 @@ namespace cyviRix.Prm.BusinessObject
         public Account Account
         {
             get { return GetRelatedObject<Account>("AccountUid"); }
+        }
+
+        /// <summary>
+        /// The plan of the visit; null when it has none.
+        /// </summary>
+        public VisitPlan VisitPlanVisit
+        {
+            get
+            {
+                IEntityObjectList<VisitPlan> plans = GetRelatedObjects<VisitPlan>("VisitUid");
+                return plans.Count == 0 ? null : plans[0];
+            }
         }
     }
 }

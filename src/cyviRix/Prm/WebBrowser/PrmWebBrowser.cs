@@ -15,6 +15,7 @@ namespace cyviRix.Prm.WebBrowser
     public class PrmWebBrowser : UserControl
     {
         private readonly ScriptBridge scriptBridge = new ScriptBridge();
+
         private ObjectContext objectContext;
 
         public PrmWebBrowser()
@@ -59,5 +60,8 @@ namespace cyviRix.Prm.WebBrowser
                 axWebBrowser.Navigate(axWebBrowser.Url.IsAbsoluteUri && axWebBrowser.Url.IsFile ? axWebBrowser.Url.LocalPath : axWebBrowser.Url.OriginalString);
             }
         }
+
+        /// <summary>True when the page's context menu offers Copy.</summary>
+        public bool EnableCopyContextMenu { get; set; } = true;
     }
 }

@@ -7,6 +7,12 @@ namespace cyviRix.Prm.Client.Interfaces
         Startup,
 
         /// <summary>The user, or a change the user made, asks for the newest data.</summary>
-        ExplicitRefresh
+        ExplicitRefresh,
+
+        /// <summary>The refresh timer ran.</summary>
+        Timer,
+
+        /// <summary>A business object the control shows was changed.</summary>
+        Update
     }
 }

@@ -193,5 +193,29 @@ namespace cyviRix.Prm.Client.UI
             }
             return null;
         }
+
+        /// <summary>A menu with the entries the tool strips' buttons click (Schedule).</summary>
+        public MainMenu()
+        {
+            mainMenu.Items.Add(new ToolStripMenuItem("&Schedule", null, (sender, e) => OpenSchedule(this, new[] { Data.PrmApplication.ApplicationContext.CurrentUser.CalendarUid }, DateTime.Today, BusinessObject.ScheduleViewType.OneDay), "menuSchedule"));
+        }
+
+        /// <summary>
+        /// Opens the schedule of the calendars on the date in the view; its tool strip's start page
+        /// and message center click this menu.
+        /// </summary>
+        public static PrmFormBrowser OpenSchedule(MainMenu mainMenu, Guid[] calendarUids, DateTime date, BusinessObject.ScheduleViewType view)
+        {
+            var form = new PrmFormBrowser { MainMenu = mainMenu, Text = "Schedule" };
+            string url = Desktop.ControlDesktopCalendar.BuildSchedulerUrl(calendarUids, date, view);
+            form.FormSwitchName = url;
+            form.WebBrowser.AddExternalHandler(new Web.External.Scheduler.Schedule(form, form.WebBrowser));
+            form.WebBrowser.AddExternalHandler(new Web.External.Appointment(form, form.WebBrowser));
+            form.WebBrowser.AddExternalHandler(new Web.External.AppointmentClipboard(form, form.WebBrowser));
+            form.WebBrowser.AddExternalHandler(new Web.External.AppointmentType(form, form.WebBrowser));
+            form.Show();
+            form.Navigate(url);
+            return form;
+        }
     }
 }

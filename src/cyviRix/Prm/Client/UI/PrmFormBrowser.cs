@@ -21,21 +21,8 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>The browser showing the form's page.</summary>
         public PrmWebBrowser WebBrowser { get; private set; }
 
-        /// <summary>The form's menu; its strip sits at the top of the form.</summary>
-        public MainMenu MainMenu
-        {
-            get
-            {
-                if (mainMenu == null)
-                {
-                    mainMenu = new MainMenu();
-                    mainMenu.mainMenu.Dock = DockStyle.Top;
-                    Controls.Add(mainMenu.mainMenu);
-                    MainMenuStrip = mainMenu.mainMenu;
-                }
-                return mainMenu;
-            }
-        }
+        /// <summary>The main menu whose items the form's tool strip buttons click.</summary>
+        public MainMenu MainMenu { get; set; } = new MainMenu();
 
         private MainMenu mainMenu;
 
@@ -59,6 +46,48 @@ namespace cyviRix.Prm.Client.UI
                 strip.Location = new System.Drawing.Point(0, top);
                 top += strip.Height;
             }
+        }
+
+        private string address;
+
+        /// <summary>The address of the form's page.</summary>
+        public System.Uri Url
+        {
+            get { return WebBrowser.axWebBrowser.Url; }
+        }
+
+        /// <summary>Refreshes the page while it runs; the page's handler starts it.</summary>
+        public Timer RefreshTimer { get; } = new Timer();
+
+        /// <summary>Loads the page at the address (a file or a URL the browser serves).</summary>
+        public void Navigate(string url)
+        {
+            address = url;
+            WebBrowser.axWebBrowser.Navigate(url);
+        }
+
+        /// <summary>Loads the page again.</summary>
+        public void RefreshWebPage()
+        {
+            if (address != null)
+            {
+                WebBrowser.axWebBrowser.Navigate(address);
+            }
+        }
+
+        /// <summary>Shows the screen's name and what it shows in the title.</summary>
+        public void SetCaption(string screen, string detail)
+        {
+            Text = screen + " - " + detail;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                RefreshTimer.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

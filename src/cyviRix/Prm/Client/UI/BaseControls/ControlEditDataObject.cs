@@ -19,7 +19,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         public override void InitDOControl(IPrmDataObject dataObject)
         {
             base.InitDOControl(dataObject);
-            grid.SelectedObject = dataObject.DataObject;
+            grid.SelectedObject = dataObject.GO;
         }
 
         /// <summary>True when the values cannot be changed.</summary>

@@ -8,7 +8,7 @@ using Neo.Core;
 namespace cyviRix.Prm.Client.UI.BaseControls
 {
     /// <summary>A dialog that hosts an edit control for one record, with OK and Cancel.</summary>
-    public class FormEdit : PrmForm
+    public class FormEdit : PrmDOForm
     {
         public FormEdit(string title, Guid recordUid, Control editControl)
         {
@@ -20,7 +20,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             editControl.Dock = DockStyle.Fill;
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var ok = new PrmButton(new System.ComponentModel.Container()) { Text = "OK", DialogResult = DialogResult.OK };
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(ok);
             Controls.Add(editControl);
@@ -37,15 +37,24 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         /// <summary>The edit control, when it is a data object control (else null).</summary>
         public PrmDOUserControl PrmDOUserControl { get; private set; }
 
-        /// <summary>A dialog that edits the business object in <paramref name="editControl"/>.</summary>
-        public FormEdit(string title, IPrmDataObject dataObject, Control editControl)
-            : this(title, dataObject.DataObject == null ? Guid.Empty : dataObject.DataObject.Row[0] as Guid? ?? Guid.Empty, editControl)
+        /// <summary>
+        /// The dialog editing the data object in the control (a PrmDOUserControl, which works in the
+        /// object's context); OK saves it.
+        /// </summary>
+        public FormEdit(string title, IPrmDataObject data, Control editControl)
+            : this(title, data.GO == null ? Guid.Empty : data.GO.Row[0] as Guid? ?? Guid.Empty, editControl)
         {
             PrmDOUserControl = editControl as PrmDOUserControl;
             if (PrmDOUserControl != null)
             {
-                PrmDOUserControl.InitDOControl(dataObject);
+                if (data.GO != null)
+                {
+                    PrmDOUserControl.ObjectContext = data.GO.Context;
+                }
+                PrmDOUserControl.InitDOControl(data);
             }
+            FormClosing += (s, e) => e.Cancel = DialogResult == DialogResult.OK && PrmDOUserControl != null && !PrmDOUserControl.SaveData(false);
+            FormClosed += (s, e) => { if (PrmDOUserControl != null) PrmDOUserControl.ObjectContext = null; };
         }
 
         /// <summary>True when the record is only shown: OK is not offered.</summary>
@@ -105,6 +114,13 @@ namespace cyviRix.Prm.Client.UI.BaseControls
                     DialogResult = DialogResult.OK;
                 }
             };
+        }
+
+        /// <summary>The dialog editing the data object; <paramref name="isNew"/> tells a new record.</summary>
+        public FormEdit(string title, IPrmDataObject data, Control editControl, bool isNew)
+            : this(title, data, editControl)
+        {
+            IsNew = isNew;
         }
     }
 }

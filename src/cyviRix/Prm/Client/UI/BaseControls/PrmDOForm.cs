@@ -148,5 +148,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         {
             statusLabelText.Text = text;
         }
+
+        /// <summary>Shows the text in the status strip.</summary>
+        public void SetStatusText(string text)
+        {
+            statusLabelText.Text = text;
+        }
     }
 }

@@ -5,6 +5,7 @@ using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI.BaseControls;
 using Neo.Core;
+using cyviRix.Prm.Client.UI.Scheduler;
 
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls
 {
@@ -17,8 +18,11 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls
         private static readonly ConditionalWeakTable<ToolStripItem, string> permissions = new ConditionalWeakTable<ToolStripItem, string>();
 
         private readonly PrmDOForm parentForm;
+
         private readonly Guid patientUid;
+
         private readonly Guid appointmentUid;
+
         private readonly Guid visitUid;
 
         public PatientContextMenu(PrmDOForm parentForm, Guid patientUid, Guid appointmentUid, Guid visitUid)
