@@ -61,13 +61,10 @@ namespace cyviRix.Prm.Client.UI.Behavior { }
 namespace cyviRix.Prm.Client.UI.Billing { }
 namespace cyviRix.Prm.Client.UI.BirthAnnouncementRoomControls { }
 namespace cyviRix.Prm.Client.UI.Desktop { }
-namespace cyviRix.Prm.Client.UI.Desktop.Eligibility { }
 namespace cyviRix.Prm.Client.UI.Desktop.Help { }
 namespace cyviRix.Prm.Client.UI.Dispatcher { }
-namespace cyviRix.Prm.Client.UI.FNC { }
 namespace cyviRix.Prm.Client.UI.FormsManager { }
 namespace cyviRix.Prm.Client.UI.FrameworkControls { }
-namespace cyviRix.Prm.Client.UI.Fullnote { }
 namespace cyviRix.Prm.Client.UI.HTML { }
 namespace cyviRix.Prm.Client.UI.HTMLControls { }
 namespace cyviRix.Prm.Client.UI.IntraoperativeRoom { }

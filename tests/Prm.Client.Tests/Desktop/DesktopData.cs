@@ -20,6 +20,7 @@ namespace Prm.Client.Tests.Desktop
         public static readonly Guid JaneAppointment = Guid.NewGuid();
         public static readonly Guid RickVisit = Guid.NewGuid();
         public static readonly Guid BrokenCentre = Guid.NewGuid();
+        public static readonly Guid Faxes = Guid.NewGuid();
 
         private static readonly Lazy<bool> added = new Lazy<bool>(Add);
 
@@ -87,7 +88,7 @@ namespace Prm.Client.Tests.Desktop
                 Row(data, "HospitalRound", "HospitalRoundUid", JaneStay, "PatientUid", Jane, "ServiceSiteUid", Hospital, "AdmitDate", DateTime.Today.AddDays(-3), "Location", "Room 12");
                 Row(data, "HospitalRound", "HospitalRoundUid", RickStay, "PatientUid", Rick, "ServiceSiteUid", Hospital, "AdmitDate", DateTime.Today.AddDays(-2), "Location", "Ward B");
 
-                Row(data, "DocumentLinkingDesktop", "DocumentLinkingFolderTypeUid", Guid.NewGuid(), "FolderName", "Faxes", "UnlinkedCount", 4, "ProcessCount", 1);
+                Row(data, "DocumentLinkingDesktop", "DocumentLinkingFolderTypeUid", Faxes, "FolderName", "Faxes", "UnlinkedCount", 4, "ProcessCount", 1);
                 Row(data, "DocumentLinkingDesktop", "DocumentLinkingFolderTypeUid", Guid.NewGuid(), "FolderName", "Scans", "UnlinkedCount", 7, "ProcessCount", 2);
 
                 Row(data, "MeaingfulUseSummaryCoreAndMenuSet", "MeaingfulUseSummaryCoreAndMenuSetUid", Guid.NewGuid(), "ProviderUid", User, "CategoryName", "Core",

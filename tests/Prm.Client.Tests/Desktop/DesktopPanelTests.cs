@@ -32,7 +32,10 @@ namespace Prm.Client.Tests.Desktop
         private static FormDesktop OpenDesktop()
         {
             DesktopData.LogIn();
-            return (FormDesktop)PrmForm.ReturnStartThreadedForm("cyviRix.Prm.Client.UI.Desktop.FormDesktop", null);
+            var desktop = (FormDesktop)PrmForm.ReturnStartThreadedForm("cyviRix.Prm.Client.UI.Desktop.FormDesktop", null);
+            // The panels load once the desktop shows.
+            Assert.False(Ui.On(desktop, () => desktop.SettingUp));
+            return desktop;
         }
 
         private static void Close(Form form)
@@ -162,10 +165,29 @@ namespace Prm.Client.Tests.Desktop
                 Assert.Equal(new[] { DesktopData.Jane, DesktopData.JaneAppointment }, new[] { note.PatientUid, note.AppointmentUid });
                 Close(note);
 
-                Run(Panel<ControlDesktopVisitFilter>(desktop), "cyviRix.VisitFilter.ViewExistingNote('" + DesktopData.RickVisit + "')");
+                ControlDesktopBrowser visits = Panel<ControlDesktopVisitFilter>(desktop);
+                Run(visits, "cyviRix.VisitFilter.ViewExistingNote('" + DesktopData.RickVisit + "')");
                 note = WaitForForm<FormFullNote>(f => f.VisitUid == DesktopData.RickVisit);
                 Assert.Equal(new[] { DesktopData.Rick, Guid.Empty }, new[] { note.PatientUid, note.AppointmentUid });
                 Close(note);
+
+                // An appointment's note link finds the appointment's visit.
+                Run(visits, "cyviRix.Common.NavigateToNote('" + DesktopData.Jane + "', '" + DesktopData.JaneAppointment + "', 'true')");
+                Close(WaitForForm<FormFullNote>(f => f.VisitUid == DesktopData.JaneVisit && f.AppointmentUid == DesktopData.JaneAppointment));
+                Run(visits, "cyviRix.Common.NavigateToGroupNote('" + DesktopData.JaneAppointment + "')");
+                Close(WaitForForm<FormFullNote>(f => f.IsGroupNote && f.AppointmentUid == DesktopData.JaneAppointment));
+
+                // The visit's context menu finds the visit's patient.
+                Run(visits, "cyviRix.VisitFilter.ShowContextMenu('" + DesktopData.RickVisit + "', 5, 5)");
+                Ui.On(desktop, () =>
+                {
+                    var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(visits, "VisitFilter"));
+                    PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Single();
+                    // A chosen item closes the menu before it acts.
+                    menu.Close();
+                    menu.Items["One Page Summary"].PerformClick();
+                });
+                Close(WaitForForm<FormOnePageSummary>(f => f.PatientUid == DesktopData.Rick));
             }
             finally
             {
@@ -174,7 +196,7 @@ namespace Prm.Client.Tests.Desktop
         }
 
         [Fact]
-        public void PatientCheckoutAndPatientInformationLinksReachTheirScreens()
+        public void PatientCheckoutPatientInformationAndDocumentLinksReachTheirScreens()
         {
             FormDesktop desktop = OpenDesktop();
             try
@@ -195,6 +217,9 @@ namespace Prm.Client.Tests.Desktop
                 string url = Ui.On(information, () => information.Controls.OfType<ControlMobileBrowser>().Single().Browser.Url);
                 Assert.EndsWith("patientinformation/" + DesktopData.Jane + "/" + DesktopData.JaneAppointment + "/" + Guid.Empty + "/" + Guid.Empty + "?user=" + DesktopData.User, url);
                 Close(information);
+
+                Run(Panel<ControlDesktopDocumentLinking>(desktop), "cyviRix.DocumentLinkingHandler.OpenDocumentLinking('" + DesktopData.Faxes + "')");
+                Close(WaitForForm<cyviRix.Prm.Client.UI.PrmGeneralControls.Misc.DocumentLinking.FormDocumentLinking>(f => f.Text == "Document Linking"));
             }
             finally
             {
@@ -229,8 +254,8 @@ namespace Prm.Client.Tests.Desktop
                 {
                     var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
                     PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
-                    menu.Items["Discharge"].PerformClick();
                     menu.Close();
+                    menu.Items["Discharge"].PerformClick();
                 });
                 lock (AppServer.Data)
                 {
@@ -275,7 +300,7 @@ namespace Prm.Client.Tests.Desktop
         }
 
         [Fact]
-        public void RightsInTheDataDecideWhetherTheNewVisitAndSuperbillMenusOpen()
+        public void RightsInTheDataDecideWhetherPatientInformationNewVisitAndSuperbillOpen()
         {
             FormDesktop desktop = OpenDesktop();
             try
@@ -288,14 +313,21 @@ namespace Prm.Client.Tests.Desktop
                     {
                         var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
                         PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
-                        menu.Items[item].PerformClick();
                         menu.Close();
+                        menu.Items[item].PerformClick();
                     });
                     return Ui.On(desktop, () => Application.OpenForms.OfType<FormSuperbill>().Count() + Application.OpenForms.OfType<FormFullNote>().Count(f => f.LocationUid == DesktopData.RickStay));
                 };
 
                 Assert.Equal(0, click("New Visit"));
                 Assert.Equal(0, click("New Superbill"));
+                lock (AppServer.Data)
+                {
+                    AppServer.Data.Tables["AccessControl"].Select("Permission = 'demographics'")[0]["Allow"] = false;
+                }
+                PrmApplication.ApplicationContext.LoadAccessControl(DesktopData.User);
+                Run(panel, "cyviRix.Common.NavigateToPatientInformation('" + DesktopData.Rick + "', '" + Guid.Empty + "')");
+                Assert.Empty(Ui.On(desktop, () => Application.OpenForms.OfType<FormClose>().Where(f => f.Text == "Patient Information").ToList()));
 
                 lock (AppServer.Data)
                 {
@@ -319,6 +351,7 @@ namespace Prm.Client.Tests.Desktop
                     {
                         row.Delete();
                     }
+                    AppServer.Data.Tables["AccessControl"].Select("Permission = 'demographics'")[0]["Allow"] = true;
                     AppServer.Data.AcceptChanges();
                 }
                 Close(desktop);
@@ -344,7 +377,6 @@ namespace Prm.Client.Tests.Desktop
                     Start(panel, "cyviRix.Common.OpenEligibility('" + Guid.NewGuid() + "')");
                     FormEligibility eligibility = WaitForForm<FormEligibility>(f => f.Visible);
                     Assert.DoesNotContain("Poe, Ed", (string)Run(panel, "cyviRix.VisitFilter.HTML"));
-                    Ui.On(eligibility, () => eligibility.Controls.Find("button" + button, true).Single().Select());
                     Ui.On(eligibility, () => ((Button)eligibility.Controls.Find("button" + button, true).Single()).PerformClick());
                     Ui.WaitUntil(() => eligibility.IsDisposed);
                 }

@@ -7,13 +7,8 @@ namespace cyviRix.Prm.Client.UI
     /// <summary>The menu items the desktop's lists offer on a row, for the form they work for and the row's patient.</summary>
     public class ApplicationToolStripMenuItem
     {
-        private readonly PrmDOForm parentForm;
-        private readonly Guid patientUid;
-
         public ApplicationToolStripMenuItem(PrmDOForm parentForm, Guid patientUid)
         {
-            this.parentForm = parentForm;
-            this.patientUid = patientUid;
         }
 
         /// <summary>"Process Message": opens the message in the message form.</summary>

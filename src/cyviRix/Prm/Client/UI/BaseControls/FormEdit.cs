@@ -45,17 +45,13 @@ namespace cyviRix.Prm.Client.UI.BaseControls
         public EntityObject DataObject { get; private set; }
 
         /// <summary>
-        /// Loads the record <paramref name="uid"/> of <paramref name="type"/> (Guid.Empty: a new
-        /// one) into the edit control's context and hands it to the control; OK then saves it.
+        /// Loads the record <paramref name="uid"/> of <paramref name="type"/> into the edit
+        /// control's context and hands it to the control; OK then saves it.
         /// </summary>
         public void LoadDataObject(object parentObject, Type type, Guid uid)
         {
             PrmDOUserControl control = Controls.OfType<PrmDOUserControl>().Single();
-            ObjectContext context = control.ObjectContext;
-            IsNew = uid == Guid.Empty;
-            DataObject = IsNew
-                ? (EntityObject)typeof(ObjectContext).GetMethod("CreateObject", Type.EmptyTypes).MakeGenericMethod(type).Invoke(context, null)
-                : context.GetObjectFromTable(ObjectContext.EntityMapFactory.GetMap(type, true).TableName, uid);
+            DataObject = control.ObjectContext.GetObjectFromTable(ObjectContext.EntityMapFactory.GetMap(type, true).TableName, uid);
             control.LoadDataObject(DataObject);
             AcceptButton.DialogResult = DialogResult.None;
             ((Button)AcceptButton).Click += (sender, e) =>

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using cyviRix.Framework.Exceptions;
 using cyviRix.Framework.Util;
+using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.Interfaces;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.Web.External;
@@ -99,7 +100,7 @@ namespace cyviRix.Prm.Client.UI.Desktop
         /// <summary>The user the desktop is for.</summary>
         protected static Guid CurrentUserUid
         {
-            get { return Data.PrmApplication.RuntimeContext == null ? Guid.Empty : Data.PrmApplication.RuntimeContext.CurrentUserGuid; }
+            get { return PrmApplication.RuntimeContext == null ? Guid.Empty : PrmApplication.RuntimeContext.CurrentUserGuid; }
         }
     }
 }

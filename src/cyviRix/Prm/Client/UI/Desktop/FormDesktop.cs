@@ -103,7 +103,7 @@ namespace cyviRix.Prm.Client.UI.Desktop
         public ControlDesktopBrowser[] DesktopPanels { get; private set; }
 
         /// <summary>
-        /// The start page with its panels, the Start Page menu item (View) and the toolbar. The
+        /// The start page with its panels, the Start Page menu item and the toolbar. The
         /// desktop is setting up until the panels have loaded their rows.
         /// </summary>
         private void InitializeStartPage()
@@ -131,9 +131,7 @@ namespace cyviRix.Prm.Client.UI.Desktop
             startPage.Controls.Add(layout);
             toolStripContainer.ContentPanel.Controls.Add(startPage);
 
-            var menuView = new ToolStripMenuItem("&View") { Name = "menuView" };
-            menuView.DropDownItems.Add(new ToolStripMenuItem("&Start Page", null, (sender, e) => ShowStartPage(), ApplicationToolStrip.StartPageButton(false).Name));
-            MainMenu.mainMenu.Items.Insert(1, menuView);
+            MainMenu.mainMenu.Items.Insert(1, new ToolStripMenuItem("&Start Page", null, (sender, e) => ShowStartPage(), ApplicationToolStrip.StartPageButton(false).Name));
             var toolStrip = new PrmToolStrip { Name = "toolStripDesktop" };
             toolStrip.Items.Add(ApplicationToolStrip.StartPageButton(true));
             toolStripContainer.TopToolStripPanel.Join(toolStrip, 1);
@@ -146,10 +144,19 @@ namespace cyviRix.Prm.Client.UI.Desktop
             startPage.BringToFront();
         }
 
-        /// <summary>The panels load their rows; then the desktop is set up and their pages show the rows.</summary>
-        protected override void OnLoad(EventArgs e)
+        /// <summary>
+        /// Once the desktop shows (so whoever opens it does not wait for the data), the panels load
+        /// their rows; then the desktop is set up and their pages show the rows.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
         {
-            base.OnLoad(e);
+            // Queued before Shown is raised, so it runs before what the ones waiting for Shown ask next.
+            BeginInvoke(new MethodInvoker(SetUpPanels));
+            base.OnShown(e);
+        }
+
+        private void SetUpPanels()
+        {
             foreach (ControlDesktopBrowser panel in DesktopPanels)
             {
                 panel.RefreshDisplay(IDesktopControl_RefreshReasons.Startup);

@@ -13,11 +13,11 @@ using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.Edit;
 using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.FNC;
+using MainMenu = cyviRix.Prm.Client.UI.MainMenu;
 using cyviRix.Prm.Client.UI.PrmGeneralControls;
 using cyviRix.Prm.Client.UI.PrmGeneralForms.Edit;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.BusinessObject;
-using MainMenu = cyviRix.Prm.Client.UI.MainMenu;
 
 namespace cyviRix.Prm.Client.Web.External.Desktop
 {
