@@ -38,8 +38,12 @@ namespace Prm.Client.Tests.Demographics
                     PatientScreen.Find<Button>(find, b => b.Text == (cancel ? "Cancel" : "OK")).PerformClick();
                 });
                 Ui.WaitUntil(() => find.IsDisposed);
-                Ui.On(debug, () => { });
-                return Ui.On(debug, () => Application.OpenForms.OfType<PrmFormBrowser>().FirstOrDefault(f => f.PatientUid == patient));
+                Func<PrmFormBrowser> demographics = () => Ui.On(debug, () => Application.OpenForms.OfType<PrmFormBrowser>().FirstOrDefault(f => f.PatientUid == patient));
+                if (!cancel)
+                {
+                    Ui.WaitUntil(() => demographics() != null && Ui.On(debug, () => demographics().WebBrowser.axWebBrowser.Document?.InvokedScripts.Contains("init1") == true));
+                }
+                return demographics();
             }
             finally
             {

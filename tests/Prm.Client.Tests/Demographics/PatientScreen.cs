@@ -95,7 +95,7 @@ namespace Prm.Client.Tests.Demographics
             cyviRix.Prm.Client.UI.MainMenu.OpenPatientDemographics(null, patientUid);
             PrmFormBrowser form = null;
             Ui.WaitUntil(() => (form = Application.OpenForms.OfType<PrmFormBrowser>().LastOrDefault(f => f.PatientUid == patientUid)) != null);
-            Ui.WaitUntil(() => Ui.On(form, () => form.WebBrowser.axWebBrowser.Document.InvokedScripts.Contains("init1")));
+            Ui.WaitUntil(() => Ui.On(form, () => form.WebBrowser.axWebBrowser.Document?.InvokedScripts.Contains("init1") == true));
             return new PatientScreen(form, form.WebBrowser);
         }
 
