@@ -30,6 +30,8 @@ namespace Prm.Client.Tests.Desktop
             ProgramConfiguration.Restore();
             added.Value.ToString();
             AppServer.LogIn();
+            // As the program's start does.
+            cyviRix.Prm.Client.Data.PrmApplication.ApplicationContext.DependencyService = new Prm.Client.PrmClientDependencyService();
         }
 
         private static bool Add()
@@ -37,7 +39,7 @@ namespace Prm.Client.Tests.Desktop
             DataSetDataStore store = AppServer.Store;
             DataSet data = store.DataSet;
             foreach (Type type in new[] { typeof(Person), typeof(Patient), typeof(ListMessageUrgency), typeof(ListMessageType), typeof(Message), typeof(MessageFilter), typeof(ViewMessageFilter), typeof(ListNoteFilter),
-                typeof(ViewVisitNote), typeof(VisitCoSign), typeof(Visit), typeof(ViewVisitFilter), typeof(HospitalRound), typeof(DocumentLinkingDesktop), typeof(MeaingfulUseSummaryCoreAndMenuSet) })
+                typeof(ViewVisitNote), typeof(VisitCoSign), typeof(Visit), typeof(ViewVisitFilter), typeof(HospitalRound), typeof(DocumentLinkingDesktop), typeof(MeaingfulUseSummaryCoreAndMenuSet), typeof(Appointment) })
             {
                 store.EnsureTable(type);
             }
@@ -80,6 +82,7 @@ namespace Prm.Client.Tests.Desktop
                 Row(data, "VisitCoSign", "VisitCoSignUid", Guid.NewGuid(), "VisitUid", RickVisit, "CompletedUid", Provider, "CosignUid", User,
                     "ForwardDate", DateTime.Today, "IsApproved", (int)VisitCoSign.IsApproveds.PendingApproval);
                 Row(data, "Visit", "VisitUid", JaneVisit, "PatientUid", Jane, "AppointmentUid", JaneAppointment);
+                Row(data, "Appointment", "AppointmentUid", JaneAppointment, "PatientUid", Jane, "StartDateTime", DateTime.Today.AddHours(9));
                 Row(data, "Visit", "VisitUid", RickVisit, "PatientUid", Rick);
                 Row(data, "ViewVisitFilter", "VisitUid", JaneVisit, "VisitDate", DateTime.Today, "ProviderUid", User, "Patient", "Doe, Jane", "PatientUid", Jane, "Reason", "Cough");
                 Row(data, "ViewVisitFilter", "VisitUid", RickVisit, "VisitDate", DateTime.Today.AddDays(-1), "ProviderUid", User, "Patient", "Roe, Rick", "PatientUid", Rick,

@@ -208,6 +208,19 @@ namespace Prm.Client.Tests.Desktop
                 PrmFormBrowser demographics = WaitForForm<PrmFormBrowser>(f => f.PatientUid == DesktopData.Jane);
                 Ui.On(demographics, () => demographics.Close());
 
+                Start(panel, "cyviRix.Common.NavigateToCheckout('" + DesktopData.JaneAppointment + "')");
+                FormCheckout checkout = WaitForForm<FormCheckout>(f => f.Text == "Checkout");
+                // Another screen in front of the start page; the checkout's way back brings the start page forward.
+                Ui.On(desktop, () =>
+                {
+                    var screen = new Panel { Dock = DockStyle.Fill };
+                    desktop.ToolStripContainer.ContentPanel.Controls.Add(screen);
+                    screen.BringToFront();
+                });
+                Ui.On(checkout, () => checkout.BeginInvoke(new MethodInvoker(() => checkout.WebBrowser.axWebBrowser.RunScript("cyviRix.Checkout.NavigateToDesktop()"))));
+                Ui.WaitUntil(() => checkout.IsDisposed);
+                Assert.Equal(0, Ui.On(desktop, () => desktop.ToolStripContainer.ContentPanel.Controls.GetChildIndex(desktop.StartPage)));
+
                 Run(panel, "cyviRix.Common.NavigateToPatientInformation('" + DesktopData.Jane + "', '" + DesktopData.JaneAppointment + "')");
                 FormClose information = WaitForForm<FormClose>(f => f.Text == "Patient Information");
                 Assert.True(Ui.On(information, () => information.Controls.OfType<cyviRix.Prm.WebBrowser.PrmWebBrowser>().Single().Tag == information));
@@ -260,6 +273,54 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
+                Close(desktop);
+            }
+        }
+
+        [Fact]
+        public void NewCallFromAnExternalPatientOpensANewCallThatItsFirstNoteSaves()
+        {
+            FormDesktop desktop = OpenDesktop();
+            lock (AppServer.Data)
+            {
+                AppServer.Data.Tables["AccessControl"].Rows.Add(DesktopData.User, "AddMessage", true, 0);
+            }
+            PrmApplication.ApplicationContext.LoadAccessControl(DesktopData.User);
+            try
+            {
+                ControlDesktopBrowser panel = Panel<ControlDesktopExternalPatient>(desktop);
+                Run(panel, "cyviRix.ExternalPatient.ShowContextMenu('" + DesktopData.JaneStay + "', 5, 5)");
+                Ui.On(desktop, () =>
+                {
+                    var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
+                    PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
+                    menu.Close();
+                    menu.Items["New Call"].PerformClick();
+                });
+                var form = WaitForForm<cyviRix.Prm.Client.UI.Messaging.FormMessage>(f => f.Message.MessageTypeUid == SystemGuid.TCMessageType);
+                Ui.On(form, () => form.BeginInvoke(new MethodInvoker(() => ((Button)form.ControlMessageNotes.Controls["buttonNote"]).PerformClick())));
+                Form editor = null;
+                Ui.WaitUntil(() => (editor = Ui.On(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !f.InvokeRequired))) != null);
+                Ui.On(editor, () =>
+                {
+                    editor.Controls.Find("textNote", true)[0].Text = "Call Jane back";
+                    ((Button)editor.Controls.Find("buttonOK", true)[0]).PerformClick();
+                });
+                Ui.WaitUntil(() => editor.IsDisposed || !Ui.On(form, () => editor.Visible));
+                lock (AppServer.Data)
+                {
+                    Assert.Equal(SystemGuid.TCMessageType, AppServer.Data.Tables["Message"].Select("MessageUid = '" + form.Message.MessageUid + "'").Single()["MessageTypeUid"]);
+                    Assert.Equal("Call Jane back", AppServer.Data.Tables["MessageNote"].Select("MessageUid = '" + form.Message.MessageUid + "'").Single()["Note"]);
+                }
+                Close(form);
+            }
+            finally
+            {
+                lock (AppServer.Data)
+                {
+                    AppServer.Data.Tables["AccessControl"].Select("Permission = 'AddMessage'")[0].Delete();
+                    AppServer.Data.AcceptChanges();
+                }
                 Close(desktop);
             }
         }

@@ -14,6 +14,7 @@ namespace cyviRix.Prm.BusinessObject
         public Guid MessageTypeUid
         {
             get { return GetColumnValue<Guid>("MessageTypeUid"); }
+            set { SetColumnValue("MessageTypeUid", value); }
         }
 
         /// <summary>
@@ -95,6 +96,7 @@ namespace cyviRix.Prm.BusinessObject
         public DateTime CreatedDateTime
         {
             get { return GetColumnValue<DateTime>("CreatedDateTime"); }
+            set { SetColumnValue("CreatedDateTime", value); }
         }
 
         /// <summary>

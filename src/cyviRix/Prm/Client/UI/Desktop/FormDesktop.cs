@@ -17,9 +17,25 @@ namespace cyviRix.Prm.Client.UI.Desktop
         private ImageList imageList;
 
         public FormDesktop()
+            : this(true)
+        {
+        }
+
+        /// <summary>
+        /// A desktop window. One without a start page of its own (the checkout) has the Start Page
+        /// menu item too: it closes the window and brings its owner's start page forward.
+        /// </summary>
+        protected FormDesktop(bool startPage)
         {
             InitializeComponent();
-            InitializeStartPage();
+            if (startPage)
+            {
+                InitializeStartPage();
+            }
+            else
+            {
+                MainMenu.mainMenu.Items.Insert(1, new ToolStripMenuItem("&Start Page", null, (sender, e) => ShowStartPage(), ApplicationToolStrip.StartPageButton(false).Name));
+            }
         }
 
         /// <summary>The desktop's main menu, shown at the top of the window.</summary>
@@ -100,7 +116,7 @@ namespace cyviRix.Prm.Client.UI.Desktop
         }
 
         /// <summary>The panels of the start page.</summary>
-        public ControlDesktopBrowser[] DesktopPanels { get; private set; }
+        public ControlDesktopBrowser[] DesktopPanels { get; private set; } = new ControlDesktopBrowser[0];
 
         /// <summary>
         /// The start page with its panels, the Start Page menu item and the toolbar. The
@@ -140,6 +156,12 @@ namespace cyviRix.Prm.Client.UI.Desktop
         /// <summary>Brings the start page in front of the screens the desktop shows.</summary>
         public void ShowStartPage()
         {
+            if (startPage == null)
+            {
+                Close();
+                (Owner as FormDesktop)?.ShowStartPage();
+                return;
+            }
             startPage.Visible = true;
             startPage.BringToFront();
         }

@@ -13,12 +13,30 @@ namespace cyviRix.Prm.Client.UI.Messaging
     public class FormMessage : PrmDOForm
     {
         public FormMessage(Guid messageUid)
+            : this(Guid.Empty, messageUid)
+        {
+        }
+
+        /// <summary>
+        /// The message, or a new message of the type when the message is Guid.Empty (the main
+        /// menu's New Call, New Task ...): its first note saves it.
+        /// </summary>
+        public FormMessage(Guid messageTypeUid, Guid messageUid)
         {
             Name = "FormMessage";
             Text = "Message";
             Width = 640;
             Height = 600;
-            Message = new MessageFactory(ObjectContext).FindObject(messageUid);
+            if (messageUid == Guid.Empty)
+            {
+                Message = new MessageFactory(ObjectContext).CreateObject();
+                Message.MessageTypeUid = messageTypeUid;
+                Message.CreatedDateTime = DateTime.Now;
+            }
+            else
+            {
+                Message = new MessageFactory(ObjectContext).FindObject(messageUid);
+            }
 
             ControlMessageThread = new ControlMessageThread { Name = "controlMessageThread", Dock = DockStyle.Top, Height = 220, MessageObject = Message };
             ControlMessageUpdate = new ControlMessageUpdate { Name = "controlMessageUpdate", Dock = DockStyle.Bottom, Height = 150, Message = Message };
