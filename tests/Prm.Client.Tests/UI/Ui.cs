@@ -34,15 +34,28 @@ namespace Prm.Client.Tests.UI
 
         public static void WaitUntil(Func<bool> condition)
         {
-            bool done = condition();
+            bool done = Holds(condition);
             for (int i = 0; i < 200 && !done; i++)
             {
                 Thread.Sleep(50);
-                done = condition();
+                done = Holds(condition);
             }
             if (!done)
             {
                 throw new TimeoutException("The window did not get there in 10 seconds.");
+            }
+        }
+
+        /// <summary>The condition; false while a UI thread changes the list it reads (Application.OpenForms), so it is asked again.</summary>
+        private static bool Holds(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (InvalidOperationException ex) when (ex.Message.StartsWith("Collection was modified"))
+            {
+                return false;
             }
         }
 
