@@ -16,6 +16,7 @@ namespace Prm.Client.Tests.UI
     {
         private readonly DataSet data = AppServer.Data;
         private PrmListEditor editor;
+        private System.Threading.Thread editorThread;
 
         public ListEditorTests()
         {
@@ -52,6 +53,9 @@ namespace Prm.Client.Tests.UI
                 Ui.Close(editor);
                 Ui.WaitUntil(() => editor.IsDisposed);
             }
+            // Until its message loop ends, the thread reads X events, and Mono can hand it the one
+            // that the next editor's tree waits for when it scrolls (the tree then hangs).
+            editorThread?.Join(10000);
         }
 
         private void AddFindTable(string id, string name, string folder, bool show, bool inactive)
@@ -93,7 +97,7 @@ namespace Prm.Client.Tests.UI
         private void Open()
         {
             editor = (PrmListEditor)PrmForm.ReturnStartThreadedForm("cyviRix.Prm.Client.PrmListEditor", null);
-            Ui.On(editor, () => { });
+            editorThread = Ui.On(editor, () => System.Threading.Thread.CurrentThread);
         }
 
         private TreeView Tree
