@@ -49,8 +49,7 @@ namespace Prm.Client.Tests.Demographics
             {
                 foreach (Form form in Application.OpenForms.OfType<FormDesktop>().Cast<Form>().Concat(new[] { debug }).ToList())
                 {
-                    Ui.Close(form);
-                    Ui.WaitUntil(() => form.IsDisposed);
+                    Ui.CloseThreaded(form);
                 }
             }
         }

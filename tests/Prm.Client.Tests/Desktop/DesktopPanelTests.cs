@@ -130,7 +130,7 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -273,7 +273,7 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -321,7 +321,7 @@ namespace Prm.Client.Tests.Desktop
                     AppServer.Data.Tables["AccessControl"].Select("Permission = 'AddMessage'")[0].Delete();
                     AppServer.Data.AcceptChanges();
                 }
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -351,7 +351,7 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -410,7 +410,7 @@ namespace Prm.Client.Tests.Desktop
                     AppServer.Data.Tables["AccessControl"].Select("Permission = 'demographics'")[0]["Allow"] = true;
                     AppServer.Data.AcceptChanges();
                 }
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Prm.Client.Tests.Desktop
                     AppServer.Data.Tables["ViewVisitFilter"].Select("VisitUid = '" + visit + "'")[0].Delete();
                     AppServer.Data.AcceptChanges();
                 }
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -484,7 +484,7 @@ namespace Prm.Client.Tests.Desktop
             }
             finally
             {
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
 
             // Without a database (as the debug start opens it) nothing is loaded.
@@ -499,7 +499,7 @@ namespace Prm.Client.Tests.Desktop
             finally
             {
                 cyviRix.Framework.NeoWrapper.ObjectContextFactory.DataStore = store;
-                Close(desktop);
+                Ui.CloseThreaded(desktop);
             }
         }
     }

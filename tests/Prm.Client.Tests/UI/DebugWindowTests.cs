@@ -26,11 +26,9 @@ namespace Prm.Client.Tests.UI
         {
             foreach (FormDesktop desktop in Application.OpenForms.OfType<FormDesktop>().ToList())
             {
-                Ui.Close(desktop);
-                Ui.WaitUntil(() => desktop.IsDisposed);
+                Ui.CloseThreaded(desktop);
             }
-            Ui.Close(debug);
-            Ui.WaitUntil(() => debug.IsDisposed);
+            Ui.CloseThreaded(debug);
         }
 
         [Fact]

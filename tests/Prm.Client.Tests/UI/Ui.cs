@@ -79,6 +79,28 @@ namespace Prm.Client.Tests.UI
             }
         }
 
+        /// <summary>
+        /// Closes a form that runs on a UI thread of its own and waits for that thread to end: until
+        /// then it reads X events, and Mono can hand it one that another window waits for.
+        /// </summary>
+        public static void CloseThreaded(Form form)
+        {
+            Thread thread = null;
+            try
+            {
+                thread = On(form, () => Thread.CurrentThread);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            Close(form);
+            WaitUntil(() => form.IsDisposed);
+            thread?.Join(10000);
+        }
+
         /// <summary>Closes the form on its own thread, unless it is gone already.</summary>
         public static void Close(Form form)
         {
