@@ -57,7 +57,8 @@ namespace Prm.Client.Tests.UI
                 Form main = PrmApplication.ApplicationContext.MainForm;
                 Ui.On(debug, () => ((Button)debug.Controls["buttonDesktop"]).PerformClick());
                 FormDesktop second = Application.OpenForms.OfType<FormDesktop>().Single(f => f != main);
-                Assert.Equal("Desktop 0", Ui.On(second, () => second.Text));
+                // The title is set on the desktop's own thread (FormSwitchName).
+                Ui.WaitUntil(() => Ui.On(second, () => second.Text) == "Desktop 0");
                 Assert.Same(main, PrmApplication.ApplicationContext.MainForm);
             }
             finally

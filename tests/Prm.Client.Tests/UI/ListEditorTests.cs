@@ -16,7 +16,7 @@ namespace Prm.Client.Tests.UI
     {
         private readonly DataSet data = AppServer.Data;
         private PrmListEditor editor;
-        private System.Threading.Thread editorThread;
+        private Ui.FormThread editorThread;
 
         public ListEditorTests()
         {
@@ -53,9 +53,8 @@ namespace Prm.Client.Tests.UI
                 Ui.Close(editor);
                 Ui.WaitUntil(() => editor.IsDisposed);
             }
-            // Until its message loop ends, the thread reads X events, and Mono can hand it the one
-            // that the next editor's tree waits for when it scrolls (the tree then hangs).
-            editorThread?.Join(10000);
+            // Otherwise the next editor's tree can hang when it scrolls (README, known limits).
+            editorThread?.WaitForEnd();
         }
 
         private void AddFindTable(string id, string name, string folder, bool show, bool inactive)
@@ -97,7 +96,7 @@ namespace Prm.Client.Tests.UI
         private void Open()
         {
             editor = (PrmListEditor)PrmForm.ReturnStartThreadedForm("cyviRix.Prm.Client.PrmListEditor", null);
-            editorThread = Ui.On(editor, () => System.Threading.Thread.CurrentThread);
+            editorThread = Ui.ThreadOf(editor);
         }
 
         private TreeView Tree

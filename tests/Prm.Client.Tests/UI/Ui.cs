@@ -79,16 +79,49 @@ namespace Prm.Client.Tests.UI
             }
         }
 
-        /// <summary>
-        /// Closes a form that runs on a UI thread of its own and waits for that thread to end: until
-        /// then it reads X events, and Mono can hand it one that another window waits for.
-        /// </summary>
+        /// <summary>The UI thread a form runs on, with a control there that can wake its message loop.</summary>
+        public sealed class FormThread
+        {
+            public Thread Thread;
+            public Control Waker;
+
+            /// <summary>
+            /// Waits for the thread to end once its form is closed: until then it reads X events, and
+            /// Mono can hand it one that another window waits for. A loop that missed the quit of its
+            /// closed form (Mono loses it now and then) ends at its next message.
+            /// </summary>
+            public void WaitForEnd()
+            {
+                for (int i = 0; i < 100 && !Thread.Join(100); i++)
+                {
+                    try
+                    {
+                        Waker.BeginInvoke(new MethodInvoker(() => { }));
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
+                }
+            }
+        }
+
+        public static FormThread ThreadOf(Form form)
+        {
+            return On(form, () =>
+            {
+                var waker = new Control();
+                waker.CreateControl();
+                return new FormThread { Thread = Thread.CurrentThread, Waker = waker };
+            });
+        }
+
+        /// <summary>Closes a form that runs on a UI thread of its own and waits for that thread to end.</summary>
         public static void CloseThreaded(Form form)
         {
-            Thread thread = null;
+            FormThread thread = null;
             try
             {
-                thread = On(form, () => Thread.CurrentThread);
+                thread = ThreadOf(form);
             }
             catch (ObjectDisposedException)
             {
@@ -98,7 +131,7 @@ namespace Prm.Client.Tests.UI
             }
             Close(form);
             WaitUntil(() => form.IsDisposed);
-            thread?.Join(10000);
+            thread?.WaitForEnd();
         }
 
         /// <summary>Closes the form on its own thread, unless it is gone already.</summary>
