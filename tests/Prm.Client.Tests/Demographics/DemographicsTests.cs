@@ -47,10 +47,7 @@ namespace Prm.Client.Tests.Demographics
             }
             finally
             {
-                foreach (Form form in Application.OpenForms.OfType<FormDesktop>().Cast<Form>().Concat(new[] { debug }).ToList())
-                {
-                    Ui.CloseThreaded(form);
-                }
+                DebugWindowTests.CloseAll(debug);
             }
         }
 

@@ -88,6 +88,19 @@ namespace Prm.Client.Tests.Desktop
             }));
         }
 
+        /// <summary>Opens the external patient's context menu as the page's script does and chooses the item (a chosen item closes the menu before it acts).</summary>
+        private static void ChooseFromExternalPatientMenu(ControlDesktopBrowser panel, Guid stay, string item)
+        {
+            Run(panel, "cyviRix.ExternalPatient.ShowContextMenu('" + stay + "', 5, 5)");
+            Ui.On(panel, () =>
+            {
+                var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
+                PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
+                menu.Close();
+                menu.Items[item].PerformClick();
+            });
+        }
+
         private static T WaitForForm<T>(Func<T, bool> match) where T : Form
         {
             T form = null;
@@ -257,14 +270,7 @@ namespace Prm.Client.Tests.Desktop
                     Assert.Equal("Ward C", AppServer.Data.Tables["HospitalRound"].Select("HospitalRoundUid = '" + DesktopData.RickStay + "'")[0]["Location"]);
                 }
 
-                Run(panel, "cyviRix.ExternalPatient.ShowContextMenu('" + DesktopData.JaneStay + "', 5, 5)");
-                Ui.On(desktop, () =>
-                {
-                    var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
-                    PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
-                    menu.Close();
-                    menu.Items["Discharge"].PerformClick();
-                });
+                ChooseFromExternalPatientMenu(panel, DesktopData.JaneStay, "Discharge");
                 lock (AppServer.Data)
                 {
                     Assert.Equal(DateTime.Today, AppServer.Data.Tables["HospitalRound"].Select("HospitalRoundUid = '" + DesktopData.JaneStay + "'")[0]["DischargeDate"]);
@@ -289,24 +295,10 @@ namespace Prm.Client.Tests.Desktop
             try
             {
                 ControlDesktopBrowser panel = Panel<ControlDesktopExternalPatient>(desktop);
-                Run(panel, "cyviRix.ExternalPatient.ShowContextMenu('" + DesktopData.JaneStay + "', 5, 5)");
-                Ui.On(desktop, () =>
-                {
-                    var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
-                    PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
-                    menu.Close();
-                    menu.Items["New Call"].PerformClick();
-                });
+                ChooseFromExternalPatientMenu(panel, DesktopData.JaneStay, "New Call");
                 var form = WaitForForm<cyviRix.Prm.Client.UI.Messaging.FormMessage>(f => f.Message.MessageTypeUid == SystemGuid.TCMessageType);
                 Ui.On(form, () => form.BeginInvoke(new MethodInvoker(() => ((Button)form.ControlMessageNotes.Controls["buttonNote"]).PerformClick())));
-                Form editor = null;
-                Ui.WaitUntil(() => (editor = Ui.On(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !f.InvokeRequired))) != null);
-                Ui.On(editor, () =>
-                {
-                    editor.Controls.Find("textNote", true)[0].Text = "Call Jane back";
-                    ((Button)editor.Controls.Find("buttonOK", true)[0]).PerformClick();
-                });
-                Ui.WaitUntil(() => editor.IsDisposed || !Ui.On(form, () => editor.Visible));
+                Messaging.MessageFormTests.SaveNote(form, "Call Jane back");
                 lock (AppServer.Data)
                 {
                     Assert.Equal(SystemGuid.TCMessageType, AppServer.Data.Tables["Message"].Select("MessageUid = '" + form.Message.MessageUid + "'").Single()["MessageTypeUid"]);
@@ -364,14 +356,7 @@ namespace Prm.Client.Tests.Desktop
                 ControlDesktopBrowser panel = Panel<ControlDesktopExternalPatient>(desktop);
                 Func<string, int> click = item =>
                 {
-                    Run(panel, "cyviRix.ExternalPatient.ShowContextMenu('" + DesktopData.RickStay + "', 5, 5)");
-                    Ui.On(desktop, () =>
-                    {
-                        var components = (IContainer)typeof(ExternalHandler).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Handler(panel, "ExternalPatient"));
-                        PrmContextMenu menu = components.Components.OfType<PrmContextMenu>().Last();
-                        menu.Close();
-                        menu.Items[item].PerformClick();
-                    });
+                    ChooseFromExternalPatientMenu(panel, DesktopData.RickStay, item);
                     return Ui.On(desktop, () => Application.OpenForms.OfType<FormSuperbill>().Count() + Application.OpenForms.OfType<FormFullNote>().Count(f => f.LocationUid == DesktopData.RickStay));
                 };
 

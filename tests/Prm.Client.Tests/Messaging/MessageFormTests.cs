@@ -107,7 +107,7 @@ namespace Prm.Client.Tests.Messaging
         }
 
         /// <summary>Writes the text into the open note editor and clicks OK.</summary>
-        private static void SaveNote(FormMessage form, string text)
+        internal static void SaveNote(FormMessage form, string text)
         {
             var editor = (FormMessageNote)WaitForModal(form);
             Ui.On(editor, () =>

@@ -22,7 +22,7 @@ namespace Prm.Client.Tests.UI
         }
 
         /// <summary>Closes the desktops and the debug window one by one, each to the end (Mono's UI threads do not bear closing at once).</summary>
-        private static void CloseAll(Form debug)
+        internal static void CloseAll(Form debug)
         {
             foreach (FormDesktop desktop in Application.OpenForms.OfType<FormDesktop>().ToList())
             {
