@@ -42,13 +42,18 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             get { return toolStripContainer; }
         }
 
-        /// <summary>The name the form goes by among the open windows; setting it also sets the title.</summary>
+        /// <summary>The name the form goes by among the open windows; a desktop window (IMainForm) shows it as its title too.</summary>
         public string FormSwitchName
         {
             get { return formSwitchName; }
             set
             {
                 formSwitchName = value;
+                // Other forms keep their own title (the schedule's names its date and calendars, not its address).
+                if (!(this is Interfaces.IMainForm))
+                {
+                    return;
+                }
                 // Set from another form's thread, the title is changed on this form's own thread.
                 if (InvokeRequired)
                 {
