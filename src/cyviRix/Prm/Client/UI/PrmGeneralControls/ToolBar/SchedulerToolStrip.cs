@@ -13,7 +13,7 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralControls.ToolBar
         {
             Name = "SchedulerToolStrip";
             ImageList = imageList;
-            StartPageButton = new PrmToolStripButton("StartPage", null) { Text = "Start Page" };
+            StartPageButton = new PrmToolStripButton(ApplicationToolStrip.StartPageButton(false).Name, null) { Text = "Start Page" };
             MessageCenterButton = new PrmToolStripButton("MessageCenter", null) { Text = "Message Center" };
             PreviousDayButton = new PrmToolStripButton("PreviousDay", null) { Text = "<" };
             FindDateBox = new ToolStripFindDateBox();
