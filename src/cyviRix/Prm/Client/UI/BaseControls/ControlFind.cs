@@ -153,6 +153,16 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             base.Dispose(disposing);
         }
 
+        /// <summary>Selects the rows shown that satisfy the condition, and only those.</summary>
+        public void SelectRows(Func<DataRow, bool> condition)
+        {
+            grid.ClearSelection();
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                row.Selected = condition(((DataRowView)row.DataBoundItem).Row);
+            }
+        }
+
         /// <summary>The rows the user selected (those of the selected cells, else the current row).</summary>
         public DataRow[] SelectedRows
         {

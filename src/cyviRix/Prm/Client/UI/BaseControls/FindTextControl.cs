@@ -94,6 +94,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             using (var find = new ControlFind(ObjectContext, FindTableName, true) { Dock = DockStyle.Fill, ShowOKCancel = true, MultiSelect = MultiSelect })
             {
                 form.ToolStripContainer.ContentPanel.Controls.Add(find);
+                Guid[] preselected = SelectedGuids;
+                form.Shown += (sender, e) => find.SelectRows(row => preselected.Contains(KeyOf(row)));
                 if (form.ShowDialog(FindForm()) != DialogResult.OK)
                 {
                     return false;
