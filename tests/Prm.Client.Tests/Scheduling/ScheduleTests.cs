@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
@@ -12,6 +13,7 @@ using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.ToolBar;
 using Printing;
 using WebEngine;
+using Prm.Client.Tests.UI;
 using Xunit;
 
 namespace Prm.Client.Tests.Scheduling
@@ -134,11 +136,12 @@ namespace Prm.Client.Tests.Scheduling
         }
 
         [Fact]
-        public void ScheduleButtonOpensTheUsersScheduleThroughTheMainMenu()
+        public void ScheduleButtonOpensTheUsersScheduleTitledByDateAndCalendarWhoseBoxChoosesTheCalendarsShownAndWhoseStartPageButtonShowsTheDesktops()
         {
             using (var session = new Scheduling())
             using (var desktop = new FormDesktop())
             {
+                Guid other = Scheduling.Calendar("Other", BookingLevels.AllowMany);
                 Guid calendar = Scheduling.Calendar("Own", BookingLevels.AllowMany);
                 PrmApplication.ApplicationContext.CurrentUser.CalendarUid = calendar;
                 var strip = new PrmToolStrip();
@@ -153,6 +156,31 @@ namespace Prm.Client.Tests.Scheduling
                 {
                     Assert.Same(desktop.MainMenu, schedule.MainMenu);
                     Assert.Contains("uid=" + calendar, schedule.FormSwitchName);
+                    WebView page = schedule.WebBrowser.axWebBrowser;
+                    var script = new PageScript(page);
+                    Scheduling.Run(page, "cyviRix.Schedule.init(document.body)");
+                    SchedulerToolStrip toolbar = schedule.ToolStripContainer.TopToolStripPanel.Controls.OfType<SchedulerToolStrip>().Single();
+                    Assert.Equal("Schedule - " + toolbar.FindDateBox.Text + " - Own", schedule.Text);
+                    Assert.Contains(DateTime.Today.ToString("d"), toolbar.FindDateBox.Text);
+                    script.Take();
+
+                    // A click on the calendar box opens the find over the calendars, the one shown picked; the user adds the other.
+                    Guid[] preselected = null;
+                    session.Answer(dialog =>
+                    {
+                        ControlFind find = Ui.Find<ControlFind>(dialog);
+                        preselected = find.SelectedRows.Select(r => (Guid)r["CalendarUid"]).ToArray();
+                        find.SelectRows(r => (Guid)r["CalendarUid"] == calendar || (Guid)r["CalendarUid"] == other);
+                        dialog.DialogResult = System.Windows.Forms.DialogResult.OK;
+                    });
+                    typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toolbar.FindCalendar.FindTextControl, new object[] { EventArgs.Empty });
+                    Assert.Equal(new[] { calendar }, preselected);
+                    Assert.Equal(new[] { other + ";" + DateTime.Today.ToString("d") + ";0", calendar + ";" + DateTime.Today.ToString("d") + ";1" }, script.Take());
+                    Assert.Equal("Schedule - " + toolbar.FindDateBox.Text + " - Other, Own", schedule.Text);
+
+                    desktop.StartPage.Visible = false;
+                    toolbar.StartPageButton.PerformClick();
+                    Assert.True(desktop.StartPage.Visible);
                 }
                 finally
                 {
