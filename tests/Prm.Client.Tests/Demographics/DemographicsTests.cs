@@ -19,8 +19,12 @@ namespace Prm.Client.Tests.Demographics
     [Collection("WinForms")]
     public class DemographicsTests
     {
-        /// <summary>Clicks the debug window's Patient Demographics button and picks the patient in the find (or cancels it).</summary>
-        private static PrmFormBrowser FindFromDebugWindow(Guid patient, bool cancel)
+        /// <summary>
+        /// Clicks the debug window's Patient Demographics button and picks the patient in the find (or cancels it);
+        /// <paramref name="answer"/>, when given, answers the find instead and gives the patient whose demographics
+        /// open. <paramref name="use"/> gets the demographics opened before they and the windows close.
+        /// </summary>
+        internal static PrmFormBrowser FindFromDebugWindow(Guid patient, bool cancel, Func<Form, Guid> answer = null, Action<PatientScreen> use = null)
         {
             PrmApplication.ApplicationContext.SetMainForm(null);
             Form debug = PrmForm.ReturnStartThreadedForm("Prm.Client.FormMainDebug", null);
@@ -30,20 +34,35 @@ namespace Prm.Client.Tests.Demographics
                 debug.BeginInvoke(new MethodInvoker(() => ((Button)debug.Controls["buttonPatient"]).PerformClick()));
                 Form find = null;
                 Ui.WaitUntil(() => Ui.On(debug, () => (find = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Name == "FormFindPatient" && f.Visible)) != null));
-                Ui.On(find, () =>
+                if (answer != null)
                 {
-                    var grid = Ui.Find<DataGridView>(find);
-                    DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (Guid)((DataRowView)r.DataBoundItem)["PersonUid"] == patient);
-                    grid.CurrentCell = row.Cells[0];
-                    PatientScreen.Find<Button>(find, b => b.Text == (cancel ? "Cancel" : "OK")).PerformClick();
-                });
+                    patient = answer(find);
+                }
+                else
+                {
+                    Ui.On(find, () =>
+                    {
+                        var grid = Ui.Find<DataGridView>(find);
+                        DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (Guid)((DataRowView)r.DataBoundItem)["PersonUid"] == patient);
+                        grid.CurrentCell = row.Cells[0];
+                        PatientScreen.Find<Button>(find, b => b.Text == (cancel ? "Cancel" : "OK")).PerformClick();
+                    });
+                }
                 Ui.WaitUntil(() => find.IsDisposed);
                 Func<PrmFormBrowser> demographics = () => Ui.On(debug, () => Application.OpenForms.OfType<PrmFormBrowser>().FirstOrDefault(f => f.PatientUid == patient));
                 if (!cancel)
                 {
                     Ui.WaitUntil(() => demographics() != null && Ui.On(debug, () => demographics().WebBrowser.axWebBrowser.Document?.InvokedScripts.Contains("init1") == true));
                 }
-                return demographics();
+                PrmFormBrowser opened = demographics();
+                if (opened != null)
+                {
+                    using (var screen = new PatientScreen(opened, opened.WebBrowser))
+                    {
+                        use?.Invoke(screen);
+                    }
+                }
+                return opened;
             }
             finally
             {

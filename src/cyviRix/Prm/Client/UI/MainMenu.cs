@@ -33,6 +33,8 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>
         /// Lets the user find a patient (in the patient find, a find control over ViewFindPatient)
         /// and returns the patient's uid; Guid.Empty when the find is cancelled or nobody is picked.
+        /// With <paramref name="showNew"/> the find offers New: the patient editor on a new patient,
+        /// whose OK gives the new patient's uid and whose Cancel gives Guid.Empty.
         /// </summary>
         public static Guid OpenFindPatient(IWin32Window owner, bool showNew, bool multiSelect)
         {
@@ -41,11 +43,22 @@ namespace cyviRix.Prm.Client.UI
             using (var find = new ControlFind(context, "ViewFindPatient", true) { Dock = DockStyle.Fill, ShowOKCancel = true, MultiSelect = multiSelect })
             {
                 form.ToolStripContainer.ContentPanel.Controls.Add(find);
-                if (form.ShowDialog(owner) != DialogResult.OK || find.SelectedRows.Length == 0)
+                Guid newUid = Guid.Empty;
+                if (showNew)
+                {
+                    var buttonNew = new Button { Name = "buttonNew", Text = "New", Dock = DockStyle.Bottom };
+                    buttonNew.Click += (sender, e) =>
+                    {
+                        newUid = Demographics.ControlEditPatient.ShowNewDialog(form, context);
+                        form.DialogResult = newUid == Guid.Empty ? DialogResult.Cancel : DialogResult.OK;
+                    };
+                    form.ToolStripContainer.ContentPanel.Controls.Add(buttonNew);
+                }
+                if (form.ShowDialog(owner) != DialogResult.OK || newUid == Guid.Empty && find.SelectedRows.Length == 0)
                 {
                     return Guid.Empty;
                 }
-                return (Guid)find.SelectedRows[0]["PersonUid"];
+                return newUid != Guid.Empty ? newUid : (Guid)find.SelectedRows[0]["PersonUid"];
             }
         }
 

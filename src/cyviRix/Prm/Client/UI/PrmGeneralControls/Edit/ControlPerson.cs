@@ -2,18 +2,40 @@ using System;
 using System.Collections;
 using System.Data;
 using cyviRix.Prm.BusinessObject;
+using cyviRix.Prm.Client.Interfaces;
 using cyviRix.Prm.Client.UI.BaseControls;
 
 namespace cyviRix.Prm.Client.UI.PrmGeneralControls.Edit
 {
     /// <summary>
     /// Edits a person. A person who may already be on file (same first and last name) is shown in
-    /// the duplicate-persons dialog, where one of them can be chosen instead.
+    /// the duplicate-persons dialog, where one of them can be chosen instead. The person's columns
+    /// are edited in the property grid.
     /// </summary>
-    public class ControlPerson : PrmDOUserControl
+    public class ControlPerson : ControlEditDataObject
     {
         /// <summary>The person edited.</summary>
         public Person Person { get; set; }
+
+        /// <summary>Edits the person given.</summary>
+        public override void InitDOControl(IPrmDataObject dataObject)
+        {
+            base.InitDOControl(dataObject);
+            Person = (Person)dataObject.GO;
+        }
+
+        /// <summary>
+        /// Saves the person; a new person who may already be on file is first shown in the
+        /// duplicate-persons dialog.
+        /// </summary>
+        public override bool SaveData(bool refresh)
+        {
+            if (Person != null && Person.Row.RowState == DataRowState.Added)
+            {
+                CheckDuplicatePersons();
+            }
+            return base.SaveData(refresh);
+        }
 
         /// <summary>
         /// The other persons with the edited person's first and last name.
