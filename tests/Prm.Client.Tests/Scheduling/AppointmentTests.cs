@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
@@ -11,7 +12,7 @@ using Xunit;
 
 namespace Prm.Client.Tests.Scheduling
 {
-    /// <summary>Booking, opening and un-allocating through cyviRix.Appointment on the desktop calendar's page.</summary>
+    /// <summary>Booking, opening and un-allocating through cyviRix.Appointment on the desktop calendar's and the checkout's pages.</summary>
     [Collection("WinForms")]
     public class AppointmentTests
     {
@@ -43,22 +44,41 @@ namespace Prm.Client.Tests.Scheduling
         }
 
         [Fact]
-        public void FollowUpFromCheckoutIsBookedAndLinkedToTheVisitPlan()
+        public void FollowUpsOfTheCheckoutAreBookedTwoWeeksAheadLinkedToTheVisitPlanAndEdited()
         {
             using (var session = new Scheduling())
-            using (var form = new PrmDOForm())
             {
                 Guid calendar = Scheduling.Calendar("Room 2", BookingLevels.AllowMany);
                 Guid patient = Scheduling.Insert(typeof(Person), "FirstName", "Cy", "LastName", "Dee");
-                Guid visit = Scheduling.Insert(typeof(Visit), "PatientUid", patient);
+                Guid checkedOut = Scheduling.Appointment(calendar, patient, DateTime.Today.AddHours(9), 15);
+                Guid visit = Scheduling.Insert(typeof(Visit), "PatientUid", patient, "AppointmentUid", checkedOut);
                 Guid plan = Scheduling.Insert(typeof(VisitPlan), "VisitUid", visit);
-                session.AnswerEdit<TextBox>("reason", box => box.Text = "Follow-up");
+                Guid booked = Scheduling.Appointment(calendar, patient, new DateTime(2030, 5, 6, 14, 30, 0), 15);
+                Scheduling.Insert(typeof(PatientRecall), "VisitUid", visit, "ReturnDateNumber", 2, "ReturnDatePeriod", "weeks");
+                Scheduling.Insert(typeof(PatientRecall), "VisitUid", visit, "AppointmentUid", booked);
+                // As Program.Main sets it.
+                PrmApplication.ApplicationContext.DependencyService = new Prm.Client.PrmClientDependencyService();
+                using (var checkout = new FormCheckout(checkedOut))
+                {
+                    WebView page = checkout.WebBrowser.axWebBrowser;
+                    string followUp = (string)Scheduling.Run(page, "cyviRix.Checkout.FollowUpHTML()");
+                    DateTime opened = DateTime.MinValue;
+                    session.Answer(form =>
+                    {
+                        opened = ((DateTimePicker)form.Controls.Find("startDateTime", true)[0]).Value;
+                        form.DialogResult = DialogResult.OK;
+                    });
 
-                Assert.Equal(true, Scheduling.Run(Page(form), "cyviRix.Appointment.AddAppointmentJSCheckout('" + calendar + "', '" + patient + "', 2, 'Weeks', '" + visit + "', null)"));
+                    // The links' script: addAppointment(...) and editAppointment(...) call cyviRix.Appointment.
+                    Assert.Equal(true, Scheduling.Run(page, "cyviRix.Appointment.AddAppointmentJSCheckout(" + Regex.Match(followUp, @"addAppointment\(([^)]*)\)").Groups[1].Value + ")"));
+                    Assert.Equal(DateTime.Today.AddDays(14), opened.Date);
+                    object followUpUid = Scheduling.Rows(typeof(VisitPlan), "VisitPlanUid = '" + plan + "'")[0]["FUAppointmentUid"];
+                    Assert.Equal(DateTime.Today.AddDays(14), ((DateTime)Scheduling.Rows(typeof(Appointment), "AppointmentUid = '" + followUpUid + "'")[0]["StartDateTime"]).Date);
 
-                DataRow booked = Scheduling.Rows(typeof(Appointment), "PatientUid = '" + patient + "'")[0];
-                Assert.Equal(DateTime.Today.AddDays(14), ((DateTime)booked["StartDateTime"]).Date);
-                Assert.Equal(booked["AppointmentUid"], Scheduling.Rows(typeof(VisitPlan), "VisitPlanUid = '" + plan + "'")[0]["FUAppointmentUid"]);
+                    session.AnswerEdit<TextBox>("reason", box => box.Text = "Recheck");
+                    Assert.Equal(true, Scheduling.Run(page, "cyviRix.Appointment.EditAppointment(" + Regex.Match(followUp, @"editAppointment\(([^)]*)\)").Groups[1].Value + ")"));
+                    Assert.Equal("Recheck", Scheduling.Rows(typeof(Appointment), "AppointmentUid = '" + booked + "'")[0]["Reason"]);
+                }
             }
         }
 

@@ -8,7 +8,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
     /// <summary>
     /// The checkout of an appointment: a desktop window (its Start Page goes back to the desktop)
     /// whose browser shows the checkout page,
-    /// served by the <see cref="Checkout"/> script handler. What the checkout changes (the
+    /// served by the <see cref="Checkout"/> script handler, and by <see cref="Appointment"/> for its
+    /// follow-up links. What the checkout changes (the
     /// patient's clinical summary choice, printed forms and prescriptions, the disclosure audit)
     /// is saved when the window closes.
     /// </summary>
@@ -26,6 +27,7 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             WebBrowser = new PrmWebBrowser { Name = "webBrowserCheckout", Dock = DockStyle.Fill };
             ToolStripContainer.ContentPanel.Controls.Add(WebBrowser);
             WebBrowser.AddExternalHandler(new Checkout(this, WebBrowser));
+            WebBrowser.AddExternalHandler(new Appointment(this, WebBrowser));
         }
 
         /// <summary>The browser showing the checkout page.</summary>

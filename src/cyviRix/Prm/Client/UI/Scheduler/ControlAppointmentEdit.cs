@@ -105,8 +105,8 @@ namespace cyviRix.Prm.Client.UI.Scheduler
 
         /// <summary>
         /// Books a new appointment on the calendar, <paramref name="findValue"/>
-        /// <paramref name="findTimeFrame"/> (Days, Weeks, Months, Years) after the time; true and its
-        /// uid when the user saved it.
+        /// <paramref name="findTimeFrame"/> (days, weeks, months or years, in any case) after the
+        /// time; true and its uid when the user saved it.
         /// </summary>
         public static bool NewAppointment(PrmDOForm parentForm, Guid patientUid, Guid calendarUid, DateTime startDateTime, Guid appointmentTypeUid, int findValue, string findTimeFrame, Guid visitUid, Guid? recallUid, out Guid appointmentUid)
         {
@@ -185,12 +185,12 @@ namespace cyviRix.Prm.Client.UI.Scheduler
 
         private static DateTime FindDate(DateTime from, int value, string timeFrame)
         {
-            switch (timeFrame)
+            switch (timeFrame?.ToLowerInvariant())
             {
-                case "Days": return from.AddDays(value);
-                case "Weeks": return from.AddDays(7 * value);
-                case "Months": return from.AddMonths(value);
-                case "Years": return from.AddYears(value);
+                case "days": return from.AddDays(value);
+                case "weeks": return from.AddDays(7 * value);
+                case "months": return from.AddMonths(value);
+                case "years": return from.AddYears(value);
                 default: return from;
             }
         }
