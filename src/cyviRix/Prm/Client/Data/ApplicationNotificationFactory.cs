@@ -11,7 +11,7 @@ namespace cyviRix.Prm.Client.Data
 
         public void NotifyBusinessObjectUpdate(Type businessObjectType, Guid uid)
         {
-            BusinessObjectUpdated?.Invoke(businessObjectType, uid);
+            NotifyBusinessObjectUpdate(businessObjectType, uid, new object[0]);
         }
 
         private readonly List<Subscription> subscriptions = new List<Subscription>();
@@ -44,7 +44,7 @@ namespace cyviRix.Prm.Client.Data
             }
         }
 
-        /// <summary>Tells the subscribers of the type that the object changed.</summary>
+        /// <summary>Tells the subscribers of the type, and the event's handlers, that the object changed.</summary>
         public void NotifyBusinessObjectUpdate(Type businessObject, Guid uid, params object[] parms)
         {
             Subscription[] current;
@@ -56,6 +56,7 @@ namespace cyviRix.Prm.Client.Data
             {
                 subscription.Handler(businessObject, uid, parms);
             }
+            BusinessObjectUpdated?.Invoke(businessObject, uid);
         }
 
         private class Subscription
