@@ -2,9 +2,10 @@
 // root object contexts. Its rows live in one DataSet (a table per entity table, tables made empty
 // from an entity class with EnsureTable or taken from the first save that brings them); it
 // answers fetches by evaluating qualifiers over those rows, applies saved changes by primary key,
-// and runs named fetches (stored procedures) through handlers registered by name. It holds no rows
-// of its own making. It is a MarshalByRefObject, so one instance can be published with .NET
-// Remoting (an application server stand-in does so) and reached from client processes.
+// and runs named fetches (stored procedures) through handlers registered by name; a view registered
+// by name is derived from its base rows at each fetch. It holds no rows of its own making. It is a
+// MarshalByRefObject, so one instance can be published with .NET Remoting (an application server
+// stand-in does so) and reached from client processes.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,6 +20,8 @@ namespace Neo.Core
     {
         private readonly Dictionary<string, Func<DataSet, object[], DataSet>> namedFetches
             = new Dictionary<string, Func<DataSet, object[], DataSet>>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, Func<DataSet, DataTable>> views
+            = new Dictionary<string, Func<DataSet, DataTable>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// An empty database.
@@ -79,17 +82,29 @@ namespace Neo.Core
         }
 
         /// <summary>
+        /// Registers the view <paramref name="tableName"/>: its fetches are answered from the table
+        /// the handler derives from the database's rows, not from a table of that name.
+        /// </summary>
+        public void RegisterView(string tableName, Func<DataSet, DataTable> view)
+        {
+            lock (DataSet)
+            {
+                views[tableName] = view;
+            }
+        }
+
+        /// <summary>
         /// A copy of the rows of <paramref name="tableName"/> in <paramref name="database"/> that
         /// satisfy the qualifier (null: all), for named fetch handlers; an unknown table gives an
         /// empty table of that name.
         /// </summary>
         public static DataTable Select(DataSet database, string tableName, string qualifier, params object[] parameters)
         {
-            DataTable table = database.Tables[tableName];
-            if (table == null)
-            {
-                return new DataTable(tableName);
-            }
+            return Select(database, database.Tables[tableName] ?? new DataTable(tableName), qualifier, parameters);
+        }
+
+        private static DataTable Select(DataSet database, DataTable table, string qualifier, object[] parameters)
+        {
             QualifierScope scope = new QualifierScope(parameters, (segment, key) =>
                 DataRows.Find(database.Tables[EntityMap.RelatedTableName(segment, name => database.Tables.Contains(name))], key, false));
             return DataRows.CopyRows(table, DataRows.Live(table).Where(row => QualifierExpression.Evaluate(qualifier, row, scope)));
@@ -102,7 +117,8 @@ namespace Neo.Core
         {
             lock (DataSet)
             {
-                return Select(DataSet, tableName, qualifier, parameters);
+                Func<DataSet, DataTable> view;
+                return views.TryGetValue(tableName, out view) ? Select(DataSet, view(DataSet), qualifier, parameters) : Select(DataSet, tableName, qualifier, parameters);
             }
         }
 

@@ -433,17 +433,27 @@ namespace Neo.Core
         private List<DataRow> SelectRows(string tableName, string qualifier, object[] parameters, bool localOnly)
         {
             DataTable table = EnsureTable(tableName, null);
+            HashSet<DataRow> fetched = null;
             if (!localOnly && source != null)
             {
-                Merge(source.Fetch(tableName, qualifier, ForStore(parameters)), tableName);
+                DataTable incoming = source.Fetch(tableName, qualifier, ForStore(parameters));
+                List<DataRow> merged = Merge(incoming, tableName);
+                // Where the store holds the table (its answer has columns), rows this context has not
+                // changed answer as the store does: those it no longer gives are left out. Rows of a
+                // table only named fetches give stay.
+                if (incoming != null && incoming.Columns.Count > 0)
+                {
+                    fetched = new HashSet<DataRow>(merged);
+                }
             }
+            List<DataRow> rows = DataRows.Live(table).Where(row => fetched == null || row.RowState != DataRowState.Unchanged || fetched.Contains(row)).ToList();
             if (qualifier == null)
             {
-                return DataRows.Live(table);
+                return rows;
             }
             QualifierExpression expression = QualifierExpression.Parse(qualifier);
             QualifierScope scope = CreateScope(parameters, !localOnly);
-            return DataRows.Live(table).Where(row => expression.Matches(row, scope)).ToList();
+            return rows.Where(row => expression.Matches(row, scope)).ToList();
         }
 
         private DataRow LoadRow(string tableName, object key, LoadRules rules)

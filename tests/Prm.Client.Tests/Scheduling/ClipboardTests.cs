@@ -1,10 +1,13 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
+using MainMenu = cyviRix.Prm.Client.UI.MainMenu;
 using System.Xml;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
 using cyviRix.Prm.Client.UI;
+using cyviRix.Prm.Client.UI.PrmGeneralControls.ToolBar;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.Scheduler;
 using WebEngine;
 using Xunit;
@@ -34,28 +37,44 @@ namespace Prm.Client.Tests.Scheduling
             return Scheduling.Rows(typeof(Appointment), "AppointmentUid = '" + appointment + "'")[0];
         }
 
+        /// <summary>The names of the patients the clipboard slider lists.</summary>
+        private static string[] Listed(WebView page)
+        {
+            var xml = new XmlDocument();
+            xml.LoadXml((string)Scheduling.Run(page, "cyviRix.AppointmentClipboard.OverviewXMLString"));
+            return xml.SelectNodes("/ViewFindAppointmentClipboards/ViewFindAppointmentClipboard").Cast<XmlElement>().Select(e => e.GetAttribute("FullName")).ToArray();
+        }
+
         [Fact]
-        public void PuttingAnAppointmentOnTheClipboardClaimsAndListsIt()
+        public void AnAppointmentPutOnTheClipboardIsListedAndDroppingItEmptiesTheSliderAndTheButton()
         {
             using (var session = new Scheduling("Schedule"))
-            using (var form = new PrmFormBrowser())
             {
                 Guid calendar = Scheduling.Calendar("Clip 1", BookingLevels.AllowMany);
-                Guid appointment = Scheduling.Appointment(calendar, Guid.NewGuid(), Day.AddHours(9), 30);
-                Scheduling.Insert(typeof(ViewFindAppointmentClipboard), appointment, "FullName", "Eve Fox", "StartDateTime", Day.AddHours(9));
-                WebView page = Page(form);
+                Guid appointment = Scheduling.Appointment(calendar, Scheduling.Insert(typeof(Person), "FirstName", "Eve", "LastName", "Fox"), Day.AddHours(9), 30);
+                PrmFormBrowser form = MainMenu.OpenSchedule(new MainMenu(), new[] { calendar }, Day, ScheduleViewType.OneDay);
+                try
+                {
+                    Scheduling.Run(form.WebBrowser.axWebBrowser, "cyviRix.Schedule.init(document.body)");
+                    WebView page = ((ControlSliderAppointmentClipboard)form.Controls.Find("Scheduler_ControlAppointmentClipboard", true).Single()).WebBrowser.axWebBrowser;
+                    ToolStripButton button = form.ToolStripContainer.TopToolStripPanel.Controls.OfType<SchedulerToolStrip>().Single().AppointmentClipboardButton;
 
-                Assert.Equal(true, Scheduling.Run(page, "cyviRix.AppointmentClipboard.CopyCalendarToClipboard('" + appointment + "')"));
+                    Assert.Equal(true, Scheduling.Run(page, "cyviRix.AppointmentClipboard.CopyCalendarToClipboard('" + appointment + "')"));
+                    Assert.Equal(session.Person, Row(appointment)["ClipboardUserUid"]);
+                    Assert.Equal(new[] { "Eve Fox" }, Listed(page));
+                    Assert.True(button.Checked);
 
-                Assert.Equal(session.Person, Row(appointment)["ClipboardUserUid"]);
-                Assert.Equal(new[] { appointment }, CurrentUser.AppointmentClipboardList);
-                var xml = new XmlDocument();
-                xml.LoadXml((string)Scheduling.Run(page, "cyviRix.AppointmentClipboard.OverviewXMLString"));
-                Assert.Equal("Eve Fox", ((XmlElement)xml.SelectSingleNode("/ViewFindAppointmentClipboards/ViewFindAppointmentClipboard")).GetAttribute("FullName"));
-
-                Scheduling.Run(page, "cyviRix.AppointmentClipboard.RemoveFromClipboard('" + appointment + "')");
-                Assert.Equal(Guid.Empty, Row(appointment)["ClipboardUserUid"]);
-                Assert.Empty(CurrentUser.AppointmentClipboardList);
+                    Scheduling.Run(page, "cyviRix.AppointmentClipboard.DropAppointment('clipboard" + appointment + "', '" + Slot(calendar, Day.AddHours(10), false) + "', 1)");
+                    Assert.Equal(Day.AddHours(10), Row(appointment)["StartDateTime"]);
+                    Assert.Equal(Guid.Empty, Row(appointment)["ClipboardUserUid"]);
+                    Assert.Empty(CurrentUser.AppointmentClipboardList);
+                    Assert.Empty(Listed(page));
+                    Assert.False(button.Checked);
+                }
+                finally
+                {
+                    form.Dispose();
+                }
             }
         }
 

@@ -59,13 +59,13 @@ namespace Prm.Client.Tests.Scheduling
             {
                 Guid patient = Scheduling.Insert(typeof(Person), "FirstName", "Bo", "LastName", "Rae");
                 Scheduling.Insert(typeof(cyviRix.Prm.BusinessObject.Patient), patient);
-                Guid kept = Guid.NewGuid();
-                Guid cancelled = Guid.NewGuid();
-                Scheduling.Insert(typeof(ViewPatientAppointments), kept, "PatientUid", patient, "StartDateTime", DateTime.Today.AddDays(3).AddHours(10), "Duration", 20, "Calendar", "Dr. Dev",
-                    "AppointmentStatusUid", Scheduling.Status("Scheduled"), "AppointmentStatus", "Scheduled", "IsCanceledStatus", false, "Reason", "Knee <left>");
-                Scheduling.Insert(typeof(ViewPatientAppointments), cancelled, "PatientUid", patient, "StartDateTime", DateTime.Today.AddDays(4), "Duration", 20, "Calendar", "Dr. Dev",
-                    "AppointmentStatusUid", SystemGuid.CancelledAppointmentStatusUid, "AppointmentStatus", "Cancelled", "IsCanceledStatus", true, "Reason", "Flu");
+                Guid calendar = Scheduling.Calendar("Dr. Dev", BookingLevels.AllowMany);
+                Guid kept = Scheduling.Appointment(calendar, patient, DateTime.Today.AddDays(3).AddHours(10), 20, "Knee <left>");
+                Guid cancelled = Scheduling.Insert(typeof(cyviRix.Prm.BusinessObject.Appointment), "PatientUid", patient, "CalendarUid", calendar, "StartDateTime", DateTime.Today.AddDays(4), "Duration", 20,
+                    "AppointmentStatusUid", Scheduling.Status("Cancelled", cancels: true), "Reason", "Flu");
                 form.PatientUid = patient;
+                // The user's settings outlive the run; a former run's click hid the cancelled ones.
+                PrmApplication.ApplicationContext.CurrentUser.SetSetting(SettingType.Workstation, "IncludeCancelledAppointments", true, false);
                 form.WebBrowser.AddExternalHandler(new Appointments(form, form.WebBrowser));
                 var page = form.WebBrowser.axWebBrowser;
 

@@ -24,11 +24,19 @@ namespace Prm.Client.Tests.Scheduling
             return slider;
         }
 
-        private static Guid Entry(Guid waitingList, Guid patient, Guid calendar, string name, bool inactive)
+        private static Guid Entry(Guid waitingList, Guid calendar, string firstName, string lastName, bool inactive)
         {
-            Guid entry = Scheduling.Insert(typeof(RelWaitingListWaitingListDetail), "WaitingListUid", waitingList, "PatientUid", patient, "CalendarUid", calendar, "Notes", "any morning", "Inactive", inactive);
-            Scheduling.Insert(typeof(ViewFindWaitingListDetail), entry, "WaitingListUid", waitingList, "PatientUid", patient, "FullName", name, "Inactive", inactive, "CreatedDateTime", DateTime.Now);
-            return entry;
+            Guid patient = Scheduling.Insert(typeof(Person), "FirstName", firstName, "LastName", lastName);
+            return Scheduling.Insert(typeof(RelWaitingListWaitingListDetail), "WaitingListUid", waitingList, "PatientUid", patient, "CalendarUid", calendar, "Notes", "any morning", "Inactive", inactive, "CreatedDateTime", DateTime.Now);
+        }
+
+        /// <summary>The names of the patients the waiting list shows.</summary>
+        private static string[] Listed(WebView page, Guid waitingList)
+        {
+            var xml = new XmlDocument();
+            xml.LoadXml((string)Scheduling.Run(page, "cyviRix.WaitingList.OverviewXMLString"));
+            Assert.Equal(waitingList.ToString(), xml.DocumentElement.GetAttribute("WaitingListUid"));
+            return xml.DocumentElement.ChildNodes.Cast<XmlElement>().Select(e => e.GetAttribute("FullName")).ToArray();
         }
 
         /// <summary>The item of the context menu the page's handler shows last (as the user sees it).</summary>
@@ -48,17 +56,13 @@ namespace Prm.Client.Tests.Scheduling
             {
                 Guid waitingList = Guid.NewGuid();
                 Guid calendar = Scheduling.Calendar("Waiting", BookingLevels.AllowMany);
-                Guid patient = Scheduling.Insert(typeof(Person), "FirstName", "Flo", "LastName", "Gee");
-                Guid entry = Entry(waitingList, patient, calendar, "Flo Gee", false);
-                Guid other = Entry(waitingList, Guid.NewGuid(), calendar, "Hal Ike", false);
-                Entry(waitingList, Guid.NewGuid(), calendar, "Done Already", true);
+                Guid entry = Entry(waitingList, calendar, "Flo", "Gee", false);
+                Guid other = Entry(waitingList, calendar, "Hal", "Ike", false);
+                Entry(waitingList, calendar, "Done", "Already", true);
                 ControlSliderWaitingList slider = Slider(form, waitingList);
                 WebView page = slider.WebBrowser.axWebBrowser;
 
-                var xml = new XmlDocument();
-                xml.LoadXml((string)Scheduling.Run(page, "cyviRix.WaitingList.OverviewXMLString"));
-                Assert.Equal(waitingList.ToString(), xml.DocumentElement.GetAttribute("WaitingListUid"));
-                Assert.Equal(new[] { "Flo Gee", "Hal Ike" }, xml.DocumentElement.ChildNodes.Cast<XmlElement>().Select(e => e.GetAttribute("FullName")));
+                Assert.Equal(new[] { "Flo Gee", "Hal Ike" }, Listed(page, waitingList));
 
                 session.AnswerEdit<TextBox>("notes", box => box.Text = "mornings only");
                 Assert.Equal(true, Scheduling.Run(page, "cyviRix.WaitingList.Edit('" + entry + "')"));
@@ -68,14 +72,16 @@ namespace Prm.Client.Tests.Scheduling
                 session.AnswerEdit<TextBox>("reason", box => box.Text = "From the waiting list");
                 MenuItem(slider.WebBrowser, "WaitingList", "New Appointment").PerformClick();
                 Assert.True(session.AllAnswered);
-                Assert.Equal("From the waiting list", Scheduling.Rows(typeof(Appointment), "PatientUid = '" + patient + "' AND CalendarUid = '" + calendar + "'")[0]["Reason"]);
+                Assert.Equal("From the waiting list", Scheduling.Rows(typeof(Appointment), "CalendarUid = '" + calendar + "'")[0]["Reason"]);
                 Assert.Equal(true, Scheduling.Rows(typeof(RelWaitingListWaitingListDetail), "RelWaitingListWaitingListDetailUid = '" + entry + "'")[0]["Inactive"]);
+                Assert.Equal(new[] { "Hal Ike" }, Listed(page, waitingList));
 
                 Scheduling.Run(page, "cyviRix.WaitingList.ShowContextMenu('" + other + "', 5, 5)");
                 session.Answer(DialogResult.Yes);
                 MenuItem(slider.WebBrowser, "WaitingList", "Delete").PerformClick();
                 Assert.True(session.AllAnswered);
                 Assert.Empty(Scheduling.Rows(typeof(RelWaitingListWaitingListDetail), "RelWaitingListWaitingListDetailUid = '" + other + "'"));
+                Assert.Empty(Listed(page, waitingList));
             }
         }
     }
