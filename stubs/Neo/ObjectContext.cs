@@ -3,7 +3,8 @@
 // IDataStore (for example a DataSetDataStore reached over .NET Remoting); a child context sits on
 // its parent context, which it reaches through the same IDataStore calls. Fetches read through to
 // the parent or store and merge the rows in (rows changed locally are kept), then evaluate the
-// qualifier over the local rows, so unsaved local objects are found and deleted ones are not.
+// qualifier over the local rows, so unsaved local objects are found and deleted ones are not;
+// unchanged rows that the parent or store no longer gives for the fetch are not found.
 // SaveChanges sends the added, modified and deleted rows to the parent (where they stay pending
 // until the parent saves) or to the store.
 using System;
