@@ -8,46 +8,54 @@ using cyviRix.Prm.Client.UI;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.UI.Desktop;
 using cyviRix.Prm.Client.Web.External;
+using Prm.Client.Tests.Desktop;
+using Prm.Client.Tests.UI;
 using Xunit;
 
 namespace Prm.Client.Tests.Scheduling
 {
-    /// <summary>The desktop calendar's appointment list and the patient appointments page.</summary>
+    /// <summary>The desktop start page's calendar panel and the patient appointments page.</summary>
     [Collection("WinForms")]
     public class DesktopCalendarTests
     {
         [Fact]
-        public void DesktopCalendarListsTheDaysAppointmentsOfTheUsersCalendar()
+        public void DesktopStartPageListsTodaysAppointmentsOfTheUsersCalendar()
         {
-            using (var session = new Scheduling())
-            using (var form = new PrmDOForm())
+            DesktopData.LogIn();
+            Guid calendar = Scheduling.Calendar("Dr. Dev", BookingLevels.AllowMany);
+            Guid patient = Scheduling.Insert(typeof(Person), "FirstName", "Ada", "LastName", "Lovelace");
+            foreach (Guid status in new[] { SystemGuid.CheckedInAppointmentStatusUid, SystemGuid.DischargedAppointmentStatusUid, SystemGuid.ReadyToDischageAppointmentStatusUid })
             {
-                Guid calendar = Scheduling.Calendar("Dr. Dev", BookingLevels.AllowMany);
-                Guid patient = Scheduling.Insert(typeof(Person), "FirstName", "Ada", "LastName", "Lovelace");
-                Scheduling.Insert(typeof(ListAppointmentStatus), SystemGuid.CheckedInAppointmentStatusUid, "Name", "Checked In", "Color", 1);
-                Scheduling.Insert(typeof(ListAppointmentStatus), SystemGuid.DischargedAppointmentStatusUid, "Name", "Discharged", "Color", 2);
-                if (Scheduling.Rows(typeof(ListAppointmentStatus), "AppointmentStatusUid = '" + SystemGuid.ReadyToDischageAppointmentStatusUid + "'").Length == 0)
+                if (Scheduling.Rows(typeof(ListAppointmentStatus), "AppointmentStatusUid = '" + status + "'").Length == 0)
                 {
-                    Scheduling.Insert(typeof(ListAppointmentStatus), SystemGuid.ReadyToDischageAppointmentStatusUid, "Name", "Ready To Discharge", "Color", 3);
+                    Scheduling.Insert(typeof(ListAppointmentStatus), status, "Name", "Status " + status, "Color", 1);
                 }
-                Guid today = Scheduling.Appointment(calendar, patient, DateTime.Today.AddHours(9), 30);
-                Scheduling.Appointment(calendar, patient, DateTime.Today.AddDays(1).AddHours(9), 30);
-                PrmApplication.ApplicationContext.CurrentUser.CalendarUid = calendar;
+            }
+            Guid today = Scheduling.Appointment(calendar, patient, DateTime.Today.AddHours(9), 30);
+            Scheduling.Appointment(calendar, patient, DateTime.Today.AddDays(1).AddHours(9), 30);
+            PrmApplication.ApplicationContext.CurrentUser.CalendarUid = calendar;
 
-                var panel = new ControlDesktopCalendar(form);
-                form.Controls.Add(panel);
-                var page = panel.WebBrowser.axWebBrowser;
+            var desktop = (FormDesktop)PrmForm.ReturnStartThreadedForm("cyviRix.Prm.Client.UI.Desktop.FormDesktop", null);
+            try
+            {
+                Assert.False(Ui.On(desktop, () => desktop.SettingUp));
+                var page = desktop.DesktopPanels.OfType<ControlDesktopCalendar>().Single().WebBrowser.axWebBrowser;
+                Func<string, object> run = statement => Ui.On(desktop, () => page.RunScript(statement).GetAwaiter().GetResult());
 
                 var xml = new XmlDocument();
-                xml.LoadXml("<root>" + Scheduling.Run(page, "cyviRix.Appointment.OverviewAppointmentXMLString") + "</root>");
+                xml.LoadXml("<root>" + run("cyviRix.Appointment.OverviewAppointmentXMLString") + "</root>");
                 XmlElement list = (XmlElement)xml.DocumentElement.FirstChild;
                 Assert.Equal("ViewAppointments", list.Name);
                 Assert.Equal("1", list.GetAttribute("patientAppointmentCount"));
                 Assert.Equal("0", list.GetAttribute("showCalendar"));
                 Assert.Equal(today.ToString(), ((XmlElement)list.SelectSingleNode("ViewAppointment")).GetAttribute("AppointmentUid"));
                 Assert.Equal("Ada Lovelace", ((XmlElement)list.SelectSingleNode("ViewAppointment")).GetAttribute("FullName"));
-                Assert.Equal(DateTime.Today.ToString("d"), Scheduling.Run(page, "cyviRix.Calendar.CalendarDT"));
-                Assert.Equal(true, Scheduling.Run(page, "cyviRix.Calendar.IsSortDirectionAscending"));
+                Assert.Equal(DateTime.Today.ToString("d"), run("cyviRix.Calendar.CalendarDT"));
+                Assert.Equal(true, run("cyviRix.Calendar.IsSortDirectionAscending"));
+            }
+            finally
+            {
+                Ui.CloseThreaded(desktop);
             }
         }
 

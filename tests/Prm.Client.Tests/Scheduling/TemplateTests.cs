@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -111,6 +112,52 @@ namespace Prm.Client.Tests.Scheduling
                     Scheduling.Run(page, "cyviRix.CalendarTemplateSlots.ConfigureCalendarTemplateAppointmentSlot('" + slot.CalendarTemplateDaySlotUid + "')");
                     Assert.True(session.AllAnswered);
                     Assert.Equal((short)600, new ListCalendarTemplateDaySlotFactory(form.ObjectContext).FindObject(slot.CalendarTemplateDaySlotUid).EndTime);
+                }
+            }
+        }
+
+        /// <summary>Shows the editor, makes the change on its page, and closes it with OK or Cancel.</summary>
+        private static void EditAndClose(FormEdit form, bool ok, Action change)
+        {
+            using (form)
+            {
+                form.Show();
+                change();
+                ((Button)(ok ? form.AcceptButton : form.CancelButton)).PerformClick();
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void AssignmentsAndSlotsReachTheDatabaseOnOkAndNotOnCancel()
+        {
+            using (var session = new Scheduling())
+            {
+                Guid type = Scheduling.Insert(typeof(ListAppointmentType), "Name", "Dressing " + Guid.NewGuid());
+                Guid head = Scheduling.Insert(typeof(ListCalendarTemplateHead), "Name", "Week " + Guid.NewGuid(), "NumDays", (short)7, "StartTime", (short)480, "EndTime", (short)720, "DisplayInterval", (short)20);
+                foreach (bool ok in new[] { false, true })
+                {
+                    Guid calendar = Scheduling.Calendar("Saved on OK: " + ok, BookingLevels.AllowMany);
+                    var calendarEdit = new ControlCalendarEdit { CalendarUid = calendar };
+                    EditAndClose(new FormEdit("Calendar", Guid.Empty, calendarEdit), ok, () =>
+                    {
+                        Scheduling.Run(calendarEdit.WebBrowser.axWebBrowser, "cyviRix.CalendarTemplateAssignment.init(document.body)");
+                        Scheduling.Run(calendarEdit.WebBrowser.axWebBrowser, "cyviRix.CalendarTemplateAssignment.ClickDay(2031, 4, 20, 5, 5)");
+                        session.AnswerEdit<ComboBox>("template", box => box.SelectedItem = box.Items.Cast<ListCalendarTemplateHead>().Single(h => h.CalendarTemplateHeadUid == head));
+                        MenuItem(calendarEdit.WebBrowser, "CalendarTemplateAssignment", "cmNewTemplateAssignment").PerformClick();
+                    });
+                    var templateEdit = new ControlCalendarTemplate { CalendarTemplateHeadUid = head };
+                    EditAndClose(new FormEdit("Template", Guid.Empty, templateEdit), ok, () =>
+                    {
+                        Scheduling.Run(templateEdit.WebBrowser.axWebBrowser, "cyviRix.CalendarTemplateSlots.init(document.body)");
+                        session.AnswerEdit<ComboBox>("appointmentType", box => box.SelectedItem = box.Items.Cast<ListAppointmentType>().Single(t => t.AppointmentTypeUid == type));
+                        Scheduling.Run(templateEdit.WebBrowser.axWebBrowser, "cyviRix.CalendarTemplateSlots.ConfigureCalendarTemplateEmptySlot('2031-04-02 09:00', 2)");
+                    });
+                    Assert.True(session.AllAnswered);
+
+                    DataRow[] assigned = Scheduling.Rows(typeof(RelCalendarCalendarTemplateHead), "CalendarUid = '" + calendar + "'");
+                    Assert.Equal(ok ? new object[] { new DateTime(2031, 4, 20) } : new object[0], assigned.Select(r => r["StartDate"]));
+                    Assert.Equal(ok ? 1 : 0, Scheduling.Rows(typeof(ListCalendarTemplateDaySlot), "AppointmentTypeUid = '" + type + "' AND StartTime = 540").Length);
                 }
             }
         }

@@ -3,6 +3,7 @@ using System.Text;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.Data;
+using cyviRix.Prm.Client.Interfaces;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.Client.UI.PrmGeneralControls;
 using cyviRix.Prm.WebBrowser;
@@ -14,47 +15,32 @@ namespace cyviRix.Prm.Client.UI.Desktop
     /// The desktop's calendar panel: the appointments of the selected calendars on the selected
     /// day, listed by its page (the Calendar and Appointment script handlers).
     /// </summary>
-    public class ControlDesktopCalendar : UserControl
+    public class ControlDesktopCalendar : ControlDesktopBrowser
     {
-        private readonly PrmDOForm parentForm;
-
         /// <summary>
         /// The panel on <paramref name="parentForm"/>, showing the user's own calendar today.
         /// </summary>
         public ControlDesktopCalendar(PrmDOForm parentForm)
         {
-            this.parentForm = parentForm;
-            WebBrowser = new PrmWebBrowser { Name = "WebBrowser", Dock = DockStyle.Fill };
-            Controls.Add(WebBrowser);
+            Name = "controlDesktopCalendar";
             SelectedDate = DateTime.Today;
             SelectedCalendars = new SelectedItemsCollection();
             SortDirection = SortDirection.Ascending;
-            Guid calendarUid = PrmApplication.ApplicationContext.CurrentUser.CalendarUid;
+            // The debug start opens the desktop with no user logged in.
+            Guid calendarUid = PrmApplication.ApplicationContext.CurrentUser?.CalendarUid ?? Guid.Empty;
             if (calendarUid != Guid.Empty)
             {
                 SelectedCalendars.Add(new SelectedItem(calendarUid, null, null));
             }
             WebBrowser.AddExternalHandler(new Web.External.Desktop.Calendar(parentForm, WebBrowser));
             WebBrowser.AddExternalHandler(new Web.External.Appointment(parentForm, WebBrowser));
-            RefreshDisplay();
         }
-
-        /// <summary>The browser showing the panel's page.</summary>
-        public PrmWebBrowser WebBrowser { get; private set; }
 
         /// <summary>The day shown.</summary>
         public DateTime SelectedDate { get; set; }
 
         /// <summary>The calendars shown; more than one shows the dispatcher view.</summary>
         public SelectedItemsCollection SelectedCalendars { get; private set; }
-
-        /// <summary>The appointments shown (ViewAppointment), as last loaded.</summary>
-        public object EntityList { get; private set; }
-
-        /// <summary>The column the list is sorted on; empty: as loaded.</summary>
-        public string SortColumn { get; set; }
-
-        public SortDirection SortDirection { get; set; }
 
         public bool IsSortDirectionAscending
         {
@@ -70,15 +56,15 @@ namespace cyviRix.Prm.Client.UI.Desktop
         /// <summary>Enables the Outlook sync when the user's settings ask for it on this machine.</summary>
         public void ChangeState_buttonSyncOutlook()
         {
-            var element = PrmApplication.ApplicationContext.CurrentUser.GetSettingElement("OutlookSync");
-            SyncOutlookEnabled = element.GetAttribute("SyncPRMCalendarToOutlook") == "true"
+            var element = PrmApplication.ApplicationContext.CurrentUser?.GetSettingElement("OutlookSync");
+            SyncOutlookEnabled = element != null && element.GetAttribute("SyncPRMCalendarToOutlook") == "true"
                 && string.Equals(element.GetAttribute("SyncComputerName"), Environment.MachineName, StringComparison.OrdinalIgnoreCase);
         }
 
-        /// <summary>Loads the appointments of the selected calendars on the selected day again.</summary>
-        public void RefreshDisplay()
+        /// <summary>The appointments (ViewAppointment) of the selected calendars on the selected day.</summary>
+        protected override object LoadEntityList(ObjectContext context, IDesktopControl_RefreshReasons reason)
         {
-            EntityList = Web.External.Appointments.GetAppointments(ScheduleViewType.List, SelectedDate.Date, SelectedDate.Date.AddDays(1), SelectedCalendars, new ViewAppointmentFactory(parentForm.ObjectContext), false);
+            return Web.External.Appointments.GetAppointments(ScheduleViewType.List, SelectedDate.Date, SelectedDate.Date.AddDays(1), SelectedCalendars, new ViewAppointmentFactory(context), false);
         }
 
         /// <summary>

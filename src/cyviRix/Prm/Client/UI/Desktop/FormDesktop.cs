@@ -129,9 +129,10 @@ namespace cyviRix.Prm.Client.UI.Desktop
             DesktopPanels = new ControlDesktopBrowser[]
             {
                 new ControlDesktopMessage(this), new ControlDesktopMessageCount(this), new ControlNote(this), new ControlDesktopVisitFilter(this),
-                new ControlDesktopExternalPatient(this), new ControlDesktopDocumentLinking(this), new ControlDesktopMeaningfulUse(this), cacheMonitor
+                new ControlDesktopExternalPatient(this), new ControlDesktopDocumentLinking(this), new ControlDesktopMeaningfulUse(this), cacheMonitor,
+                new ControlDesktopCalendar(this)
             };
-            var layout = new TableLayoutPanel { Name = "layoutStartPage", Dock = DockStyle.Fill, ColumnCount = 2, RowCount = DesktopPanels.Length / 2 };
+            var layout = new TableLayoutPanel { Name = "layoutStartPage", Dock = DockStyle.Fill, ColumnCount = 2, RowCount = (DesktopPanels.Length + 1) / 2 };
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             for (int i = 0; i < layout.RowCount; i++)

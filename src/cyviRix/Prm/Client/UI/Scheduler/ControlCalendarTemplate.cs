@@ -32,7 +32,11 @@ namespace cyviRix.Prm.Client.UI.Scheduler
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            WebBrowser.AddExternalHandler(new CalendarTemplateSlots((PrmDOForm)FindForm(), WebBrowser));
+            // The page's handlers edit in the form's context: OK saves it, Cancel leaves it unsaved.
+            var form = (PrmDOForm)FindForm();
+            ObjectContext = form.ObjectContext;
+            form.FormClosing += (sender, args) => args.Cancel = form.DialogResult == DialogResult.OK && !SaveData(false);
+            WebBrowser.AddExternalHandler(new CalendarTemplateSlots(form, WebBrowser));
             WebBrowser.axWebBrowser.Navigate(Path.Combine(Path.GetDirectoryName(typeof(ControlCalendarTemplate).Assembly.Location), "Web", "Scheduler", "CalendarTemplateSlots.htm"));
         }
     }
