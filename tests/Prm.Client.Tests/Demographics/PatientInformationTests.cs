@@ -3,10 +3,12 @@ using System.Linq;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.UI.BaseControls;
+using cyviRix.Prm.Client.UI.Desktop;
 using cyviRix.Prm.Client.UI.Mobile.MobileBrowser;
 using cyviRix.Prm.Client.UI.Mobile.PatientInformation;
 using cyviRix.Prm.WebBrowser;
 using Neo.Core;
+using Prm.Client.Tests.Desktop;
 using Prm.Client.Tests.UI;
 using Xunit;
 
@@ -63,14 +65,19 @@ namespace Prm.Client.Tests.Demographics
         }
 
         [Fact]
-        public void PanelSummarizesThePatientWithTheAppointmentsAccount()
+        public void DesktopLinkShowsThePatientWithTheAppointmentsAccountAndOpensItsPartnerPages()
         {
-            PatientScreen.Login();
-            Guid appointment;
-            Guid patient = AddPatientWithAccount("Summary", out appointment);
-            using (PatientScreen panel = OpenPanel(patient, appointment))
+            FormDesktop desktop = DesktopPanelTests.OpenDesktop();
+            try
             {
-                string html = (string)panel.Run("cyviRix.PatientInformation.GetHTML('PatientUid=" + patient + "&AppointmentUid=" + appointment + "')");
+                Guid appointment;
+                Guid patient = AddPatientWithAccount("Summary", out appointment);
+                DesktopPanelTests.Run(DesktopPanelTests.Panel<ControlDesktopMessage>(desktop), "cyviRix.Common.NavigateToPatientInformation('" + patient + "', '" + appointment + "')");
+                Form form = DesktopPanelTests.WaitForForm<FormClose>(f => f.Text == "Patient Information");
+                var panel = new PatientScreen(form, Ui.On(form, () => PatientScreen.Find<PrmWebBrowser>(form, b => b.Tag == form)));
+                // The page's script hands the handler the query string of its address.
+                string query = Ui.On(form, () => panel.Browser.axWebBrowser.Url.Query.Substring(1));
+                string html = (string)panel.Run("cyviRix.PatientInformation.GetHTML('" + query + "')");
 
                 Assert.Contains("openPatient('" + patient + "')\" href=\"javascript:void(0)\">Ann Summary</a>", html);
                 Assert.Contains("1 Main St<br>Springfield, IL 62701</a>", html);
@@ -85,6 +92,21 @@ namespace Prm.Client.Tests.Demographics
                 Assert.Contains(" - Follow-up<br>", html);
                 Assert.Contains("openCommonWell()", html);
                 Assert.DoesNotContain("openSurescripts()", html);
+
+                foreach (string partner in new[] { "CommonWell", "Surescripts" })
+                {
+                    panel.Run("cyviRix.PatientInformation.Open" + partner + "('" + query + "')");
+                    Form page = DesktopPanelTests.WaitForForm<Form>(f => f.Text.StartsWith(partner));
+                    string url = Ui.On(page, () => page.Controls.OfType<ControlMobileBrowser>().Single().Browser.Url);
+                    Assert.Contains(partner.ToLowerInvariant(), url);
+                    Assert.Contains("&PatientUid=" + patient, url);
+                    DesktopPanelTests.Close(page);
+                }
+                panel.Dispose();
+            }
+            finally
+            {
+                Ui.CloseThreaded(desktop);
             }
         }
 
@@ -105,7 +127,7 @@ namespace Prm.Client.Tests.Demographics
         }
 
         [Fact]
-        public void PanelOpensThePatientEditorAndTheCommonWellPage()
+        public void PanelOpensThePatientEditor()
         {
             PatientScreen.Login();
             Guid appointment;
@@ -115,14 +137,6 @@ namespace Prm.Client.Tests.Demographics
                 panel.RunWithDialog<FormEdit>("cyviRix.PatientInformation.OpenPatient('" + patient + "')",
                     dialog => PatientScreen.Edited<Person>(dialog).Email1 = "linked@example.org");
                 Assert.Single(PatientScreen.Rows("Person", "PersonUid = '" + patient + "' AND Email1 = 'linked@example.org'"));
-
-                panel.Run("cyviRix.PatientInformation.OpenCommonWell('PatientUid=" + patient + "')");
-                Form commonWell = null;
-                Ui.WaitUntil(() => Ui.On(panel.Form, () => (commonWell = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Text == "CommonWell")) != null));
-                string url = Ui.On(commonWell, () => commonWell.Controls.OfType<ControlMobileBrowser>().Single().Browser.Url);
-                Assert.Contains("commonwell?user=", url);
-                Assert.Contains("&PatientUid=" + patient, url);
-                Ui.On(commonWell, () => commonWell.Close());
             }
         }
     }

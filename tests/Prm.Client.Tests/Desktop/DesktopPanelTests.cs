@@ -30,7 +30,7 @@ namespace Prm.Client.Tests.Desktop
     public class DesktopPanelTests
     {
         /// <summary>Opens the classic desktop as the debug window does, logged in as "demo".</summary>
-        private static FormDesktop OpenDesktop()
+        internal static FormDesktop OpenDesktop()
         {
             DesktopData.LogIn();
             var desktop = (FormDesktop)PrmForm.ReturnStartThreadedForm("cyviRix.Prm.Client.UI.Desktop.FormDesktop", null);
@@ -39,13 +39,13 @@ namespace Prm.Client.Tests.Desktop
             return desktop;
         }
 
-        private static void Close(Form form)
+        internal static void Close(Form form)
         {
             Ui.Close(form);
             Ui.WaitUntil(() => form.IsDisposed);
         }
 
-        private static T Panel<T>(FormDesktop desktop) where T : ControlDesktopBrowser
+        internal static T Panel<T>(FormDesktop desktop) where T : ControlDesktopBrowser
         {
             return desktop.DesktopPanels.OfType<T>().Single();
         }
@@ -59,7 +59,7 @@ namespace Prm.Client.Tests.Desktop
         }
 
         /// <summary>Runs the page-script statement on the desktop's thread and gives its value.</summary>
-        private static object Run(ControlDesktopBrowser panel, string statement)
+        internal static object Run(ControlDesktopBrowser panel, string statement)
         {
             try
             {
@@ -101,7 +101,7 @@ namespace Prm.Client.Tests.Desktop
             });
         }
 
-        private static T WaitForForm<T>(Func<T, bool> match) where T : Form
+        internal static T WaitForForm<T>(Func<T, bool> match) where T : Form
         {
             T form = null;
             Ui.WaitUntil(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(match)) != null);
@@ -131,8 +131,6 @@ namespace Prm.Client.Tests.Desktop
                 {
                     desktop.SetSyncingCache(false, "Cache loaded");
                     desktop.SetSyncingCache(true, "Cache in sync");
-                    // The meaningful use summary is read when the user asks for it.
-                    panel.RefreshDisplay(IDesktopControl_RefreshReasons.ExplicitRefresh);
                 });
 
                 foreach (string statement in new[] { html, print })

@@ -6,8 +6,7 @@ using Neo.Core;
 namespace cyviRix.Prm.Client.UI.Desktop
 {
     /// <summary>
-    /// The desktop's meaningful use summary of the user as provider, for this year so far. It is
-    /// read only when the user asks for it (an explicit refresh).
+    /// The desktop's meaningful use summary of the user as provider, for this year so far.
     /// </summary>
     public class ControlDesktopMeaningfulUse : ControlDesktopBrowser
     {
@@ -29,10 +28,6 @@ namespace cyviRix.Prm.Client.UI.Desktop
 
         protected override object LoadEntityList(ObjectContext context, IDesktopControl_RefreshReasons reason)
         {
-            if (reason != IDesktopControl_RefreshReasons.ExplicitRefresh)
-            {
-                return null;
-            }
             Person provider = context.GetObjectFromTable<Person>(CurrentUserUid);
             ProviderName = provider == null ? "" : provider.FullName;
             ReportDateRange = new DateTime(DateTime.Today.Year, 1, 1).ToString("d") + " - " + DateTime.Today.ToString("d");

@@ -82,8 +82,10 @@ namespace cyviRix.Prm.Client.UI.Mobile.MobileBrowser
                 browser.AddExternalHandler(new cyviRix.Prm.Client.Web.External.PatientInformation(null, browser));
                 form.Show(owner);
                 // The panel's page (markup and script) is not part of this fragment: an empty page
-                // stands for it; its script asks the handler for the panel with these values.
-                browser.axWebBrowser.DocumentText = "";
+                // stands for it; its script asks the handler for the panel with the values its
+                // address carries (those given: an empty uid is none).
+                browser.axWebBrowser.Navigate(new Uri(WebFileReader.GetFilePath(@"..\Person\PatientInformation.htm")).AbsoluteUri + "?" + string.Join("&",
+                    typeof(PatientInformation.OptionsDto).GetProperties().Where(p => (Guid)p.GetValue(patientInformation) != Guid.Empty).Select(p => p.Name + "=" + p.GetValue(patientInformation))));
                 return form;
             }
             var route = (MobileRoute)Activator.CreateInstance(routeData[0].GetType().DeclaringType);
