@@ -1,8 +1,8 @@
 using System;
 using cyviRix.FrameworkBO.Util.RxFDB;
 using cyviRix.Prm.BusinessObject;
-using cyviRix.Prm.Client.Interfaces;
 using cyviRix.Prm.Client.UI;
+using cyviRix.Prm.Client.UI.FNC;
 using cyviRix.Prm.Client.UI.PrmGeneralControls.FNC.eRx;
 using cyviRix.Prm.Client.UI.PrmGeneralForms.Edit;
 using Xunit;
@@ -17,11 +17,6 @@ namespace Prm.Client.Tests.Medications
         private const string Coverage = "<eligibilityResponse><coverage hasCoverage='{0}' subscriberLastName='Doe' subscriberFirstName='Jane' city='' state='' zip=''"
             + " dob='19800115' gender='F' payor='Acme PBM' bin='610014' pharmacyEligibility='Y' mailOrderEligibility='N'/>"
             + "<eligibility serviceType='88' organizationName='Acme Retail'><messageTexts><messageText>LTC</messageText></messageTexts></eligibility></eligibilityResponse>";
-
-        private class Note : IVisitNoteBase
-        {
-            public ViewPrimaryInsurance ViewPrimaryInsurance { get; set; }
-        }
 
         [Fact]
         public void RxBenefitsShowTheCoverageOrTheNoCoverageBanner()
@@ -68,9 +63,11 @@ namespace Prm.Client.Tests.Medications
             Insert(typeof(FormularyCopaySummary), "FormularyCopayOrgUid", copayOrg, "ListEffectiveDate", DateTime.Today.AddMonths(1), "PharmacyType", "R",
                 "FormularyProdFormuStatUid", preferred, "ProductType", "2", "CopayTier", "9");
             using (var form = new FormFormularyOrg())
+            using (var note = new ControlNoteBase())
             {
                 form.FormularyOrg = form.ObjectContext.GetObjectFromTable<FormularyOrg>(org);
-                form.VisitNoteBase = new Note { ViewPrimaryInsurance = form.ObjectContext.GetObjectFromTable<ViewPrimaryInsurance>(account) };
+                note.LoadDataObject(note.ObjectContext.GetObjectFromTable<Visit>(Insert(typeof(Visit), "AccountUid", account)));
+                form.VisitNoteBase = note;
                 string html = (string)Run(form.WebBrowser.axWebBrowser, "cyviRix.FormularyOrgDetail.GetHTML()");
                 Assert.Contains("Formulary Acme Formulary", html);
                 Assert.Contains("On Formulary", html);

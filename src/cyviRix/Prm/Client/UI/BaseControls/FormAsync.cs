@@ -18,6 +18,11 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             Text = mainControl.Text;
         }
 
+        /// <summary>A form whose main control, if any, the subclass sets.</summary>
+        protected FormAsync()
+        {
+        }
+
         /// <summary>True when the form's data may only be looked at.</summary>
         public bool IsReadOnly { get; set; }
     }

@@ -9,6 +9,7 @@ using cyviRix.Prm.Client.Interfaces;
 using cyviRix.Prm.Client.UI.BaseControls;
 using cyviRix.Prm.WebBrowser;
 using cyviRix.Prm.Client.UI.Fullnote;
+using Neo.Core;
 
 namespace cyviRix.Prm.Client.UI.FNC
 {
@@ -17,7 +18,7 @@ namespace cyviRix.Prm.Client.UI.FNC
     /// form) and the services (procedures) of the visit, changed in the note's object context and
     /// saved with the note.
     /// </summary>
-    public class ControlNoteBase : PrmDOUserControl, IFNCParent, IVisitNote
+    public class ControlNoteBase : PrmDOUserControl, IFNCParent, IVisitNote, IVisitNoteBase
     {
         public ControlNoteBase()
         {
@@ -31,6 +32,24 @@ namespace cyviRix.Prm.Client.UI.FNC
 
         /// <summary>The visit of the note, in the note's object context.</summary>
         public Visit Visit { get; set; }
+
+        /// <summary>
+        /// Writes the note of the visit (an object of the note's context), with what the Rx
+        /// summary reads in that context: the patient's history (allergies) and the primary
+        /// insurance of the visit's account.
+        /// </summary>
+        public override void LoadDataObject(EntityObject dataObject)
+        {
+            Visit = (Visit)dataObject;
+            ObjectContext.GetObjects<PatientHistory>(new FetchSpecification(typeof(PatientHistory)) { Qualifier = Qualifier.Format("PatientUid = {0}", Visit.PatientUid) });
+            ObjectContext.GetObjectFromTable<ViewPrimaryInsurance>(Visit.AccountUid);
+        }
+
+        /// <summary>The primary insurance of the visit's account, as loaded with the visit; null when none.</summary>
+        public ViewPrimaryInsurance ViewPrimaryInsurance
+        {
+            get { return ObjectContext.GetLocalObject<ViewPrimaryInsurance>(new object[] { Visit.AccountUid }); }
+        }
 
         /// <summary>The note written: this one.</summary>
         public IVisitNote VisitNote
