@@ -8,14 +8,17 @@ export MONO_WINFORMS_XIM_STYLE=disabled
 dotnet build Prm.Client.sln --disable-build-servers -nologo -v q || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
 # A native crash aborts at once (no forked debugger, which can deadlock in the crashed process).
 export MONO_DEBUG=no-gdb-backtrace
+# A test host that hangs in Mono's X11 driver (README, known limits) is ended after two minutes
+# without a finished test, and counts as a crashed host.
+hang="--blame-hang-timeout 2min --blame-hang-dump-type none"
 log=$(mktemp)
-timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo 2>&1 | tee "$log"
+timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo $hang 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
 if grep -q "Test host process crashed" "$log"; then
     # Mono's own faults with several UI threads (README, known limits) crash the test host now and
     # then; that run tells nothing of the program, so the tests run once more and that run counts.
     echo "The test host crashed (a Mono fault); the tests run once more."
-    timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo 2>&1 | tee "$log"
+    timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo $hang 2>&1 | tee "$log"
     status=${PIPESTATUS[0]}
 fi
 passed=$(grep -oE "Passed: +[0-9]+" "$log" | awk '{s+=$2} END {print s+0}')

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using cyviRix.Prm.Client.Data;
@@ -29,6 +30,10 @@ namespace Prm.Client.Tests.UI
                 Ui.CloseThreaded(desktop);
             }
             Ui.CloseThreaded(debug);
+            // Fonts the closed windows left to the finalizer are freed now, while no UI thread draws
+            // text (libgdiplus can corrupt its heap when the two happen at once: README, known limits).
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
 
         [Fact]
