@@ -10,7 +10,7 @@ using Neo.Core;
 namespace ApplicationServerStandIn
 {
     /// <summary>
-    /// The scheduling named fetches (LoadAppointments, LoadCalendars, LoadPatient) and views
+    /// The scheduling named fetches (LoadAppointments, LoadCalendars) and views
     /// (ViewFindWaitingListDetail, ViewFindAppointmentClipboard, ViewPatientAppointments).
     /// </summary>
     public static class SchedulingFetches
@@ -19,7 +19,6 @@ namespace ApplicationServerStandIn
         {
             database.RegisterNamedFetch("LoadAppointments", LoadAppointments);
             database.RegisterNamedFetch("LoadCalendars", LoadCalendars);
-            database.RegisterNamedFetch("LoadPatient", LoadPatient);
             database.RegisterView("ViewFindWaitingListDetail", ViewFindWaitingListDetail);
             database.RegisterView("ViewFindAppointmentClipboard", ViewFindAppointmentClipboard);
             database.RegisterView("ViewPatientAppointments", ViewPatientAppointments);
@@ -146,28 +145,6 @@ namespace ApplicationServerStandIn
                 result.ImportRow(row);
             }
             return Result(result);
-        }
-
-        /// <summary>The Patient row of the person @guid, and the person.</summary>
-        private static DataSet LoadPatient(DataSet database, object[] parameters)
-        {
-            object uid = Parameter(parameters, "@guid");
-            var result = new DataSet();
-            foreach (string tableName in new[] { "Patient", "Person" })
-            {
-                DataTable table = database.Tables[tableName];
-                DataRow row = Find(database, tableName, "PersonUid", uid);
-                if (table != null)
-                {
-                    DataTable copy = table.Clone();
-                    if (row != null)
-                    {
-                        copy.ImportRow(row);
-                    }
-                    result.Tables.Add(copy);
-                }
-            }
-            return result;
         }
 
         private static object Parameter(object[] parameters, string name)
