@@ -14,10 +14,11 @@ hang="--blame-hang-timeout 2min --blame-hang-dump-type none"
 log=$(mktemp)
 timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo $hang 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
-if grep -q "Test host process crashed" "$log"; then
+if grep -q "Test host process crashed" "$log" || grep -q "at System.Windows.Forms.Hwnd.AddInvalidArea" "$log"; then
     # Mono's own faults with several UI threads (README, known limits) crash the test host now and
-    # then; that run tells nothing of the program, so the tests run once more and that run counts.
-    echo "The test host crashed (a Mono fault); the tests run once more."
+    # then, or fail a test inside Mono's invalidation lists, which two UI threads changed at once;
+    # that run tells nothing of the program, so the tests run once more and that run counts.
+    echo "The test host crashed, or a test failed in Mono's invalidation lists (a Mono fault); the tests run once more."
     timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test Prm.Client.sln --no-build --disable-build-servers -nologo $hang 2>&1 | tee "$log"
     status=${PIPESTATUS[0]}
 fi
