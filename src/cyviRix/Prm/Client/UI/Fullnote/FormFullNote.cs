@@ -24,7 +24,7 @@ namespace cyviRix.Prm.Client.UI.Fullnote
             {
                 var note = new ControlNoteBase { Dock = DockStyle.Fill };
                 note.LoadDataObject(note.ObjectContext.GetObjectFromTable<Visit>(visitUid));
-                // No saved panel settings: the summary shows its sections but the quick orders.
+                // No saved panel settings: the summary shows all its sections but the quick orders.
                 var rxSummary = new ControlVisitRxSummary(note, null) { Dock = DockStyle.Right, Width = 320 };
                 note.Controls.Add(rxSummary);
                 rxSummary.Redraw();
