@@ -1,5 +1,6 @@
 // Stand-in for the product's application server: the named fetches (stored procedures) that load
-// a patient and what the patient screens show with it, answered from the stand-in's own tables.
+// a patient and what the patient screens show with it, answered from the stand-in's own tables; the
+// patient find's view, derived from them; the full name the database gives a person saved without one.
 using System;
 using System.Data;
 using System.Linq;
@@ -7,7 +8,7 @@ using Neo.Core;
 
 namespace ApplicationServerStandIn
 {
-    /// <summary>Named fetches of the patient screens.</summary>
+    /// <summary>Named fetches, view and trigger of the patient screens.</summary>
     public static class PatientFetches
     {
         public static void Register(TaskServer server)
@@ -25,6 +26,20 @@ namespace ApplicationServerStandIn
             });
             // @guid (the patient): the patient's provider relationships and the documents each provider gets.
             server.Database.RegisterNamedFetch("LoadPatientProviderUnifiedSummary", (database, args) => ProviderSummary(database, Argument(args, "@guid")));
+            // The patient find's view: a row per patient with the person's uid, the caption the find
+            // shows ("Last, First"), and the patient's record number and outside id.
+            server.Database.RegisterView("ViewFindPatient", database => SchedulingFetches.Derive(database, "ViewFindPatient", "Patient", rows => rows,
+                (row, item) => item["Caption"] = SchedulingFetches.Column(database, "Person", "PersonUid", row["PersonUid"], "LastName") + ", "
+                    + SchedulingFetches.Column(database, "Person", "PersonUid", row["PersonUid"], "FirstName"),
+                "PersonUid", typeof(Guid), "ExternalID", typeof(string), "MedicalRecordNumber", typeof(string), "Caption", typeof(string)));
+            // As the database does, a person saved without a full name gets the first and last name.
+            server.Database.RegisterTrigger("Person", person =>
+            {
+                if (string.IsNullOrEmpty(person["FullName"] as string))
+                {
+                    person["FullName"] = (person["FirstName"] + " " + person["LastName"]).Trim();
+                }
+            });
         }
 
         /// <summary>The patient's provider relationships, with their providers and the documents they get.</summary>

@@ -92,7 +92,7 @@ namespace ApplicationServerStandIn
         /// live row of <paramref name="baseTable"/> that <paramref name="select"/> keeps, in its
         /// order, with the values of the columns they share, completed by <paramref name="fill"/>.
         /// </summary>
-        private static DataTable Derive(DataSet database, string name, string baseTable, Func<IEnumerable<DataRow>, IEnumerable<DataRow>> select, Action<DataRow, DataRow> fill, params object[] columns)
+        internal static DataTable Derive(DataSet database, string name, string baseTable, Func<IEnumerable<DataRow>, IEnumerable<DataRow>> select, Action<DataRow, DataRow> fill, params object[] columns)
         {
             var view = new DataTable(name);
             for (int i = 0; i < columns.Length; i += 2)
@@ -128,7 +128,7 @@ namespace ApplicationServerStandIn
         }
 
         /// <summary>The column of the row of the table whose key column holds the key; DB null when there is none.</summary>
-        private static object Column(DataSet database, string tableName, string keyColumn, object key, string column)
+        internal static object Column(DataSet database, string tableName, string keyColumn, object key, string column)
         {
             DataRow row = Find(database, tableName, keyColumn, key);
             return row == null || !row.Table.Columns.Contains(column) ? DBNull.Value : row[column];

@@ -3,7 +3,8 @@
 // from an entity class with EnsureTable or taken from the first save that brings them); it
 // answers fetches by evaluating qualifiers over those rows, applies saved changes by primary key,
 // and runs named fetches (stored procedures) through handlers registered by name; a view registered
-// by name is derived from its base rows at each fetch. It holds no rows of its own making. It is a
+// by name is derived from its base rows at each fetch, and a trigger registered for a table sees
+// the rows each save adds or changes there. It holds no rows of its own making. It is a
 // MarshalByRefObject, so one instance can be published with .NET Remoting (an application server
 // stand-in does so) and reached from client processes.
 using System;
@@ -22,6 +23,8 @@ namespace Neo.Core
             = new Dictionary<string, Func<DataSet, object[], DataSet>>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, Func<DataSet, DataTable>> views
             = new Dictionary<string, Func<DataSet, DataTable>>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, Action<DataRow>> triggers
+            = new Dictionary<string, Action<DataRow>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// An empty database.
@@ -94,6 +97,18 @@ namespace Neo.Core
         }
 
         /// <summary>
+        /// Registers the trigger of <paramref name="tableName"/>: it gets each row that a save adds
+        /// or changes there, before the save is committed.
+        /// </summary>
+        public void RegisterTrigger(string tableName, Action<DataRow> trigger)
+        {
+            lock (DataSet)
+            {
+                triggers[tableName] = trigger;
+            }
+        }
+
+        /// <summary>
         /// A copy of the rows of <paramref name="tableName"/> in <paramref name="database"/> that
         /// satisfy the qualifier (null: all), for named fetch handlers; an unknown table gives an
         /// empty table of that name.
@@ -160,6 +175,13 @@ namespace Neo.Core
                     DataRows.AddMissingColumns(table, incoming);
                     return table;
                 });
+                foreach (KeyValuePair<string, Action<DataRow>> trigger in triggers.Where(t => DataSet.Tables.Contains(t.Key)))
+                {
+                    foreach (DataRow row in DataSet.Tables[trigger.Key].Rows.Cast<DataRow>().Where(r => r.RowState == DataRowState.Added || r.RowState == DataRowState.Modified).ToArray())
+                    {
+                        trigger.Value(row);
+                    }
+                }
                 DataSet.AcceptChanges();
             }
         }

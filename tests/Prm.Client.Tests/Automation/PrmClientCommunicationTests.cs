@@ -37,7 +37,7 @@ namespace Prm.Client.Tests.Automation
         /// <summary>The client after a login with the home page loaded, published as the start publishes it, and one patient with a superbill.</summary>
         public sealed class LoggedOnClient : IDisposable
         {
-            public readonly Guid Patient = Guid.NewGuid();
+            public readonly Guid Patient;
             public readonly Guid Superbill = Guid.NewGuid();
             public readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             public readonly DesktopWindow Window;
@@ -47,11 +47,17 @@ namespace Prm.Client.Tests.Automation
             {
                 ProgramConfiguration.Restore();
                 Guid person = StandInServer.AddUser("automation", "pw");
+                // The patient (record number MRN-tag) with the outside id EXT-tag in its row.
+                Patient = Demographics.PatientScreen.AddPatient(Tag, (context, uid) =>
+                {
+                    DataTable patients = context.DataSet.Tables["Patient"];
+                    patients.Columns.Add("ExternalID", typeof(string));
+                    patients.Select("PersonUid = '" + uid + "'")[0]["ExternalID"] = "EXT-" + Tag;
+                });
                 lock (StandInServer.Data)
                 {
                     StandInServer.Data.Tables["UserPRM"].Select("PersonUid = '" + person + "'")[0]["Settings"] =
                         "<Settings><OtherSettings><Setting name=\"DictationFolder\" value=\"D:\\Voice\" /></OtherSettings></Settings>";
-                    StandInServer.Server.Database.EnsureTable(typeof(ViewFindPatient)).Rows.Add(Patient, "EXT-" + Tag, "MRN-" + Tag);
                     DataTable superbills = StandInServer.Server.Database.EnsureTable(typeof(Superbill));
                     DataRow superbill = superbills.NewRow();
                     superbill["SuperbillUid"] = Superbill;
@@ -61,6 +67,7 @@ namespace Prm.Client.Tests.Automation
                 }
                 StandInServer.Connect("automation", "pw");
                 PrmApplication.RuntimeContext.SetUser(person, true, Guid.Empty, Guid.Empty, Guid.Empty, "automation", false);
+                PrmApplication.ApplicationContext.LoadAccessControl(person);
                 cyviRix.Prm.Client.UI.PrmGeneralForms.MobileSetup.Setup(null, person, false);
                 PrmApplication.ApplicationContext.DependencyService = new PrmClientDependencyService();
                 if (!PrmClientCommunication.Enabled)

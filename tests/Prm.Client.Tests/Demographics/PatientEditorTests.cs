@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using cyviRix.Prm.BusinessObject;
 using cyviRix.Prm.Client.UI;
@@ -34,11 +36,11 @@ namespace Prm.Client.Tests.Demographics
         }
 
         /// <summary>Clicks New in the find and types the name into the patient editor; gives the editor.</summary>
-        private static FormEdit New(Form find, string lastName)
+        private static FormEdit New(Form find, string lastName, string firstName = "Ann")
         {
             Press(find, "New");
             FormEdit editor = new PatientScreen(find, null).Dialog<FormEdit>("Patient");
-            Type(editor, "FirstName", "Ann", "LastName", lastName);
+            Type(editor, "FirstName", firstName, "LastName", lastName);
             return editor;
         }
 
@@ -101,6 +103,48 @@ namespace Prm.Client.Tests.Demographics
                 return Guid.Empty;
             }));
             Assert.Empty(PatientScreen.Rows("Person", "LastName = 'Dropped'"));
+        }
+
+        [Fact]
+        public void NewPatientIsNamedInItsDemographicsAndTheFindListsHer()
+        {
+            PatientScreen.Login();
+            string named = null;
+            PrmFormBrowser opened = DemographicsTests.FindFromDebugWindow(Guid.Empty, false, find =>
+            {
+                FormEdit editor = New(find, "Halvorsen", "Linnea");
+                Guid uid = Uid(editor);
+                Press(editor, "OK");
+                return uid;
+            }, screen => named = screen.Value("PatientDemographicXML", "Person/FullName"));
+            Assert.Equal("Linnea Halvorsen", named);
+
+            object[] listed = null;
+            Assert.NotNull(DemographicsTests.FindFromDebugWindow(opened.PatientUid, false, find => Ui.On(find, () =>
+            {
+                PatientScreen.Text(find, "textSearch").Text = "Halvorsen";
+                PatientScreen.Find<Button>(find, b => b.Name == "buttonSearch").PerformClick();
+                var grid = Ui.Find<DataGridView>(find);
+                listed = grid.Rows.Cast<DataGridViewRow>().Select(r => ((DataRowView)r.DataBoundItem)["Caption"]).ToArray();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                PatientScreen.Find<Button>(find, b => b.Text == "OK").PerformClick();
+                return opened.PatientUid;
+            })));
+            Assert.Equal(new object[] { "Halvorsen, Linnea" }, listed);
+        }
+
+        [Fact]
+        public void TheFindOffersNewOnlyToAUserWhoMayCreatePatients()
+        {
+            PatientScreen.Login(5);
+            bool offered = true;
+            Assert.Null(DemographicsTests.FindFromDebugWindow(Guid.Empty, true, find =>
+            {
+                offered = Ui.On(find, () => PatientScreen.Find<Button>(find, b => b.Text == "New") != null);
+                Press(find, "Cancel");
+                return Guid.Empty;
+            }));
+            Assert.False(offered);
         }
 
         [Fact]

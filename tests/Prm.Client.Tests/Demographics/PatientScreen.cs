@@ -59,7 +59,7 @@ namespace Prm.Client.Tests.Demographics
             return user;
         }
 
-        /// <summary>A patient with a name, birth date, record number, address and two phones (one taking text messages); returns its uid.</summary>
+        /// <summary>A patient with a first and last name (the stand-in fills in the full name), birth date, record number, address and two phones (one taking text messages); returns its uid.</summary>
         public static Guid AddPatient(string lastName, Action<ObjectContext, Guid> more = null)
         {
             using (var context = new ObjectContext(StandInServer.Server.Database))
@@ -67,7 +67,6 @@ namespace Prm.Client.Tests.Demographics
                 Person person = context.CreateObject<Person>();
                 person.FirstName = "Ann";
                 person.LastName = lastName;
-                person.FullName = "Ann " + lastName;
                 person.Birthdate = new DateTime(1970, 5, 4);
                 person.Address1Line1 = "1 Main St";
                 person.Address1City = "Springfield";
@@ -81,8 +80,6 @@ namespace Prm.Client.Tests.Demographics
                 Guid uid = person.PersonUid;
                 cyviRix.Prm.BusinessObject.Patient patient = new PatientFactory(context).CreateObject(uid);
                 patient.MedicalRecordNumber = "MRN-" + lastName;
-                ViewFindPatient find = new ObjectFactory<ViewFindPatient>(context).CreateObject(uid);
-                find.Caption = person.FullName;
                 more?.Invoke(context, uid);
                 context.SaveChanges();
                 return uid;

@@ -33,8 +33,9 @@ namespace cyviRix.Prm.Client.UI
         /// <summary>
         /// Lets the user find a patient (in the patient find, a find control over ViewFindPatient)
         /// and returns the patient's uid; Guid.Empty when the find is cancelled or nobody is picked.
-        /// With <paramref name="showNew"/> the find offers New: the patient editor on a new patient,
-        /// whose OK gives the new patient's uid and whose Cancel gives Guid.Empty.
+        /// With <paramref name="showNew"/> the find offers New to a user whose ViewFindPatient
+        /// permission allows New: the patient editor on a new patient, whose OK gives the new
+        /// patient's uid and whose Cancel gives Guid.Empty.
         /// </summary>
         public static Guid OpenFindPatient(IWin32Window owner, bool showNew, bool multiSelect)
         {
@@ -44,7 +45,7 @@ namespace cyviRix.Prm.Client.UI
             {
                 form.ToolStripContainer.ContentPanel.Controls.Add(find);
                 Guid newUid = Guid.Empty;
-                if (showNew)
+                if (showNew && PrmApplication.ApplicationContext.SecurityAccessControl.GetFindTablePermission("ViewFindPatient").New)
                 {
                     var buttonNew = new Button { Name = "buttonNew", Text = "New", Dock = DockStyle.Bottom };
                     buttonNew.Click += (sender, e) =>
