@@ -42,7 +42,11 @@ namespace Prm.Client.Tests.Demographics
                 {
                     Ui.On(find, () =>
                     {
+                        // As a user, the test searches for the patient's caption first, so the grid need not
+                        // scroll to the row (Mono's scrolling can wait for an X event that another UI thread took).
                         var grid = Ui.Find<DataGridView>(find);
+                        PatientScreen.Text(find, "textSearch").Text = (string)((DataView)grid.DataSource).Cast<DataRowView>().Single(r => (Guid)r["PersonUid"] == patient)["Caption"];
+                        PatientScreen.Find<Button>(find, b => b.Name == "buttonSearch").PerformClick();
                         DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (Guid)((DataRowView)r.DataBoundItem)["PersonUid"] == patient);
                         grid.CurrentCell = row.Cells[0];
                         PatientScreen.Find<Button>(find, b => b.Text == (cancel ? "Cancel" : "OK")).PerformClick();
