@@ -29,8 +29,11 @@ namespace ApplicationServerStandIn
             // The patient find's view: a row per patient with the person's uid, the caption the find
             // shows ("Last, First"), and the patient's record number and outside id.
             server.Database.RegisterView("ViewFindPatient", database => SchedulingFetches.Derive(database, "ViewFindPatient", "Patient", rows => rows,
-                (row, item) => item["Caption"] = SchedulingFetches.Column(database, "Person", "PersonUid", row["PersonUid"], "LastName") + ", "
-                    + SchedulingFetches.Column(database, "Person", "PersonUid", row["PersonUid"], "FirstName"),
+                (row, item) =>
+                {
+                    DataRow person = SchedulingFetches.Find(database, "Person", "PersonUid", row["PersonUid"]);
+                    item["Caption"] = person?["LastName"] + ", " + person?["FirstName"];
+                },
                 "PersonUid", typeof(Guid), "ExternalID", typeof(string), "MedicalRecordNumber", typeof(string), "Caption", typeof(string)));
             // As the database does, a person saved without a full name gets the first and last name.
             server.Database.RegisterTrigger("Person", person =>

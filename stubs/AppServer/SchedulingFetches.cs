@@ -128,7 +128,7 @@ namespace ApplicationServerStandIn
         }
 
         /// <summary>The column of the row of the table whose key column holds the key; DB null when there is none.</summary>
-        internal static object Column(DataSet database, string tableName, string keyColumn, object key, string column)
+        private static object Column(DataSet database, string tableName, string keyColumn, object key, string column)
         {
             DataRow row = Find(database, tableName, keyColumn, key);
             return row == null || !row.Table.Columns.Contains(column) ? DBNull.Value : row[column];
@@ -164,7 +164,7 @@ namespace ApplicationServerStandIn
             return new HashSet<Guid>(quotedList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(u => new Guid(u.Trim().Trim('\''))));
         }
 
-        private static DataRow Find(DataSet database, string tableName, string keyColumn, object key)
+        internal static DataRow Find(DataSet database, string tableName, string keyColumn, object key)
         {
             DataTable table = database.Tables[tableName];
             if (table == null || key == null || key == DBNull.Value)
