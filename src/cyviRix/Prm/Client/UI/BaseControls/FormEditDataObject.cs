@@ -19,14 +19,8 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             DataObject = dataObject;
             EditControl = new ControlEditDataObject { Dock = DockStyle.Fill };
             EditControl.InitDOControl(dataObject);
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
             ToolStripContainer.ContentPanel.Controls.Add(EditControl);
-            ToolStripContainer.ContentPanel.Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AddOKCancel(ok);
         }
 
         /// <summary>The business object edited.</summary>

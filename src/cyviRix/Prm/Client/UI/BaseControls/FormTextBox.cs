@@ -16,15 +16,9 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             Size = new Size(420, 160);
             StartPosition = FormStartPosition.CenterParent;
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
             ToolStripContainer.ContentPanel.Controls.Add(textBox);
             ToolStripContainer.ContentPanel.Controls.Add(label);
-            ToolStripContainer.ContentPanel.Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AddOKCancel(ok);
             textBox.TextChanged += (sender, e) => UpdateOK();
         }
 

@@ -42,6 +42,18 @@ namespace cyviRix.Prm.Client.UI.BaseControls
             get { return toolStripContainer; }
         }
 
+        /// <summary>Adds <paramref name="ok"/> and a Cancel button at the bottom of the content panel, answering Enter and Escape.</summary>
+        protected void AddOKCancel(Button ok)
+        {
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            ToolStripContainer.ContentPanel.Controls.Add(buttons);
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
         /// <summary>The name the form goes by among the open windows; a desktop window (IMainForm) shows it as its title too.</summary>
         public string FormSwitchName
         {

@@ -18,14 +18,8 @@ namespace cyviRix.Prm.Client.UI.PrmGeneralForms.Edit
             Text = title;
             Size = new Size(400, height);
             StartPosition = FormStartPosition.CenterParent;
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
             ToolStripContainer.ContentPanel.Controls.Add(fields);
-            ToolStripContainer.ContentPanel.Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            AddOKCancel(ok);
         }
 
         /// <summary>True when the record is only shown.</summary>
