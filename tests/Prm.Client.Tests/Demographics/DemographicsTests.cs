@@ -44,9 +44,8 @@ namespace Prm.Client.Tests.Demographics
                     {
                         // As a user, the test searches for the patient's caption first, so the grid need not
                         // scroll to the row (Mono's scrolling can wait for an X event that another UI thread took).
-                        var grid = Ui.Find<DataGridView>(find);
-                        PatientScreen.Text(find, "textSearch").Text = (string)((DataView)grid.DataSource).Cast<DataRowView>().Single(r => (Guid)r["PersonUid"] == patient)["Caption"];
-                        PatientScreen.Find<Button>(find, b => b.Name == "buttonSearch").PerformClick();
+                        var rows = (DataView)Ui.Find<DataGridView>(find).DataSource;
+                        var grid = Search(find, (string)rows.Cast<DataRowView>().Single(r => (Guid)r["PersonUid"] == patient)["Caption"]);
                         DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (Guid)((DataRowView)r.DataBoundItem)["PersonUid"] == patient);
                         grid.CurrentCell = row.Cells[0];
                         PatientScreen.Find<Button>(find, b => b.Text == (cancel ? "Cancel" : "OK")).PerformClick();
@@ -72,6 +71,14 @@ namespace Prm.Client.Tests.Demographics
             {
                 DebugWindowTests.CloseAll(debug);
             }
+        }
+
+        /// <summary>Types the text into the find's search box and clicks Search, on the find's thread; gives the find's grid.</summary>
+        internal static DataGridView Search(Form find, string text)
+        {
+            PatientScreen.Text(find, "textSearch").Text = text;
+            PatientScreen.Find<Button>(find, b => b.Name == "buttonSearch").PerformClick();
+            return Ui.Find<DataGridView>(find);
         }
 
         [Fact]

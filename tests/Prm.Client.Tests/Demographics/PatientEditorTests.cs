@@ -122,9 +122,7 @@ namespace Prm.Client.Tests.Demographics
             object[] listed = null;
             Assert.NotNull(DemographicsTests.FindFromDebugWindow(opened.PatientUid, false, find => Ui.On(find, () =>
             {
-                PatientScreen.Text(find, "textSearch").Text = "Halvorsen";
-                PatientScreen.Find<Button>(find, b => b.Name == "buttonSearch").PerformClick();
-                var grid = Ui.Find<DataGridView>(find);
+                var grid = DemographicsTests.Search(find, "Halvorsen");
                 listed = grid.Rows.Cast<DataGridViewRow>().Select(r => ((DataRowView)r.DataBoundItem)["Caption"]).ToArray();
                 grid.CurrentCell = grid.Rows[0].Cells[0];
                 PatientScreen.Find<Button>(find, b => b.Text == "OK").PerformClick();
