@@ -189,7 +189,8 @@ public class DralanoClientController : ApiController
 
     private void SaveFavorites(string dbGuid)
     {
-        XmlDoc DatabaseConnectionXML = PersonalStorageLib.OpenXml("DatabaseConnection.xml");
+        if (DatabaseConnectionXML == null)
+            DatabaseConnectionXML = PersonalStorageLib.OpenXml("DatabaseConnection.xml");
 
 
         // Store logged on user
