@@ -4,7 +4,6 @@ using System.Net.Http.Formatting;
 using Microsoft.Owin.FileSystems;
 using Microsoft.Owin.StaticFiles;
 using Owin;
-using Microsoft.Owin.Cors;
 using Microsoft.Owin.Hosting;
 using System.Web.Http;
 
@@ -31,12 +30,6 @@ public class Startup
 
         // Serve our static files!
         app.UseFileServer(options);
-
-        #endregion
-
-        #region Cors Settings
-
-        app.UseCors(CorsOptions.AllowAll);
 
         #endregion
 

@@ -8,7 +8,6 @@ namespace Owin
     internal sealed class AppBuilder : IAppBuilder
     {
         internal FileServerOptions FileServer;
-        internal bool AllowAllCors;
         internal HttpConfiguration WebApi;
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for the Owin extension methods UseFileServer, UseCors and UseWebApi (third-party
-// Microsoft.Owin.StaticFiles / Microsoft.Owin.Cors / Microsoft.AspNet.WebApi.Owin, not served by any
+// Stand-in for the Owin extension methods UseFileServer and UseWebApi (third-party
+// Microsoft.Owin.StaticFiles / Microsoft.AspNet.WebApi.Owin, not served by any
 // registry here). Each call is recorded; the listener in Microsoft.Owin.Hosting.WebApp acts on it.
 using System.Web.Http;
-using Microsoft.Owin.Cors;
 using Microsoft.Owin.StaticFiles;
 
 namespace Owin
@@ -12,13 +11,6 @@ namespace Owin
         public static IAppBuilder UseFileServer(this IAppBuilder app, FileServerOptions options)
         {
             ((AppBuilder)app).FileServer = options;
-            return app;
-        }
-
-        // CorsOptions.AllowAll is the only policy there is.
-        public static IAppBuilder UseCors(this IAppBuilder app, CorsOptions options)
-        {
-            ((AppBuilder)app).AllowAllCors = options != null;
             return app;
         }
 

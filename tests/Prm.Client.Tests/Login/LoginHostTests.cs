@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Http;
 using System.Xml;
 using cyviRix.Framework.Util;
 using Xunit;
@@ -40,6 +41,11 @@ namespace Prm.Client.Tests.Login
             XmlElement user = (XmlElement)root.SelectSingleNode("configuration[@name='LoggedOnUser']");
             Assert.Equal(Environment.UserName, user.GetAttribute("Username"));
             Assert.Equal("True", user.GetAttribute("UseCurrentUser"));
+
+            // Another site's page in a browser may not read them.
+            var request = new HttpRequestMessage(HttpMethod.Get, "api/DralanoClient/GetSavedLogin");
+            request.Headers.Add("Origin", "http://example.test");
+            Assert.False(host.Client.SendAsync(request).Result.Headers.Contains("Access-Control-Allow-Origin"));
         }
 
         [Fact]
