@@ -103,6 +103,10 @@ namespace Prm.Client.Tests.Dialogs
                 Assert.Contains("data-signer='cyviRix.ePrescribeRevokeEPCS.EPCSNetVouch'", html);
                 Assert.Same(control.EPCSNetRevokeVouch, Run(page, "cyviRix.ePrescribeRevokeEPCS.EPCSNetVouch"));
 
+                var ampersand = new ControlePrescribeRevokeEPCS(form, provider, "ann&bo@clinic.test", "AD1234567");
+                form.Controls.Add(ampersand);
+                Assert.Contains(">ann&amp;bo@clinic.test</td>", (string)Run(ampersand.Browser.axWebBrowser, "cyviRix.ePrescribeRevokeEPCS.GetHTML()"));
+
                 var noEmail = new ControlePrescribeRevokeEPCS(form, provider, "", "AD1234567");
                 form.Controls.Add(noEmail);
                 Assert.Equal("<br/><br/><br/><div class='caption'>Provider Email required to revoke EPCS</div>", Run(noEmail.Browser.axWebBrowser, "cyviRix.ePrescribeRevokeEPCS.GetHTML()"));

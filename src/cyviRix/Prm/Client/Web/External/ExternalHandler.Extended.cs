@@ -262,10 +262,10 @@ namespace cyviRix.Prm.Client.Web.External
 
             sb.Append("<table border='0' width='100%'>");
 
-            // Names, email and DEA number are concatenated into the HTML without encoding.
-            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Revoke EPCS for Provider:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + ePrescribeRevokeEPCSControl.TargetProvider.Person.FirstName + " " + ePrescribeRevokeEPCSControl.TargetProvider.Person.LastName + "</td>");
-            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Email:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + ePrescribeRevokeEPCSControl.Email + "</td>");
-            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>DEA:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + ePrescribeRevokeEPCSControl.DEANumber + "</td>");
+            // Names, email and DEA number are HTML-encoded before being added to the HTML.
+            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Revoke EPCS for Provider:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + WebUtility.HtmlEncode(ePrescribeRevokeEPCSControl.TargetProvider.Person.FirstName) + " " + WebUtility.HtmlEncode(ePrescribeRevokeEPCSControl.TargetProvider.Person.LastName) + "</td>");
+            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Email:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + WebUtility.HtmlEncode(ePrescribeRevokeEPCSControl.Email) + "</td>");
+            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>DEA:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + WebUtility.HtmlEncode(ePrescribeRevokeEPCSControl.DEANumber) + "</td>");
 
             sb.Append("<tr><td colspan='8'>&nbsp;</td></tr>");
 
@@ -348,9 +348,9 @@ namespace cyviRix.Prm.Client.Web.External
 
             sb.Append("<table border='0' width='100%'>");
 
-            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Enable EPCS for Provider:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + ePrescribeEnableEPCSControl.TargetProvider.Person.FirstName + " " + ePrescribeEnableEPCSControl.TargetProvider.Person.LastName + "</td>");
-            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Email:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + ePrescribeEnableEPCSControl.Email + "</td>");
-            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>DEA:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + ePrescribeEnableEPCSControl.DEANumber + "</td>");
+            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Enable EPCS for Provider:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + WebUtility.HtmlEncode(ePrescribeEnableEPCSControl.TargetProvider.Person.FirstName) + " " + WebUtility.HtmlEncode(ePrescribeEnableEPCSControl.TargetProvider.Person.LastName) + "</td>");
+            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>Email:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + WebUtility.HtmlEncode(ePrescribeEnableEPCSControl.Email) + "</td>");
+            sb.Append("<tr valign='top'><td nowrap colspan='3' class='std' align='right'><b>DEA:</b></td><td>&nbsp;&nbsp;</td><td nowrap colspan='4' class='std'>" + WebUtility.HtmlEncode(ePrescribeEnableEPCSControl.DEANumber) + "</td>");
 
             sb.Append("<tr><td colspan='8'>&nbsp;</td></tr>");
 
