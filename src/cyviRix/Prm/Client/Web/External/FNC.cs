@@ -242,7 +242,6 @@ namespace cyviRix.Prm.Client.Web.External
             bool taskTimedOut = SpinWait.SpinUntil(() =>
             {
                 Application.DoEvents();
-                task.Wait(0);
                 return task.IsCanceled || task.IsCompleted || task.IsFaulted;
             }, timeout);
 
@@ -250,7 +249,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 // A faulted or cancelled task also ends the wait; only a completed one has a
                 // result to return, and the other cases give an empty string.
-                if (task.IsCompleted) // check to see if the task completed or timed out
+                if (task.Status == TaskStatus.RanToCompletion) // check to see if the task completed or timed out
                     return task.Result;
             }
             return string.Empty;
