@@ -62,6 +62,8 @@ namespace Prm.Client.Tests.Medications
                 "FormularyProdFormuStatUid", onFormulary, "ProductType", "2", "PercentCopayRate", "0.2", "MinimumCopay", "10");
             Insert(typeof(FormularyCopaySummary), "FormularyCopayOrgUid", copayOrg, "ListEffectiveDate", DateTime.Today.AddMonths(1), "PharmacyType", "R",
                 "FormularyProdFormuStatUid", preferred, "ProductType", "2", "CopayTier", "9");
+            Insert(typeof(FormularyCopaySummary), "FormularyCopayOrgUid", copayOrg, "ListEffectiveDate", current, "PharmacyType", "R",
+                "ProductType", "1", "FlatCopayAmount", "7");
             using (var form = new FormFormularyOrg())
             using (var note = new ControlNoteBase())
             {
@@ -75,6 +77,7 @@ namespace Prm.Client.Tests.Medications
                 Assert.Contains("20% (Min:$10)", html);
                 Assert.Contains("$5, 90 Days Supply", html);
                 Assert.True(html.IndexOf("20% (Min:$10)") < html.IndexOf("$5, 90 Days Supply"), "retail before mail order");
+                Assert.True(html.IndexOf("20% (Min:$10)") < html.IndexOf("Single Source Brand"), "a copay without a status after one with it");
                 Assert.DoesNotContain("Tier 9", html);
             }
         }

@@ -330,9 +330,16 @@ namespace cyviRix.Prm.Client.Web.External
                 return x_pharm.CompareTo(y_pharm);
             }
 
-            // Requires FormularyProdFormuStat on both items. The renderer allows it to be null,
-            // but here a null throws once the pharmacy types match.
-            if (cs_x.FormularyProdFormuStat.PreferredSort != cs_y.FormularyProdFormuStat.PreferredSort)
+            // A missing FormularyProdFormuStat sorts after one that is set; when both are missing
+            // the order falls to the product type.
+            if (cs_x.FormularyProdFormuStat == null || cs_y.FormularyProdFormuStat == null)
+            {
+                if ((cs_x.FormularyProdFormuStat == null) != (cs_y.FormularyProdFormuStat == null))
+                {
+                    return cs_x.FormularyProdFormuStat == null ? 1 : -1;
+                }
+            }
+            else if (cs_x.FormularyProdFormuStat.PreferredSort != cs_y.FormularyProdFormuStat.PreferredSort)
             {
                 return cs_x.FormularyProdFormuStat.PreferredSort.CompareTo(cs_y.FormularyProdFormuStat.PreferredSort);
             }
