@@ -249,9 +249,9 @@ namespace cyviRix.Prm.Client.Web.External
             AttachHarmonyCaresAttestationSlider(this.menuRibbon.SlidersMenu, this._patient);
             this.FormBrowser.MainMenu.mainMenu.Visible = UIStandard.ShowMenuStrip; //Hide menu...
             // patientToolStrip is non-null here only when CreateAddInToolbar created it. If a
-            // patient tool strip already existed in the panel, that method returned early and this
-            // line throws.
-            this.patientToolStrip.Visible = UIStandard.ShowMenuStrip; //Hide menu...
+            // patient tool strip already existed in the panel, that method returned early and the
+            // field is left null.
+            if (this.patientToolStrip != null) this.patientToolStrip.Visible = UIStandard.ShowMenuStrip; //Hide menu...
         }
 
         /// <summary>
