@@ -178,6 +178,10 @@ namespace Prm.Client.Tests.Scheduling
                     Assert.Equal(new[] { other + ";" + DateTime.Today.ToString("d") + ";0", calendar + ";" + DateTime.Today.ToString("d") + ";1" }, script.Take());
                     Assert.Equal("Schedule - " + toolbar.FindDateBox.Text + " - Other, Own", schedule.Text);
 
+                    // The clipboard icon dropped on itself carries no appointment, and is let go.
+                    var drop = new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject("clipboardicon"), 0, 0, 0, System.Windows.Forms.DragDropEffects.Copy, System.Windows.Forms.DragDropEffects.Copy);
+                    typeof(System.Windows.Forms.ToolStripItem).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toolbar.AppointmentClipboardButton, new object[] { drop });
+
                     desktop.StartPage.Visible = false;
                     toolbar.StartPageButton.PerformClick();
                     Assert.True(desktop.StartPage.Visible);

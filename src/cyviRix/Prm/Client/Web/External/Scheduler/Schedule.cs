@@ -1452,9 +1452,11 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 			if (!moveData.Contains("clipboard") && !moveData.Contains("calendar"))	//Not dropping on the schedule 
 				return;
 
-			// Text after the first "calendar" marker is parsed as the appointment Guid; a payload
-			// that only contains "clipboard" gives IndexOf of -1, so parsing starts at index 7 and
-			// new Guid throws on anything that is not a Guid there.
+			if (!moveData.Contains("calendar"))	//No appointment Guid to read
+				return;
+
+			// Text after the first "calendar" marker is parsed as the appointment Guid; new Guid
+			// throws on anything that is not a Guid there.
 			Guid apptGuid = new Guid(moveData.Substring(moveData.IndexOf("calendar") + 8).Replace("calendar", "")); 
 			
 
