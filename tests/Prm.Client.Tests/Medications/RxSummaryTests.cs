@@ -77,6 +77,11 @@ namespace Prm.Client.Tests.Medications
                     Assert.True(ordered.IsDeleted);
                     Assert.Empty(note.ObjectContext.GetObjects<PatientHMRuleDetail>(new FetchSpecification(typeof(PatientHMRuleDetail)) { Qualifier = Qualifier.Format("VisitProcedureUid = {0}", ordered.VisitProcedureUid) }).Cast<object>());
                     Assert.DoesNotContain("checked name='" + cbc + "'", (string)Run(page, "cyviRix.VisitRxSummary.GetHTML()"));
+
+                    // Ticked again, the order is placed anew beside the deleted one.
+                    Run(page, "cyviRix.VisitRxSummary.ClickServiceOrder(true, 'myCheckBox', 'CBC', '" + cbc + "')");
+                    Assert.Single(note.Visit.VisitProcedureVisit.Where(vp => vp.ProcedureUid == cbc && !vp.IsDeleted));
+                    Assert.Contains("checked name='" + cbc + "'", (string)Run(page, "cyviRix.VisitRxSummary.GetHTML()"));
                 });
                 DesktopPanelTests.Close(form);
             }

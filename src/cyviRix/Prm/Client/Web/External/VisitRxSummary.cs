@@ -115,7 +115,7 @@ namespace cyviRix.Prm.Client.Web.External
             }
 
             VisitProcedureFactory visitProcedureFactory = new VisitProcedureFactory(visitNote.Visit.Context);
-            VisitProcedure visitProc = visitProcedureFactory.FindFirst("VisitUid = {0} and ProcedureUid = {1}", visitNote.VisitUid, procUID);
+            VisitProcedure visitProc = visitProcedureFactory.FindFirst("VisitUid = {0} and ProcedureUid = {1} and IsDeleted=0", visitNote.VisitUid, procUID);
 
             if (isChecked)
             {
