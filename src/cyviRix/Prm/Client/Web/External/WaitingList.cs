@@ -119,9 +119,8 @@ namespace cyviRix.Prm.Client.Web.External
 
         private void GetOverviewWaitingList()
         {
-            // The slider is used here before the null check below, so a missing slider throws at
-            // this line.
-            Guid f_waitingListUid = WaitingListSlider.SelectedWaitingList;
+            // A missing slider gives an empty uid here; the null check below then skips the load.
+            Guid f_waitingListUid = WaitingListSlider == null ? Guid.Empty : WaitingListSlider.SelectedWaitingList;
             m_xmlData = new XmlDocument();
             // The document is rebuilt on every call, so an empty list or a missing slider gives an
             // empty root.
