@@ -28,6 +28,8 @@ namespace Prm.Client.Tests.PageHandlers
         [Theory]
         [InlineData(".pdf", "application/pdf")]
         [InlineData(".doc", "application/msword")]
+        [InlineData(".htm", "application/octet-stream")]
+        [InlineData("", "application/octet-stream")]
         public void DocumentComesBackRaw(string type, string expectedContentType)
         {
             var data = new PageData();

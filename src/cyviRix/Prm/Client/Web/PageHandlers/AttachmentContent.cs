@@ -82,7 +82,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
             {
                 if (obj.IsDBNullValue("AttachmentContentType") || obj.AttachmentContentType == "")
                 {
-                    Response.ContentType = "text/html";
+                    Response.ContentType = "application/octet-stream";
                     Response.BinaryWrite(obj.RawAttachment.AttachmentContent);
                     return;
                 }
@@ -116,7 +116,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                         return;
 
                     default:
-                        Response.ContentType = "text/html";
+                        Response.ContentType = "application/octet-stream";
                         Response.BinaryWrite(obj.RawAttachment.AttachmentContent);
                         return;
                 }
@@ -218,7 +218,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                 }
 
                 byte[] fileContent;
-                System.IO.FileStream oFileStream = new System.IO.FileStream(attachment.FilePath, System.IO.FileMode.Open);
+                System.IO.FileStream oFileStream = new System.IO.FileStream(attachment.FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
                 fileContent = new byte[oFileStream.Length];
                 oFileStream.Read(fileContent, 0, (int)oFileStream.Length);
                 oFileStream.Close();
