@@ -54,7 +54,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
             Microsoft.Ink.Ink writing = CreateInk(obj.Signature);
             if (writing != null)
             {
-                img = DrawInkOntoImage(img, writing.Strokes, 0.50F);
+                Image inked = DrawInkOntoImage(img, writing.Strokes, 0.50F);
+                img.Dispose();
+                img = inked;
             }
 
             using (MemoryStream imgStream = new MemoryStream())
@@ -67,6 +69,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                 finally
                 {
                     imgStream.Close();
+                    img.Dispose();
                 }
             }
         }
