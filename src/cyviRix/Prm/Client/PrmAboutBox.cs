@@ -1708,7 +1708,7 @@ namespace cyviRix.Prm.Client
                 // Clearing the rows first removes stale properties. A server that now reports
                 // fewer entries would otherwise leave old rows behind.
                 sheetView.RowCount = 0;
-                //Leverage name/value pairs here - for PRMASDE-7416
+                //Leverage name/value pairs here
                 int counter = 0;
                 foreach (string propertyName in appServerStatistics.PropertyValues.Keys)
                 {
@@ -1742,7 +1742,7 @@ namespace cyviRix.Prm.Client
                 sb.AppendLine(SyncTaskManagerClient.StartSyncTask(PrmApplication.RuntimeContext.Server, typeof(FrameworkBO.Util.SystemInfo), SystemInfo.SystemInfoAction.MemoryStats) as string);
                 sb.AppendLine(SyncTaskManagerClient.StartSyncTask(PrmApplication.RuntimeContext.Server, typeof(FrameworkBO.Util.SystemInfo), SystemInfo.SystemInfoAction.SystemEnvironment) as string);
 
-                //PRMASDE-7410 Collect Database Stats
+                //Collect Database Stats
                 sb.AppendLine(""); // Required to have a blank line at the end.
                 sb.AppendLine("-- Database Statistics --");
                 sb.AppendLine(SyncTaskManagerClient.StartSyncTask(PrmApplication.RuntimeContext.Server, typeof(FrameworkBO.Util.SystemInfo), SystemInfo.SystemInfoAction.DatabaseCPU) as string);
@@ -1790,7 +1790,7 @@ namespace cyviRix.Prm.Client
                     string headerText = col.ColumnName;
                     viewCol.Label = headerText;
                     viewCol.Locked = true;
-                    //PRMASDE-2646: Need to compensate for up / down header sort cues
+                    //Need to compensate for up / down header sort cues
                     //When sorting columns, Spread will automatically add sort symbols to the header text.
                     //If the default column width is used, the sort symbols will overflow the width of the column.
                     //So we need to compensate for this by adjusting the column width if it's going to be too small.
