@@ -171,7 +171,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// <summary>
         /// Lets InitHtml be marshalled through BeginInvoke with the caption as its only argument.
         /// </summary>
-        delegate void InitHmtlDelegate(string caption);
+        delegate void InitHtmlDelegate(string caption);
 
         /// <summary>
         /// Runs the page's init1 script and sets the caption. It needs both a loaded document and a
@@ -225,7 +225,7 @@ namespace cyviRix.Prm.Client.Web.External
             // the patient was still null; it runs here instead. initComplete stops a second run.
             if (loadReady == true && initComplete == false)
             {
-                parentControl.BeginInvoke(new InitHmtlDelegate(this.InitHtml), new object[] { _patient.Caption });
+                parentControl.BeginInvoke(new InitHtmlDelegate(this.InitHtml), new object[] { _patient.Caption });
                 initComplete = true;
             }
             // HACK>>>  SOMETIMES, after focusing on this form, and then changing Tabs, and then returning..
@@ -266,7 +266,7 @@ namespace cyviRix.Prm.Client.Web.External
             // the init once the load finishes.
             if (loadReady == true && initComplete == false && this._patient != null)
             {
-                parentControl.BeginInvoke(new InitHmtlDelegate(this.InitHtml), new object[] { _patient.Caption });
+                parentControl.BeginInvoke(new InitHtmlDelegate(this.InitHtml), new object[] { _patient.Caption });
                 initComplete = true;
             }
         }
@@ -579,8 +579,8 @@ namespace cyviRix.Prm.Client.Web.External
                 ObjectContext objectContext = ParentForm.ObjectContext;
                 using (ObjectContext context = ObjectContextFactory.CreateChildContext(objectContext, "AddContact"))
                 {
-                    PersonContactFactory personContractFactory = new PersonContactFactory(context);
-                    PersonContact personContact = personContractFactory.CreateObject(uidContact);
+                    PersonContactFactory personContactFactory = new PersonContactFactory(context);
+                    PersonContact personContact = personContactFactory.CreateObject(uidContact);
                     personContact.PersonUid = uidPerson;
 
                     using (FormContact form = new FormContact(new PrmDataObject(personContact)))
@@ -1138,9 +1138,9 @@ namespace cyviRix.Prm.Client.Web.External
             try
             {
                 Guid peGuid = new Guid(patientUidString);
-                StringBuilder script = new StringBuilder();
-                GeneratePatientNote(peGuid, script);
-                return script.ToString();
+                StringBuilder html = new StringBuilder();
+                GeneratePatientNote(peGuid, html);
+                return html.ToString();
             }
             catch (Exception ex)
             {
@@ -1176,8 +1176,8 @@ namespace cyviRix.Prm.Client.Web.External
         {
             try
             {
-                Guid peGuid = new Guid(patientNoteUidString);
-                return EditNote(Guid.Empty, peGuid);
+                Guid noteGuid = new Guid(patientNoteUidString);
+                return EditNote(Guid.Empty, noteGuid);
             }
             catch (Exception ex)
             {
@@ -1223,8 +1223,7 @@ namespace cyviRix.Prm.Client.Web.External
             try
             {
                 Guid uidPerson = new Guid(patientGuid);
-                // Despite the name, this Guid becomes the key of the new practice form link.
-                Guid uidProgram = Guid.NewGuid();
+                Guid uidRelPracticeFormPatient = Guid.NewGuid();
 
                 ControlPracticeFormPatient control = new ControlPracticeFormPatient();
 
@@ -1233,7 +1232,7 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     RelPracticeFormPatientFactory factory = new RelPracticeFormPatientFactory(context);
 
-                    RelPracticeFormPatient relPracticeFormPatient = factory.CreateObject(uidProgram);
+                    RelPracticeFormPatient relPracticeFormPatient = factory.CreateObject(uidRelPracticeFormPatient);
                     relPracticeFormPatient.PersonUid = uidPerson;
 
                     using (FormEdit form = new FormEdit("Practice Form", new PrmDataObject(relPracticeFormPatient), control))
@@ -1402,7 +1401,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// </summary>
         public static void MarkPhonesSmsEnabled(XmlDocument xmlDoc, BO.Person person)
         {
-            var disabledSmsPhoneNumbers = cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.PhoneSmsEnabledExtensions.GetSmsEnabledPhoneNumbers(person);
+            var smsEnabledPhoneNumbers = cyviRix.Prm.Client.UI.PrmGeneralControls.Edit.PhoneSmsEnabledExtensions.GetSmsEnabledPhoneNumbers(person);
 
             var phoneNodes = xmlDoc.GetElementsByTagName("Phone");
             foreach (XmlElement phone in phoneNodes)
@@ -1410,7 +1409,7 @@ namespace cyviRix.Prm.Client.Web.External
                 // Every Phone element must have a PhoneNumber child, otherwise this line throws.
                 string phoneNumber = phone["PhoneNumber"].InnerText;
                 XmlElement smsEnabledElement = xmlDoc.CreateElement("SmsEnabled");
-                smsEnabledElement.InnerText = disabledSmsPhoneNumbers.Contains(phoneNumber) ? "True" : "False";
+                smsEnabledElement.InnerText = smsEnabledPhoneNumbers.Contains(phoneNumber) ? "True" : "False";
                 phone.AppendChild(smsEnabledElement);
             }
         }
@@ -1624,10 +1623,10 @@ namespace cyviRix.Prm.Client.Web.External
             try
             {
                 ObjectContext objectContext = this.ParentForm.ObjectContext;
-                Guid uidPersonContact = new Guid(surveyPatientGuid);
+                Guid uidRelSurveyPatient = new Guid(surveyPatientGuid);
 
                 RelSurveyPatientFactory factory1 = new RelSurveyPatientFactory(objectContext);
-                RelSurveyPatient relSurveyPatient = factory1.FindObject(uidPersonContact);
+                RelSurveyPatient relSurveyPatient = factory1.FindObject(uidRelSurveyPatient);
 
                 using (FormSurvey form = new FormSurvey(new PrmDataObject(relSurveyPatient)))
                 {
@@ -1651,10 +1650,10 @@ namespace cyviRix.Prm.Client.Web.External
             try
             {
                 ObjectContext objectContext = this.ParentForm.ObjectContext;
-                Guid uidPersonContact = new Guid(surveyPatientGuid);
+                Guid uidRelSurveyPatient = new Guid(surveyPatientGuid);
 
                 RelSurveyPatientFactory factory1 = new RelSurveyPatientFactory(objectContext);
-                RelSurveyPatient relSurveyPatient = factory1.FindObject(uidPersonContact);
+                RelSurveyPatient relSurveyPatient = factory1.FindObject(uidRelSurveyPatient);
 
                 using (FormSurveyView form = new FormSurveyView(new PrmDataObject(relSurveyPatient)))
                 {
@@ -1912,7 +1911,7 @@ namespace cyviRix.Prm.Client.Web.External
                 Guid patientUid = this.PatientUid == string.Empty ? Guid.Empty : new Guid(this.PatientUid);
                 string report = reportName == string.Empty ? "Patient" : reportName;
 
-                // Print report with a PrmLocalReportPrinter
+                // Audit the printed report with PrmLocalReportPrinter
                 PrmLocalReportPrinter.Audit(report, patientUid, string.Empty);
 
                 // Besides the report audit, a disclosure audit row is written to its own context,
