@@ -75,15 +75,15 @@ namespace cyviRix.Prm.Client.Web.External
         private void GenerateToolBar()
         {
             FormDesktop.SuspendLayout();
-            PrmToolStrip toolStripICD9 = new PrmToolStrip();
+            PrmToolStrip toolStrip = new PrmToolStrip();
 
-            toolStripICD9.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { 
+            toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { 
                 ApplicationToolStrip.StartPageButton(true),
                 ApplicationToolStrip.ScheduleButton(true),
                 ApplicationToolStrip.MessageCenterButton(true),
                 ApplicationToolStrip.OnePageSummaryButton(true, new EventHandler(this.buttonOnePageSummary_Click))
             });
-            FormDesktop.ToolStripContainer.DockingManager.AddControlWithState(toolStripICD9, State.DockTop, "Desktop");
+            FormDesktop.ToolStripContainer.DockingManager.AddControlWithState(toolStrip, State.DockTop, "Desktop");
             FormDesktop.ResumeLayout();
         }
         private void buttonOnePageSummary_Click(object sender, EventArgs e)
@@ -774,8 +774,8 @@ namespace cyviRix.Prm.Client.Web.External
         {
             get
             {
-                PersonWeb patient = new PersonWebFactory(this.context.PatientAppointment.Context).FindObject(this.context.PatientAppointment.PatientUid);
-                return (patient != null && patient.PatientWebAccess);
+                PersonWeb personWeb = new PersonWebFactory(this.context.PatientAppointment.Context).FindObject(this.context.PatientAppointment.PatientUid);
+                return (personWeb != null && personWeb.PatientWebAccess);
             }
         }
 
