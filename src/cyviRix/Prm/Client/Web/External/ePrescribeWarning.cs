@@ -80,8 +80,8 @@ namespace cyviRix.Prm.Client.Web.External
             int faxCount = 0;
             int printCount = 0;
             int printFaxCount = 0;
-            int eppsCount = 0;
-            int eppsOnHoldCount = 0;
+            int epcsCount = 0;
+            int epcsOnHoldCount = 0;
 
             // Each count decides whether its section is written at all. Transmission types other
             // than these six are neither counted nor shown.
@@ -102,10 +102,10 @@ namespace cyviRix.Prm.Client.Web.External
                         printCount++;
                         break;
                     case PrescriptionTransmissionTypeEnum.EPCSNotQueued:
-                        eppsOnHoldCount++;
+                        epcsOnHoldCount++;
                         break;
                     case PrescriptionTransmissionTypeEnum.EPCS:
-                        eppsCount++;
+                        epcsCount++;
                         break;
                 }
             }
@@ -115,7 +115,7 @@ namespace cyviRix.Prm.Client.Web.External
             s.Append("<table border='0' width='100%'>");
 
             #region AppriseSMS
-            if (eppsCount > 0 || ePrescribeCount > 0)
+            if (epcsCount > 0 || ePrescribeCount > 0)
             {
                 bool atLeastOnePatientRxNotificationIsActive = false;
                 foreach (PrescriptionQueue item in PrescriptionList)
@@ -248,12 +248,12 @@ namespace cyviRix.Prm.Client.Web.External
             // controlled-substance on hold, ePrescribe, fax, print, and print-fax. Each section
             // writes only the entries of its own transmission type, so every prescription appears
             // exactly once.
-            if (eppsCount > 0)
+            if (epcsCount > 0)
             {
                 s.Append("<tr>");
                 s.Append("<td colspan='8'>");
                 s.Append("<table class='blueHeader std' cellpadding='0' cellspacing='0' width='100%'><tr height='26'><td><b>");
-                s.Append(eppsCount.ToString());
+                s.Append(epcsCount.ToString());
                 s.Append(" prescription(s) queued for Controlled Substances ePrescribing");
                 s.Append("</b></td></tr></table>");
                 s.Append("</td>");
@@ -283,12 +283,12 @@ namespace cyviRix.Prm.Client.Web.External
                 }
             }
 
-            if (eppsOnHoldCount > 0)
+            if (epcsOnHoldCount > 0)
             {
                 s.Append("<tr>");
                 s.Append("<td colspan='8'>");
                 s.Append("<table class='blueHeader std' cellpadding='0' cellspacing='0' width='100%'><tr height='26'><td><b>");
-                s.Append(eppsOnHoldCount.ToString());
+                s.Append(epcsOnHoldCount.ToString());
                 s.Append(" prescription(s) NOT queued for Controlled Substances ePrescribing - On Hold awaiting another Provider Signature");
                 s.Append("</b></td></tr></table>");
                 s.Append("</td>");
@@ -1041,7 +1041,7 @@ namespace cyviRix.Prm.Client.Web.External
                 return false;
             }
 
-            string formattedMobilePhone = "";
+            string mobilePhoneDigits = "";
             // The quick length test rejects short input before the digits are counted. Both tests
             // must pass, so ten characters with fewer than ten digits still return false.
             if (phoneNumber.Length < 10)
@@ -1052,11 +1052,11 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 if (char.IsNumber(phoneNumber[i]) == true)
                 {
-                    formattedMobilePhone += phoneNumber[i];
+                    mobilePhoneDigits += phoneNumber[i];
                 }
             }
 
-            if (formattedMobilePhone.Length < 10)
+            if (mobilePhoneDigits.Length < 10)
             {
                 return false;
             }
@@ -1079,7 +1079,7 @@ namespace cyviRix.Prm.Client.Web.External
                     return phoneNumber;
                 }
 
-                string formattedMobilePhone = "";
+                string mobilePhoneDigits = "";
                 // Returns the input unchanged before it has ten characters. Formatting is left
                 // untouched while the user is still typing.
                 if (phoneNumber.Length < 10)
@@ -1090,13 +1090,13 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     if (char.IsNumber(phoneNumber[i]) == true)
                     {
-                        formattedMobilePhone += phoneNumber[i];
+                        mobilePhoneDigits += phoneNumber[i];
                     }
                 }
 
                 // A string can be ten characters long and still hold fewer than ten digits, for
                 // example "555-123-45". It is returned unchanged, like short input.
-                if (formattedMobilePhone.Length < 10)
+                if (mobilePhoneDigits.Length < 10)
                 {
                     return phoneNumber;
                 }
@@ -1104,19 +1104,19 @@ namespace cyviRix.Prm.Client.Web.External
                 // Only the first ten digits are kept. For example, "(555) 123-45678" yields the
                 // digits 55512345678, which is cut to 5551234567. The cut value is what gets
                 // checked, cached and stored.
-                if (formattedMobilePhone.Length > 10)
+                if (mobilePhoneDigits.Length > 10)
                 {
-                    formattedMobilePhone = formattedMobilePhone.Substring(0, 10);
+                    mobilePhoneDigits = mobilePhoneDigits.Substring(0, 10);
                 }
 
                 // Each ten-digit number reaches the text-capability service at most once per
                 // instance. Later keystrokes or blur events for the same number are answered from
                 // the verified and rejected lists.
-                if (!(PatientRxNotificationPhoneNumberVerifiedList.Contains(formattedMobilePhone) || PatientRxNotificationPhoneNumberRejectedList.Contains(formattedMobilePhone)))
+                if (!(PatientRxNotificationPhoneNumberVerifiedList.Contains(mobilePhoneDigits) || PatientRxNotificationPhoneNumberRejectedList.Contains(mobilePhoneDigits)))
                 {
                     try
                     {
-                        List<string> checkedList = _patientRxNotificationService.CheckSMSCapabilities(PrmApplication.RuntimeContext.Server, new List<string>() { formattedMobilePhone });
+                        List<string> checkedList = _patientRxNotificationService.CheckSMSCapabilities(PrmApplication.RuntimeContext.Server, new List<string>() { mobilePhoneDigits });
                         foreach (var item in checkedList)
                         {
                             if (!PatientRxNotificationPhoneNumberVerifiedList.Contains(item))
@@ -1132,10 +1132,10 @@ namespace cyviRix.Prm.Client.Web.External
 
                     // When the service call throws, or returns without this number, the number
                     // goes into the rejected list. It then stays rejected for the life of this
-                    // instance, because line 963 skips any number already in either list.
-                    if (!PatientRxNotificationPhoneNumberVerifiedList.Contains(formattedMobilePhone))
+                    // instance, because the check above skips any number already in either list.
+                    if (!PatientRxNotificationPhoneNumberVerifiedList.Contains(mobilePhoneDigits))
                     {
-                        PatientRxNotificationPhoneNumberRejectedList.Add(formattedMobilePhone);
+                        PatientRxNotificationPhoneNumberRejectedList.Add(mobilePhoneDigits);
                     }
                     // Set whenever a new number has been checked, even if it was rejected, so the
                     // page script updates the checkbox and the invalid-number message.
@@ -1144,15 +1144,15 @@ namespace cyviRix.Prm.Client.Web.External
 
                 // A number is stored only when it is in the verified list. A rejected number
                 // leaves the stored value null, as set at the top of the method.
-                if (PatientRxNotificationPhoneNumberVerifiedList.Contains(formattedMobilePhone))
+                if (PatientRxNotificationPhoneNumberVerifiedList.Contains(mobilePhoneDigits))
                 {
-                    PatientRxNotificationPhoneNumber = formattedMobilePhone;
+                    PatientRxNotificationPhoneNumber = mobilePhoneDigits;
                 }
 
                 // The digits are always returned in phone format, whether or not they were
                 // verified. The page script writes this back into the text box only when it
                 // differs from what was typed.
-                return Uty.FormatAsPhone(formattedMobilePhone);
+                return Uty.FormatAsPhone(mobilePhoneDigits);
             }
             finally
             {
