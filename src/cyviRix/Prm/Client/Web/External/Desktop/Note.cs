@@ -344,8 +344,7 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
                 {
                     // Counts the incomplete rows in the loaded list, without regard to the
                     // filter's ShowIncomplete flag.
-                    IEntityObjectList<ViewVisitNote> workingEntityListCount = workingEntityList.Find("IsCompleted = {0}", false);
-                    return workingEntityListCount.Count;
+                    return workingEntityList.Find("IsCompleted = {0}", false).Count;
                 }
 
                 return 0;

@@ -403,12 +403,12 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 
         private void GenerateToolBar()
         {
-            FormEdit temp = (FormEdit)ParentForm;
+            FormEdit formEdit = (FormEdit)ParentForm;
             // Clears any existing toolbar so a repeated init does not stack a second one on the
             // panel.
-            if (temp.ToolStripContainer.TopToolStripPanel.Controls.Count > 0)
+            if (formEdit.ToolStripContainer.TopToolStripPanel.Controls.Count > 0)
             {
-                temp.ToolStripContainer.TopToolStripPanel.Controls.Clear();
+                formEdit.ToolStripContainer.TopToolStripPanel.Controls.Clear();
             }
 
             ParentForm.SuspendLayout();
@@ -416,7 +416,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
             _calendarTemplateToolBar = new CalendarTemplateToolBar(
                 PrmApplication.ApplicationContext.MenuToolbarImageList, false, false);
 
-            temp.ToolStripContainer.TopToolStripPanel.Controls.Add(_calendarTemplateToolBar);
+            formEdit.ToolStripContainer.TopToolStripPanel.Controls.Add(_calendarTemplateToolBar);
 
             SetButtonEnableState();
 
