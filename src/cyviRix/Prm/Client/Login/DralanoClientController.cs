@@ -262,7 +262,7 @@ namespace cyviRix.Prm.Client.Login
 				return Ok("Cancel");
 			}
 
-			Form ParentForm = (Form) PrmApplication.ApplicationContext.MainForm;
+			Form ParentForm = PrmApplication.ApplicationContext.MainForm;
 
 			string LoginMessage = "Login Failed";
 			int loginResult = 2;
@@ -272,15 +272,15 @@ namespace cyviRix.Prm.Client.Login
 				LoginService.DBConnectionXml = PostData.InnerXml ?? "";
 				LoginService.ParentForm = ParentForm;
 
-				var (validateServices, UserLogin) = LoginService.Login(newDesktopForm.LoginHostRoot);
+				var (enableLogin, enableMFA) = LoginService.Login(newDesktopForm.LoginHostRoot);
 
 				LoginMessage = LoginService.LoginMessage;
 
-				if (UserLogin)
+				if (enableMFA)
 				{
 					loginResult = 1;
 				}
-				else if (validateServices)
+				else if (enableLogin)
 				{
 					if (PrmApplication.RuntimeContext != null)
 					{
