@@ -316,8 +316,7 @@ namespace cyviRix.Prm.Client.Web.External
                 fromClipboard = true;
 
                 string[] aptuid;
-                Guid uidCB = Guid.Empty;
-                uid = uidCB.ToString();
+                uid = Guid.Empty.ToString();
                 // For "cbmain" data, only the first ';'-separated part holds the uid. When that
                 // part has no marker, the uid stays at Guid.Empty.
                 aptuid = data.Split(';');
@@ -420,37 +419,35 @@ namespace cyviRix.Prm.Client.Web.External
                 }
                 else if (toCalendar)
                 {
-                    Guid apptFromClipboard = apptUid;
                     // ToStartDateTime can carry the right time on the wrong day. When its date
                     // differs from ToDate, the time of day is moved onto ToDate. For example,
                     // ToDate on day D with a start of 09:30 on another day gives 09:30 on day D.
                     if (dropArgs.ToDate.Date != dropArgs.ToStartDateTime.Date)
                         dropArgs.ToStartDateTime = dropArgs.ToDate + dropArgs.ToStartDateTime.TimeOfDay;
 
-                    MoveClipboardToCalendar(button, apptFromClipboard, dropArgs.ToCalendarUid, dropArgs.ToStartDateTime, dropArgs.HasAppointment, dropArgs.Blocking, statusUid);
+                    MoveClipboardToCalendar(button, apptUid, dropArgs.ToCalendarUid, dropArgs.ToStartDateTime, dropArgs.HasAppointment, dropArgs.Blocking, statusUid);
                 }
             }
             else if (fromCalendar)
             {
-                Guid calendarUid;
+                Guid appointmentUid;
                 // A calendar source is either "...#calendar<uid>" or "calendar<uid>". The marker
-                // is stripped and the rest must parse as a Guid. The local name aside, this value
-                // is passed on as the appointment uid.
+                // is stripped and the rest must parse as the appointment's Guid.
                 if (data.IndexOf("#calendar") >= 0)
-                    calendarUid = new Guid(data.Substring(data.IndexOf("#calendar")).Replace("#calendar", ""));
+                    appointmentUid = new Guid(data.Substring(data.IndexOf("#calendar")).Replace("#calendar", ""));
                 else
-                    calendarUid = new Guid(data.Replace("calendar", ""));
+                    appointmentUid = new Guid(data.Replace("calendar", ""));
 
                 if (toClipboard)
                 {
-                    AddToClipboard(calendarUid);
+                    AddToClipboard(appointmentUid);
                 }
                 else if (toCalendar)
                 {
                     if (dropArgs.ToDate.Date != dropArgs.ToStartDateTime.Date)
                         dropArgs.ToStartDateTime = dropArgs.ToDate + dropArgs.ToStartDateTime.TimeOfDay;
 
-                    MoveAppointmenttoNewCalendar(button, calendarUid, dropArgs.ToCalendarUid, dropArgs.ToStartDateTime, dropArgs.HasAppointment, dropArgs.Blocking, statusUid);
+                    MoveAppointmenttoNewCalendar(button, appointmentUid, dropArgs.ToCalendarUid, dropArgs.ToStartDateTime, dropArgs.HasAppointment, dropArgs.Blocking, statusUid);
                 }
             }
             return true;
@@ -510,8 +507,8 @@ namespace cyviRix.Prm.Client.Web.External
                     retVal.ToDate = DateTime.Parse(parts[3]);
                     retVal.ToStartDateTime = DateTime.Parse(parts[4]);
                     retVal.DebugCode = parts[5];
-                    retVal.HasAppointment = parts[6].ToString().Equals("1");
-                    retVal.Blocking = parts[7].ToString().Equals("1");
+                    retVal.HasAppointment = parts[6].Equals("1");
+                    retVal.Blocking = parts[7].Equals("1");
                 }
             }
 
@@ -590,8 +587,8 @@ namespace cyviRix.Prm.Client.Web.External
 
         /// <summary>
         /// Moves the appointment (left button) or copies it to the target calendar and time. A copy
-        /// sets the original's status to statusUid. The return value is always true, so the result
-        /// cannot be read from it.
+        /// sets the original's status to statusUid. It returns false only when the user cancels the
+        /// provider and service site question.
         /// </summary>
         private bool MoveAppointmenttoNewCalendar(int button, Guid fromAppointmentUid, Guid toCalendarUid, DateTime toStartDateTime, bool hasAppt, bool blocked, Guid statusUid)
         {
@@ -610,7 +607,7 @@ namespace cyviRix.Prm.Client.Web.External
                 // True when the target already has an appointment and its calendar allows only
                 // one. It is passed as ValidateAppointment's overBooked argument, which returns
                 // OVERBOOKED for it.
-                bool overbookOverride = hasAppt && toCalendar.BookingLevel == (int)BookingLevels.OnlyAllowOne;
+                bool overbooked = hasAppt && toCalendar.BookingLevel == (int)BookingLevels.OnlyAllowOne;
                 bool isCalendarChange = (calendarFromUid != toCalendarUid);
 
                 bool changeProviderServiceSite = false;
@@ -701,7 +698,7 @@ namespace cyviRix.Prm.Client.Web.External
                     fromAppt.ClipboardUserUid = PrmApplication.RuntimeContext.CurrentUserGuid;
                     fromAppt.Context.SaveChanges();
 
-                    bool retVal = false;
+                    bool changeSaved = false;
                     // The calendar is switched before cloning so the clone is created on the
                     // target calendar. The copy branches then put the original back on
                     // calendarFromUid.
@@ -714,7 +711,7 @@ namespace cyviRix.Prm.Client.Web.External
                     newAppointment.ClipboardUserUid = Guid.Empty;
                     // The clone stands in for the appointment at its new time so validation sees
                     // the target calendar, start and end.
-                    AppointmentValidationResult result = ValidateAppointment(newAppointment, fromAppointmentUid, toCalendarUid, toStartDateTime, hasAppt, blocked, overbookOverride);
+                    AppointmentValidationResult result = ValidateAppointment(newAppointment, fromAppointmentUid, toCalendarUid, toStartDateTime, hasAppt, blocked, overbooked);
                     if (result == AppointmentValidationResult.NOTALLOWED)
                     {
                         MessageBox.Show(movingCopying + " appointment to the new time slot is not allowed.", moveCopy + " Appointment", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -752,7 +749,7 @@ namespace cyviRix.Prm.Client.Web.External
                             // "Scheduled".
                             if (statusUid == Guid.Empty)
                             {
-                                statusUid = ((ListAppointmentStatus)new ListAppointmentStatusFactory(objectContext).FindFirst("Name={0}", "Scheduled")).AppointmentStatusUid;
+                                statusUid = new ListAppointmentStatusFactory(objectContext).FindFirst("Name={0}", "Scheduled").AppointmentStatusUid;
                             }
                             fromAppt.CalendarUid = calendarFromUid;
                             fromAppt.AppointmentStatusUid = statusUid;
@@ -764,7 +761,7 @@ namespace cyviRix.Prm.Client.Web.External
                         }
 
                         oc.SaveChanges();
-                        retVal = true;
+                        changeSaved = true;
 
                         //Unhighlight because an entry has been changed so do not send null
                         PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(ListCalendar), calendarFromUid, fromAppt.StartDateTime);
@@ -792,13 +789,13 @@ namespace cyviRix.Prm.Client.Web.External
                                         ChangeProvidersServiceSite(fromAppt, renderingProviderUid, billingProviderUid, serviceSiteUid);
                                     }
 
-                                    retVal = ControlAppointmentEdit.EditAppointment(parentForm, fromAppt, true);
+                                    changeSaved = ControlAppointmentEdit.EditAppointment(parentForm, fromAppt, true);
                                 }
                                 else
                                 {
                                     if (statusUid == Guid.Empty)
                                     {
-                                        statusUid = ((ListAppointmentStatus)new ListAppointmentStatusFactory(objectContext).FindFirst("Name={0}", "Scheduled")).AppointmentStatusUid;
+                                        statusUid = new ListAppointmentStatusFactory(objectContext).FindFirst("Name={0}", "Scheduled").AppointmentStatusUid;
                                     }
                                     fromAppt.CalendarUid = calendarFromUid;
                                     fromAppt.AppointmentStatusUid = statusUid;
@@ -808,10 +805,10 @@ namespace cyviRix.Prm.Client.Web.External
                                         ChangeProvidersServiceSite(newAppointment, renderingProviderUid, billingProviderUid, serviceSiteUid);
                                     }
 
-                                    retVal = ControlAppointmentEdit.EditAppointment(parentForm, newAppointment, true);
+                                    changeSaved = ControlAppointmentEdit.EditAppointment(parentForm, newAppointment, true);
                                 }
 
-                                if (retVal)
+                                if (changeSaved)
                                 {
 
                                     // For a copy, the original's status is applied again before
@@ -843,7 +840,7 @@ namespace cyviRix.Prm.Client.Web.External
                     // On success, the claim taken earlier is cleared. Otherwise the clone is
                     // deleted, which also covers the OVERBOOKOVERRIDE answer No, the changes
                     // are undone and the claim is given back.
-                    if (retVal)
+                    if (changeSaved)
                     {
                         fromAppt.ClipboardUserUid = Guid.Empty;
                         fromAppt.Context.SaveChanges();
@@ -959,7 +956,7 @@ namespace cyviRix.Prm.Client.Web.External
             if (retVal)
             {
                 // Appointment listeners are notified with no uid only when
-                // MoveAppointmenttoNewCalendar returns true, which it always does.
+                // MoveAppointmenttoNewCalendar returns true (false when the user cancelled).
                 PrmApplication.ApplicationContext.ApplicationNotificationFactory.NotifyBusinessObjectUpdate(typeof(cyviRix.Prm.BusinessObject.Appointment), Guid.Empty);
             }
             return retVal;
