@@ -590,11 +590,11 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 				case ScheduleViewType.Week:
 					for (int i=0; i < 7; i++)
 					{
-						DateTime experiment = this._calendarDate.AddDays(i - dayOfWeek);
-						strHTML.Append("<TD CLASS=\"small" + (dayOfWeek==i?" daySelected\">":"\" onclick=\"cyviRix.Schedule.ChangeScheduleHeaderDate('" + experiment.ToString("d") + "');\">") + experiment.ToString(CALENDAR_DATE_FORMAT));						
+						DateTime currentDateInWeek = this._calendarDate.AddDays(i - dayOfWeek);
+						strHTML.Append("<TD CLASS=\"small" + (dayOfWeek==i?" daySelected\">":"\" onclick=\"cyviRix.Schedule.ChangeScheduleHeaderDate('" + currentDateInWeek.ToString("d") + "');\">") + currentDateInWeek.ToString(CALENDAR_DATE_FORMAT));						
 						if (providerNames)
 						{
-							strHTML.Append(GetProviderName("<br/>", mainCalendar, experiment));	
+							strHTML.Append(GetProviderName("<br/>", mainCalendar, currentDateInWeek));	
 						}
 						strHTML.Append("</TD>");
 					}
@@ -1027,7 +1027,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 				_schedulerToolBar.AppointmentClipboardButton.DragEnter += new System.Windows.Forms.DragEventHandler(AppointmentClipboardButton_DragEnter);
 				_schedulerToolBar.AppointmentClipboardButton.DragOver += new System.Windows.Forms.DragEventHandler(AppointmentClipboardButton_DragOver);
 				_schedulerToolBar.AppointmentClipboardButton.DragDrop += new System.Windows.Forms.DragEventHandler(AppointmentClipboardButton_DragDrop);
-				PrmApplication.ApplicationContext.ApplicationNotificationFactory.SubscribeBusinessObjectUpdated(typeof(ViewFindAppointmentClipboard), UpdateApplicationClipboardIcon, Guid.Empty);//update clipboard icon when new record is added
+				PrmApplication.ApplicationContext.ApplicationNotificationFactory.SubscribeBusinessObjectUpdated(typeof(ViewFindAppointmentClipboard), UpdateAppointmentClipboardIcon, Guid.Empty);//update clipboard icon when new record is added
 
 
 				//Home page and Message Page
@@ -1036,7 +1036,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 			}
 		}
 
-		private void UpdateApplicationClipboardIcon(Type businessObject, Guid uid, params object[] args)
+		private void UpdateAppointmentClipboardIcon(Type businessObject, Guid uid, params object[] args)
 		{
 			if (CurrentUser.AppointmentClipboardList != null)
 			{
@@ -1095,7 +1095,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 				_schedulerToolBar.StartPageButton.Click -= new System.EventHandler(passClickToMainMenu);
 				_schedulerToolBar.MessageCenterButton.Click -= new System.EventHandler(passClickToMainMenu);
 
-				PrmApplication.ApplicationContext.ApplicationNotificationFactory.UnSubscribeBusinessObjectUpdated(typeof(ViewFindAppointmentClipboard), this);//update clipboard icon when new record is added
+				PrmApplication.ApplicationContext.ApplicationNotificationFactory.UnSubscribeBusinessObjectUpdated(typeof(ViewFindAppointmentClipboard), this);//stop updating the clipboard icon
 
 			}
 		}
@@ -1389,8 +1389,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 
 					if (CurrentUser.AppointmentClipboardList != null && CurrentUser.AppointmentClipboardList.Count > 0)
 					{
-						int index = 0;
-						index = CurrentUser.AppointmentClipboardList.Count - 1;
+						int index = CurrentUser.AppointmentClipboardList.Count - 1;
 
 						// The most recently added clipboard entry is the one dragged out.
 						string guid = CurrentUser.AppointmentClipboardList[index].ToString();               
