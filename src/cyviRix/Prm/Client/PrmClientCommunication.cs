@@ -150,13 +150,13 @@ namespace cyviRix.Prm.Client
             {
                 using (ObjectContext oc = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                 {
-                    ViewFindPatientFactory viewPhysicianFactory = new ViewFindPatientFactory(oc);
+                    ViewFindPatientFactory viewFindPatientFactory = new ViewFindPatientFactory(oc);
 
                     ViewFindPatient viewFindPatient = null;
                     if (!String.IsNullOrEmpty(externalId) )
-                        viewFindPatient = viewPhysicianFactory.FindFirst("ExternalID={0}", externalId);
+                        viewFindPatient = viewFindPatientFactory.FindFirst("ExternalID={0}", externalId);
                     if (viewFindPatient == null && !String.IsNullOrEmpty(mrn))
-                        viewFindPatient = viewPhysicianFactory.FindFirst("MedicalRecordNumber={0}",mrn);
+                        viewFindPatient = viewFindPatientFactory.FindFirst("MedicalRecordNumber={0}",mrn);
                     if (viewFindPatient == null)
                         throw new ApplicationException("The patient could not be loaded (id=" + externalId + ", mrn=" + mrn + ")");
 
@@ -197,16 +197,16 @@ namespace cyviRix.Prm.Client
             // Wait for product to log on
             mreReady.WaitOne();
 
-            // Which patient? Lookup by external ID
+            // Which superbill? Lookup by external ID
             if (superbillUid == Guid.Empty && !String.IsNullOrEmpty(externalId))
             {
                 using (ObjectContext oc = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                 {
-                    SuperbillFactory viewSuperbillFactory = new SuperbillFactory(oc);
-                    Superbill viewFindPatient = viewSuperbillFactory.FindFirst("ExternalID={0}", externalId);
-                    if (viewFindPatient == null)
+                    SuperbillFactory superbillFactory = new SuperbillFactory(oc);
+                    Superbill superbill = superbillFactory.FindFirst("ExternalID={0}", externalId);
+                    if (superbill == null)
                         throw new ApplicationException("The superbill could not be loaded (id=" + externalId + ")");
-                    superbillUid = viewFindPatient.SuperbillUid;
+                    superbillUid = superbill.SuperbillUid;
                 }
             }
 
@@ -250,9 +250,8 @@ namespace cyviRix.Prm.Client
             }
 
             // Execute this on the main UI thread
-            string retXml =  (string) form.Invoke(new CommandDelegate(controlVoice.Command),
+            return (string) form.Invoke(new CommandDelegate(controlVoice.Command),
                                              new object[] { verb, noun });
-            return retXml;
         }
 
         public delegate string CommandDelegate(string verb, string noun);
