@@ -276,7 +276,7 @@ namespace cyviRix.Prm.Client.UI.Desktop
                 Controls.Add(this.ctrlMobileBrowser);
                 // ParentForm is set only after the control is added, so it belongs to this form
                 // before LaunchDesktop runs.
-                this.ctrlMobileBrowser.ParentForm = (PrmForm)this;
+                this.ctrlMobileBrowser.ParentForm = this;
 
                 this.ctrlMobileBrowser.Dock = DockStyle.Fill;
                 this.ctrlMobileBrowser.Location = new System.Drawing.Point(0, 0);
@@ -407,24 +407,24 @@ namespace cyviRix.Prm.Client.UI.Desktop
                 PrmImageUtilities.UnlockLeadTool();
 
                 // Start the Messaging engine
-                Thread AppThread = new Thread(global::Prm.Client.UI.InstantMessaging.InstantMessagingForm.Init);
+                Thread MessagingThread = new Thread(global::Prm.Client.UI.InstantMessaging.InstantMessagingForm.Init);
                 // Messaging, help and signature setup each run on their own named STA thread,
                 // since COM-based UI components need a single-threaded apartment. These threads
                 // are started here and never joined.
-                AppThread.SetApartmentState(ApartmentState.STA);
-                AppThread.Name = "InstantMessaging";
-                AppThread.Start();
+                MessagingThread.SetApartmentState(ApartmentState.STA);
+                MessagingThread.Name = "InstantMessaging";
+                MessagingThread.Start();
 
                 // Start the Help engine
-                Thread AppThread0 = new Thread(PrmForm.LoadHelp);
-                AppThread0.SetApartmentState(ApartmentState.STA);
-                AppThread0.Name = "LoadHelp";
-                AppThread0.Start();
+                Thread HelpThread = new Thread(PrmForm.LoadHelp);
+                HelpThread.SetApartmentState(ApartmentState.STA);
+                HelpThread.Name = "LoadHelp";
+                HelpThread.Start();
 
-                Thread AppThread1 = new Thread(SignatureConsentDocument.ICSInit);
-                AppThread1.SetApartmentState(ApartmentState.STA);
-                AppThread1.Name = "ICSInit";
-                AppThread1.Start();
+                Thread SignatureThread = new Thread(SignatureConsentDocument.ICSInit);
+                SignatureThread.SetApartmentState(ApartmentState.STA);
+                SignatureThread.Name = "ICSInit";
+                SignatureThread.Start();
          
 
                 // Clearing the status text marks the end of loading. It is reached only when every
