@@ -64,8 +64,8 @@ namespace cyviRix.Prm.Client.Web.External
             DrugItem drugItem = ((FormFormularyProduct)parentForm).DrugItem;
             ListFormularyIdentifier identifier = ((FormFormularyProduct)parentForm).ListFormularyIdentifier;
 
-            // Load patient.
-            var pt = drugItem.PatienteRxEligibilityUid == Guid.Empty ?
+            // Load the patient's eRx eligibility.
+            var patientEligibility = drugItem.PatienteRxEligibilityUid == Guid.Empty ?
                 null :
                 new PatienteRxEligibilityFactory(parentForm.ObjectContext).FindObject(drugItem.PatienteRxEligibilityUid);
 
@@ -160,9 +160,9 @@ namespace cyviRix.Prm.Client.Web.External
                     // return markup ready to embed.
                     html.Append("<td nowrap>" + fi.HTMLFormularyCopay + "</td>");
 
-                    // pt is null when the drug has no prescription eligibility uid, and
+                    // patientEligibility is null when the drug has no prescription eligibility uid, and
                     // HTMLFormularyCoverageFactors receives that null.
-                    html.Append("<td>" + fi.HTMLFormularyCoverageFactors(pt) + "</td>");
+                    html.Append("<td>" + fi.HTMLFormularyCoverageFactors(patientEligibility) + "</td>");
 
                     if (!String.IsNullOrEmpty(fi.DisplayFormularyDrugType))
                         html.Append("<td nowrap>" + WebUtility.HtmlEncode(fi.DisplayFormularyDrugType) + "</td>");
@@ -234,7 +234,7 @@ namespace cyviRix.Prm.Client.Web.External
 
                         // Coverage factors for alternatives are also evaluated against the same
                         // patient eligibility, which may be null.
-                        html.Append("<td>" + fi.HTMLFormularyCoverageFactors(pt) + "</td>");
+                        html.Append("<td>" + fi.HTMLFormularyCoverageFactors(patientEligibility) + "</td>");
 
                         // The emptiness check uses DrugTypeDesc, while the cell shows
                         // DisplayFormularyDrugType.

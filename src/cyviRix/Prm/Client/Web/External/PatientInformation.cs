@@ -472,7 +472,7 @@ namespace cyviRix.Prm.Client.Web.External
             if (patient.AppointmentPatient.Count > 0)
             {
 
-                bool last = false;
+                bool labelWritten = false;
                 // DateTime.Today is midnight. An appointment at 09:00 today is therefore later
                 // than Today and is listed under future appointments, not the last ones.
                 IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> lastAppointments = patient.AppointmentPatient.Find("StartDateTime <= {0}", DateTime.Today);
@@ -482,32 +482,32 @@ namespace cyviRix.Prm.Client.Web.External
                 lastAppointments.Sort(new PropertyComparer("StartDateTime", SortDirection.Descending));
                 foreach (cyviRix.Prm.BusinessObject.Appointment appointment in lastAppointments)
                 {
-                    if (last)
+                    if (labelWritten)
                     {
                         builder.AppendLine("<tr class='smallHeader'><td></td>");
                     }
                     else
                     {
                         builder.AppendLine("<tr class='smallHeader'><td>Last Appointment:</td>");
-                        last = true;
+                        labelWritten = true;
                     }
                     this.OutputAppointment(builder, appointment);
 
                 }
 
-                last = false;
+                labelWritten = false;
                 IEntityObjectList<cyviRix.Prm.BusinessObject.Appointment> nextAppointments = patient.AppointmentPatient.Find("StartDateTime > {0}", DateTime.Today);
                 nextAppointments.Sort(new PropertyComparer("StartDateTime", SortDirection.Ascending));
                 foreach (cyviRix.Prm.BusinessObject.Appointment appointment in nextAppointments)
                 {
-                    if (last)
+                    if (labelWritten)
                     {
                         builder.AppendLine("<tr class='smallHeader'><td></td>");
                     }
                     else
                     {
                         builder.AppendLine("<tr class='smallHeader'><td>Future Appointments:</td>");
-                        last = true;
+                        labelWritten = true;
                     }
                     this.OutputAppointment(builder, appointment);
                 }
@@ -521,17 +521,17 @@ namespace cyviRix.Prm.Client.Web.External
             IEntityObjectList<ViewVisit> visits = visitsSpec.GetLocalObjects();
             if (visits.Count > 0)
             {
-                bool last = false;
+                bool labelWritten = false;
                 foreach (ViewVisit visit in visits)
                 {
-                    if (last)
+                    if (labelWritten)
                     {
                         builder.AppendLine("<tr class='smallHeader'><td></td>");
                     }
                     else
                     {
                         builder.AppendLine("<tr class='smallHeader'><td>Last EM Visits:</td>");
-                        last = true;
+                        labelWritten = true;
                     }
 
                     // TotalDays is fractional when VisitDate has a time part. For example, a visit
