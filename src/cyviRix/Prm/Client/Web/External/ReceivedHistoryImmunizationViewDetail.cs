@@ -26,7 +26,7 @@ namespace cyviRix.Prm.Client.Web.External
             ObjectContext objectContext = parentForm.ObjectContext;
             Control control = ParentControl;
             // Walks up the control parents to the nearest reconcile-history control.
-            while (control != null && !((control as ControlReconcileHistory) is ControlReconcileHistory))			
+            while (control != null && !(control is ControlReconcileHistory))			
             {
                 control = control.Parent;
             }

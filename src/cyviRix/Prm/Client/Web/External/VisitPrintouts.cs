@@ -243,7 +243,7 @@ namespace cyviRix.Prm.Client.Web.External
                             !vef.IsDelete &&
                             !new EduFormPrint().InRecurrenceInterval(_visit.Context, vef.EduFormUid, (DateTime)_visit.VisitDate)
                         )
-                        .Select(vef => (Guid)vef.VisitEduFormUid)
+                        .Select(vef => vef.VisitEduFormUid)
                         .ToList();
 
                     if (eduFormUids.Any())
