@@ -49,15 +49,10 @@ namespace Prm.Client.ClientEndpoints
 
         public Guid PrintChartWithRecordDisclosureAsync(Guid patientUid, Guid visitUid, CustomNoteParameters parms, RecordDisclosureAuditCreationData rdacd, AuditData auditData, string zipFilePassword, NameValueCollection disclosureHeaderFooterParameters)
         {
-            // This value is always overwritten by the server result below; the returned Guid is
-            // the one the server assigns.
-            var printGuid = Guid.NewGuid();
             // Despite the Async suffix this blocks on a sync call; the returned Guid identifies
             // the print job started on the server.
-            printGuid = prmSyncTaskManagerClient.StartSyncTaskWithMethod<Guid>("PrintChartWithRecordDisclosureAsync", 
+            return prmSyncTaskManagerClient.StartSyncTaskWithMethod<Guid>("PrintChartWithRecordDisclosureAsync", 
                 patientUid, visitUid, parms, rdacd, auditData, zipFilePassword, disclosureHeaderFooterParameters);
-
-            return printGuid;
         }
 
         public bool DeleteCompleteChartAttachment(Guid attachmentUid)

@@ -70,7 +70,6 @@ namespace cyviRix.Prm.Client.Web.External
             // location.
             xtrans.Load(stylesheet, new XsltSettings(true, true), resolver);
 
-            string sOut = "";
             using (MemoryStream stmOutput = new MemoryStream())
             {
                 using (XmlTextWriter xtw = new XmlTextWriter(stmOutput, Encoding.UTF8))
@@ -84,8 +83,7 @@ namespace cyviRix.Prm.Client.Web.External
                     stmOutput.Position = 0;
                     using (StreamReader sr = new StreamReader(stmOutput))
                     {
-                        sOut = sr.ReadToEnd();
-                        return sOut;
+                        return sr.ReadToEnd();
                     }
                 }
             }
