@@ -237,19 +237,18 @@ namespace cyviRix.Prm.Client.Web.External
             // if it needs that thread.
             Task<string> task = controlNote.AddService(procCode, isPerformed);
             int timeout = 60000; // 60 secs
-            // SpinUntil returns true when the condition held and false when the 60000 ms ran out,
-            // so taskTimedOut is actually true on success.
-            bool taskTimedOut = SpinWait.SpinUntil(() =>
+            // SpinUntil returns true when the condition held and false when the 60000 ms ran out.
+            bool taskEnded = SpinWait.SpinUntil(() =>
             {
                 Application.DoEvents();
                 return task.IsCanceled || task.IsCompleted || task.IsFaulted;
             }, timeout);
 
-            if (taskTimedOut)
+            if (taskEnded)
             {
                 // A faulted or cancelled task also ends the wait; only a completed one has a
                 // result to return, and the other cases give an empty string.
-                if (task.Status == TaskStatus.RanToCompletion) // check to see if the task completed or timed out
+                if (task.Status == TaskStatus.RanToCompletion)
                     return task.Result;
             }
             return string.Empty;
