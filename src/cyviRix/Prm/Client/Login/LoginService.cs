@@ -208,8 +208,8 @@ namespace cyviRix.Prm.Client.Login
                             return false;
                         }
                     
-                        var reponse_result = response.Content.ReadAsStringAsync().Result;
-                        var dto_response = JsonConvert.DeserializeObject<MFAResponseDto>(reponse_result);
+                        var responseBody = response.Content.ReadAsStringAsync().Result;
+                        var dto_response = JsonConvert.DeserializeObject<MFAResponseDto>(responseBody);
 
                         // A null status together with a UI URL means MFA must be completed. The
                         // URL is passed back through LoginMessage.
@@ -287,7 +287,6 @@ namespace cyviRix.Prm.Client.Login
             // attempt.
             bool connectionSet = SetConnectionInfo();
 
-            XmlElement appserver = selectedDatabaseScheme;
             string sid = string.Empty;
             // this is a one time thing on the initial login after the db is reloaded
             // handle the change password before triggering a login failure
@@ -319,8 +318,8 @@ namespace cyviRix.Prm.Client.Login
                 return (connectionSet, enableMFA);
             }
 
-            // appserver is the chosen database entry, passed on to TryLogin and CheckUser.
-            if (connectionSet && !TryLogin(appserver, out sid))
+            // selectedDatabaseScheme is the chosen database entry, passed on to TryLogin and CheckUser.
+            if (connectionSet && !TryLogin(selectedDatabaseScheme, out sid))
             {
                 // Show Login again
                 WCFConnectionCache.Close();
@@ -333,7 +332,7 @@ namespace cyviRix.Prm.Client.Login
             {
                 // Version, clock and replication checks run only after authentication has
                 // succeeded.
-                connectionSet = CheckUser(appserver);
+                connectionSet = CheckUser(selectedDatabaseScheme);
             }
 
             if (connectionSet)
@@ -378,10 +377,9 @@ namespace cyviRix.Prm.Client.Login
             if (useLoginXml)
             {
                 PrmApplication.ApplicationContext.InitRuntimeContext(nameValues);
-                // Casting to object calls the value's own ToString. This throws if the key holds
-                // null.
-                remote = ((object)nameValues["userelay"]).ToString();
-                ClientId = ((object)nameValues["clientid"]).ToString();
+                // This throws if the key holds null.
+                remote = nameValues["userelay"].ToString();
+                ClientId = nameValues["clientid"].ToString();
             }
 
             try
@@ -587,14 +585,14 @@ namespace cyviRix.Prm.Client.Login
                 // this is used when the low level Framework version matching is passed.  It provides additional version matching between the client and server
                 PrmApplication.ApplicationContext.LoadSpreadXml();
 
-                string re;
+                string versionMismatches;
                 int timeDifference = 0;
                 // Allowed clock difference: 600 seconds (10 minutes) for cached clients, 3540
                 // seconds (59 minutes) otherwise.
                 int maxDifferenceInSeconds = (PrmApplication.RuntimeContext.IsCached) ? 600 : 3540;
-                if (!CheckVersions(selectedDatabaseScheme, out re, out timeDifference))
+                if (!CheckVersions(selectedDatabaseScheme, out versionMismatches, out timeDifference))
                 {
-                    string msg = "The following version mismatches were found:\n" + re + "\n\n" +
+                    string msg = "The following version mismatches were found:\n" + versionMismatches + "\n\n" +
                                      "Please contact Dralano support to correct this issue. \nPress OK to continue.";
                     if (PrmApplication.RuntimeContext.IsCached)
                     {
@@ -608,7 +606,7 @@ namespace cyviRix.Prm.Client.Login
                         msg += string.Format("\n\nThe time on this system does not match the time on the server ({0} minutes difference). Please adjust the time accordingly.", timeDifference / 60);
                     }
                     // The mismatch text is kept for later exception reports.
-                    ExceptionUI.versionMismatch = re;
+                    ExceptionUI.versionMismatch = versionMismatches;
                     System.Windows.Forms.MessageBox.Show(msg, "Product Version Check", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 }
                 else
@@ -740,7 +738,7 @@ namespace cyviRix.Prm.Client.Login
                             personUid = lo.UserUid;
                             // Reloads the chosen user by uid. LoadRules value 3 is cast from an
                             // int.
-                            user = (ValidateUser)objectContext.GetObjectFromTable<ValidateUser>(personUid, (Neo.Core.ObjectContext.LoadRules)3);
+                            user = objectContext.GetObjectFromTable<ValidateUser>(personUid, (Neo.Core.ObjectContext.LoadRules)3);
                         }
                     }
                     else if (personUid == Guid.Empty)
@@ -824,9 +822,9 @@ namespace cyviRix.Prm.Client.Login
                     // logged and do not block the login.
                     try
                     {
-                        using (var cntfcg = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
+                        using (var sessionContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                         {
-                            UserSessionFactory userSessionFactory = new UserSessionFactory(cntfcg);
+                            UserSessionFactory userSessionFactory = new UserSessionFactory(sessionContext);
                             // Keeps one session row per user and reuses it when it exists, so
                             // every login overwrites the previous machine and start time.
                             UserSession userSession = userSessionFactory.FindFirst("UserUid={0}", personUid);
@@ -868,7 +866,7 @@ namespace cyviRix.Prm.Client.Login
                             xmlSessionElement.InnerText = PrmApplication.ClientVersion;
 
                             userSession.SessionInfo = xmlSessionDoc.OuterXml;
-                            cntfcg.SaveChanges();
+                            sessionContext.SaveChanges();
                         }
                         SyncTaskManagerClient.StartSyncTaskWithMethod<bool>(PrmApplication.RuntimeContext.Server, typeof(LicenseVerification), "RegisterAppserver");
                     }
@@ -951,8 +949,8 @@ namespace cyviRix.Prm.Client.Login
 
                     // When the scheme uses the cache, a missing or empty fifth table means change
                     // tracking is off, and the check stops before the version comparison.
-                    int databaseScheme = selectedDatabaseScheme.GetAttributeValue<int>("usecache", 0);
-                    if (((dataset.Tables.Count < 5) || (dataset.Tables[4].Rows.Count == 0)) && (databaseScheme > 0))
+                    int useCache = selectedDatabaseScheme.GetAttributeValue<int>("usecache", 0);
+                    if (((dataset.Tables.Count < 5) || (dataset.Tables[4].Rows.Count == 0)) && (useCache > 0))
                     {
                         versionmessage = "Change Tracking is not enabled on the database";
                         return false;
