@@ -452,9 +452,8 @@ namespace cyviRix.Prm.Client.Web.External
                             }
 
                             // Index 0 holds the opening tag for the Value cell and index 1 the tag
-                            // for the H / L cell. The comment beside it names them the other way
-                            // round. Flags not listed in the switch keep a plain "<td>".
-                            string[] _resultValues = { "<td>", "<td>" };// first abnormalflag; second result
+                            // for the H / L cell. Flags not listed in the switch keep a plain "<td>".
+                            string[] _resultValues = { "<td>", "<td>" };// first result; second abnormalflag
                             //AbnormalFlag and abnormalFlagCode are two different values 
                             switch (ObservationValue.GetAbnormalFlag(_value.AbnormalFlagCode))
                             {
@@ -569,10 +568,10 @@ namespace cyviRix.Prm.Client.Web.External
                         // with blank value, flag, status, location and comment cells. The approver
                         // cell is blank too. These rows keep the same column layout as the header.
                         ViewObservationOrderObservationItemMissingFactory _factoryMissing = new ViewObservationOrderObservationItemMissingFactory(_objectContext);
-                        IEntityObjectList<ViewObservationOrderObservationItemMissing> _objectsToInsert =
+                        IEntityObjectList<ViewObservationOrderObservationItemMissing> _listMissing =
                             _factoryMissing.Find("ObservationOrderUid = {0}", _item.ObservationOrderUid);
 
-                        foreach (ViewObservationOrderObservationItemMissing _value in _objectsToInsert)
+                        foreach (ViewObservationOrderObservationItemMissing _value in _listMissing)
                         {
                             // For missing items, the range comes from the order's laboratory,
                             // because no value row exists to supply one.
@@ -663,11 +662,11 @@ namespace cyviRix.Prm.Client.Web.External
                 // joined with the platform newline. For example, "  a \r\n\r\n b" becomes
                 // "a\r\nb".
                 string[] lines = text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-                string nextline = string.Empty;
+                string trimmedLine = string.Empty;
                 foreach (string line in lines)
                 {
-                    nextline = line.Trim();
-                    if (nextline.Length > 0)
+                    trimmedLine = line.Trim();
+                    if (trimmedLine.Length > 0)
                     {
                         // A separator is added only between lines, so the result never starts or
                         // ends with a newline.
@@ -675,7 +674,7 @@ namespace cyviRix.Prm.Client.Web.External
                         {
                             sb.Append(Environment.NewLine);
                         }
-                        sb.Append(nextline);
+                        sb.Append(trimmedLine);
                         newline++;
                     }
                 }
