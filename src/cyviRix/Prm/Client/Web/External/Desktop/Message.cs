@@ -59,7 +59,7 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
             StringBuilder sb = new StringBuilder();
             // Each message table gets a unique id, "v0", "v1" and so on. showContextMenu receives
             // that id so it can position the menu against the right block.
-            int saa = 0;
+            int tableIndex = 0;
             if (messasgeCount > 0 & bForPrinting)
                 sb.Append("<H4>Found " + messasgeCount.ToString() + " mesages</H4>");
 
@@ -68,7 +68,7 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
                 // The flag starts as true and is flipped before each row, so the first message
                 // gets white and the second gets whitesmoke.
                 rowcolor = !rowcolor;
-                String divName = "v" + saa++;
+                String divName = "v" + tableIndex++;
                 sb.Append("<table id='" + divName + "' class='std' width='100%' style='table-layout: fixed' " + 
                     "cellpadding='1' cellspacing='0' onmouseover=\"EnableAlphaFilter(this);\" onmouseout=\"DisableAlphaFilter(this);\"" + 
                     (rowcolor ? " bgcolor='whitesmoke'" : "bgcolor='white'") + "><col width='15'/><col/>");
@@ -310,11 +310,11 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
             System.Guid messageUid = new System.Guid(sMessageUid);
             ViewMessageFilter vMessage = new ViewMessageFilterFactory(objectContext).FindObject(messageUid);
 
-            ApplicationToolStripMenuItem amenu = new ApplicationToolStripMenuItem(this.ParentForm, ((ViewMessageFilter)vMessage).IsDBNullValue("PatientUid") ? Guid.Empty : vMessage.PatientUid);
+            ApplicationToolStripMenuItem amenu = new ApplicationToolStripMenuItem(this.ParentForm, vMessage.IsDBNullValue("PatientUid") ? Guid.Empty : vMessage.PatientUid);
             cmnuMore.Add(amenu.ProcessMessage(vMessage.MessageUid, vMessage.MessageTypeUid));
 
             // The patient menu is appended only when the message has a patient.
-            if (((ViewMessageFilter)vMessage).PatientUid != Guid.Empty)
+            if (vMessage.PatientUid != Guid.Empty)
             {
                 PatientContextMenu patientContextMenu = new PatientContextMenu(ParentForm, vMessage.PatientUid, Guid.Empty, Guid.Empty);
                 patientContextMenu.AppendMenu(cmnuMore);
