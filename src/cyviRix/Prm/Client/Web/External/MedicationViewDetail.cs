@@ -75,8 +75,6 @@ namespace cyviRix.Prm.Client.Web.External
             // NullReferenceException on the first per-detail row. Math.Max(alSigDetails.Count, 1)
             // also reads Count, so it needs a non-null list.
             IEntityObjectList<SIGDetail> alSigDetails = (relPatientMedication.MedicationSIG != null ? relPatientMedication.MedicationSIG.AllSIGDetail : null);
-            // The visit date is the reference date for the Active and Maintenance status checks.
-            DateTime fillDate = dtVisitDate;
 
             if (bShowCaption)
             {
@@ -203,18 +201,18 @@ namespace cyviRix.Prm.Client.Web.External
             foreach (SIGDetail item in alSigDetails)
             {
                 // The order sets the status: Deleted wins over everything, and Maintenance needs
-                // the drug to be active on fillDate too. The result depends only on
+                // the drug to be active on the visit date too. The result depends only on
                 // relPatientMedication and not on the detail, so every cell in this row shows the
                 // same text.
                 if (relPatientMedication.IsDeletedDrug())
                 {
                     sb.Append("<td>Deleted</td>");
                 }
-                else if (relPatientMedication.IsActiveDrug(fillDate) && relPatientMedication.IsMaintenanceDrug())
+                else if (relPatientMedication.IsActiveDrug(dtVisitDate) && relPatientMedication.IsMaintenanceDrug())
                 {
                     sb.Append("<td>Maintenance</td>");
                 }
-                else if (relPatientMedication.IsActiveDrug(fillDate))
+                else if (relPatientMedication.IsActiveDrug(dtVisitDate))
                 {
                     sb.Append("<td>Active</td>");
                 }
