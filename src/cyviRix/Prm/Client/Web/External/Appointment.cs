@@ -164,9 +164,9 @@ namespace cyviRix.Prm.Client.Web.External
                                 DateTime blockStartTime = Convert.ToDateTime(startTime);
                                 DateTime blockEndTime = Convert.ToDateTime(endTime);
 
-                                Int16 blockLengh = (Int16)blockEndTime.TimeOfDay.Subtract(blockStartTime.TimeOfDay).TotalMinutes;
+                                Int16 blockLength = (Int16)blockEndTime.TimeOfDay.Subtract(blockStartTime.TimeOfDay).TotalMinutes;
 
-                                dayExclude.Duration = blockLengh;
+                                dayExclude.Duration = blockLength;
                             }
 
 
@@ -234,9 +234,9 @@ namespace cyviRix.Prm.Client.Web.External
 
                                 // The duration is in minutes between the two times of day, e.g.
                                 // 13:00 to 13:30 gives 30.
-                                Int16 blockLengh = (Int16)blockEndTime.TimeOfDay.Subtract(blockStartTime.TimeOfDay).TotalMinutes;
+                                Int16 blockLength = (Int16)blockEndTime.TimeOfDay.Subtract(blockStartTime.TimeOfDay).TotalMinutes;
 
-                                dayExclude.Duration = blockLengh;
+                                dayExclude.Duration = blockLength;
                             }
 
 
@@ -359,14 +359,13 @@ namespace cyviRix.Prm.Client.Web.External
         {
             if (Appointment._checkinStatusName == String.Empty)
             {
-                ListAppointmentStatus checkIn = null;
-                checkIn = new ListAppointmentStatusFactory(context).FindObject(SystemGuid.CheckedInAppointmentStatusUid);
-                Appointment._checkinStatusName = checkIn.Name;
-                Appointment._checkinStatusColor = checkIn.Color;
+                ListAppointmentStatus status = new ListAppointmentStatusFactory(context).FindObject(SystemGuid.CheckedInAppointmentStatusUid);
+                Appointment._checkinStatusName = status.Name;
+                Appointment._checkinStatusColor = status.Color;
 
-                checkIn = new ListAppointmentStatusFactory(context).FindObject(SystemGuid.DischargedAppointmentStatusUid);
-                Appointment._dischargeStatusName = checkIn.Name;
-                Appointment._dischargeStatusColor = checkIn.Color;
+                status = new ListAppointmentStatusFactory(context).FindObject(SystemGuid.DischargedAppointmentStatusUid);
+                Appointment._dischargeStatusName = status.Name;
+                Appointment._dischargeStatusColor = status.Color;
             }
         }
 
