@@ -21,10 +21,10 @@ namespace cyviRix.Prm.Client.Web.External
             PatientHistory b = (PatientHistory)y;
 
             // Group into 1st level.
-            int outcome1 = a.HistoryGroup == null || a.HistoryGroup.IsDBNullValue("DisplayOrder") ? 0 : a.HistoryGroup.DisplayOrder;
-            int outcome2 = b.HistoryGroup == null || b.HistoryGroup.IsDBNullValue("DisplayOrder") ? 0 : b.HistoryGroup.DisplayOrder;
-            if (outcome1 < outcome2) return -1;
-            if (outcome1 > outcome2) return 1;
+            int displayOrderA = a.HistoryGroup == null || a.HistoryGroup.IsDBNullValue("DisplayOrder") ? 0 : a.HistoryGroup.DisplayOrder;
+            int displayOrderB = b.HistoryGroup == null || b.HistoryGroup.IsDBNullValue("DisplayOrder") ? 0 : b.HistoryGroup.DisplayOrder;
+            if (displayOrderA < displayOrderB) return -1;
+            if (displayOrderA > displayOrderB) return 1;
 
             // Group into 2nd level.
             int outcome;

@@ -44,10 +44,10 @@ namespace cyviRix.Prm.Client.Web.External
 
             // No detail or a null QuestionDisplayOrder counts as 0, so those rows sort with
             // question order 0, ahead of positive orders.
-            int outcome1 = ahd0 == null || ahd0.IsDBNullValue("QuestionDisplayOrder") ? 0 : ahd0.QuestionDisplayOrder;
-            int outcome2 = bhd0 == null || bhd0.IsDBNullValue("QuestionDisplayOrder") ? 0 : bhd0.QuestionDisplayOrder;
-            if (outcome1 < outcome2) return -1;
-            if (outcome1 > outcome2) return 1;
+            int displayOrderA = ahd0 == null || ahd0.IsDBNullValue("QuestionDisplayOrder") ? 0 : ahd0.QuestionDisplayOrder;
+            int displayOrderB = bhd0 == null || bhd0.IsDBNullValue("QuestionDisplayOrder") ? 0 : bhd0.QuestionDisplayOrder;
+            if (displayOrderA < displayOrderB) return -1;
+            if (displayOrderA > displayOrderB) return 1;
 
             // Question text only decides between rows whose question display orders are equal.
             string c1 = ahd0 == null ? string.Empty : ahd0.QuestionName;
