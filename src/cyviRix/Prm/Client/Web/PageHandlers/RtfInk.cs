@@ -30,9 +30,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
         {
             // Guid of object
             string uidValue = Request.QueryString["Uid"];
-            string eventType = Request.QueryString["Type"];
+            string sourceType = Request.QueryString["Type"];
             string fieldName = Request.QueryString["Name"];
-            string imgString = "";
+            string rtfText = "";
 
             if (uidValue == null || uidValue == "")
             {
@@ -46,7 +46,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                 return;
             }
 
-            if (eventType == "vc")
+            if (sourceType == "vc")
             {
                 // Now build the image and draw on it.
                 VisitComment visitComment = Request.ObjectContext.GetObjectFromTable<VisitComment>(uid, Neo.Core.ObjectContext.LoadRules.CurrentCache);
@@ -55,9 +55,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                     return;
                 }
 
-                imgString = Convert.ToString(visitComment.GetProperty(fieldName));
+                rtfText = Convert.ToString(visitComment.GetProperty(fieldName));
             }
-            else if (eventType == "hc")
+            else if (sourceType == "hc")
             {
                 // Now build the image and draw on it.
                 PatientHistoryComment patientHistoryComment = Request.ObjectContext.GetObjectFromTable<PatientHistoryComment>(uid, Neo.Core.ObjectContext.LoadRules.CurrentCache);
@@ -66,9 +66,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                     return;
                 }
 
-                imgString = Convert.ToString(patientHistoryComment.GetProperty(fieldName));
+                rtfText = Convert.ToString(patientHistoryComment.GetProperty(fieldName));
             }
-            else if (eventType == "msg")
+            else if (sourceType == "msg")
             {
                 // Now build the image and draw on it.
                 Message message = Request.ObjectContext.GetObjectFromTable<Message>(uid, Neo.Core.ObjectContext.LoadRules.CurrentCache);
@@ -77,9 +77,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                     return;
                 }
 
-                imgString = message.MessageType.ImplementationFactory.GetMessageDetail(message);
+                rtfText = message.MessageType.ImplementationFactory.GetMessageDetail(message);
             }
-            else if (eventType == "MessageNote" || eventType == "msgNote") // added msgNote, but want to keep MessageNote
+            else if (sourceType == "MessageNote" || sourceType == "msgNote") // added msgNote, but want to keep MessageNote
             {
                 // Now build the image and draw on it.
                 MessageNote messageNote = Request.ObjectContext.GetObjectFromTable<MessageNote>(uid, Neo.Core.ObjectContext.LoadRules.CurrentCache);
@@ -88,9 +88,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                     return;
                 }
 
-                imgString = messageNote.Note;
+                rtfText = messageNote.Note;
             }
-            else if (eventType == "xvc")
+            else if (sourceType == "xvc")
             {
                 // Now build the image and draw on it.
                 VisitCommentExtension visitComment = Request.ObjectContext.GetObjectFromTable<VisitCommentExtension>(uid, Neo.Core.ObjectContext.LoadRules.CurrentCache);
@@ -99,9 +99,9 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                     return;
                 }
 
-                imgString = GetMostRecentNote((string)visitComment.GetProperty(fieldName));
+                rtfText = GetMostRecentNote((string)visitComment.GetProperty(fieldName));
             }
-            else if (eventType == "PatientNote")
+            else if (sourceType == "PatientNote")
             {
                 PatientNote patientNote = Request.ObjectContext.GetObjectFromTable<PatientNote>(uid, Neo.Core.ObjectContext.LoadRules.CurrentCache);
                 if (patientNote == null)
@@ -109,14 +109,14 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                     return;
                 }
 
-                imgString = patientNote.Note;
+                rtfText = patientNote.Note;
             }
             else
             {
                 return;
             }
 
-            if (imgString == "")
+            if (rtfText == "")
             {
                 return;
             }
@@ -136,7 +136,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
             string imgFullString = null;
 
             // Extract the Handwriting, if it is there
-            if (RTF.GetInkFromRtf(imgString, ref inkValue, ref graphicNoteUid, ref imgFullString) == false)
+            if (RTF.GetInkFromRtf(rtfText, ref inkValue, ref graphicNoteUid, ref imgFullString) == false)
             {
                 imgWork = ImageUtility.CreateColorBitmap(Color.Transparent, 1, 1);
             }
