@@ -550,10 +550,10 @@ namespace cyviRix.Prm.Client.Web.External
             XmlNode node;
             XmlNodeList nodes = null;
 
-            Guid rdgdnPNodeUidLeading;
-            Guid rdgdnPNodeUidFollowing;
-            Guid rdgdnPNodeUidProcedure;
-            Guid rdgdnPNodeUidDisease;
+            Guid rdgdnPNodeUidRecipientProvider;
+            Guid rdgdnPNodeUidDisclosureReason;
+            Guid rdgdnPNodeUidFormattingModel;
+            Guid rdgdnPNodeUidDocumentType;
             Guid recipientProviderUid;
             Guid disclosureReasonFindUid;
             Guid uidFindUid;
@@ -586,14 +586,14 @@ namespace cyviRix.Prm.Client.Web.External
                 {
                     if (!string.IsNullOrWhiteSpace(vp1.DpnXml))
                     {
-                        GetRelDpnGroupDpnNodeUid(vp1, oObjectContext, out rdgdnPNodeUidLeading, out rdgdnPNodeUidFollowing, out rdgdnPNodeUidProcedure, out rdgdnPNodeUidDisease);
+                        GetRelDpnGroupDpnNodeUid(vp1, oObjectContext, out rdgdnPNodeUidRecipientProvider, out rdgdnPNodeUidDisclosureReason, out rdgdnPNodeUidFormattingModel, out rdgdnPNodeUidDocumentType);
                         // Sent documents are tracked per procedure, so a document sent under one
                         // procedure can still be offered under another.
                         failureOrderActionList = GetVisitProcedureFailureOrderActionList(vp1);
                         xmlDoc.LoadXml(vp1.DpnXml);
                         // translate() upper-cases the attribute's a-f letters, so it matches the
                         // upper-case Guid string whatever case the DPN xml used for the id.
-                        node = xmlDoc.SelectSingleNode("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidLeading.ToString().ToUpper() + "']/*");
+                        node = xmlDoc.SelectSingleNode("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidRecipientProvider.ToString().ToUpper() + "']/*");
                         if (node != null)
                         {
                             recipientProviderUid = new Guid(node.Attributes["FindUid"].Value);
@@ -604,17 +604,17 @@ namespace cyviRix.Prm.Client.Web.External
                             {
                                 // The disclosure reason is read when present, but only the
                                 // recipient and the document nodes decide what is added.
-                                node = xmlDoc.SelectSingleNode("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidFollowing.ToString().ToUpper() + "']/*");
+                                node = xmlDoc.SelectSingleNode("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidDisclosureReason.ToString().ToUpper() + "']/*");
                                 if (node != null)
                                 {
                                     disclosureReasonFindUid = new Guid(node.Attributes["FindUid"].Value);
                                 }
                                 nodes = null;
-                                if (rdgdnPNodeUidProcedure != Guid.Empty)
+                                if (rdgdnPNodeUidFormattingModel != Guid.Empty)
                                 {
                                     // Each child of the formatting model node names one formatting
                                     // template by FindUid.
-                                    nodes = xmlDoc.SelectNodes("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidProcedure.ToString().ToUpper() + "']/*");
+                                    nodes = xmlDoc.SelectNodes("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidFormattingModel.ToString().ToUpper() + "']/*");
                                 }
                                 if (nodes != null)
                                 {
@@ -682,11 +682,11 @@ namespace cyviRix.Prm.Client.Web.External
                                     }
                                 }
                                 nodes = null;
-                                if (rdgdnPNodeUidDisease != Guid.Empty)
+                                if (rdgdnPNodeUidDocumentType != Guid.Empty)
                                 {
                                     // Each child of the CCD document type node names one CDA
                                     // section by FindUid.
-                                    nodes = xmlDoc.SelectNodes("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidDisease.ToString().ToUpper() + "']/*");
+                                    nodes = xmlDoc.SelectNodes("//Node[translate(@RelDpnGroupDpnNodeUid, 'abcdef', 'ABCDEF')='" + rdgdnPNodeUidDocumentType.ToString().ToUpper() + "']/*");
                                 }
                                 if (nodes != null)
                                 {
