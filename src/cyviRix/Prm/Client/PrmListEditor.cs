@@ -543,14 +543,14 @@ namespace cyviRix.Prm.Client
                     ec = control;
                 }
                 this.SetCaption("List Editor", e.Node.Text);
-                if (((ListEditorTreeNode)e.Node).AllowSave)
+                if (pinNode.AllowSave)
                 {
                     // Save starts disabled and is enabled only by the control's ModifiedChanged
                     // event. The cast assumes every saveable control implements IPrmControl.
                     this.buttonSave.Visible = true;
                     this.buttonSave.Enabled = false;
-                    IPrmControl iECObjectContext = ec as IPrmControl;
-                    iECObjectContext.ModifiedChanged += ic_ModifiedChanged;
+                    IPrmControl prmControl = ec as IPrmControl;
+                    prmControl.ModifiedChanged += ic_ModifiedChanged;
                 }
                 else
                 {
