@@ -393,8 +393,8 @@ namespace cyviRix.Prm.Client.Web.External
             var filterUid = XmlUtil.GetAttributeValue<Guid>(userFilter, "FilterUid", Guid.Empty);
 
             var pmhfCriteria = new PatientMedicalHxFilterCriteria(filterUid, oc) { ShowOnlyActive = true };
-            var pduPhhDate = new PatientProblemDiagnosisUtility(visitNote.PatientUid, visitNote.VisitUid, visitNote.VisitDate, oc, fncParent);
-            var pdhs = pduPhhDate.GetCurrentListWithFilter(pmhfCriteria, new NeoDate(visitNote.VisitDate));
+            var problemDiagnosisUtility = new PatientProblemDiagnosisUtility(visitNote.PatientUid, visitNote.VisitUid, visitNote.VisitDate, oc, fncParent);
+            var pdhs = problemDiagnosisUtility.GetCurrentListWithFilter(pmhfCriteria, new NeoDate(visitNote.VisitDate));
 
             StringBuilder sb = new StringBuilder();
             GenerateCaption(sb, "Problem/Diagnosis History");
@@ -479,7 +479,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 
                 bool isActiveDrug = pm.IsActiveDrug(visitDate);
-                bool isDeleteString = pm.IsDeletedDrug(); 
+                bool isDeletedDrug = pm.IsDeletedDrug(); 
 
                 if (enforceVisitSecurity && fncParent.RestrictedPatientChart.IsRestrictedRelVisitMedicationUid(pm.PatientUid, pm.RelVisitMedicationUid))
                 {
@@ -517,7 +517,7 @@ namespace cyviRix.Prm.Client.Web.External
                         if (isActiveDrug)
                         {
                             GenerateRowHeader(sb, ref oddRow);
-                            if (isDeleteString) sb.AppendFormat("<td><s>{0}</s></td>", medDescription);
+                            if (isDeletedDrug) sb.AppendFormat("<td><s>{0}</s></td>", medDescription);
                             else sb.AppendFormat("<td>{0}</td>", medDescription);
                             sb.AppendLine("</tr>");
                         }
@@ -527,7 +527,7 @@ namespace cyviRix.Prm.Client.Web.External
                         if (isActiveDrug)
                         {
                             GenerateRowHeader(sb, ref oddRow);
-                            if (isDeleteString) sb.AppendFormat("<td><s>{0}</s></td>", medDescription);
+                            if (isDeletedDrug) sb.AppendFormat("<td><s>{0}</s></td>", medDescription);
                             else sb.AppendFormat("<td>{0}</td>", medDescription);
                             sb.AppendLine("</tr>");
 
