@@ -76,7 +76,7 @@ namespace cyviRix.Prm.Client.Web.PageHandlers
                     Request.ObjectContext.UnMarkAsLoaded(typeof(Attachment));
                     Request.ObjectContext.UnMarkAsLoaded(typeof(RawAttachment));
 
-                    McKessonEduForm mckessonEduForm = (McKessonEduForm)new McKessonEduForm(prc);
+                    McKessonEduForm mckessonEduForm = new McKessonEduForm(prc);
                     if (mckessonEduForm.HasXsl)
                     {
                         Response.Write(mckessonEduForm.GetHTML());
