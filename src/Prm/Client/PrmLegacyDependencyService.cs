@@ -19,14 +19,14 @@ namespace Prm.Client
     /// </summary>
     public class PrmLegacyDependencyService : IPrmDependencyService
     {
-        private readonly Dictionary<Type, object> _singletonTypes;
+        private readonly Dictionary<Type, object> _singletonInstances;
 
         public PrmLegacyDependencyService()
         {
             var prmObjectContextFactory = new PrmObjectContextFactory();
             var readXmlFindAttributesService = new PRMReadXmlFindAttributesService();
 
-            _singletonTypes = new Dictionary<Type, object> {
+            _singletonInstances = new Dictionary<Type, object> {
                 { typeof(IPrmObjectContextFactory), prmObjectContextFactory },
                 { typeof(IReadXmlFindAttributesService), readXmlFindAttributesService }
             };
@@ -38,7 +38,7 @@ namespace Prm.Client
 
             // The shared instances are checked first, so those two types never reach the per-call
             // branches below.
-            if (!_singletonTypes.TryGetValue(type, out object instance))
+            if (!_singletonInstances.TryGetValue(type, out object instance))
             {
                 if (type == typeof(IHistoryRxService))
                 {

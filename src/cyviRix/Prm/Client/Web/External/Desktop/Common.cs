@@ -82,8 +82,8 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
                 {
                     using (var objectContext = PrmApplication.ApplicationContext.CreateDefaultObjectContext())
                     {
-                        var Visits = new VisitFactory(objectContext);
-                        var currVisit = Visits.FindFirst("AppointmentUid={0}", appointmentUid);
+                        var visitFactory = new VisitFactory(objectContext);
+                        var currVisit = visitFactory.FindFirst("AppointmentUid={0}", appointmentUid);
 
                         if (currVisit != null)
                             visitUid = currVisit.VisitUid;
