@@ -344,7 +344,7 @@ namespace cyviRix.Prm.Client.Web.External
                 return cs_x.FormularyProdFormuStat.PreferredSort.CompareTo(cs_y.FormularyProdFormuStat.PreferredSort);
             }
 
-            // Ordinal string comparison, so "A" sorts after the digit codes.
+            // Culture-sensitive string comparison (String.CompareTo), so "A" sorts after the digit codes.
             return cs_x.ProductType.CompareTo(cs_y.ProductType);
         }
 
