@@ -1448,10 +1448,7 @@ namespace cyviRix.Prm.Client.Web.External.Scheduler
 			string moveData = (e.Data.GetData(DataFormats.StringFormat).ToString());
 
 
-			if (!moveData.Contains("clipboard") && !moveData.Contains("calendar"))	//Not dropping on the schedule 
-				return;
-
-			if (!moveData.Contains("calendar"))	//No appointment Guid to read
+			if (!moveData.Contains("calendar"))	//Not dropping from the schedule: no appointment Guid to read
 				return;
 
 			// Text after the first "calendar" marker is parsed as the appointment Guid; new Guid
