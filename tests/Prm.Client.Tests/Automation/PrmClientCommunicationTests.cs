@@ -231,6 +231,15 @@ namespace Prm.Client.Tests.Automation
             PrmClientCommunication.ReadyForCalls();
             Assert.True(call.Wait(10000));
             Ui.Close(WaitForView("Superbill", client.Superbill));
+
+            // Two requests before login each open their own patient and screen.
+            Guid other = Demographics.PatientScreen.AddPatient("Second " + client.Tag);
+            Probe.NotReady();
+            remote.OpenPatient(PrmClientCommunication_PatientOperation.OnePageSummaryCommand, client.Patient, null, null);
+            remote.OpenPatient(PrmClientCommunication_PatientOperation.Results, other, null, null);
+            PrmClientCommunication.ReadyForCalls();
+            Ui.Close(WaitForView("One Page Summary", client.Patient));
+            Ui.Close(WaitForView("Results", other));
         }
     }
 }

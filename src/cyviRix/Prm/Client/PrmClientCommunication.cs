@@ -114,14 +114,18 @@ namespace cyviRix.Prm.Client
         //   as well as making sure that the right patient is loaded.
         public void OpenPatient(PrmClientCommunication_PatientOperation patientOperation, Guid patientUid, string externalId, string mrn)
         {
-            // Save parameters for the thread
-            this.patientOperation = patientOperation;
-            this.patientUid = patientUid;
-            this.externalId = externalId;
-            this.mrn = mrn;
+            // Save parameters for the thread, in a copy of its own: this object is the one
+            // remoting singleton, so a second call must not overwrite the first call's request
+            PrmClientCommunication request = (PrmClientCommunication)MemberwiseClone(false);
+            request.patientOperation = patientOperation;
+            request.patientUid = patientUid;
+            request.externalId = externalId;
+            request.mrn = mrn;
 
-            // Start a thread that will wait for the login to complete and then call us again
-            Thread thread = new Thread(new ThreadStart(OpenPatientThread));
+            // Start a thread that will wait for the login to complete and then call us again;
+            // in the background, so that a program closed before login can still end
+            Thread thread = new Thread(new ThreadStart(request.OpenPatientThread));
+            thread.IsBackground = true;
             thread.Priority = ThreadPriority.BelowNormal;
             thread.Name = "PrmClientCommunication";
             thread.Start();
