@@ -63,6 +63,10 @@ namespace Prm.Client.Tests.Medications
                 string noFills = (string)Run(page, "cyviRix.MedicationViewDetail.GetHTML('" + unfilled + "', '2026-03-10', 'True')");
                 Assert.Contains("Metformin 500 mg tablet", noFills);
                 Assert.DoesNotContain("Fill History", noFills);
+
+                // A medication without a SIG still shows its patient.
+                Guid noSig = Insert(typeof(RelPatientMedication), "PatientUid", patient, "ActiveDate", new DateTime(2026, 3, 1));
+                Assert.Contains("Lee, Ann", (string)Run(page, "cyviRix.MedicationViewDetail.GetHTML('" + noSig + "', '2026-03-10', 'True')"));
             }
         }
     }

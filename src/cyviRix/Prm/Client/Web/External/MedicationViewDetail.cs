@@ -71,10 +71,9 @@ namespace cyviRix.Prm.Client.Web.External
             bool bShowCaption = strShowCaption == "True" ? true : false;
             StringBuilder sb = new StringBuilder();
             HtmlWriter htmlWriter = new HtmlWriter();
-            // Null when there is no MedicationSIG. The foreach loops below then throw
-            // NullReferenceException on the first per-detail row. Math.Max(alSigDetails.Count, 1)
-            // also reads Count, so it needs a non-null list.
-            IEntityObjectList<SIGDetail> alSigDetails = (relPatientMedication.MedicationSIG != null ? relPatientMedication.MedicationSIG.AllSIGDetail : null);
+            // Empty when there is no MedicationSIG: the per-detail rows then have no cells, and
+            // Math.Max(alSigDetails.Count, 1) gives the rows that span them one column.
+            IEntityObjectList<SIGDetail> alSigDetails = (relPatientMedication.MedicationSIG != null ? relPatientMedication.MedicationSIG.AllSIGDetail : new EntityObjectList<SIGDetail>());
 
             if (bShowCaption)
             {
@@ -122,10 +121,9 @@ namespace cyviRix.Prm.Client.Web.External
 
             //Provider
             sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Provider</td>");
-            // The Provider check runs from left to right: DB null, then a null object, then a
-            // blank name. The name is only read once the first two pass. MedicationSIG itself is
-            // not null-checked here, unlike the Source rows above.
-            if ((!relPatientMedication.MedicationSIG.IsDBNullValue("Provider")) && relPatientMedication.MedicationSIG.Provider != null && relPatientMedication.MedicationSIG.Provider.Person.Name.Trim() != "")
+            // The Provider check runs from left to right: no MedicationSIG, DB null, then a null
+            // object, then a blank name. The name is only read once the others pass.
+            if (relPatientMedication.MedicationSIG != null && (!relPatientMedication.MedicationSIG.IsDBNullValue("Provider")) && relPatientMedication.MedicationSIG.Provider != null && relPatientMedication.MedicationSIG.Provider.Person.Name.Trim() != "")
             {
                 sb.Append("<td>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.Provider.Person.Name) + "</td>");
             }
@@ -441,12 +439,12 @@ namespace cyviRix.Prm.Client.Web.External
             sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>DAW</td>");
             // A DB null DispenseAsWritten gives a blank cell rather than No, so "unknown" stays
             // different from "false".
-            if (!(relPatientMedication.MedicationSIG.IsDBNullValue("DispenseAsWritten")) && (!relPatientMedication.MedicationSIG.DispenseAsWritten))
+            if (relPatientMedication.MedicationSIG != null && !(relPatientMedication.MedicationSIG.IsDBNullValue("DispenseAsWritten")) && (!relPatientMedication.MedicationSIG.DispenseAsWritten))
             {
                 sb.Append("<td>No</td>");
 
             }
-            else if (!(relPatientMedication.MedicationSIG.IsDBNullValue("DispenseAsWritten")) && (relPatientMedication.MedicationSIG.DispenseAsWritten))
+            else if (relPatientMedication.MedicationSIG != null && !(relPatientMedication.MedicationSIG.IsDBNullValue("DispenseAsWritten")) && (relPatientMedication.MedicationSIG.DispenseAsWritten))
             {
                 sb.Append("<td>Yes</td>");
             }
@@ -478,12 +476,12 @@ namespace cyviRix.Prm.Client.Web.External
             sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Sample Given</td>");
             // Like DAW, Yes/No is only shown when IsSampleGiven is not DB null. Otherwise the cell
             // is blank.
-            if (!(relPatientMedication.MedicationSIG.IsDBNullValue("IsSampleGiven")) && (relPatientMedication.MedicationSIG.IsSampleGiven))
+            if (relPatientMedication.MedicationSIG != null && !(relPatientMedication.MedicationSIG.IsDBNullValue("IsSampleGiven")) && (relPatientMedication.MedicationSIG.IsSampleGiven))
             {
                 sb.Append("<td>Yes</td>");
 
             }
-            else if (!(relPatientMedication.MedicationSIG.IsDBNullValue("IsSampleGiven")) && (!relPatientMedication.MedicationSIG.IsSampleGiven))
+            else if (relPatientMedication.MedicationSIG != null && !(relPatientMedication.MedicationSIG.IsDBNullValue("IsSampleGiven")) && (!relPatientMedication.MedicationSIG.IsSampleGiven))
             {
                 sb.Append("<td>No</td>");
             }
@@ -670,14 +668,14 @@ namespace cyviRix.Prm.Client.Web.External
             }
 
             //Reason for overriding of drug screening
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("ReasonForOverrideScreening"))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("ReasonForOverrideScreening"))
             {
                 sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Reason for overriding of drug screening</td>");
                 sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.ReasonForOverrideScreening) + "</td></tr>");
             }
 
             //Site
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("MedicationSiteUid") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.MedicationSite.Name))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("MedicationSiteUid") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.MedicationSite.Name))
             {
                 sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Site</td>");
 
@@ -686,27 +684,27 @@ namespace cyviRix.Prm.Client.Web.External
             }
 
             //Lot Number
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("LotNumber") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.LotNumber))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("LotNumber") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.LotNumber))
             {
                 sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Lot Number</td>");
                 sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.LotNumber) + "</td></tr>");
             }
 
             //Manufacturer
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("MedicationMfrUid") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.MedicationMfr.Name))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("MedicationMfrUid") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.MedicationMfr.Name))
             {
                 sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Manufacturer</td>");
                 sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.MedicationMfr.Name) + "</td></tr>");
             }
 
             //Funding source
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("MedicationFundingSourceUid") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.MedicationFundingSource.Name))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("MedicationFundingSourceUid") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.MedicationFundingSource.Name))
             {
                 sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Funding Source</td>");
                 sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.MedicationFundingSource.Name) + "</td></tr>");
             }
             //Expiration Date
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("ExpirationDate"))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("ExpirationDate"))
             {
                 // The row appears only when the column is not DB null and the nullable date also
                 // has a value.
@@ -717,14 +715,14 @@ namespace cyviRix.Prm.Client.Web.External
                 }
             }
             //Initials
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("Initials") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.Initials))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("Initials") && !string.IsNullOrEmpty(relPatientMedication.MedicationSIG.Initials))
             {
                 sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Initials</td>");
                 sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.Initials) + "</td></tr>");
             }
 
             //VISDate
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("VISDate"))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("VISDate"))
             {
                 if (relPatientMedication.MedicationSIG.VISDate.HasValue)
                 {
@@ -734,7 +732,7 @@ namespace cyviRix.Prm.Client.Web.External
 
             }
             //VISDateGiven
-            if (!relPatientMedication.MedicationSIG.IsDBNullValue("VISDateGiven"))
+            if (relPatientMedication.MedicationSIG != null && !relPatientMedication.MedicationSIG.IsDBNullValue("VISDateGiven"))
             {
                 if (relPatientMedication.MedicationSIG.VISDateGiven.HasValue)
                 {
@@ -743,7 +741,7 @@ namespace cyviRix.Prm.Client.Web.External
                 }
             }
             //Administered Date
-            if (relPatientMedication.MedicationSIG.AdministeredDateTime.HasValue && relPatientMedication.MedicationSIG.IsAdministered)
+            if (relPatientMedication.MedicationSIG != null && relPatientMedication.MedicationSIG.AdministeredDateTime.HasValue && relPatientMedication.MedicationSIG.IsAdministered)
             {
 
                 sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Administered Date</td>");
@@ -764,7 +762,7 @@ namespace cyviRix.Prm.Client.Web.External
             sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Consent</td>");
             // When HowDiscussed is set, Symptom is encoded and shown next to it without a check of
             // its own.
-            if (relPatientMedication.MedicationSIG.MedicationConsentInfo.HowDiscussed != null)
+            if (relPatientMedication.MedicationSIG?.MedicationConsentInfo.HowDiscussed != null)
             {
                 sb.Append("<td wrap><i><b>How Discussed: ");
                 sb.Append("</i></b>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.MedicationConsentInfo.HowDiscussed) + "&nbsp;&nbsp;");
@@ -782,11 +780,11 @@ namespace cyviRix.Prm.Client.Web.External
             sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>RxNorm</td>");
             // RxNorm and NDC are always emitted. They do not depend on a value being present,
             // unlike most rows.
-            sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.RXNORMCode) + "</td></tr>");
+            sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG?.RXNORMCode) + "</td></tr>");
 
             //Representative NDC
             sb.Append("<tr class='small' bgcolor='" + RowColor() + "' onmouseover='hiliteRow(\"small\",\"#cccccc\");' onmouseout='setTrBgColor(this);'><td style='font-weight: bold' nowrap>Representative NDC</td>");
-            sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG.NDC) + "</td></tr>");
+            sb.Append("<td colspan='" + Math.Max(alSigDetails.Count, 1).ToString() + "'>" + htmlWriter.HTMLEncode(relPatientMedication.MedicationSIG?.NDC) + "</td></tr>");
 
             //Pharmacy
             if (relPatientMedication.MedicationSIGUid != Guid.Empty && relPatientMedication.MedicationSIG.PharmacyUid != Guid.Empty)
@@ -806,7 +804,7 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 // The fill history appears only in caption mode and only when the stored procedure
                 // returns rows. The query is keyed by this medication's uid.
-                ViewFindFillsFactory viewFindFillsFactory = new ViewFindFillsFactory(relPatientMedication.MedicationSIG.Context);
+                ViewFindFillsFactory viewFindFillsFactory = new ViewFindFillsFactory(relPatientMedication.Context);
                 IEntityObjectList<ViewFindFills> fills = viewFindFillsFactory.FetchEntityList("LoadViewFindFills", new object[]{
                         "@RelPatientMedicationUid", relPatientMedication.RelPatientMedicationUid
                         });
