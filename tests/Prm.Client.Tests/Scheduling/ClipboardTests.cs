@@ -56,8 +56,11 @@ namespace Prm.Client.Tests.Scheduling
                 try
                 {
                     Scheduling.Run(form.WebBrowser.axWebBrowser, "cyviRix.Schedule.init(document.body)");
-                    WebView page = ((ControlSliderAppointmentClipboard)form.Controls.Find("Scheduler_ControlAppointmentClipboard", true).Single()).WebBrowser.axWebBrowser;
+                    var slider = (ControlSliderAppointmentClipboard)form.Controls.Find("Scheduler_ControlAppointmentClipboard", true).Single();
+                    WebView page = slider.WebBrowser.axWebBrowser;
                     ToolStripButton button = form.ToolStripContainer.TopToolStripPanel.Controls.OfType<SchedulerToolStrip>().Single().AppointmentClipboardButton;
+                    slider.SortOrderings = new[] { new Neo.Core.PropertyComparer("StartDateTime", Neo.Core.SortDirection.Descending) };
+                    Assert.Equal(false, Scheduling.Run(page, "cyviRix.AppointmentClipboardSlider.IsSortDirectionAscending"));
 
                     Assert.Equal(true, Scheduling.Run(page, "cyviRix.AppointmentClipboard.CopyCalendarToClipboard('" + appointment + "')"));
                     Assert.Equal(session.Person, Row(appointment)["ClipboardUserUid"]);

@@ -63,6 +63,8 @@ namespace Prm.Client.Tests.Scheduling
                 WebView page = slider.WebBrowser.axWebBrowser;
 
                 Assert.Equal(new[] { "Flo Gee", "Hal Ike" }, Listed(page, waitingList));
+                slider.SortOrderings = new[] { new Neo.Core.PropertyComparer("CreatedDateTime", Neo.Core.SortDirection.Descending) };
+                Assert.Equal(false, Scheduling.Run(page, "cyviRix.WaitingListSlider.IsSortDirectionAscending"));
 
                 session.AnswerEdit<TextBox>("notes", box => box.Text = "mornings only");
                 Assert.Equal(true, Scheduling.Run(page, "cyviRix.WaitingList.Edit('" + entry + "')"));

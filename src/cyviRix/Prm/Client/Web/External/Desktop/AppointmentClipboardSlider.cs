@@ -45,7 +45,7 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
       {
          get
          {
-            SortDirection sort = SortDirection.Ascending;
+            SortDirection sort = _controlSliderAppointmentClipboard.SortOrderings[0].Direction;
             if (sort != SortDirection.Ascending)
             {
                return false;

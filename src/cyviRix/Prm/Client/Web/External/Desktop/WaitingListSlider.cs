@@ -94,9 +94,8 @@ namespace cyviRix.Prm.Client.Web.External.Desktop
         {
             get
             {
-                // The local is fixed to Ascending, so this property always returns true whatever
-                // the control's sort setting.
-                SortDirection sortDirection = SortDirection.Ascending;
+                // The direction of the control's first sort ordering.
+                SortDirection sortDirection = this._controlSliderWaitingList.SortOrderings[0].Direction;
                 return sortDirection == SortDirection.Ascending ? true : false;
             }
         }
