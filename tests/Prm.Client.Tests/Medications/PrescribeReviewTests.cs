@@ -113,7 +113,10 @@ namespace Prm.Client.Tests.Medications
             Assert.Equal(Guid.Empty, plain.RxWorkflowStatusUid);
 
             Call("ClickCheckBoxUomDefault", plain, false);
-            Assert.Equal(plain.SigQuomUid, plain.SelectedQuomUid);
+            Assert.Null(plain.SelectedQuomUid);
+            Assert.Contains("name='UomDefaultChecked_" + plain.RelVisitMedicationUid + "' onclick", (string)Run(page, "cyviRix.ePrescribeWarning.GetHTML()"));
+            Call("SelectUomDefault", plain, plain.SigQuomUid);
+            Assert.Null(plain.SelectedQuomUid);
             Call("SelectUomDefault", plain, "");
             Assert.Null(plain.SelectedQuomUid);
 

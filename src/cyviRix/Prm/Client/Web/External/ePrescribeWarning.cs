@@ -911,8 +911,8 @@ namespace cyviRix.Prm.Client.Web.External
         }
 
         /// <summary>
-        /// An empty or null value makes SelectedQuomUid null, which the markup treats as the
-        /// directions unit.
+        /// An empty or null value, or the directions unit, makes SelectedQuomUid null, which the
+        /// markup treats as the directions unit.
         /// </summary>
         public void SelectUomDefault(string rvmUid, string uomUid)
         {
@@ -931,7 +931,7 @@ namespace cyviRix.Prm.Client.Web.External
                 return;
             }
 
-            pq.SelectedQuomUid = (uomUid != null && uomUid != "") ? Guid.Parse(uomUid) : (Guid?)null;
+            pq.SelectedQuomUid = (uomUid != null && uomUid != "" && Guid.Parse(uomUid) != pq.SigQuomUid) ? Guid.Parse(uomUid) : (Guid?)null;
         }
 
         public void ClickCheckBoxUomDefault(string rvmUid, bool isChecked)
@@ -950,9 +950,8 @@ namespace cyviRix.Prm.Client.Web.External
             {
                 return;
             }
-            // Unticking stores the directions unit's id rather than null. Either one renders the
-            // directions unit as selected, but only null leaves the Default UOM box unticked on
-            // the next render.
+            // Unticking passes the directions unit, which is stored as null, so the next render
+            // leaves the Default UOM box unticked.
             SelectUomDefault(rvmUid, isChecked ? pq.DefaultQuomUid.ToString() : pq.SigQuomUid.ToString());
         }
 
