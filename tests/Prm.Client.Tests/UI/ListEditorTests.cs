@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using cyviRix.Framework.NeoWrapper;
 using cyviRix.Prm.BusinessObject;
@@ -196,10 +197,20 @@ namespace Prm.Client.Tests.UI
         public void SaveButtonFollowsTheChangesOfASaveableEntry()
         {
             Open();
+            Select("Colors");
+            OpenedFind();
             Select("HPI Category/Description");
+            Ui.WaitUntil(() => Selected() == "HPI Category/Description");
+            // F3 searches only in the table's own find, which has gone with its entry.
+            Assert.False(Ui.On(editor, () => (bool)typeof(PrmListEditor).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { Keys.F3 })));
             ControlFind find = OpenedFind();
             Button save = Ui.On(editor, () => editor.Controls.Find("buttonSave", true).OfType<Button>().Single());
             Assert.False(Ui.On(editor, () => save.Enabled));
+            Edit(find, 0, "A name far longer than the column allows");
+            editor.BeginInvoke(new MethodInvoker(save.PerformClick));
+            // The database refuses the row; the error is shown and the edit stays unsaved.
+            Ui.Answer(editor, "OK");
+            Assert.True(Ui.On(editor, () => save.Enabled && find.Modified));
             Edit(find, 0, "Gradual onset");
             Assert.True(Ui.On(editor, () => save.Visible && save.Enabled));
             Ui.On(editor, () => save.PerformClick());

@@ -600,6 +600,7 @@ namespace cyviRix.Prm.Client
             // next one.
             this.panelFind.RemoveControl();
             this.editControl = null;
+            this.fControl = null;
 
             if (this.panelObjectContext != null)
             {
@@ -635,7 +636,7 @@ namespace cyviRix.Prm.Client
         #region buttonSave_Click
         /// <summary>
         /// Saves the information from the editing control 
-        /// and clears its modified state.
+        /// and, when the save succeeds, clears its modified state.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -647,9 +648,12 @@ namespace cyviRix.Prm.Client
                 if (editControl is PrmDOUserControl)
                 {
                     PrmDOUserControl control = (PrmDOUserControl)editControl;
-                    control.SaveData(true);
-                    // Clearing Modified raises the change that disables Save again.
-                    DOControlUtility.ClearModified(control);
+                    // Clearing Modified raises the change that disables Save again; a failed
+                    // save keeps the edits modified.
+                    if (control.SaveData(true))
+                    {
+                        DOControlUtility.ClearModified(control);
+                    }
                 }
             }
         }
