@@ -37,6 +37,7 @@ namespace Prm.Client.Tests.Demographics
                 payer.Name = "Payer Co";
                 payer.PrimaryContact = "Pat Payer";
                 payer.Phone1Number = "555-0300";
+                context.CreateObject<ListPharmacy>().Name = "Not Her Drugs";
                 AccountResponsibleParty party = context.CreateObject<AccountResponsibleParty>();
                 party.Name = "Payer Co";
                 party.CorporationUid = payer.CorporationUid;
@@ -88,6 +89,7 @@ namespace Prm.Client.Tests.Demographics
                 Assert.Contains("<td>Current Employer:</td><td>Acme Mills</td>", html);
                 Assert.Contains("<td>Bob Contact</td>", html);
                 Assert.Contains("Corner Drugs<br></td>", html);
+                Assert.DoesNotContain("Not Her Drugs", html);
                 Assert.Contains("<td>Future Appointments:</td>", html);
                 Assert.Contains(" - Follow-up<br>", html);
                 Assert.Contains("openCommonWell()", html);

@@ -439,8 +439,8 @@ namespace cyviRix.Prm.Client.Web.External
                 builder.AppendLine("</tr>");
             }
 
-            ListPharmacyFactory pharmacyfactory = new ListPharmacyFactory(patient.Context);
-            IEntityObjectList<ListPharmacy> pharmacies = pharmacyfactory.FindAllObjects();
+            // The patient's own pharmacies, in their display order.
+            var pharmacies = patient.PatientPharmacyPatient.GetSortedList("DisplayOrder").Select(p => p.Pharmacy);
             foreach (ListPharmacy pharmacy in pharmacies)
             {
                 builder.AppendLine("<tr class='smallHeader'>");
