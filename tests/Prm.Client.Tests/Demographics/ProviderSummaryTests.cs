@@ -140,20 +140,35 @@ namespace Prm.Client.Tests.Demographics
                 ListFormattingTemplate letter = new ListFormattingTemplateFactory(context).CreateObject();
                 letter.Name = "Lab letter";
                 letter.RootObjectType = "VisitProcedure";
+                ListFormattingTemplate note = new ListFormattingTemplateFactory(context).CreateObject();
+                note.Name = "Visit note";
+                note.RootObjectType = "Visit";
 
-                // The first procedure's plan sends the letter to the doctor; the second's names the doctor only.
+                // The first procedure's plan sends the letter and the visit's note to the doctor; the second's names the
+                // doctor only, who was sent two other documents under it.
                 Guid firstGroup = Guid.NewGuid(), secondGroup = Guid.NewGuid();
                 string choice = "<Node RelDpnGroupDpnNodeUid='{0}'><Choice FindUid='{1}'/></Node>";
                 VisitProcedure first = context.CreateObject<VisitProcedure>();
                 first.VisitUid = visit.VisitUid;
                 first.DpnGroupUid = firstGroup;
                 first.DpnXml = "<Dpn>" + string.Format(choice, AddPlanNode(context, firstGroup, recipientNode), doctorUid)
-                    + string.Format(choice, AddPlanNode(context, firstGroup, formattingModelNode), letter.FormattingTemplateUid) + "</Dpn>";
+                    + string.Format(choice, AddPlanNode(context, firstGroup, formattingModelNode), letter.FormattingTemplateUid).Replace("</Node>", "<Choice FindUid='" + note.FormattingTemplateUid + "'/></Node>") + "</Dpn>";
                 firstProcedure = first.VisitProcedureUid;
                 VisitProcedure second = context.CreateObject<VisitProcedure>();
                 second.VisitUid = visit.VisitUid;
                 second.DpnGroupUid = secondGroup;
                 second.DpnXml = "<Dpn>" + string.Format(choice, AddPlanNode(context, secondGroup, recipientNode), doctorUid) + "</Dpn>";
+                RelDpnGroupOrderAction send = context.CreateObject<RelDpnGroupOrderAction>();
+                send.DpnGroupUid = secondGroup;
+                send.ProductParameterUid = SystemGuid.ProductParameterDPNActionSendDocument;
+                foreach (Guid sent in new[] { Guid.NewGuid(), Guid.NewGuid() })
+                {
+                    VisitProcedureOrderAction action = context.CreateObject<VisitProcedureOrderAction>();
+                    action.VisitProcedureUid = second.VisitProcedureUid;
+                    action.RelDpnGroupOrderActionUid = send.RelDpnGroupOrderActionUid;
+                    action.FailureOrderActionType = FailureOrderActionType.Success;
+                    action.OrderActionXml = "<OrderAction><SendDocumentRecipientUid>" + doctorUid + "</SendDocumentRecipientUid><FormattingModelCDAUid>" + sent + "</FormattingModelCDAUid></OrderAction>";
+                }
             });
 
             ControlVisitCheckout checkout = null;
@@ -164,10 +179,11 @@ namespace Prm.Client.Tests.Demographics
             });
             using (var summary = new PatientScreen(form, ((PrmFormBrowser)form).WebBrowser))
             {
-                Assert.Contains("<td>Dr Plan</td><td>Lab letter</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
+                Assert.Contains("<td>Dr Plan</td><td>Lab letter; Visit note</td>", (string)summary.Run("cyviRix.PatientProviderRelationSummary.GetHTML()"));
 
-                FrameworkBO.FNC.SummaryFormattingCDADocument document = checkout.SummaryRecipientProviderList.Find(r => r.RecipientProviderUid == doctorUid).FormattingCDADocumentList.Single();
-                Assert.Equal(firstProcedure, document.ContainerUid);
+                var documents = checkout.SummaryRecipientProviderList.Find(r => r.RecipientProviderUid == doctorUid).FormattingCDADocumentList;
+                Assert.Equal(firstProcedure, documents.Single(d => d.Name == "Lab letter").ContainerUid);
+                Assert.Equal(visitUid, documents.Single(d => d.Name == "Visit note").ContainerUid);
             }
         }
     }

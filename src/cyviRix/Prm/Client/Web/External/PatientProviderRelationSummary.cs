@@ -565,7 +565,7 @@ namespace cyviRix.Prm.Client.Web.External
             ListCDASection cdaSection;
 
             StringBuilder sb = new StringBuilder();
-            Dictionary<Guid, Guid> failureOrderActionList = new Dictionary<Guid, Guid>();
+            List<KeyValuePair<Guid, Guid>> failureOrderActionList = new List<KeyValuePair<Guid, Guid>>();
 
             SummaryRecipientProvider recipientProvider;
             SummaryFormattingCDADocument sfcDoc = null;
@@ -644,11 +644,10 @@ namespace cyviRix.Prm.Client.Web.External
                                                     sfcDoc.RootObjectType = formattingTemplate.RootObjectType;
                                                     sfcDoc.PatientProviderRelationshipUid = patientProviderRelationship.PatientProviderRelationshipUid;
                                                     sfcDoc.PatientReferralUid = Guid.Empty;
-                                                    // Only the visit procedure uid is passed, so only a
-                                                    // "VisitProcedure" root type gets a non-empty
-                                                    // container here. A "Visit" or "Patient" root type
-                                                    // gets Guid.Empty, and any other root type throws.
-                                                    sfcDoc.ContainerUid = GetContainingUid(formattingTemplate.RootObjectType, Guid.Empty, Guid.Empty, vp1.VisitProcedureUid);
+                                                    // The container follows the template's root type:
+                                                    // the patient, the visit or this visit procedure;
+                                                    // any other root type throws.
+                                                    sfcDoc.ContainerUid = GetContainingUid(formattingTemplate.RootObjectType, PatientUid, _visit.VisitUid, vp1.VisitProcedureUid);
                                                     if (formattingTemplate.AttachmentTypeUid != Guid.Empty)
                                                     {
                                                         sfcDoc.AttachmentTypeUid = formattingTemplate.AttachmentTypeUid;
@@ -668,7 +667,7 @@ namespace cyviRix.Prm.Client.Web.External
                                                     {
                                                         // A document already listed now belongs to this
                                                         // visit procedure, so its container is replaced.
-                                                        sfcDoc.ContainerUid = GetContainingUid(formattingTemplate.RootObjectType, Guid.Empty, Guid.Empty, vp1.VisitProcedureUid);
+                                                        sfcDoc.ContainerUid = GetContainingUid(formattingTemplate.RootObjectType, PatientUid, _visit.VisitUid, vp1.VisitProcedureUid);
                                                     }
                                                 }
                                             }
@@ -756,7 +755,7 @@ namespace cyviRix.Prm.Client.Web.External
         /// uid. Callers pass Guid.Empty for the uid they do not use. Stored values are never empty,
         /// so that argument cannot match.
         /// </summary>
-        private bool WasRecipientDocumentSent(Dictionary<Guid, Guid> failureOrderActionList, Guid recipientProviderUid, Guid formattingModelUid, Guid documentTypeforContinuityofCareDocument)
+        private bool WasRecipientDocumentSent(List<KeyValuePair<Guid, Guid>> failureOrderActionList, Guid recipientProviderUid, Guid formattingModelUid, Guid documentTypeforContinuityofCareDocument)
         {
             bool WasRecipientDocumentSent = false;
             foreach (KeyValuePair<Guid, Guid> kvp in failureOrderActionList)
@@ -778,9 +777,9 @@ namespace cyviRix.Prm.Client.Web.External
         /// </summary>
         /// <param name="visitProcedure"></param>
         /// <returns></returns>
-        private Dictionary<Guid, Guid> GetVisitProcedureFailureOrderActionList(VisitProcedure visitProcedure)
+        private List<KeyValuePair<Guid, Guid>> GetVisitProcedureFailureOrderActionList(VisitProcedure visitProcedure)
         {
-            Dictionary<Guid, Guid> FailureOrderActionList = new Dictionary<Guid, Guid>();
+            List<KeyValuePair<Guid, Guid>> FailureOrderActionList = new List<KeyValuePair<Guid, Guid>>();
             XmlDocument xmlDoc = new XmlDocument();
             Guid SendDocumentRecipientUid = Guid.Empty;
             Guid FormattingModelCDAUid = Guid.Empty;
@@ -832,10 +831,8 @@ namespace cyviRix.Prm.Client.Web.External
                             // document.
                             if (SendDocumentRecipientUid != Guid.Empty && FormattingModelCDAUid != Guid.Empty)
                             {
-                                // The dictionary is keyed by recipient, so a second qualifying
-                                // action for the same recipient in one procedure makes Add throw
-                                // ArgumentException.
-                                FailureOrderActionList.Add(SendDocumentRecipientUid, FormattingModelCDAUid);
+                                // A recipient may have been sent several documents.
+                                FailureOrderActionList.Add(new KeyValuePair<Guid, Guid>(SendDocumentRecipientUid, FormattingModelCDAUid));
                             }
                         }
                     }
